@@ -1,0 +1,15 @@
+namespace Assets.ExternalAssets.DorlaVia.CupSystem.League
+{
+    public enum CupGroupID : int
+    { 
+        Undefined = 0,
+        GroupA,
+        GroupB,
+        GroupC,
+        GroupD,
+        GroupE,
+        GroupF,
+        GroupG,
+        GroupH
+    }
+}

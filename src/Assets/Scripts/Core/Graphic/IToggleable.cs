@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Core.Graphic
+{
+    public interface IToggleable
+    {
+        void SetState(bool state);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using strange.extensions.signal.impl;
+
+namespace Assets.Scripts.Core.Loader
+{
+    public interface ILoadGate
+    {
+        bool ContinueLoading { get; }
+        Signal ContinueLoadingSignal { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Core.Saving
+{
+    public interface ISavableObject
+    {
+        bool Save();
+    }
+}

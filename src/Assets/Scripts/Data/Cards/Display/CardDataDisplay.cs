@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Data.Cards.Display
+{
+    public class CardDataDisplay : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using Assets.Scripts.Core;
+using Assets.Scripts.Data.GlobalData;
+
+namespace Assets.Scripts.Graphic.Hints.ShopHints
+{
+	public class PromoCodeHintController : MonoBehaviour
+	{
+		public GameObject Hint;
+
+		private void OnEnable()
+		{
+			if (null != Hint)
+			{
+				Hint.SetActive(!ApplicationData.PromoCodeInserted);
+			}
+		}
+	}
+
+}

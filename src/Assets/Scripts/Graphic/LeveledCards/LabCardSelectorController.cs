@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+namespace Assets.Scripts.Graphic.LeveledCards
+{
+    public class LabCardSelectorController : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using strange.extensions.signal.impl;
+
+namespace Assets.Scripts.Mobile.Adverts
+{
+	  public interface IBannerAds
+	  {
+		    bool ShowBanner(BannerPosition position, BannerAlignment alignment = BannerAlignment.Center, BannerSize size = BannerSize.Normal);
+
+		    void HideBanner(BannerPosition position);
+
+		    bool IsBannerLoaded(BannerPosition position);
+	  }
+
+	  public enum BannerPosition
+	  {
+		    Top,
+		    Bottom
+	  }
+
+	  public enum BannerAlignment
+	  {
+		    Center,
+		    Left,
+		    Right
+	  }
+
+	  public enum BannerSize
+	  {
+		    Small,
+		    Normal,
+		    Large
+	  }
+
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Mobile.PlayfabUtils
+{
+    public enum PlayfabUnlinkResult : int
+    {
+        AccountNotLinked = 0,
+        Error = 1,
+        SuccessfullyUnlinked = 2
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Objects.Chests
+{
+    public class ChestItemsConstants : MonoBehaviour
+    {
+        public ChestItemsConstants()
+        {
+        }
+
+        private void Start()
+        {
+        }
+
+        private void Update()
+        {
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Collections;
+using Assets.Scripts.Managers;
+using UnityEngine;
+
+namespace Assets.Scripts.Objects
+{
+    public class FireworksInstantiator : MonoBehaviour
+    {
+
+        public GameObject FwPrefab;
+        public int NumOfFireworks = 10;
+        public int AddedFireworks = 3;
+        public float GapBetweenExplosions = 0.15f;
+
+        public void CreateFireworks(bool slowExplosions)
+        {
+            if (slowExplosions)
+            {
+                NumOfFireworks += AddedFireworks;
+            }
+            StartCoroutine(StartExplosions(slowExplosions));
+        }
+
+        IEnumerator StartExplosions(bool slowExplosions)
+        {
+            for (int i = 0; i < NumOfFireworks; i++)
+            {
+                Vector3 pos = new Vector3(Random.value, Random.value, 0);
+                pos = Camera.main.ViewportToWorldPoint(pos);
+                Instantiate(FwPrefab, pos, Quaternion.identity);
+
+                if (slowExplosions)
+                {
+                    yield return new WaitForSeconds(GapBetweenExplosions);
+                }
+                else {
+                    yield return true;
+                }
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,27 @@
+using Assets.Scripts.Objects.LeveledCards;
+using UnityEngine;
+
+namespace Assets.Scripts.Objects.SpecialAbility.Actions
+{
+    public class ActionProtection : AAction
+    {
+        public ActionProtection(SpecialAbility parentAbility, CardDefinition cardDef, int playerLevel) : base(parentAbility, cardDef, playerLevel)
+        {
+        }
+
+        protected override void Apply(MatchPlayer target)
+        {
+            if (target == null)
+                return;
+            float percentMissing = 1 - (target.Health / target.HealthMax);
+            float armor = Mathf.Clamp(rate * percentMissing, 0, limit);
+
+            if (target.IsCurrentPlayer)
+            {
+                target.PlayerController.AbilityEffectPopUp.ChangeArmor(Mathf.RoundToInt(100 * (armor - target.Armor)));
+            }
+
+            target.Armor = armor;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DorlaVia.Adverts.MiniPlay
+{
+	public class MiniPlayAdverts : AAdverts
+	{
+	}
+}

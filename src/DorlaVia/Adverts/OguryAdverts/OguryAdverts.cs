@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DorlaVia.Adverts.OguryAdverts
+{
+	public class OguryAdverts : AAdverts
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+namespace DorlaVia.Adverts.UnityAdverts 
+{
+    public class UnityAdverts : AAdverts
+    {
+        //---- FUNCTIONS ----
+        public UnityAdverts()
+        {
+         
+        }
+}
+}

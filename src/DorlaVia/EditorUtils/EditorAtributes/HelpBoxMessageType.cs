@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace DorlaVia.EditorUtils.EditorAtributes
+{
+    public enum HelpBoxMessageType
+    {
+        None,
+        Info,
+        Warning,
+        Error
+    }
+}

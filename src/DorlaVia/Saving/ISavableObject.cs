@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DorlaVia.Saving
+{
+    public interface ISavableObject {
+        bool Save();
+    }
+}

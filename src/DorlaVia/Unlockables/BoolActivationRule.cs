@@ -1,0 +1,8 @@
+namespace DorlaVia.Unlockables
+{
+    public enum BoolActivationRule
+    {
+        IsTrue,
+        IsFalse
+    }
+}

@@ -1,0 +1,6 @@
+namespace DorlaVia.Unlockables.Requirements
+{
+    public interface IRequirement : IUnlockable {
+        IRequirement GetCopy();
+    }
+}

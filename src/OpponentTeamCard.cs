@@ -1,0 +1,7 @@
+using System;
+[Serializable]
+public class OpponentTeamCard
+{
+    public string id;
+    public int lvl;
+}
