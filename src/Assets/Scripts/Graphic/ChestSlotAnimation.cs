@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Data.Products;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Graphic

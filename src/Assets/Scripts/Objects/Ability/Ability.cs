@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Objects.Effects;
 using UnityEngine;
 
 namespace Assets.Scripts.Objects.Ability {

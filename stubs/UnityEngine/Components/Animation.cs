@@ -1,0 +1,258 @@
+// Stand-in for the Unity engine (Animator, Animation): they keep parameters, states and clips; nothing is played or blended.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal int m_Hash;
+        internal float m_Length;
+        internal float m_NormalizedTime;
+        internal float m_Speed;
+
+        public int shortNameHash
+        {
+            get { return m_Hash; }
+        }
+
+        public float length
+        {
+            get { return m_Length; }
+        }
+
+        public float normalizedTime
+        {
+            get { return m_NormalizedTime; }
+        }
+
+        public float speed
+        {
+            get { return m_Speed; }
+        }
+
+        public bool IsName(string name)
+        {
+            return Animator.StringToHash(name) == m_Hash;
+        }
+    }
+
+    public class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        private static readonly uint[] s_Crc = Enumerable.Range(0, 256).Select(n =>
+        {
+            uint c = (uint)n;
+            for (int k = 0; k < 8; k++)
+            {
+                c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
+            }
+            return c;
+        }).ToArray();
+
+        [SerializeField] private RuntimeAnimatorController m_Controller;
+        private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
+        private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
+        private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
+        private string m_State;
+        private float m_StateTime;
+
+        public float speed { get; set; } = 1f;
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get { return m_Controller; }
+            set { m_Controller = value; }
+        }
+
+        // The CRC-32 of the name's UTF-8 bytes: stable across runs.
+        public static int StringToHash(string name)
+        {
+            uint c = 0xFFFFFFFFu;
+            foreach (byte b in Encoding.UTF8.GetBytes(name ?? ""))
+            {
+                c = s_Crc[(c ^ b) & 0xFF] ^ (c >> 8);
+            }
+            return (int)~c;
+        }
+
+        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
+        public void SetBool(int id, bool value) => m_Bools[id] = value;
+        public bool GetBool(string name) => GetBool(StringToHash(name));
+        public bool GetBool(int id) => m_Bools.TryGetValue(id, out var v) && v;
+
+        public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
+        public void SetFloat(int id, float value) => m_Floats[id] = value;
+        public float GetFloat(string name) => GetFloat(StringToHash(name));
+        public float GetFloat(int id) => m_Floats.TryGetValue(id, out var v) ? v : 0f;
+
+        public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
+        public void SetInteger(int id, int value) => m_Ints[id] = value;
+        public int GetInteger(string name) => GetInteger(StringToHash(name));
+        public int GetInteger(int id) => m_Ints.TryGetValue(id, out var v) ? v : 0;
+
+        // No transition consumes a trigger, so it stays set (GetBool reads it) until ResetTrigger.
+        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
+        public void SetTrigger(int id) => m_Bools[id] = true;
+        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
+        public void ResetTrigger(int id) => m_Bools[id] = false;
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+        {
+            m_State = stateName;
+            m_StateTime = normalizedTime;
+        }
+
+        // The state is the one last played, else the controller's first clip; its length is
+        // that of the controller's clip of the same name.
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            var clips = m_Controller != null ? m_Controller.animationClips : new AnimationClip[0];
+            string state = m_State ?? (clips.Length > 0 && clips[0] != null ? clips[0].name : "");
+            var clip = clips.FirstOrDefault(c => c != null && c.name == state);
+            return new AnimatorStateInfo
+            {
+                m_Hash = StringToHash(state),
+                m_Length = clip != null ? clip.length : 0f,
+                m_NormalizedTime = m_StateTime,
+                m_Speed = 1f
+            };
+        }
+    }
+
+    public class AnimationState
+    {
+        internal AnimationState(AnimationClip clip, string name)
+        {
+            this.clip = clip;
+            this.name = name;
+        }
+
+        public AnimationClip clip { get; private set; }
+        public string name { get; private set; }
+        public bool enabled { get; set; }
+        public float speed { get; set; } = 1f;
+        public float time { get; set; }
+
+        public float length
+        {
+            get { return clip != null ? clip.length : 0f; }
+        }
+
+        public float normalizedTime
+        {
+            get { return length > 0f ? time / length : 0f; }
+            set { time = value * length; }
+        }
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        [SerializeField] private AnimationClip m_Clip;
+        private readonly List<AnimationState> m_States = new List<AnimationState>();
+
+        public AnimationClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; }
+        }
+
+        public AnimationState this[string name]
+        {
+            get { return m_States.FirstOrDefault(s => s.name == name); }
+        }
+
+        public bool isPlaying
+        {
+            get { return m_States.Any(s => s.enabled); }
+        }
+
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            m_States.RemoveAll(s => s.name == newName);
+            m_States.Add(new AnimationState(clip, newName));
+            if (m_Clip == null)
+            {
+                m_Clip = clip;
+            }
+        }
+
+        // Plays the default clip; nothing advances, the state is only marked as playing.
+        public bool Play()
+        {
+            if (m_Clip == null)
+            {
+                return false;
+            }
+            var state = m_States.FirstOrDefault(s => s.clip == m_Clip);
+            if (state == null)
+            {
+                state = new AnimationState(m_Clip, m_Clip.name);
+                m_States.Add(state);
+            }
+            return Play(state.name);
+        }
+
+        public bool Play(string animation)
+        {
+            var state = this[animation];
+            if (state == null)
+            {
+                return false;
+            }
+            foreach (var s in m_States)
+            {
+                s.enabled = s == state;
+            }
+            state.time = 0f;
+            return true;
+        }
+
+        public bool IsPlaying(string name)
+        {
+            var state = this[name];
+            return state != null && state.enabled;
+        }
+
+        public void Stop()
+        {
+            foreach (var s in m_States)
+            {
+                s.enabled = false;
+                s.time = 0f;
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return m_States.ToList().GetEnumerator();
+        }
+    }
+}

@@ -1,0 +1,93 @@
+// Stand-in for the Unity engine (Input, Gizmos, GUI): input is what the host presses; gizmos and IMGUI draw nothing.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        None = 0,
+        Escape = 27,
+        P = 112
+    }
+
+    public static class Input
+    {
+        private static readonly Dictionary<KeyCode, int> s_PressedInFrame = new Dictionary<KeyCode, int>();
+        private static int s_LastFrame;
+
+        // True during the one frame in which the key went down.
+        public static bool GetKeyDown(KeyCode key)
+        {
+            Sync();
+            int frame;
+            return s_PressedInFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
+        }
+
+        // The host's part: the key goes down in the next frame that Host.Frame runs.
+        public static void PressKey(KeyCode key)
+        {
+            Sync();
+            s_PressedInFrame[key] = Time.frameCount + 1;
+        }
+
+        // Frame numbers restart when the host resets the engine; presses from before are dropped.
+        private static void Sync()
+        {
+            if (Time.frameCount < s_LastFrame)
+            {
+                s_PressedInFrame.Clear();
+            }
+            s_LastFrame = Time.frameCount;
+        }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+
+        public static void DrawCube(Vector3 center, Vector3 size)
+        {
+        }
+
+        public static void DrawLine(Vector3 from, Vector3 to)
+        {
+        }
+    }
+
+    public static class GUI
+    {
+        public static Color color { get; set; } = Color.white;
+        public static Color contentColor { get; set; } = Color.white;
+        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+
+        // Nobody clicks an IMGUI button here.
+        public static bool Button(Rect position, string text)
+        {
+            return false;
+        }
+
+        public static void DrawTexture(Rect position, Texture image)
+        {
+        }
+    }
+
+    public static class GUIUtility
+    {
+        public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
+        {
+            AroundPivot(Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1f)), pivotPoint);
+        }
+
+        public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
+        {
+            AroundPivot(Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, angle), Vector3.one), pivotPoint);
+        }
+
+        private static void AroundPivot(Matrix4x4 m, Vector2 pivot)
+        {
+            var to = Matrix4x4.TRS(new Vector3(pivot.x, pivot.y, 0f), Quaternion.identity, Vector3.one);
+            var back = Matrix4x4.TRS(new Vector3(-pivot.x, -pivot.y, 0f), Quaternion.identity, Vector3.one);
+            GUI.matrix = to * m * back * GUI.matrix;
+        }
+    }
+}

@@ -1,0 +1,170 @@
+// Stand-in for the Unity engine (2D physics): bodies and colliders hold their state; nothing is simulated.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum ForceMode2D
+    {
+        Force = 0,
+        Impulse = 1
+    }
+
+    public enum RigidbodyConstraints2D
+    {
+        None = 0,
+        FreezePositionX = 1,
+        FreezePositionY = 2,
+        FreezePosition = 3,
+        FreezeRotation = 4,
+        FreezeAll = 7
+    }
+
+    public class Rigidbody2D : Component
+    {
+        [SerializeField] private float m_GravityScale = 1f;
+        [SerializeField] private float m_AngularDrag = 0.05f;
+        [SerializeField] private bool m_Simulated = true;
+        [SerializeField] private RigidbodyConstraints2D m_Constraints;
+
+        public Vector2 velocity { get; set; }
+        public float angularVelocity { get; set; }
+
+        // Forces, torques and impulses added since they were last cleared: with no simulation step
+        // they are recorded here and never turned into motion.
+        public Vector2 totalForce { get; set; }
+        public float totalTorque { get; set; }
+
+        public float gravityScale
+        {
+            get { return m_GravityScale; }
+            set { m_GravityScale = value; }
+        }
+
+        public float angularDrag
+        {
+            get { return m_AngularDrag; }
+            set { m_AngularDrag = value; }
+        }
+
+        public bool simulated
+        {
+            get { return m_Simulated; }
+            set { m_Simulated = value; }
+        }
+
+        public RigidbodyConstraints2D constraints
+        {
+            get { return m_Constraints; }
+            set { m_Constraints = value; }
+        }
+
+        public Vector2 position
+        {
+            get { return transform.position; }
+            set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
+        }
+
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            totalForce += force;
+        }
+
+        public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
+        {
+            totalTorque += torque;
+        }
+
+        public void MovePosition(Vector2 position)
+        {
+            this.position = position;
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        [SerializeField] private bool m_IsTrigger;
+        [SerializeField] private Vector2 m_Offset;
+
+        public bool isTrigger
+        {
+            get { return m_IsTrigger; }
+            set { m_IsTrigger = value; }
+        }
+
+        public Vector2 offset
+        {
+            get { return m_Offset; }
+            set { m_Offset = value; }
+        }
+
+        public Rigidbody2D attachedRigidbody
+        {
+            get { return GetComponentInParent<Rigidbody2D>(); }
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        [SerializeField] private Vector2 m_Size = new Vector2(1f, 1f);
+
+        public Vector2 size
+        {
+            get { return m_Size; }
+            set { m_Size = value; }
+        }
+    }
+
+    // What OnCollisionEnter2D receives: collider is the other object's, otherCollider the receiver's.
+    public class Collision2D
+    {
+        public Collision2D(Collider2D collider, Collider2D otherCollider)
+        {
+            this.collider = collider;
+            this.otherCollider = otherCollider;
+        }
+
+        public Collider2D collider { get; private set; }
+        public Collider2D otherCollider { get; private set; }
+
+        public GameObject gameObject
+        {
+            get { return collider != null ? collider.gameObject : null; }
+        }
+
+        public Rigidbody2D rigidbody
+        {
+            get { return collider != null ? collider.attachedRigidbody : null; }
+        }
+    }
+
+    public static class Physics2D
+    {
+        private static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
+
+        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+
+        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
+        {
+            var key = Key(collider1, collider2);
+            if (ignore)
+            {
+                s_Ignored.Add(key);
+            }
+            else
+            {
+                s_Ignored.Remove(key);
+            }
+        }
+
+        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2)
+        {
+            return s_Ignored.Contains(Key(collider1, collider2));
+        }
+
+        private static (int, int) Key(Collider2D a, Collider2D b)
+        {
+            int x = a.GetInstanceID(), y = b.GetInstanceID();
+            return x < y ? (x, y) : (y, x);
+        }
+    }
+}

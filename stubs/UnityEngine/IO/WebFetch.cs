@@ -1,0 +1,107 @@
+// Stand-in for the Unity engine (the transport behind WWW and UnityWebRequest): files and the loopback only; other hosts fail as when offline.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    internal sealed class WebResult
+    {
+        public byte[] data = new byte[0];
+        public string error;
+        public long responseCode;
+        public bool httpError;
+    }
+
+    internal static class WebFetch
+    {
+        private static readonly HttpClient Client = new HttpClient();
+
+        public static Task<WebResult> Start(string url, string method, byte[] body, Dictionary<string, string> headers, int timeoutSeconds)
+        {
+            string file = FilePath(url);
+            if (file != null)
+            {
+                return Task.Run(() => ReadFile(file));
+            }
+            if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (uri.Scheme == "http" || uri.Scheme == "https") && uri.IsLoopback)
+            {
+                return Task.Run(() => Send(uri, method, body, headers, timeoutSeconds));
+            }
+            return Task.FromResult(new WebResult { error = "Cannot resolve destination host" });
+        }
+
+        private static string FilePath(string url)
+        {
+            if (string.IsNullOrEmpty(url))
+            {
+                return null;
+            }
+            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            {
+                return Uri.TryCreate(url, UriKind.Absolute, out Uri uri) ? uri.LocalPath : url.Substring(7);
+            }
+            return url.Contains("://") || !Path.IsPathRooted(url) ? null : url;
+        }
+
+        private static WebResult ReadFile(string path)
+        {
+            try
+            {
+                return new WebResult { data = File.ReadAllBytes(path), responseCode = 0 };
+            }
+            catch (Exception)
+            {
+                return new WebResult { error = "Cannot connect to destination host" };
+            }
+        }
+
+        private static async Task<WebResult> Send(Uri uri, string method, byte[] body, Dictionary<string, string> headers, int timeoutSeconds)
+        {
+            var request = new HttpRequestMessage(new HttpMethod(method), uri);
+            if (body != null)
+            {
+                request.Content = new ByteArrayContent(body);
+            }
+            foreach (KeyValuePair<string, string> h in headers)
+            {
+                if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
+                {
+                    request.Content.Headers.Remove(h.Key);
+                    request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                }
+            }
+            using (var cts = timeoutSeconds > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds)) : new CancellationTokenSource())
+            {
+                try
+                {
+                    using (HttpResponseMessage response = await Client.SendAsync(request, cts.Token))
+                    {
+                        var result = new WebResult
+                        {
+                            data = await response.Content.ReadAsByteArrayAsync(),
+                            responseCode = (long)response.StatusCode
+                        };
+                        if (!response.IsSuccessStatusCode)
+                        {
+                            result.httpError = true;
+                            result.error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                        }
+                        return result;
+                    }
+                }
+                catch (OperationCanceledException)
+                {
+                    return new WebResult { error = "Request timeout" };
+                }
+                catch (HttpRequestException)
+                {
+                    return new WebResult { error = "Cannot connect to destination host" };
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,106 @@
+// Stand-in for the Unity engine (UnityEngine.UI): plain state holders, nothing is drawn; a click is sent by a test or the host.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [Serializable]
+    public struct ColorBlock : IEquatable<ColorBlock>
+    {
+        public Color normalColor;
+        public Color highlightedColor;
+        public Color pressedColor;
+        public Color disabledColor;
+
+        public bool Equals(ColorBlock other)
+        {
+            return normalColor == other.normalColor && highlightedColor == other.highlightedColor
+                && pressedColor == other.pressedColor && disabledColor == other.disabledColor;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ColorBlock && Equals((ColorBlock)obj);
+        }
+
+        public override int GetHashCode()
+        {
+            return normalColor.GetHashCode() ^ highlightedColor.GetHashCode() ^ pressedColor.GetHashCode() ^ disabledColor.GetHashCode();
+        }
+
+        public static bool operator ==(ColorBlock a, ColorBlock b)
+        {
+            return a.Equals(b);
+        }
+
+        public static bool operator !=(ColorBlock a, ColorBlock b)
+        {
+            return !a.Equals(b);
+        }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField]
+        private bool _interactable = true;
+        [SerializeField]
+        private ColorBlock _colors;
+
+        public bool interactable
+        {
+            get { return _interactable; }
+            set { _interactable = value; }
+        }
+
+        public ColorBlock colors
+        {
+            get { return _colors; }
+            set { _colors = value; }
+        }
+
+        public virtual bool IsInteractable()
+        {
+            if (!_interactable)
+            {
+                return false;
+            }
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
+                {
+                    if (group.enabled && !group.interactable)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        private ButtonClickedEvent _onClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return _onClick; }
+            set { _onClick = value; }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            _onClick.Invoke();
+        }
+    }
+}

@@ -1,0 +1,152 @@
+// Stand-in for the Unity engine (UnityEngine.Events): callbacks and events that keep their listeners and call them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [NonSerialized]
+        private readonly List<Delegate> _calls = new List<Delegate>();
+
+        protected void AddCall(Delegate call)
+        {
+            if (call != null)
+            {
+                _calls.Add(call);
+            }
+        }
+
+        protected void RemoveCall(Delegate call)
+        {
+            _calls.RemoveAll(c => c.Equals(call));
+        }
+
+        protected Delegate[] Snapshot()
+        {
+            return _calls.ToArray();
+        }
+
+        public void RemoveAllListeners()
+        {
+            _calls.Clear();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call)
+        {
+            AddCall(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            RemoveCall(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (Delegate call in Snapshot())
+            {
+                ((UnityAction)call)();
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call)
+        {
+            AddCall(call);
+        }
+
+        public void RemoveListener(UnityAction<T0> call)
+        {
+            RemoveCall(call);
+        }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (Delegate call in Snapshot())
+            {
+                ((UnityAction<T0>)call)(arg0);
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1> call)
+        {
+            AddCall(call);
+        }
+
+        public void RemoveListener(UnityAction<T0, T1> call)
+        {
+            RemoveCall(call);
+        }
+
+        public void Invoke(T0 arg0, T1 arg1)
+        {
+            foreach (Delegate call in Snapshot())
+            {
+                ((UnityAction<T0, T1>)call)(arg0, arg1);
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1, T2> call)
+        {
+            AddCall(call);
+        }
+
+        public void RemoveListener(UnityAction<T0, T1, T2> call)
+        {
+            RemoveCall(call);
+        }
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
+        {
+            foreach (Delegate call in Snapshot())
+            {
+                ((UnityAction<T0, T1, T2>)call)(arg0, arg1, arg2);
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1, T2, T3> call)
+        {
+            AddCall(call);
+        }
+
+        public void RemoveListener(UnityAction<T0, T1, T2, T3> call)
+        {
+            RemoveCall(call);
+        }
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
+        {
+            foreach (Delegate call in Snapshot())
+            {
+                ((UnityAction<T0, T1, T2, T3>)call)(arg0, arg1, arg2, arg3);
+            }
+        }
+    }
+}
