@@ -33,7 +33,7 @@ namespace Assets.Scripts.Data
             for (int i = 0; i < Chests.Length; i++)
             {
                 Chest chest = Chests[i];
-                if (chest.ChestID == chestID)
+                if (chest.ChestID == chestID && chest.SecondaryID == secondaryID)
                 {
                     return chest;
                 }

@@ -66,32 +66,31 @@ namespace Assets.Scripts.Core.Dough
 
                 _enumToStringArray = new string[maxValue + 1];
                 
-                _enumToStringArray[(int)CurrencyID.RealMoney] = "$$$";
                 _enumToStringArray[(int)CurrencyID.Coins] = "Coin";
-                _enumToStringArray[(int)CurrencyID.Diamond] = "Diamond";
-                _enumToStringArray[(int)CurrencyID.Shield] = "Shield";
+                _enumToStringArray[(int)CurrencyID.Diamonds] = "Diamond";
+                _enumToStringArray[(int)CurrencyID.Shields] = "Shield";
                 
-                _enumToStringArray[(int)CurrencyID.BCBbasic] = "BCBasic";
-                _enumToStringArray[(int)CurrencyID.BCRare] = "BCRare";
-                _enumToStringArray[(int)CurrencyID.BCLegendary] = "BCLegen";
+                _enumToStringArray[(int)CurrencyID.BrfCsBasic] = "BCBasic";
+                _enumToStringArray[(int)CurrencyID.BrfCsRare] = "BCRare";
+                _enumToStringArray[(int)CurrencyID.BrfCsLegendary] = "BCLegen";
                 
-                _enumToStringArray[(int)CurrencyID.PlushyBox1] = "PlBox1";
-                _enumToStringArray[(int)CurrencyID.PlushyBox2] = "PlBox2";
-                _enumToStringArray[(int)CurrencyID.PlushyBox3] = "PlBox3";
-                _enumToStringArray[(int)CurrencyID.PlushyBox4] = "PlBox4";
-                _enumToStringArray[(int)CurrencyID.PlushyBox5] = "PlBox5";
+                _enumToStringArray[(int)CurrencyID.PlayerBox1] = "PlBox1";
+                _enumToStringArray[(int)CurrencyID.PlayerBox2] = "PlBox2";
+                _enumToStringArray[(int)CurrencyID.PlayerBox3] = "PlBox3";
+                _enumToStringArray[(int)CurrencyID.PlayerBox4] = "PlBox4";
+                _enumToStringArray[(int)CurrencyID.PlayerBox5] = "PlBox5";
                 
-                _enumToStringArray[(int)CurrencyID.PuzzleItemDumb1] = "Dumb1";
-                _enumToStringArray[(int)CurrencyID.PuzzleItemDumb2] = "Dumb2";
-                _enumToStringArray[(int)CurrencyID.PuzzleItemDumb3] = "Dumb3";
+                _enumToStringArray[(int)CurrencyID.Dumb1] = "Dumb1";
+                _enumToStringArray[(int)CurrencyID.Dumb2] = "Dumb2";
+                _enumToStringArray[(int)CurrencyID.Dumb3] = "Dumb3";
                 
-                _enumToStringArray[(int)CurrencyID.PuzzleItemSpring1] = "Spring1";
-                _enumToStringArray[(int)CurrencyID.PuzzleItemSpring2] = "Spring2";
-                _enumToStringArray[(int)CurrencyID.PuzzleItemSpring3] = "Spring3";
+                _enumToStringArray[(int)CurrencyID.Spring1] = "Spring1";
+                _enumToStringArray[(int)CurrencyID.Spring2] = "Spring2";
+                _enumToStringArray[(int)CurrencyID.Spring3] = "Spring3";
                 
-                _enumToStringArray[(int)CurrencyID.PuzzleItemWing1] = "Wing1";
-                _enumToStringArray[(int)CurrencyID.PuzzleItemWing2] = "Wing2";
-                _enumToStringArray[(int)CurrencyID.PuzzleItemWing3] = "Wing3";
+                _enumToStringArray[(int)CurrencyID.Wing1] = "Wing1";
+                _enumToStringArray[(int)CurrencyID.Wing2] = "Wing2";
+                _enumToStringArray[(int)CurrencyID.Wing3] = "Wing3";
                 
                 _enumToStringArray[(int)CurrencyID.Brick] = "Brick";
             }
@@ -113,6 +112,7 @@ namespace Assets.Scripts.Core.Dough
                 // on a null or repeated key, so each value needs its own distinct key.
                 for (int i = 0; i < indexes.Length; i++)
                 {
+                    if (enumToStringArray[indexes[i]] != null)
                     _stringToEnumDictionary.Add(enumToStringArray[indexes[i]], (CurrencyID) indexes[i]);
                 }
             }

@@ -44,7 +44,7 @@ namespace Assets.Scripts.Playfab.Data
         public void RemoveSlotReward(ChestSlotID slotID)
         {
             if (SlotRewards != null)
-                for (int i = 0; i < SlotRewards.Count; i++)
+                for (int i = SlotRewards.Count - 1; i >= 0; i--)
                 {
                     var reward = SlotRewards[i];
                     if (reward.SlotId == slotID)

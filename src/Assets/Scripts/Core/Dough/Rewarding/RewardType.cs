@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Core.Dough.Rewarding
+{
+    public static class RewardType
+    {
+        public enum ID
+        {
+            Currency,
+            Card
+        }
+    }
+}

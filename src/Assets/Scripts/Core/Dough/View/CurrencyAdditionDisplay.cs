@@ -1,0 +1,16 @@
+using UnityEngine.UI;
+
+namespace Assets.Scripts.Core.Dough.View
+{
+    // A CurrencyDisplay with a second text for the amount that is added to it ("+5x").
+    public class CurrencyAdditionDisplay : CurrencyDisplay
+    {
+        public Text AdditionText;
+
+        public void SetCurrencyAddition(int addition)
+        {
+            AdditionText.text = (addition > 0 ? "+" : string.Empty) + GetFormatedValue(addition);
+            AdditionText.gameObject.SetActive(addition != 0);
+        }
+    }
+}

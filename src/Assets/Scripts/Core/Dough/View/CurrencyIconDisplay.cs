@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.Core.Dough.View
+{
+    // Shows the icon of a currency from its definition; hidden for a currency with none.
+    public class CurrencyIconDisplay : MonoBehaviour
+    {
+        public Image Icon;
+        public CurrencyDefinition.SpriteSize SpriteSize = CurrencyDefinition.SpriteSize.Normal;
+
+        public void SetCurrency(CurrencyID currencyID)
+        {
+            CurrencyDefinition definition = Currency.Instance.GetCurrencyDefinition(currencyID);
+            Sprite sprite = definition != null ? definition.GetSprite(SpriteSize) : null;
+            if (sprite != null)
+            {
+                Icon.sprite = sprite;
+            }
+            Icon.enabled = sprite != null;
+        }
+    }
+}
