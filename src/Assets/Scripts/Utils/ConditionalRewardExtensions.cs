@@ -145,12 +145,11 @@ namespace Assets.Scripts.Utils
                     }
                     break;
                 case ConditionalRewardType.AND:
-                    // Children are cast with as, so a child that is not an AConditionalReward
-                    // arrives as null and fails when its Type is read.
+                    // A child that is not an AConditionalReward is a ConditionalRewardBase leaf
+                    // (see CountChild).
                     for (int i = 0; i < reward.GetNumOfRewards(); i++)
                     {
-                        AConditionalReward child = reward.GetRewardsAt(i) as AConditionalReward;
-                        amounts = Amounts.Add(amounts, child.CountRewards());
+                        amounts = Amounts.Add(amounts, CountChild(reward.GetRewardsAt(i)));
                     }
                     break;
                 case ConditionalRewardType.OR:
@@ -159,8 +158,7 @@ namespace Assets.Scripts.Utils
                     // gives coins 0..20 and rare cards 0..5.
                     for (int i = 0; i < reward.GetNumOfRewards(); i++)
                     {
-                        AConditionalReward child = reward.GetRewardsAt(i) as AConditionalReward;
-                        amounts = Amounts.Aggregate(amounts, child.CountRewards());
+                        amounts = Amounts.Aggregate(amounts, CountChild(reward.GetRewardsAt(i)));
                     }
                     break;
                 default:
@@ -174,6 +172,22 @@ namespace Assets.Scripts.Utils
                 amounts.ZeroMin();
             }
 
+            return amounts;
+        }
+
+        // The leaves under a ConditionalRewardLevel1 are ConditionalRewardBase, counted as currency amounts.
+        private static Amounts CountChild(IConditionalReward child)
+        {
+            AConditionalReward conditional = child as AConditionalReward;
+            if (conditional != null)
+            {
+                return conditional.CountRewards();
+            }
+            Amounts amounts = ((ConditionalRewardBase)child).CountRewards();
+            if (child.Probability < 100f)
+            {
+                amounts.ZeroMin();
+            }
             return amounts;
         }
 
