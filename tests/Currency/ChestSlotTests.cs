@@ -24,9 +24,6 @@ namespace GameTests.Currency
             Host.Reset();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "chests-" + Path.GetRandomFileName());
             Directory.CreateDirectory(Application.persistentDataPath);
-            typeof(Singleton<Wallet>).GetField("_applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            typeof(SoccerCurrency).GetField("_applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            typeof(Singleton<ChestManager>).GetField("_applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 
             SoccerCurrency wallet = null;
             Host.LoadScene("Game", () =>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
 using UnityEngine;
@@ -25,7 +24,6 @@ namespace GameTests.Currency
         internal static Wallet StartGame()
         {
             Host.Reset();
-            typeof(Singleton<Wallet>).GetField("_applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             Wallet wallet = null;
             Host.LoadScene("Game", () => wallet = new GameObject("Currency").AddComponent<Wallet>());
             Host.Frame();

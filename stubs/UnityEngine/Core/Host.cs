@@ -92,10 +92,16 @@ namespace UnityEngine
             }
         }
 
-        // Destroys every object and scene and restarts time: a fresh engine for the next test.
+        // A fresh engine for the next test, as a new start of the program: every object and scene is dropped
+        // without messages (no OnDisable/OnDestroy, as when the process ends) and time restarts.
         public static void Reset()
         {
-            foreach (var go in SceneManager.AllScenes().SelectMany(s => s.roots).ToList()) DestroyNow(go);
+            foreach (var go in SceneManager.AllScenes().SelectMany(s => s.roots).ToList())
+                foreach (var g in go.Subtree(true).ToList())
+                {
+                    foreach (var c in g.m_Components) Kill(c);
+                    g.OnDestroyObject();
+                }
             SceneManager.ResetScenes();
             s_Components.Clear();
             s_PendingStart.Clear();

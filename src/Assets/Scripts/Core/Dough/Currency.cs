@@ -22,7 +22,6 @@ namespace Assets.Scripts.Core.Dough
         public Signal<CurrencyID, long, long> SignalOnCurrencyDisplayValueChange = new Signal<CurrencyID, long, long>();
 
         private JSDataStorage<CurrencySO> _dataStorage;
-        private readonly Dictionary<string, BundleInfo> _bundles = new Dictionary<string, BundleInfo>();
 
         protected virtual string GetDataStorageSaveName
         {
@@ -72,19 +71,10 @@ namespace Assets.Scripts.Core.Dough
             return Definitions.List.Find(x => x.ID == currencyID);
         }
 
-        public void SetBundleInfo(string productID, BundleInfo bundleInfo)
-        {
-            _bundles[productID] = bundleInfo;
-        }
-
         public BundleInfo GetBundleInfo(string productID)
         {
-            BundleInfo bundleInfo;
-            if (productID == null || !_bundles.TryGetValue(productID, out bundleInfo))
-            {
-                bundleInfo = new BundleInfo();
-                bundleInfo.Init();
-            }
+            var bundleInfo = new BundleInfo();
+            bundleInfo.Init();
             return bundleInfo;
         }
 

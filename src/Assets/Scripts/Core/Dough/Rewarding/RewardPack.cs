@@ -8,8 +8,7 @@ namespace Assets.Scripts.Core.Dough.Rewarding
     {
         public enum RewardPackType
         {
-            SpecialOffer,
-            StarterPack
+            SpecialOffer
         }
 
         public string ID;
