@@ -1,5 +1,5 @@
 using Assets.Scripts.Core;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using Assets.Scripts.Playfab;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using Assets.Scripts.Data;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using Assets.Scripts.Utils;
 using Assets.Scripts.Utils.Analytics;
 using strange.extensions.signal.impl;

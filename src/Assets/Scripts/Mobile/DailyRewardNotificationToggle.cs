@@ -1,4 +1,5 @@
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
+using Assets.Scripts.Data;
 
 namespace Assets.Scripts.Mobile
 {

@@ -1,7 +1,7 @@
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using Assets.Scripts.Graphic.Buttons;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Utils.Analytics;

@@ -5,7 +5,7 @@
  * again from here.
  */
 using Assets.Scripts.Core.Dough;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using UnityEngine;
 using strange.extensions.signal.impl;
 

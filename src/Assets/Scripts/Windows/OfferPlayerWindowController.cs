@@ -12,7 +12,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Data;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards;

@@ -41,6 +41,8 @@ namespace Assets.Scripts.Core.Saving
             string data = File.ReadAllText(path);
             if (_kluc != null && !Cipher().Decrypt(data, out data))
             {
+                // Nothing was loaded, so the storage's finalizer has nothing to release.
+                GC.SuppressFinalize(this);
                 throw new InvalidDataException("Save '" + _uniqueSaveID + "' cannot be read.");
             }
             ParseData(data);

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using Assets.Scripts.Core.Dough;
 
 namespace Assets.Scripts.Graphic.Hints

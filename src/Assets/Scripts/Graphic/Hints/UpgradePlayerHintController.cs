@@ -1,4 +1,4 @@
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using UnityEngine;
 
 namespace Assets.Scripts.Graphic.Hints

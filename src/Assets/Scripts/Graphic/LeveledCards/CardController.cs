@@ -4,7 +4,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Core.Managers.FtueManager;
 using Assets.Scripts.Data;
 using Assets.Scripts.Data.Cards;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using Assets.Scripts.Graphic.UI.StagedAction;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;

@@ -1,7 +1,7 @@
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
 using Assets.Scripts.Data.Cards;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.UI.Game.Common;

@@ -7,7 +7,7 @@
  */
 using Assets.Scripts.Mobile;
 using UnityEngine;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Core.Dough.View

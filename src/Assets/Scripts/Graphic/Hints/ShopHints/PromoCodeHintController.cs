@@ -1,6 +1,6 @@
 using UnityEngine;
 using Assets.Scripts.Core;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 
 namespace Assets.Scripts.Graphic.Hints.ShopHints
 {

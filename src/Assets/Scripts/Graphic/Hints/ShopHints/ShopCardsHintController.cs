@@ -2,7 +2,7 @@ using UnityEngine;
 using Assets.Scripts.Data.Products;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data.Offers;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 
 namespace Assets.Scripts.Graphic.Hints.ShopHints
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data.Cards;
-using Assets.Scripts.Data.GlobalData;
+using static Assets.Scripts.Data.GlobalData;
 
 
 namespace Assets.Scripts.Objects.LeveledCards.Presets

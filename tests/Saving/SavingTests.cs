@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.Scripts.Core.Saving;
+using Assets.Scripts.Data;
+using Assets.Scripts.Graphic.Hints;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests.Saving
+{
+    public class SavingTests
+    {
+        private readonly string _folder;
+
+        public SavingTests()
+        {
+            Host.Reset();
+            _folder = Path.Combine(Path.GetTempPath(), "saving-" + Guid.NewGuid().ToString("N"));
+            Application.persistentDataPath = _folder;
+        }
+
+        [Fact]
+        public void ChangedDataIsSavedAndReadBackByANewStorage()
+        {
+            string dispatched = null;
+            GlobalData.ApplicationData.SignalOnControlTypeChange.AddListener(type => dispatched = type);
+
+            GlobalData.ApplicationData.CoinsMultiplier = 2;
+            GlobalData.ApplicationData.ControlType = "Buttons";
+            GlobalData.ApplicationData.BoughtOffersList.Add("offer1");
+            GlobalData.ApplicationDS.Save();
+
+            var reloaded = new JSDataStorage<ApplicationSO>("appdt", "aplikacia").Data;
+            Assert.Equal("Buttons", dispatched);
+            Assert.Equal(2, reloaded.CoinsMultiplier);
+            Assert.Equal("Buttons", reloaded.ControlType);
+            Assert.Equal(new List<string> { "offer1" }, reloaded.BoughtOffersList);
+            Assert.True(reloaded.MusicEnabled);
+        }
+
+        [Fact]
+        public void CompletedTutorialsAreSetByFieldNameAndSaved()
+        {
+            bool? newPlayer = null;
+            GlobalData.HintsData.OnNewPlayerSignal.AddListener(value => newPlayer = value);
+
+            GlobalData.HintsData.NewPlayerInCollection = true;
+            GlobalData.HintsData.TutorialCompleted(new List<string> { "AlbumTutorial4Played", "Tutorial14Played" });
+
+            var reloaded = new JSDataStorage<HintsSO>("hndt", "napovedy").Data;
+            Assert.True(newPlayer);
+            Assert.True(reloaded.AlbumTutorial4Played);
+            Assert.True(reloaded.Tutorial14Played);
+            Assert.False(reloaded.AlbumTutorial1Played);
+            Assert.True(reloaded.NewPlayerInCollection);
+        }
+
+        [Fact]
+        public void KeyedStorageKeepsNoPlainTextAndStillLoads()
+        {
+            GlobalData.CampaignGlobalData.LastCampID = "SeasonSecret";
+            GlobalData.CampaignGlobalData.PiggyBankBalance = 4321;
+            GlobalData.CampaignGlobalDS.Save();
+
+            foreach (var file in Directory.GetFiles(_folder))
+            {
+                string text = File.ReadAllText(file);
+                Assert.DoesNotContain("SeasonSecret", text);
+                Assert.DoesNotContain("PiggyBankBalance", text);
+                Assert.DoesNotContain("4321", text);
+            }
+            var reloaded = new JSDataStorage<CampaignGlobalSO>("cmpdt", "kampan").Data;
+            Assert.Equal("SeasonSecret", reloaded.LastCampID);
+            Assert.Equal(4321, reloaded.PiggyBankBalance);
+        }
+
+        [Fact]
+        public void CorruptSaveThrowsAndTheResetPathRecreatesDefaults()
+        {
+            GlobalData.ApplicationData.CoinsMultiplier = 3;
+            GlobalData.ApplicationDS.Save();
+            foreach (var file in Directory.GetFiles(_folder))
+            {
+                File.WriteAllText(file, "garbage");
+            }
+            var plain = new JSDataStorage<BuildingsSO>("plain", null);
+            plain.Data.StadiumLevel = 2;
+            plain.Save();
+            File.WriteAllText(Directory.GetFiles(_folder, "plain*")[0], "{\"StadiumLevel\":");
+
+            Assert.ThrowsAny<Exception>(() => new JSDataStorage<ApplicationSO>("appdt", "aplikacia"));
+            Assert.ThrowsAny<Exception>(() => new JSDataStorage<BuildingsSO>("plain", null));
+
+            // LeagueCup's reset path: delete the unreadable save and open the storage again.
+            JSDataStorage<ApplicationSO> storage;
+            try
+            {
+                storage = new JSDataStorage<ApplicationSO>("appdt", "aplikacia");
+            }
+            catch (Exception)
+            {
+                ADataStorage.DeleteSaveFile("appdt");
+                storage = new JSDataStorage<ApplicationSO>("appdt", "aplikacia");
+            }
+            Assert.Equal(1, storage.Data.CoinsMultiplier);
+            Assert.True(storage.Data.SoundEnabled);
+        }
+
+        [Fact]
+        public void UpgradeHintShowsOnFirstLaunchAndLeavesOnTheDisappearSignal()
+        {
+            var go = new GameObject("UpgradeHint");
+            go.SetActive(false);
+            var animator = go.AddComponent<Animator>();
+            go.AddComponent<UpgradePlayerHintController>();
+            go.SetActive(true);
+            Host.Frame();
+
+            Assert.True(go.activeSelf);
+            Assert.True(animator.GetBool("Created"));
+
+            GlobalData.HintsData.OnHintDissapearSignal.Dispatch();
+
+            Assert.False(animator.GetBool("Created"));
+        }
+    }
+}
