@@ -1,6 +1,7 @@
 using Assets.ExternalAssets.DorlaVia.CampaignSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Missions;
 using Assets.Scripts.Core.Timer;
+using Assets.Scripts.Data.Offers;
 using strange.extensions.signal.impl;
 using UnityEngine;
 
@@ -28,8 +29,10 @@ namespace Assets.Scripts.Timers
 
 		protected override void OnConsume(TimerInfoSO timer)
 		{
-			if (timer.ID == QUAROVIOTimerManager.StadiumDailyRewardTimerRef.TimerID)
+			if (OfferManager.SpecialOfferTimerRef != null && timer.ID == OfferManager.SpecialOfferTimerRef.TimerID)
 			{
+				timer.IsConsumed = true;
+				TimerManager.Instance.tm.Save();
 				if (_offerExpiredSignal != null)
 				{
 					_offerExpiredSignal.Dispatch();

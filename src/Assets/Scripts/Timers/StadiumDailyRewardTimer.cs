@@ -275,7 +275,7 @@ namespace Assets.Scripts.Timers
 			SetTimerID(TimerID);
 			if (State == TimerState.NotRunning)
 			{
-				StartTimer(duration: GetStartTimeInSeconds());
+				StartTimer(durationInSeconds: GetStartTimeInSeconds());
 			}
 		}
 

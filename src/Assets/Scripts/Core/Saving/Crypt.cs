@@ -78,7 +78,11 @@ namespace Assets.Scripts.Core.Saving
                 using (var cryptoStream = new CryptoStream(cipherStream, _cipher.CreateDecryptor(_keyBytes, _vectorBytes), CryptoStreamMode.Read))
                 {
                     decryptedBytes = new byte[encryptedBuffer.Length];
-                    decryptedByteCount = cryptoStream.Read(decryptedBytes, 0, decryptedBytes.Length);
+                    int read;
+                    while ((read = cryptoStream.Read(decryptedBytes, decryptedByteCount, decryptedBytes.Length - decryptedByteCount)) > 0)
+                    {
+                        decryptedByteCount += read;
+                    }
                 }
             }
             catch (Exception)

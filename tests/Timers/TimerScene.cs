@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Assets.Scripts.Core;
+using Assets.Scripts.Core.Timer;
+using UnityEngine;
+
+namespace GameTests.Timers
+{
+    // Builds what the start scene holds for timers: the TimerManager object whose hidden
+    // _timerComponent points at the TimeManager service on the same object.
+    internal static class TimerScene
+    {
+        public static void FreshEngine()
+        {
+            Host.Reset();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "timers-" + Guid.NewGuid().ToString("N"));
+            ForgetSingleton();
+        }
+
+        // Host.Reset destroys the previous TimerManager, whose OnDestroy marks the singleton as quitting.
+        public static void ForgetSingleton()
+        {
+            var type = typeof(Singleton<TimerManager>);
+            type.GetField("_applicationIsQuitting", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            type.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        }
+
+        public static TimeManager BuildTimerManager<T>() where T : TimerManager
+        {
+            var go = new GameObject("TimerManager");
+            go.SetActive(false);
+            var service = go.AddComponent<TimeManager>();
+            var manager = go.AddComponent<T>();
+            typeof(TimerManager).GetField("_timerComponent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(manager, service);
+            go.SetActive(true);
+            return service;
+        }
+
+        public static T AddTimer<T>(string name, string timerID = null) where T : TimerController
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            var timer = go.AddComponent<T>();
+            if (timerID != null)
+            {
+                typeof(TimerController).GetField("_timerID", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(timer, timerID);
+            }
+            go.SetActive(true);
+            return timer;
+        }
+    }
+}
