@@ -109,7 +109,7 @@ namespace Assets.Scripts.Core.Timer
             TimerInfoSO expired = Data.RemoveExpiredTimer(id);
             bool wasRunning = Data.GetRunningTimerInfo(id) != null;
 
-            long expiresAtTicks = GetCurrentTicks() + (long)(expiresInSeconds * TimeSpan.TicksPerSecond);
+            long expiresAtTicks = GetCurrentTicks() + (long)((double)expiresInSeconds * TimeSpan.TicksPerSecond);
             TimerInfoSO timerInfo = Data.AddRunningTimer(id, expiresInSeconds, expiresAtTicks, param);
             Save();
 
@@ -144,7 +144,7 @@ namespace Assets.Scripts.Core.Timer
                 return false;
             }
 
-            timerInfo.ExpireTicks += (long)(increaseBySeconds * TimeSpan.TicksPerSecond);
+            timerInfo.ExpireTicks += (long)((double)increaseBySeconds * TimeSpan.TicksPerSecond);
             timerInfo.Duration += increaseBySeconds;
             Data.SortTimerOnDurationChange(timerInfo);
             Save();
