@@ -16,7 +16,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.Rewarding;
 using Assets.Scripts.Core.ExtensionMethods;
-using Assets.Scripts.Core.Game;
+using static Assets.Scripts.Core.Game;
 using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Graphic.Buttons;
 using Assets.Scripts.Graphic.Offers;

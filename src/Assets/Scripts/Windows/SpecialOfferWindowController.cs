@@ -1,7 +1,7 @@
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.Rewarding;
-using Assets.Scripts.Core.Game;
+using static Assets.Scripts.Core.Game;
 using Assets.Scripts.Core.Singleton;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Core.View.Screen;

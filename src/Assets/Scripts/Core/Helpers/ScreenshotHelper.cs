@@ -20,7 +20,7 @@ namespace Assets.Scripts.Core.Helpers {
                 float aspect = (float)Screen.height / (float)Screen.width;
                 height = (int)( width * aspect );
             }
-            if( captureMethod == CaptureMethod.ReadBuffer ) {
+            if( captureMethod == CaptureMethod.ReadPixels ) {
                 Texture2D textureTest = new Texture2D( width, height, TextureFormat.RGB24, false );
                 // ReadPixels copies from whatever render target is active when this runs and takes
                 // the bottom-left width by height pixels at their own size, so a width below the

@@ -1,6 +1,6 @@
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.View;
-using Assets.Scripts.Core.Game;
+using static Assets.Scripts.Core.Game;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Graphic.Navigation;

@@ -1,6 +1,6 @@
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core.Dough;
-using Assets.Scripts.Core.Game;
+using static Assets.Scripts.Core.Game;
 using UnityEngine;
 
 namespace Assets.Scripts.Windows.Extensions

@@ -1,5 +1,5 @@
 using Assets.Scripts.Core.Dough;
-using Assets.Scripts.Core.Game;
+using static Assets.Scripts.Core.Game;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using UnityEngine;
 using Assets.ExternalAssets.DorlaVia.View.Window;

@@ -4,7 +4,7 @@ using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
 using Assets.Scripts.AI.Soccer;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
-using Assets.Scripts.Core.Game;
+using static Assets.Scripts.Core.Game;
 using Assets.Scripts.Core.Localizace;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Core.View.Screen;

@@ -1,7 +1,7 @@
 using Assets.ExternalAssets.DorlaVia.CupSystem.Table;
 using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.Game;
+using static Assets.Scripts.Core.Game;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Core.View.Screen;
 using Assets.Scripts.Screens.ShopScreen;

@@ -105,6 +105,8 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen
                     _isLoaded = true;
 
                 OnScreenLoadResultSignal.Dispatch(this);
+                if (LoadError)
+                    yield break;
             }
         }
 
@@ -196,7 +198,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen
             else
             {
                 Debug.LogErrorFormat("ScreenDetail: Couldn't load scene [{0}] because scene doesn't exist in build settings.", scene.name);
-                _isLoading = false;
+                _isLoading = false; _loadError = true;
                 LoadedScene = null; _isLoaded = false;
                 yield break;
             }

@@ -304,7 +304,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen
                     if (updateCallback != null)
                         updateCallback.OnWindowManagerUpdate(eventType, windowDetail);
 
-                    if (eventType == WindowEventType.Opened && !_changingState)
+                    if (eventType == WindowEventType.Open && !_changingState)
                         screenController.SetFocus(false);
 
                     if (eventType == WindowEventType.AllClosed && !_changingState)

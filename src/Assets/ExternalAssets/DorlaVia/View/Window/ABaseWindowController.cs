@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Helpers;
+using Assets.ExternalAssets.DorlaVia.EditorUtils.EditorAtributes;
 
 namespace Assets.ExternalAssets.DorlaVia.View.Window
 {
@@ -167,8 +168,8 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
 
             if (BlurredBackground != null)
             {
-                BlurredBackground.sprite = ScreenshotHelper.BlurredToSpriteWidth(256, blurOptimization: 2,
-                    downScale: 2, method: CaptureMethod.RenderToTex);
+                BlurredBackground.sprite = ScreenshotHelper.BlurredToSpriteWidth(256, 2,
+                    2, CaptureMethod.RenderToTex);
             }
         }
 
@@ -224,7 +225,6 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
 
                 return true;
             }
-            openingFinishedCallback();
             WindowOpenedHandler();
 
             return false;
@@ -245,7 +245,10 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
             OnWindowOpened();
 
             //invoke internal callback
-            _openFinishedInternalCallback();
+            Action openFinishedInternalCallback = _openFinishedInternalCallback;
+            _openFinishedInternalCallback = null;
+            if (openFinishedInternalCallback != null)
+                openFinishedInternalCallback();
 
             //dispatch open signal
             _onOpenAnimationFinishedSignal.Dispatch();
@@ -399,7 +402,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
 
         protected virtual void Awake()
         {
-            _canvasGroup = gameObject.GetOrAddComponent<CanvasGroup>();
+            _canvasGroup = this.GetOrAddComponent<CanvasGroup>();
 
             if (AnimationController)
             {

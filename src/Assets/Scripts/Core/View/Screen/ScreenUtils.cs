@@ -1,8 +1,8 @@
 namespace Assets.Scripts.Core.View.Screen {
-	public class ScreenUtils {
+	public static class ScreenUtils {
 		public static string Undefined = "UNDEF";
 
-		public static string ToStringID(ScreenID screenEnumID) {
+		public static string ToStringID(this ScreenID screenEnumID) {
 			if (screenEnumID == ScreenID.Undefined) {
 				return Undefined;
 			}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Mobile
+{
+    public class DailyRewardsManager : MonoBehaviour
+    {
+    }
+}

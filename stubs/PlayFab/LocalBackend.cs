@@ -1,0 +1,91 @@
+// Stand-in for the PlayFab service: a local store of accounts in a file under Application.persistentDataPath.
+// Calls are answered on a later frame of the engine loop, as the SDK answers when the web request returns.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace PlayFab
+{
+    internal static class LocalBackend
+    {
+        internal class Account
+        {
+            public string PlayFabId;
+            public string CustomId;
+            public DateTime Created;
+            public DateTime? LastLogin;
+        }
+
+        private class Store
+        {
+            public List<Account> Accounts = new List<Account>();
+        }
+
+        internal static string StorePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json"); }
+        }
+
+        // Reads the store, lets change work on it, writes it back and answers through the callbacks on the next frame.
+        internal static void Call<TResult>(Func<List<Account>, TResult> change, Action<TResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            TResult result = default(TResult);
+            PlayFabError error = null;
+            try
+            {
+                var store = Load();
+                result = change(store.Accounts);
+                Save(store);
+            }
+            catch (PlayFabException e)
+            {
+                error = e.Error;
+            }
+
+            Action step = null;
+            step = () =>
+            {
+                Host.OnFrame -= step;
+                if (error != null)
+                {
+                    if (errorCallback != null) errorCallback(error);
+                }
+                else if (resultCallback != null)
+                {
+                    resultCallback(result);
+                }
+            };
+            Host.OnFrame += step;
+        }
+
+        internal static PlayFabException Fail(PlayFabErrorCode code, string message)
+        {
+            return new PlayFabException(new PlayFabError { HttpCode = 400, HttpStatus = "BadRequest", Error = code, ErrorMessage = message });
+        }
+
+        private static Store Load()
+        {
+            var path = StorePath;
+            return File.Exists(path) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(path)) ?? new Store() : new Store();
+        }
+
+        private static void Save(Store store)
+        {
+            var path = StorePath;
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, JsonConvert.SerializeObject(store, Formatting.Indented));
+        }
+    }
+
+    internal class PlayFabException : Exception
+    {
+        internal readonly PlayFabError Error;
+
+        internal PlayFabException(PlayFabError error) : base(error.ErrorMessage)
+        {
+            Error = error;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for the PlayFab SDK (PlayFabError): what an API call's error callback receives.
+namespace PlayFab
+{
+    public enum PlayFabErrorCode
+    {
+        Unknown = 1,
+        Success = 0,
+        InvalidParams = 1000,
+        AccountNotFound = 1001,
+        InvalidTitleId = 1004
+    }
+
+    public class PlayFabError
+    {
+        public int HttpCode;
+        public string HttpStatus;
+        public PlayFabErrorCode Error;
+        public string ErrorMessage;
+
+        public string GenerateErrorReport()
+        {
+            return "PlayFab error " + (int)Error + " (" + Error + "): " + ErrorMessage;
+        }
+    }
+}
