@@ -185,6 +185,15 @@ namespace UnityEngine.SceneManagement
                 {
                     if (build != null) build();
                 }
+                catch (Exception e)
+                {
+                    // A scene whose content fails to build fails to load: the error is logged and no scene is left.
+                    Debug.LogException(e);
+                    foreach (var root in data.roots.ToList()) Host.DestroyNow(root);
+                    s_Scenes.Remove(data);
+                    if (s_Active == data) s_Active = s_Scenes.FirstOrDefault();
+                    return new Scene();
+                }
                 finally
                 {
                     s_Loading = null;

@@ -1,0 +1,121 @@
+// The host's part of the start (what Unity does): it points the engine at a data folder, builds the boot scene's
+// root objects as the scene holds them, registers what the scenes loaded by the boot loader hold, and runs frames
+// until the first screen is active. It builds no screen or window content.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.ExternalAssets.DorlaVia.View.Screen;
+using Assets.ExternalAssets.DorlaVia.View.Window;
+using Assets.Scripts.Core;
+using Assets.Scripts.Core.Loader;
+using Assets.Scripts.Mobile;
+using Assets.Scripts.Playfab;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace ExampleHost
+{
+    internal static class Program
+    {
+        private const string BootScene = "Boot";
+        private const string LoaderScene = "Loader";
+        private const string ServicesScene = "Services";
+        private const string ManagersScene = "Managers";
+        private const string FirstScreen = "Menu";
+        private const int MaxFrames = 3000;
+
+        private static int Main(string[] args)
+        {
+            Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "example-data");
+            Console.WriteLine("host: data folder " + Application.persistentDataPath);
+
+            Host.RegisterScene(LoaderScene, BuildLoaderScene);
+            Host.RegisterScene(ServicesScene, BuildServicesScene);
+            Host.RegisterScene(ManagersScene, BuildManagersScene);
+            SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("host: scene loaded: " + scene.name);
+            Host.LoadScene(BootScene, BuildBootScene);
+
+            bool clicked = false;
+            int frame = 0;
+            for (; frame < MaxFrames && !FirstScreenActive(); frame++)
+            {
+                Host.Frame();
+                DelayedLoaderDisplay display = UnityEngine.Object.FindObjectOfType<DelayedLoaderDisplay>();
+                if (!clicked && display != null && display.ContinueButtonGO.activeInHierarchy)
+                {
+                    Console.WriteLine("host: the loader shows its continue button; the player taps it (onClick)");
+                    display.ContinueButton.onClick.Invoke();
+                    clicked = true;
+                }
+            }
+
+            string screen = Game.ScreenMgr != null ? Game.ScreenMgr.CurrentScreenID : null;
+            Console.WriteLine("host: {0} frames, {1:F2} s of game time", frame, Time.time);
+            Console.WriteLine("host: active screen: " + (screen ?? "(none)"));
+            return screen == FirstScreen ? 0 : 1;
+        }
+
+        private static bool FirstScreenActive()
+        {
+            return Game.ScreenMgr != null && Game.ScreenMgr.CurrentScreenID == FirstScreen;
+        }
+
+        // The boot scene: the boot loader with its scene list, as the inspector sets it.
+        private static void BuildBootScene()
+        {
+            DelayedGameLoader loader = new GameObject("GameLoader").AddComponent<DelayedGameLoader>();
+            loader.FirstScreen = FirstScreen;
+            loader.LoaderScreenName = LoaderScene;
+            loader.SceneLoadList = new List<SceneSetup> { new SceneSetup { SceneName = ServicesScene, SetActiveOnLoad = false } };
+            loader.LastSceneSetup = new SceneSetup { SceneName = ManagersScene, LoadPercentageWeight = 2f };
+        }
+
+        // The loader screen: the progress display with its percentage and continue button.
+        private static void BuildLoaderScene()
+        {
+            GameObject root = new GameObject("LoaderDisplay");
+            DelayedLoaderDisplay display = root.AddComponent<DelayedLoaderDisplay>();
+            display.ProgressBar = root.AddComponent<Image>();
+            display.LoadPercentageGO = new GameObject("LoadPercentage");
+            display.LoadPercentageGO.transform.SetParent(root.transform);
+            display.PercentageText = display.LoadPercentageGO.AddComponent<Text>();
+            display.ContinueButtonGO = new GameObject("ContinueButton");
+            display.ContinueButtonGO.transform.SetParent(root.transform);
+            display.ContinueButton = display.ContinueButtonGO.AddComponent<Button>();
+        }
+
+        // The services: the backend link, which logs in when it wakes.
+        private static void BuildServicesScene()
+        {
+            new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+        }
+
+        // Game's managers: the screen and window managers and the daily rewards manager.
+        private static void BuildManagersScene()
+        {
+            WindowManager windowManager = new GameObject("WindowManager").AddComponent<WindowManager>();
+            ScreenManager screenManager = new GameObject("ScreenManager").AddComponent<ScreenManager>();
+            screenManager.WindowManager = windowManager;
+            DailyRewardsManager dailyRewardsManager = new GameObject("DailyRewardsManager").AddComponent<DailyRewardsManager>();
+
+            // RegisterScreenAndWindowManagers does this in the scene once it is in the build (it waits for
+            // WindowExtensions); until then the host hands the managers to Game when the scene has loaded.
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> register = null;
+            register = (scene, mode) =>
+            {
+                if (scene.name != ManagersScene)
+                {
+                    return;
+                }
+                SceneManager.sceneLoaded -= register;
+                screenManager.transform.SetParent(Game.Instance.transform);
+                dailyRewardsManager.transform.SetParent(Game.Instance.transform);
+                Game.Instance.RegisterScreenManager(screenManager);
+                Game.Instance.RegisterWindowManager(windowManager);
+                Game.Instance.RegisterDailyRewardsManager(dailyRewardsManager);
+            };
+            SceneManager.sceneLoaded += register;
+        }
+    }
+}
