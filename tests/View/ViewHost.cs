@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Assets.ExternalAssets.DorlaVia.View.Screen;
+using Assets.ExternalAssets.DorlaVia.View.Screen.ScreenTransition;
+using Assets.ExternalAssets.DorlaVia.View.Window;
+using Assets.Scripts.Core;
+using Assets.Scripts.Mobile;
+using Assets.Scripts.Playfab;
+using UnityEngine;
+
+namespace GameTests.View
+{
+    // What the host does for these tests: a clean engine and the objects of the managers' scene.
+    internal static class ViewHost
+    {
+        internal static void FreshEngine()
+        {
+            Host.Reset();
+            Resources.Clear();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            // Unity starts each run with fresh statics; Host.Reset destroyed the singletons of the previous test,
+            // and Singleton<T>.OnDestroy marks T as quitting for the rest of the process.
+            foreach (Type t in new[] { typeof(Singleton<Game>), typeof(Singleton<WindowManager>), typeof(Singleton<TransitionManager>), typeof(Singleton<PlayfabManager>) })
+                t.GetField("_applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        }
+
+        // The managers' scene as RegisterScreenAndWindowManagers hands it to Game: built by the caller inside a scene.
+        internal static ScreenManager BuildManagers(params WindowPrefabLink[] windows)
+        {
+            WindowManager windowManager = new GameObject("WindowManager").AddComponent<WindowManager>();
+            windowManager.WindowPrefabs.AddRange(windows);
+            ScreenManager screenManager = new GameObject("ScreenManager").AddComponent<ScreenManager>();
+            screenManager.WindowManager = windowManager;
+            DailyRewardsManager dailyRewards = new GameObject("DailyRewardsManager").AddComponent<DailyRewardsManager>();
+            Registration registration = new GameObject("Register").AddComponent<Registration>();
+            registration.ScreenManager = screenManager;
+            registration.DailyRewardsManager = dailyRewards;
+            return screenManager;
+        }
+
+        // Does in Awake what RegisterScreenAndWindowManagers does (it is not in the build yet: it needs WindowExtensions).
+        internal class Registration : MonoBehaviour
+        {
+            public ScreenManager ScreenManager;
+            public DailyRewardsManager DailyRewardsManager;
+
+            private void Awake()
+            {
+                ScreenManager.transform.SetParent(Game.Instance.transform);
+                DailyRewardsManager.transform.SetParent(Game.Instance.transform);
+                Game.Instance.RegisterScreenManager(ScreenManager);
+                Game.Instance.RegisterWindowManager(ScreenManager.WindowManager);
+                Game.Instance.RegisterDailyRewardsManager(DailyRewardsManager);
+            }
+        }
+
+        internal static void FramesUntil(Func<bool> done, int max = 600)
+        {
+            for (int i = 0; i < max && !done(); i++)
+                Host.Frame();
+        }
+    }
+}
