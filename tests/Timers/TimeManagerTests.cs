@@ -48,7 +48,6 @@ namespace GameTests.Timers
 
             // A new start of the game reads the saved timers back.
             Host.Reset();
-            TimerScene.ForgetSingleton();
             TimerController reloaded = null;
             Host.LoadScene("Start", () =>
             {

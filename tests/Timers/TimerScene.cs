@@ -15,15 +15,6 @@ namespace GameTests.Timers
         {
             Host.Reset();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "timers-" + Guid.NewGuid().ToString("N"));
-            ForgetSingleton();
-        }
-
-        // Host.Reset destroys the previous TimerManager, whose OnDestroy marks the singleton as quitting.
-        public static void ForgetSingleton()
-        {
-            var type = typeof(Singleton<TimerManager>);
-            type.GetField("_applicationIsQuitting", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-            type.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         }
 
         public static TimeManager BuildTimerManager<T>() where T : TimerManager
