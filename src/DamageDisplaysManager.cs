@@ -13,7 +13,7 @@ public class DamageDisplaysManager : MonoBehaviour
     {
         foreach (var display in _allDamageDisplays)
         {
-            display.SignalOnActiveChanged.RemoveListener(OnDisplayActiveChanged);
+            display.SignalOnActiveChanged.AddListener(OnDisplayActiveChanged);
         }
     }
     
@@ -21,7 +21,7 @@ public class DamageDisplaysManager : MonoBehaviour
     {
         foreach (var display in _allDamageDisplays)
         {
-            display.SignalOnActiveChanged.AddListener(OnDisplayActiveChanged);
+            display.SignalOnActiveChanged.RemoveListener(OnDisplayActiveChanged);
         }
     }
     

@@ -145,7 +145,7 @@ namespace Assets.External_Assets.TSFX.core
 			}
 			else if (m_RawImage != null)
 			{
-				m_Image.sprite = sprite;
+				m_RawImage.texture = sprite.texture;
 			}
 		}
 
