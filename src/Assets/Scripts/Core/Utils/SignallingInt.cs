@@ -1,4 +1,5 @@
 using strange.extensions.signal.impl;
+using UnityEngine;
 
 namespace Assets.Scripts.Core.Utils {
 	/// <summary>
