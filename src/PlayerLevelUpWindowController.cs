@@ -7,7 +7,6 @@ using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Playfab;
 using UnityEngine;
 using UnityEngine.UI;
-using DorlaVia.Audio;
 using Assets.Scripts.Data;
 using Assets.Scripts.Utils.Analytics;
 using Assets.Scripts.Objects.LeveledCards;

@@ -10,14 +10,12 @@ using Assets.Scripts.Utils.Analytics;
 using Assets.Scripts.Windows.Extensions;
 using Assets.Scripts.Windows.Tutorial;
 using DorlaVia.Adverts;
-using DorlaVia.Audio;
 using DorlaVia.Utils;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
-using SoundManager = DorlaVia.Audio.SoundManager;
 
 namespace Assets.Scripts.Windows
 {

@@ -1,7 +1,5 @@
 using System;
 using Assets.ExternalAssets.DorlaVia.EditorUtils.EditorAtributes;
-using strange.extensions.context.api;
-using strange.extensions.mediation.impl;
 using UnityEngine;
 using Assets.Scripts.Core;
 using UnityEngine.Events;

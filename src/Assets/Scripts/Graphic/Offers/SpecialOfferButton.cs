@@ -100,7 +100,7 @@ namespace Assets.Scripts.Graphic.Offers
 
         void UpdateTime(double remainingTime)
         {
-            string timeText = remainingTime.TimeToStringHighest2();
+            string timeText = DateTimeHelper.TimeToStringHighest2(remainingTime);
             TimeText.text = timeText;
         }
     }

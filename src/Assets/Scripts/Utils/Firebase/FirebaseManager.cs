@@ -9,9 +9,9 @@ using Firebase.Analytics;
 using static Assets.Scripts.Core.Dough.CurrencyID;
 using Assets.Scripts.Core.Dough;
 
-namespace Assets.Scripts.Utils.Firebase
+namespace Assets.Scripts.Utils.Analytics
 {
-	public static class FirebaseManager
+	public static partial class FirebaseManager
 	{
 		//Common text items
 		public static string EventVideoAdWatchName = "video_ad_watched";

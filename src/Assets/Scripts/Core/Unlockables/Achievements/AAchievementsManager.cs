@@ -11,7 +11,6 @@
  */
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Core.Managers.Factories.Signals;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Core.Unlockables.Requirements;
 using strange.extensions.signal.impl;

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Utils.Analytics
+{
+    public enum PuppetScreenClass
+    {
+        Gameplay,
+        Menu
+    }
+}
