@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using Assets.Scripts.Graphic;
+using Assets.Scripts.Localization;
+using Assets.Scripts.Utils.I2Utils;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace GameTests.Services
+{
+    public class LocalizationTests
+    {
+        private const string Languages =
+            "Key,Type,Desc,English,German\n" +
+            "Difficulty/Easy,Text,,Easy,Leicht\n" +
+            "Difficulty/Hard,Text,,Hard,Schwer\n" +
+            "Bonus/Goal,Text,,\"Goal, goal!\",\n";
+
+        public LocalizationTests()
+        {
+            Host.Reset();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "loc-tests-" + Guid.NewGuid().ToString("N"));
+            Resources.Register(LocalizationManager.SourcePath, new TextAsset(Languages));
+        }
+
+        private static Text Label(out Localize localize)
+        {
+            var go = new GameObject("Label");
+            var text = go.AddComponent<Text>();
+            localize = go.AddComponent<Localize>();
+            return text;
+        }
+
+        private static Button LanguageButton(string language)
+        {
+            var go = new GameObject(language);
+            var button = go.AddComponent<Button>();
+            var setLanguage = go.AddComponent<SetLanguage>();
+            setLanguage._Language = language;
+            button.onClick.AddListener(setLanguage.OnClick);
+            return button;
+        }
+
+        [Fact]
+        public void DifficultyShowsInTheLanguageTheLanguageButtonPicks()
+        {
+            Localize localize;
+            Text text = Label(out localize);
+            var localization = new GameObject("Difficulty").AddComponent<DifficultyLocalization>();
+            localization.Localize = localize;
+            localization.Easy = new I2TermSelector { Term = "Difficulty/Easy" };
+            localization.Hard = new I2TermSelector { Term = "Difficulty/Hard" };
+            var display = localization.gameObject.AddComponent<DifficultyDisplay>();
+            display.DifficultyLocalization = localization;
+            Host.Frame();
+
+            display.SetDificulty(1);
+            Assert.Equal("Easy", text.text);
+
+            LanguageButton("German").onClick.Invoke();
+            Assert.Equal("German", LocalizationManager.CurrentLanguage);
+            Assert.Equal("Leicht", text.text);
+
+            display.SetDificulty(3);
+            Assert.Equal("Schwer", text.text);
+
+            // The choice outlives a restart: a fresh language source still starts in German.
+            Resources.Register(LocalizationManager.SourcePath, new TextAsset(Languages));
+            Assert.Equal("German", LocalizationManager.CurrentLanguage);
+        }
+
+        [Fact]
+        public void MissingTextsFallBackToTheFirstLanguageOrTheTerm()
+        {
+            Localize localize;
+            Text text = Label(out localize);
+            var bonus = localize.gameObject.AddComponent<MatchBonusLocalization>();
+            bonus.Localize = localize;
+            bonus.Goal = new I2TermSelector { Term = "Bonus/Goal" };
+            bonus.Save = new I2TermSelector { Term = "Bonus/Save" };
+            Host.Frame();
+            LanguageButton("German").onClick.Invoke();
+
+            bonus.LocalizeTo(MatchBonusLocalization.BonusTerm.Goal);
+            Assert.Equal("Goal, goal!", text.text);
+
+            bonus.LocalizeTo(MatchBonusLocalization.BonusTerm.Save);
+            Assert.Equal("Bonus/Save", text.text);
+
+            // A language the source does not hold changes nothing.
+            LanguageButton("Klingon").onClick.Invoke();
+            Assert.Equal("German", LocalizationManager.CurrentLanguage);
+        }
+    }
+}

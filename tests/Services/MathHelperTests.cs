@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Core.Graphic;
+using Assets.Scripts.Objects.Chests;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests.Services
+{
+    public class MathHelperTests
+    {
+        public MathHelperTests()
+        {
+            Host.Reset();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "math-tests-" + Guid.NewGuid().ToString("N"));
+        }
+
+        [Fact]
+        public void RandomChestNeverPicksAChestOfZeroWeight()
+        {
+            var chests = new[]
+            {
+                new ChestProbability { Weight = 0f },
+                new ChestProbability { Weight = 1f },
+                new ChestProbability { Weight = 0f },
+                new ChestProbability { Weight = 3f }
+            };
+            var definition = new RandomChestDefinition { Chests = chests };
+
+            var picks = Enumerable.Range(0, 2000).Select(i => Array.IndexOf(chests, definition.PickChest())).ToList();
+
+            Assert.DoesNotContain(0, picks);
+            Assert.DoesNotContain(2, picks);
+            int heavy = picks.Count(p => p == 3);
+            Assert.InRange(heavy, 1350, 1650);
+            Assert.Equal(2000 - heavy, picks.Count(p => p == 1));
+        }
+
+        [Fact]
+        public void NoSpriteIsPickedWhenEveryWeightIsZero()
+        {
+            var sprites = new[] { new WeightedProbabilitySprite { Weight = 0f }, new WeightedProbabilitySprite { Weight = 0f } };
+
+            Assert.Null(WeightedProbabilitySprite.PickSprite(sprites));
+        }
+    }
+}
