@@ -228,7 +228,7 @@ public class MatchPlayerSlotController : MonoBehaviour
     public void InitializeFromMatchPlayer(MatchPlayer player)
     {
         _associatedPlayer = player;
-        if (player == null || player.CardID == CardID.NONE)
+        if (player == null || player.CardID == CardID.Undefined)
         {
             SetOccupied(false);
             return;

@@ -10,7 +10,7 @@ using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Objects.Player;
 using Assets.Scripts.Screens.AlbumScreen;
-using Assets.Scripts.Windows.UpgradeCardController;
+using static Assets.Scripts.Windows.UpgradeCardController;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

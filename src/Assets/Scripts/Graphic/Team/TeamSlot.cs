@@ -15,7 +15,7 @@ namespace Assets.Scripts.Graphic.Team
 
         protected void SetCard(CardID positionID)
         {
-            if (positionID == CardID.None)
+            if (positionID == CardID.Undefined)
             {
                 AttachedCard.gameObject.SetActive(false);
                 Occupied = false;
@@ -31,7 +31,7 @@ namespace Assets.Scripts.Graphic.Team
             AttachedCard.LinkCard(positionID);
             AttachedCard.DeSelectCard();
 
-            AttachedCard.OverrideQualityInfo(Position);
+            AttachedCard.OverrideQualityInfo((PlayerClassTag)((int)Position % 4));
 
             Occupied = true;
         }

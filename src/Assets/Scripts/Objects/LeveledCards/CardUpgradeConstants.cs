@@ -664,7 +664,7 @@ namespace Assets.Scripts.Objects.LeveledCards
 
         public static int UpgradeCost(CardID cardID)
         {
-            if (cardID == CardID.CardNull) return 1000000;
+            if (cardID == CardID.Undefined) return 1000000;
 
             var cardData = CardData.GetCachedCardData(cardID);
 
@@ -696,7 +696,7 @@ namespace Assets.Scripts.Objects.LeveledCards
 
         public static int UpgradeTime(CardID cardID)
         {
-            if (cardID == CardID.CardNull) return 1000000;
+            if (cardID == CardID.Undefined) return 1000000;
 
             var cardData = CardData.GetCachedCardData(cardID);
 

@@ -107,7 +107,7 @@ namespace Assets.Scripts.Screens.AlbumScreen
             {
                 ((AlbumTeamSlot) AltDefenderSlot).RemoveCardFromSlot();
             }
-            else
+            else if (cardToRemove == ((AltGoalKeeperSlot).AttachedCard).LinkedCardID)
             {
                 ((AlbumTeamSlot) AltGoalKeeperSlot).RemoveCardFromSlot();
             }
@@ -191,21 +191,43 @@ namespace Assets.Scripts.Screens.AlbumScreen
 		/// </summary>
 		public void EnableForChange(CardUpgradeConstants.LevelStats playerLevelStats, PlayerClassTag playerClass)
         {
-            int difference = AdditionInitialValue;
-            ((AlbumTeamSlot) AttackerSlot).EnableForChange(difference);
-            ((AlbumTeamSlot) DefenderSlot).EnableForChange(difference);
-            ((AlbumTeamSlot) MidfielderSlot).EnableForChange(difference);
-            ((AlbumTeamSlot) GoalKeeperSlot).EnableForChange(difference);
+            ((AlbumTeamSlot) AttackerSlot).EnableForChange(GetQualityDifference(AttackerSlot, playerLevelStats));
+            ((AlbumTeamSlot) DefenderSlot).EnableForChange(GetQualityDifference(DefenderSlot, playerLevelStats));
+            ((AlbumTeamSlot) MidfielderSlot).EnableForChange(GetQualityDifference(MidfielderSlot, playerLevelStats));
+            ((AlbumTeamSlot) GoalKeeperSlot).EnableForChange(GetQualityDifference(GoalKeeperSlot, playerLevelStats));
 
-            ((AlbumTeamSlot) AltAttackerSlot).EnableForChange(difference);
-            ((AlbumTeamSlot) AltDefenderSlot).EnableForChange(difference);
-            ((AlbumTeamSlot) AltMidfielderSlot).EnableForChange(difference);
-            ((AlbumTeamSlot) AltGoalKeeperSlot).EnableForChange(difference);
+            ((AlbumTeamSlot) AltAttackerSlot).EnableForChange(GetQualityDifference(AltAttackerSlot, playerLevelStats));
+            ((AlbumTeamSlot) AltDefenderSlot).EnableForChange(GetQualityDifference(AltDefenderSlot, playerLevelStats));
+            ((AlbumTeamSlot) AltMidfielderSlot).EnableForChange(GetQualityDifference(AltMidfielderSlot, playerLevelStats));
+            ((AlbumTeamSlot) AltGoalKeeperSlot).EnableForChange(GetQualityDifference(AltGoalKeeperSlot, playerLevelStats));
             // Hides the team-level additions in TeamStats, which are separate from the per-slot
             // QualityAddition shown above.
             HideAdditions();
         }
         
+        // What the card being placed would show in the slot's position, less what the slot's card shows there.
+        private static int GetQualityDifference(TeamSlot slot, CardUpgradeConstants.LevelStats playerLevelStats)
+        {
+            var position = (PlayerClassTag)((int)slot.Position % 4);
+            var current = slot.Occupied ? CardUpgradeConstants.GetLevelStats(slot.AttachedCard.LinkedCardID) : null;
+            return GetPositionValue(playerLevelStats, position) - (current == null ? 0 : GetPositionValue(current, position));
+        }
+
+        private static int GetPositionValue(CardUpgradeConstants.LevelStats stats, PlayerClassTag position)
+        {
+            switch (position)
+            {
+                case PlayerClassTag.Attack:
+                    return stats.Attack;
+                case PlayerClassTag.Tank:
+                    return stats.Defense;
+                case PlayerClassTag.Assassin:
+                    return stats.Speed;
+                default:
+                    return stats.Goal;
+            }
+        }
+
         /// <summary>
         /// Undoes EnableForChange on all eight slots, locked ones included, removing the swap click
         /// handlers and hiding selectors and hints.

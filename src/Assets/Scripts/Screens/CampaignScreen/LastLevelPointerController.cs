@@ -63,7 +63,7 @@ namespace Assets.Scripts.Screens.CampaignScreen
         private void SetSelectedPlayer()
         {
             CardID currentPlayerID = GlobalData.CampaignGlobalData.CurrentLeveledCardID;
-            if (PlayerAvatarController != null && currentPlayerID != CardID.ID_000)
+            if (PlayerAvatarController != null && currentPlayerID != CardID.Undefined)
             {
                 PlayerAvatarController.SetPlayer(Singleton<LeveledCardPresets>.Instance.GetCardDefinition(currentPlayerID).AvatarDefinition);
             }

@@ -66,7 +66,7 @@ namespace Assets.Scripts.Windows.BeforeLevel
         }
 
         private void InitializeEnemySlot () {
-            if (EnemyID != CardID.Null) {
+            if (EnemyID != CardID.Undefined) {
                 AttachedCard.SetAsOpponentCard (EnemyLevel);
                 SetCard (EnemyID);
                 AttachedCard.DeselectCardForGame ();

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Objects.SpecialAbility
+{
+    public enum SpecialAbilityLevelingType
+    {
+        Value,
+        Limit
+    }
+}

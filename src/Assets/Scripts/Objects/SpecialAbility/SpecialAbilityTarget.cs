@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Objects.SpecialAbility
+{
+    public enum SpecialAbilityTarget
+    {
+        Self,
+        OwnTeam,
+        ActiveOpponent,
+        OpponentTeam,
+        ActiveTeammate
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Screens.AlbumScreen
+{
+    public class AlbumCardsStack : MonoBehaviour
+    {
+    }
+}
