@@ -6,14 +6,13 @@ using Assets.Scripts.Data.Cards;
 using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
-using Assets.Scripts.Windows.Extensions;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Windows
 {
     // The upgrade window: shows the card it is opened with (a CardID or an UpgradeCardInfoWrapper),
     // the coins and copies the next level costs, and upgrades the card when paid.
-    public class UpgradeCardController : PuppetBaseWindowController
+    public class UpgradeCardController : DefaultWindowController
     {
         public class UpgradeCardInfoWrapper
         {

@@ -15,7 +15,6 @@ namespace Assets.Scripts.Objects.LeveledCards
 
         private readonly CardID _cardID;
         private readonly CardData _data;
-        private CardDefinition _definition;
 
         private Card(CardID cardID)
         {
@@ -39,13 +38,12 @@ namespace Assets.Scripts.Objects.LeveledCards
             return card;
         }
 
-        // Called when the card definitions are replaced: cached cards look their definition up
-        // again, and with notify their listeners hear that everything may have changed.
+        // Called when the card definitions are replaced; with notify the cards' listeners hear that
+        // everything may have changed. A card looks its definition up on each read.
         public static void ClearCatchedCard(bool notify)
         {
             foreach (var card in _cachedCards.Values)
             {
-                card._definition = null;
                 if (notify && card.OnPlayerChange != null)
                 {
                     card.OnPlayerChange(card, CardChangeType.All);
@@ -65,14 +63,7 @@ namespace Assets.Scripts.Objects.LeveledCards
 
         public CardDefinition Definition
         {
-            get
-            {
-                if (_definition == null && LeveledCardPresets.Instance != null)
-                {
-                    _definition = LeveledCardPresets.Instance.GetCardDefinition(_cardID);
-                }
-                return _definition;
-            }
+            get { return LeveledCardPresets.Instance.GetCardDefinition(_cardID); }
         }
 
         // Cards of the first arena are open from the start; the others once the player owns them

@@ -346,7 +346,7 @@ namespace Assets.Scripts.Screens.AlbumScreen
             }
             else
             {
-                Debug.LogError("CANNOT FIND REPLACEMENT FOR SELECTED CARD!");
+                UnityEngine.Debug.LogError("CANNOT FIND REPLACEMENT FOR SELECTED CARD!");
             }
         }
     }

@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using Assets.Scripts.Core.Saving;
+using Assets.Scripts.Data;
+using Assets.Scripts.Graphic.Team;
+using Assets.Scripts.Objects.LeveledCards;
+using Assets.Scripts.Objects.LeveledCards.Presets;
+using Assets.Scripts.Playfab;
+using Assets.Scripts.Screens.AlbumScreen;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace GameTests.Cards
+{
+    public class TeamTests
+    {
+        private AlbumTeamController _team;
+
+        public TeamTests()
+        {
+            CardScene.FreshEngine();
+        }
+
+        private AlbumTeamSlot Slot(GameObject parent, string name, PlayerClassTag position, int index)
+        {
+            var slot = CardScene.Child<AlbumTeamSlot>(parent, name);
+            slot.Position = position;
+            slot.SlotIndex = index;
+            slot.AttachedCard = CardScene.BuildCard(slot.transform, name + "Card");
+            var addition = new GameObject("Addition");
+            addition.transform.SetParent(slot.transform);
+            addition.AddComponent<Text>();
+            slot.QualityAddition = addition.AddComponent<QualityAdditionController>();
+            return slot;
+        }
+
+        // The album's team of eight, with every card of the squad owned.
+        private void StartOnAlbum()
+        {
+            Host.LoadScene("Game", () =>
+            {
+                CardScene.BuildPresets(CardScene.Squad);
+                new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+                var go = new GameObject("Team");
+                _team = go.AddComponent<AlbumTeamController>();
+                _team.AttackerSlot = Slot(go, "Attacker", PlayerClassTag.Attack, 0);
+                _team.MidfielderSlot = Slot(go, "Midfielder", PlayerClassTag.Assassin, 1);
+                _team.DefenderSlot = Slot(go, "Defender", PlayerClassTag.Tank, 2);
+                _team.GoalKeeperSlot = Slot(go, "GoalKeeper", PlayerClassTag.Support, 3);
+                _team.AltAttackerSlot = Slot(go, "AltAttacker", PlayerClassTag.AltAttack, 4);
+                _team.AltMidfielderSlot = Slot(go, "AltMidfielder", PlayerClassTag.AltAssassin, 5);
+                _team.AltDefenderSlot = Slot(go, "AltDefender", PlayerClassTag.AltTank, 6);
+                _team.AltGoalKeeperSlot = Slot(go, "AltGoalKeeper", PlayerClassTag.AltSupport, 7);
+                go.SetActive(false);
+            });
+            for (int i = 0; i < 600 && PlayfabManager.Instance.IsLoading; i++)
+                Host.Frame();
+            var squad = new List<CardAmount>();
+            foreach (var definition in CardScene.Squad)
+                squad.Add(new CardAmount(definition.CardID, 1));
+            CardUtils.UnlockAndAddCards(squad, true);
+            CardUtils.SelectCard(CardID.Punk);
+            _team.gameObject.SetActive(true);
+            Host.Frame();
+        }
+
+        [Fact]
+        public void TeamOfEightFillsAndASwappedCardIsSaved()
+        {
+            StartOnAlbum();
+
+            var team = GlobalData.CampaignGlobalData;
+            Assert.Equal(new[] { CardID.Punk, CardID.Mason, CardID.Welder, CardID.Skeleton, CardID.Unicorn, CardID.Gasmask, CardID.Medic, CardID.Biker },
+                new[] { team.AttackerEnumID, team.MidfielderEnumID, team.DefenderEnumID, team.GoalKeeperEnumID,
+                        team.AltAttackerEnumID, team.AltMidfielderEnumID, team.AltDefenderEnumID, team.AltGoalKeeperEnumID });
+            Assert.Equal(8, _team.NumOfUnlockedSlots);
+            // An alternate slot shows its card's value for the position it stands in for.
+            Assert.Equal(CardUpgradeConstants.GetLevelStats(CardID.Biker).Goal.ToString(), _team.AltGoalKeeperSlot.AttachedCard.View.QualityText.text);
+
+            var swaps = new List<string>();
+            _team.SignalOnTeamChanged.AddListener((position, id) =>
+            {
+                swaps.Add(position + " " + id);
+                _team.ChangeTeamCard(position, CardID.Robot);
+            });
+            _team.EnableForChange(CardUpgradeConstants.GetLevelStats(CardID.Robot), PlayerClassTag.Attack);
+            var attacker = (AlbumTeamSlot)_team.AttackerSlot;
+            Assert.Equal("+45", attacker.QualityAddition.GetComponent<Text>().text);
+
+            attacker.AttachedCard.View.Button.onClick.Invoke();
+
+            Assert.Equal(new[] { "Attack Punk" }, swaps);
+            Assert.Equal(CardID.Robot, attacker.AttachedCard.LinkedCardID);
+            var saved = new JSDataStorage<CampaignGlobalSO>("cmpdt", "kampan").Data;
+            Assert.Equal(CardID.Robot, saved.AttackerEnumID);
+            Assert.Equal(CardID.Robot, saved.CurrentLeveledCardID);
+            Assert.Equal(CardID.Biker, saved.AltGoalKeeperEnumID);
+        }
+
+        [Fact]
+        public void RemovingACardNotInTheTeamLeavesTheTeamAsItIs()
+        {
+            StartOnAlbum();
+
+            _team.RemoveCard(CardID.Robot);
+
+            Assert.Equal(CardID.Biker, GlobalData.CampaignGlobalData.AltGoalKeeperEnumID);
+            Assert.True(_team.AltGoalKeeperSlot.Occupied);
+
+            _team.RemoveCard(CardID.Biker);
+
+            Assert.Equal(CardID.Undefined, new JSDataStorage<CampaignGlobalSO>("cmpdt", "kampan").Data.AltGoalKeeperEnumID);
+            Assert.False(_team.AltGoalKeeperSlot.Occupied);
+        }
+    }
+}
