@@ -22,8 +22,7 @@ namespace GameTests.Timers
             Host.LoadScene("Start", () =>
             {
                 TimerScene.BuildTimerManager<TimerManager>();
-                // Assumed shape of OfferManager (written by the offers issue): the inspector field
-                // SpecialOfferTimer behind the static SpecialOfferTimerRef.
+                // The OfferManager's inspector field SpecialOfferTimer stands behind the static SpecialOfferTimerRef.
                 var offers = new GameObject("OfferManager");
                 offers.SetActive(false);
                 var manager = offers.AddComponent<OfferManager>();

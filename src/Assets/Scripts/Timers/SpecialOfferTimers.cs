@@ -1,5 +1,4 @@
 using Assets.ExternalAssets.DorlaVia.CampaignSystem;
-using Assets.ExternalAssets.DorlaVia.CampaignSystem.Missions;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data.Offers;
 using strange.extensions.signal.impl;

@@ -4,7 +4,6 @@ using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data;
 using Assets.Scripts.Objects.Buldings;
-using Assets.Scripts.Objects.Buldings.UI;
 using Assets.Scripts.Screens.StadiumScreen;
 using strange.extensions.signal.impl;
 using UnityEngine;

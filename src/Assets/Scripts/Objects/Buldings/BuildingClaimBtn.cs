@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.ExternalAssets.Scripts.Useful;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Screens.StadiumScreen;
 using UnityEngine;

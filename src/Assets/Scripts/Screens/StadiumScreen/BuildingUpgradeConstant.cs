@@ -1,7 +1,6 @@
 using DorlaVia.Utils;
 using UnityEngine;
 
-using Debug = DorlaVia.Debug;
 
 namespace Assets.Scripts.Screens.StadiumScreen
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Data.Products;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data.Offers;
 using static Assets.Scripts.Data.GlobalData;

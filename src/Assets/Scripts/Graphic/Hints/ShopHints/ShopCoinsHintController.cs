@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Data.Products;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Timers;

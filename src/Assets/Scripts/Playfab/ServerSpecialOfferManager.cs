@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.Core;
+
+namespace Assets.Scripts.Playfab
+{
+    // Holds the special offers the server currently grants; an offer leaves the list when its timer runs out.
+    public class ServerSpecialOfferManager : Singleton<ServerSpecialOfferManager>
+    {
+        [Serializable]
+        public class ServerSpecialOffer
+        {
+            public string ID;
+        }
+
+        public List<ServerSpecialOffer> SpecialOffers = new List<ServerSpecialOffer>();
+
+        public void RemoveSpecialOfferFromList(string id)
+        {
+            SpecialOffers.RemoveAll(offer => offer.ID == id);
+        }
+    }
+}
