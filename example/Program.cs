@@ -10,8 +10,11 @@ using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Loader;
 using Assets.Scripts.Core.Timer;
+using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Mobile;
+using Assets.Scripts.Objects.LuckyWheel;
 using Assets.Scripts.Playfab;
+using Assets.Scripts.Timers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -87,15 +90,46 @@ namespace ExampleHost
             display.ContinueButton = display.ContinueButtonGO.AddComponent<Button>();
         }
 
-        // The services: the backend link, which logs in when it wakes, and the timer service that TimerManager reaches
-        // through its hidden inspector field.
+        // The services: the backend link, which logs in when it wakes, and the timer service that the game's TimerManager
+        // reaches through its hidden inspector field, with the timers it holds (stadium daily reward, lucky wheel, two
+        // server special offer slots), the listeners of expired timers and the offer manager with its special offer timer.
         private static void BuildServicesScene()
         {
             new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             GameObject timers = new GameObject("TimerManager");
+            timers.SetActive(false);
             TimeManager service = timers.AddComponent<TimeManager>();
-            TimerManager timerManager = timers.AddComponent<TimerManager>();
-            typeof(TimerManager).GetField("_timerComponent", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(timerManager, service);
+            QUAROVIOTimerManager timerManager = timers.AddComponent<QUAROVIOTimerManager>();
+            SetInspectorField(typeof(TimerManager), timerManager, "_timerComponent", service);
+            timerManager.StadiumDailyRewardTimer = AddTimer<StadiumDailyRewardTimer>(timers, "StadiumDailyReward");
+            timerManager.LuckyWheelTimer = AddTimer<LuckyWheelTimer>(timers, "LuckyWheel");
+            timerManager.ServerSpecialOfferTimers = new GameObject("ServerSpecialOfferTimers").AddComponent<ServerSpecialOfferTimers>();
+            timerManager.ServerSpecialOfferTimers.transform.SetParent(timers.transform);
+            timerManager.ServerSpecialOfferTimers.Timer1 = AddTimer<TimerController>(timerManager.ServerSpecialOfferTimers.gameObject, "ServerSpecialOffer1");
+            timerManager.ServerSpecialOfferTimers.Timer2 = AddTimer<TimerController>(timerManager.ServerSpecialOfferTimers.gameObject, "ServerSpecialOffer2");
+            timers.AddComponent<ConsumedTimersChecker>();
+            timers.AddComponent<SpecialOfferTimers>();
+            timers.SetActive(true);
+
+            GameObject offers = new GameObject("OfferManager");
+            offers.SetActive(false);
+            OfferManager offerManager = offers.AddComponent<OfferManager>();
+            offerManager.SpecialOfferTimer = AddTimer<SpecialOfferTimer>(offers, "SpecialOffer");
+            offers.SetActive(true);
+        }
+
+        private static T AddTimer<T>(GameObject parent, string timerID) where T : TimerController
+        {
+            GameObject go = new GameObject(timerID + "Timer");
+            go.transform.SetParent(parent.transform);
+            T timer = go.AddComponent<T>();
+            SetInspectorField(typeof(TimerController), timer, "_timerID", timerID);
+            return timer;
+        }
+
+        private static void SetInspectorField(Type type, object target, string name, object value)
+        {
+            type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
 
         // Game's managers: the screen and window managers and the daily rewards manager.
