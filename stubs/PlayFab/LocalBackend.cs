@@ -16,11 +16,30 @@ namespace PlayFab
             public string CustomId;
             public DateTime Created;
             public DateTime? LastLogin;
+            public Dictionary<string, string> UserData = new Dictionary<string, string>();
         }
 
         private class Store
         {
             public List<Account> Accounts = new List<Account>();
+        }
+
+        // The account signed in by the last login, for the store it was made in.
+        private static string s_SessionStore;
+        private static string s_SessionPlayFabId;
+
+        internal static void SignIn(Account account)
+        {
+            s_SessionStore = StorePath;
+            s_SessionPlayFabId = account.PlayFabId;
+        }
+
+        internal static Account SignedIn(List<Account> accounts)
+        {
+            var account = s_SessionStore == StorePath ? accounts.Find(a => a.PlayFabId == s_SessionPlayFabId) : null;
+            if (account == null)
+                throw Fail(PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
+            return account;
         }
 
         internal static string StorePath

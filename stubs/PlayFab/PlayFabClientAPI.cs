@@ -36,7 +36,43 @@ namespace PlayFab
                     LastLoginTime = account.LastLogin
                 };
                 account.LastLogin = DateTime.UtcNow;
+                LocalBackend.SignIn(account);
                 return result;
+            }, resultCallback, errorCallback);
+        }
+    
+        public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            LocalBackend.Call(accounts =>
+            {
+                var account = LocalBackend.SignedIn(accounts);
+                if (request.Data != null)
+                {
+                    foreach (var pair in request.Data)
+                    {
+                        if (pair.Value == null)
+                            account.UserData.Remove(pair.Key);
+                        else
+                            account.UserData[pair.Key] = pair.Value;
+                    }
+                }
+                if (request.KeysToRemove != null)
+                {
+                    foreach (var key in request.KeysToRemove)
+                        account.UserData.Remove(key);
+                }
+                return new UpdateUserDataResult();
+            }, resultCallback, errorCallback);
+        }
+
+        // The title's cloud script is not part of this stand-in: every function answers as the service does
+        // for a function the title does not hold.
+        public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            LocalBackend.Call<ExecuteCloudScriptResult>(accounts =>
+            {
+                LocalBackend.SignedIn(accounts);
+                throw LocalBackend.Fail(PlayFabErrorCode.CloudScriptNotFound, "No function named " + request.FunctionName + " was found to execute");
             }, resultCallback, errorCallback);
         }
     }

@@ -7,7 +7,9 @@ namespace PlayFab
         Success = 0,
         InvalidParams = 1000,
         AccountNotFound = 1001,
-        InvalidTitleId = 1004
+        InvalidTitleId = 1004,
+        NotAuthenticated = 1074,
+        CloudScriptNotFound = 1251
     }
 
     public class PlayFabError

@@ -3,8 +3,12 @@
  * from the device, with the account created on the first start); the boot loader waits while
  * IsLoading and shows LoadingProgress. A failed login also ends the loading, so the game starts
  * without the backend.
+ * Cards the player gets are sent to the server's cloud script function AddCard; the game keeps its
+ * own record of them either way.
  */
+using System.Collections.Generic;
 using Assets.Scripts.Core;
+using Assets.Scripts.Objects.LeveledCards;
 using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;
@@ -13,16 +17,35 @@ namespace Assets.Scripts.Playfab
 {
     public class PlayfabManager : Singleton<PlayfabManager>
     {
+        // XP needed to reach each player level from level 2 on.
+        public int[] LevelsXP;
+
         private bool _isLoading;
         private float _loadingProgress;
+        private PlayfabPlayer _player;
 
         public bool IsLoading { get { return _isLoading; } }
         public float LoadingProgress { get { return _loadingProgress; } }
+
+        public PlayfabPlayer Player
+        {
+            get { return _player ?? (_player = new PlayfabPlayer(LevelsXP)); }
+        }
 
         protected override void Initialize()
         {
             base.Initialize();
             Login();
+        }
+
+        public void AddCard(List<CardAmount> cards)
+        {
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "AddCard",
+                FunctionParameter = new { cards = cards.ConvertAll(c => new { id = c.CardID.ToString(), amount = c.Value }) }
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
         private void Login()

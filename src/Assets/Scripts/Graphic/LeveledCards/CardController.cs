@@ -1,11 +1,9 @@
 using System;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.Managers.FtueManager;
 using Assets.Scripts.Data;
 using Assets.Scripts.Data.Cards;
 using static Assets.Scripts.Data.GlobalData;
-using Assets.Scripts.Graphic.UI.StagedAction;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Objects.Player;

@@ -4,8 +4,6 @@ using Assets.Scripts.Data.Cards;
 using static Assets.Scripts.Data.GlobalData;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Playfab;
-using Assets.Scripts.UI.Game.Common;
-using Assets.Scripts.UI.Game.Tutorial;
 using UnityEngine;
 using Object = System.Object;
 

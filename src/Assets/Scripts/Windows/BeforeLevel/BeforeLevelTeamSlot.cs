@@ -2,13 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Data;
-using Assets.Scripts.Graphic.Level.Drag.Components;
 using Assets.Scripts.Graphic.Team;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Audio;
 using Object = UnityEngine.Object;
 
 
