@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Data;
+using Assets.Scripts.Data.Cards;
 using Assets.Scripts.Graphic.Team;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
@@ -58,10 +60,12 @@ namespace GameTests.Cards
             var squad = new List<CardAmount>();
             foreach (var definition in CardScene.Squad)
                 squad.Add(new CardAmount(definition.CardID, 1));
-            CardUtils.UnlockAndAddCards(squad, true);
+            CardUtils.UnlockAndAddCards(squad);
             CardUtils.SelectCard(CardID.Punk);
             _team.gameObject.SetActive(true);
             Host.Frame();
+            // The server has no AddCard function here and refuses the cards; the game keeps its own record.
+            Assert.True(CardData.GetCachedCardData(CardID.Robot).Owned);
         }
 
         [Fact]
@@ -95,6 +99,11 @@ namespace GameTests.Cards
             Assert.Equal(CardID.Robot, saved.AttackerEnumID);
             Assert.Equal(CardID.Robot, saved.CurrentLeveledCardID);
             Assert.Equal(CardID.Biker, saved.AltGoalKeeperEnumID);
+            // The backend keeps the team and the selected card in the player's user data.
+            Host.Frame();
+            var backend = File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json"));
+            Assert.Contains("\"Attacker\": \"Robot\"", backend);
+            Assert.Contains("\"SelectedCard\": \"Robot\"", backend);
         }
 
         [Fact]

@@ -15,7 +15,8 @@ namespace GameTests.Currency
     {
         public ConditionalRewardTests()
         {
-            Host.Reset();
+            GameTests.Cards.CardScene.FreshEngine();
+            Host.LoadScene("Game", () => GameTests.Cards.CardScene.BuildPresets(GameTests.Cards.CardScene.Squad));
         }
 
         private static ConditionalRewardLevel2 Coins(long amount, float probability = 100f)
@@ -64,7 +65,7 @@ namespace GameTests.Currency
         }
 
         [Fact]
-        public void TreeGeneratesMergedCurrenciesFromItsTakenBranches()
+        public void TreeGeneratesMergedCurrenciesAndCardsFromItsTakenBranches()
         {
             for (int run = 0; run < 20; run++)
             {
@@ -75,6 +76,9 @@ namespace GameTests.Currency
                 Assert.Single(currencies);
                 Assert.Equal(CurrencyID.Coins, currencies[0].ID);
                 Assert.InRange(currencies[0].Value, 110, 120);
+                var card = Assert.Single(cards);
+                Assert.Contains(card.CardID, new[] { CardID.Biker, CardID.Robot });
+                Assert.Equal(2, card.Value);
             }
         }
 
