@@ -7,8 +7,6 @@
  * dispatch.
  */
 using Assets.Scripts.Core;
-using Assets.Scripts.Game.Ui.Base;
-using Assets.Scripts.Game.Ui.Utils;
 using strange.extensions.signal.impl;
 using UnityEngine;
 

@@ -20,7 +20,6 @@ using static Assets.Scripts.Core.Game;
 using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Graphic.Buttons;
 using Assets.Scripts.Graphic.Offers;
-using Assets.Scripts.Migration;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Playfab.Data;
 using Assets.Scripts.Timers;

@@ -1,6 +1,6 @@
 using strange.extensions.signal.impl;
 
-namespace Assets.Scripts.Mobile.Adverts
+namespace DorlaVia.Adverts
 {
 	  public interface IBannerAds
 	  {

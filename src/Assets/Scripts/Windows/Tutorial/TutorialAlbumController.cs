@@ -15,8 +15,6 @@ using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Screens.MultiplayerScreen;
 using Assets.Scripts.Utils.Analytics;
 using Assets.Scripts.Windows.Extensions;
-using Assets.Scripts.Windows.Extensions.Extenstions.GeneralWindow;
-using Assets.Scripts.Windows.Upgrade;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using UnityEngine;
 
