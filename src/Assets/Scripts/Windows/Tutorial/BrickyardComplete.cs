@@ -1,8 +1,5 @@
-using Assets.ExternalAssets.DorlaVia.Scripts.ScriptableObjects;
 using Assets.Scripts.Data;
-using Assets.Scripts.ScriptableObjects;
 using Assets.Scripts.Screens.StadiumScreen;
-using Assets.Scripts.Systems.SPlayer;
 using UnityEngine;
 
 namespace Assets.Scripts.Windows.Tutorial
