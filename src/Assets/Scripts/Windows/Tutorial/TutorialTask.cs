@@ -11,6 +11,11 @@ namespace Assets.Scripts.Windows.Tutorial
 
         public int CurrentIndex { get; private set; }
 
+        public void NextPart()
+        {
+            GetNextPart();
+        }
+
         protected virtual void GetNextPart()
         {
             CurrentIndex++;
