@@ -77,6 +77,16 @@ namespace Assets.Scripts.Playfab
             }
         }
 
+        //Campaign match start, reported for the challenges
+        public void OnMatchStarting(Assets.Scripts.SoccerMatchManager.CampaignLevelSettings settings)
+        {
+            if (settings == null)
+            {
+                return;
+            }
+            Debug.LogFormat("PlayfabManager: campaign match {0} {1} starting", settings.SeasonID, settings.MatchID);
+        }
+
         private void FinishLoading()
         {
             _loadingProgress = 1f;

@@ -2,12 +2,11 @@ using System;
 using UnityEngine;
 using Assets.Scripts.Data;
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.Audio;
 using Assets.Scripts.Core.Utils;
 using Assets.Scripts.Utils.Analytics;
 using Assets.Scripts.Core.View.Screen;
-using Assets.Scripts.DailyChallenges;
 using Assets.Scripts.Playfab;
+using Assets.Scripts.Objects.LeveledCards.Presets;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem
 {
@@ -77,23 +76,23 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem
 
 
             // Track cards usage
-            if (GlobalData.CampaignGlobalDS.Data.AttackerEnumID != AttributeSOPlayerCardType.None)
+            if (GlobalData.CampaignGlobalDS.Data.AttackerEnumID != CardID.Undefined)
             {
-                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.AttackerID);
+                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.AttackerEnumID.ToString());
             }
-            if (GlobalData.CampaignGlobalDS.Data.DefenderEnumID != AttributeSOPlayerCardType.None)
+            if (GlobalData.CampaignGlobalDS.Data.DefenderEnumID != CardID.Undefined)
             {
-                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.DefenderID);
-            }
-
-            if (GlobalData.CampaignGlobalDS.Data.MidfielderEnumID != AttributeSOPlayerCardType.None)
-            {
-                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.MidfielderID);
+                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.DefenderEnumID.ToString());
             }
 
-            if (GlobalData.CampaignGlobalDS.Data.GoalKeeperEnumID != AttributeSOPlayerCardType.None)
+            if (GlobalData.CampaignGlobalDS.Data.MidfielderEnumID != CardID.Undefined)
             {
-                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.GoalKeeperID);
+                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.MidfielderEnumID.ToString());
+            }
+
+            if (GlobalData.CampaignGlobalDS.Data.GoalKeeperEnumID != CardID.Undefined)
+            {
+                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.GoalKeeperEnumID.ToString());
             }
 
 

@@ -3,7 +3,6 @@ using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
 using Assets.Scripts.Core.ExtensionMethods;
 using Assets.Scripts.SoccerMatchManager;
-using Assets.Scripts.SoccerMatchManager.Data;
 using UnityEngine;
 using UnityEngine.UI;
 

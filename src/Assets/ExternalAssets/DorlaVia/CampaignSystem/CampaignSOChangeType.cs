@@ -1,0 +1,9 @@
+namespace Assets.ExternalAssets.DorlaVia.CampaignSystem
+{
+    public enum CampaignSOChangeType
+    {
+        Unlock,
+        Complete,
+        Stars
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.ExternalAssets.DorlaVia.CampaignSystem
+{
+    public interface ISeasonMatch
+    {
+        bool IsLocked { get; }
+    }
+}

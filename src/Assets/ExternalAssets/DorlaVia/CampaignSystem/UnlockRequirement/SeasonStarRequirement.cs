@@ -1,0 +1,77 @@
+using System;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
+using UnityEngine;
+
+namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement
+{
+    //Unlocked when the season named by SeasonID holds at least StarsToUnlock stars
+    [Serializable]
+    public class SeasonStarRequirement : IUnlockRquirement
+    {
+        public bool Enabled;
+        public SeasonPresetID SeasonID;
+        public int StarsToUnlock;
+
+        [NonSerialized] public Action OnUnlockEvent;
+        [NonSerialized] private ACampaignsManager _manager;
+        [NonSerialized] private bool _unlocked;
+
+        public bool IsEnabled
+        {
+            get { return Enabled; }
+        }
+
+        public bool Unlocked
+        {
+            get { return _unlocked; }
+        }
+
+        public float Progress
+        {
+            get { return StarsToUnlock > 0 ? Mathf.Clamp01((float)GetSeasonStars() / StarsToUnlock) : 1f; }
+        }
+
+        public void LinkToSourceObject(ACampaignsManager aCampaignsManager)
+        {
+            UnlinkFromSourceObject();
+            _manager = aCampaignsManager;
+            _manager.OnDataChangeEvent += OnCampaignDataChange;
+            CheckUnlock();
+        }
+
+        public void UnlinkFromSourceObject()
+        {
+            if (_manager != null)
+            {
+                _manager.OnDataChangeEvent -= OnCampaignDataChange;
+                _manager = null;
+            }
+        }
+
+        private int GetSeasonStars()
+        {
+            ASeason season = _manager != null && SeasonID != null ? _manager.GetSeason(SeasonID.Value) : null;
+            return season != null ? season.GetNumberOfUnlockedStars() : 0;
+        }
+
+        private void OnCampaignDataChange(CampaignGlobalChangeType changeType)
+        {
+            CheckUnlock();
+        }
+
+        private void CheckUnlock()
+        {
+            if (_unlocked || _manager == null || GetSeasonStars() < StarsToUnlock)
+            {
+                return;
+            }
+            _unlocked = true;
+            if (OnUnlockEvent != null)
+            {
+                OnUnlockEvent();
+            }
+        }
+    }
+}

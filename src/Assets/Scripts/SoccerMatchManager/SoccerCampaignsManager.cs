@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+
+namespace Assets.Scripts.SoccerMatchManager
+{
+    public class SoccerCampaignsManager : BaseSoccerCampaignsManager
+    {
+        public static SoccerCampaignsManager Instance { get; private set; }
+
+        public List<SoccerSeason> CampaignSeasons = new List<SoccerSeason>();
+
+        private void Awake()
+        {
+            Instance = this;
+            _seasons.Clear();
+            _seasons.AddRange(CampaignSeasons.ConvertAll<ASeason>(s => s));
+        }
+
+        private void OnDestroy()
+        {
+            if (Instance == this)
+            {
+                Instance = null;
+            }
+        }
+
+        public override ICampaignLevelSettings GetCampaignLevelSettings(string seasonID, string matchID)
+        {
+            SoccerMatch match = GetSoccerSeasonMatch(seasonID, matchID);
+            if (match == null)
+            {
+                return null;
+            }
+            return new CampaignLevelSettings(seasonID, matchID);
+        }
+    }
+}
