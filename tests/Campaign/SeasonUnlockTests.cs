@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
+using Assets.Scripts.SoccerMatchManager;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests.Campaign
+{
+    public class SeasonUnlockTests
+    {
+        public SeasonUnlockTests()
+        {
+            Host.Reset();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "campaign-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Application.persistentDataPath);
+        }
+
+        private static SoccerMatch Match(CampaignMatchIDs.ID id, int seasonStarsToUnlock)
+        {
+            var match = new SoccerMatch { UniqueID = new CampaignMatchPresetID() };
+            match.UniqueID.PresetID = id;
+            if (seasonStarsToUnlock > 0)
+            {
+                match.SeasonRequirement = new SeasonStarRequirement { Enabled = true, SeasonID = new SeasonPresetID(), StarsToUnlock = seasonStarsToUnlock };
+                match.SeasonRequirement.SeasonID.PresetID = SeasonIDs.ID.Season1;
+            }
+            return match;
+        }
+
+        private static SoccerSeason Season(SeasonIDs.ID id, params SoccerMatch[] matches)
+        {
+            var season = new SoccerSeason { UniqueID = new SeasonPresetID(), Matches = new List<SoccerMatch>(matches) };
+            season.UniqueID.PresetID = id;
+            return season;
+        }
+
+        [Fact]
+        public void MatchesUnlockAsTheFirstSeasonCollectsStarsAndTheCurrentMatchFollows()
+        {
+            Host.LoadScene("Campaign", () =>
+            {
+                var manager = new GameObject("SoccerCampaignsManager").AddComponent<SoccerCampaignsManager>();
+                manager.CampaignSeasons = new List<SoccerSeason>
+                {
+                    Season(SeasonIDs.ID.Season1, Match(CampaignMatchIDs.ID.CampMatch1, 0), Match(CampaignMatchIDs.ID.CampMatch2, 2), Match(CampaignMatchIDs.ID.CampMatch3, 5)),
+                    Season(SeasonIDs.ID.Season2, Match(CampaignMatchIDs.ID.CampMatch4, 6))
+                };
+            });
+            Host.Frame();
+            var campaigns = SoccerCampaignsManager.Instance;
+            var changes = new List<CampaignGlobalChangeType>();
+            campaigns.OnDataChangeEvent += changes.Add;
+            // The season loader links the seasons once the title data is in and always frees the first match.
+            campaigns.InitializeLinks();
+            campaigns.GetSeason(0).GetSeasonMatch(0).NoLock = true;
+
+            campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat1").SetNumberOfUnlockedStars(3);
+            string seasonID;
+            string matchID;
+            campaigns.GetCurrentMatch(out seasonID, out matchID);
+
+            Assert.Equal("_cmat2", matchID);
+            Assert.True(campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat3").IsLocked);
+            Assert.False(campaigns.GetSeason("_ssn2").IsUnlocked);
+            Assert.Contains(CampaignGlobalChangeType.MatchUnlock, changes);
+
+            // A match holds at most three stars: five on the second match still leaves the season at six.
+            campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat2").SetNumberOfUnlockedStars(5);
+            campaigns.GetCurrentMatch(out seasonID, out matchID);
+
+            Assert.Equal(6, campaigns.GetSeason("_ssn1").GetNumberOfUnlockedStars());
+            Assert.False(campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat3").IsLocked);
+            Assert.Equal("_ssn2", seasonID);
+            Assert.Equal("_cmat4", matchID);
+            Assert.Equal(1, campaigns.GetSeasonIndex(seasonID));
+        }
+    }
+}
