@@ -1,6 +1,10 @@
 using System;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Match;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
+using strange.extensions.signal.impl;
+using UnityEngine;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Season
 {
@@ -9,8 +13,20 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Season
     {
         public SeasonPresetID UniqueID;
         public string SeasonName;
+        public Sprite SeasonIcon;
+        public SeasonStarRequirement CompletionSeasonRequirement = new SeasonStarRequirement();
+        public bool CompletionRewardClaimed;
 
         [NonSerialized] public int SeasonIndex;
+        [NonSerialized] private ACampaignsManager _manager;
+        [NonSerialized] private bool _wasUnlocked;
+        [NonSerialized] private bool _wasCompleted;
+
+        private readonly Signal<ASeason, CampaignGlobalChangeType> _globalChangeSignal = new Signal<ASeason, CampaignGlobalChangeType>();
+        public Signal<ASeason, CampaignGlobalChangeType> GlobalChangeSignal
+        {
+            get { return _globalChangeSignal; }
+        }
 
         public abstract int GetNumOfMatches();
         public abstract ASeasonMatch GetSeasonMatch(int index);
@@ -40,6 +56,19 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Season
             }
         }
 
+        //A season is completed when every match in it has been won with at least one star
+        public bool IsCompleted
+        {
+            get
+            {
+                for (int i = 0; i < GetNumOfMatches(); i++)
+                {
+                    if (GetSeasonMatch(i).GetNumberOfUnlockedStars() == 0) return false;
+                }
+                return GetNumOfMatches() > 0;
+            }
+        }
+
         public int GetNumberOfUnlockedStars()
         {
             int stars = 0;
@@ -52,10 +81,42 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Season
 
         public virtual void LinkRequirementObjects(ACampaignsManager aCampaignsManager)
         {
+            if (_manager != null)
+            {
+                _manager.OnDataChangeEvent -= OnCampaignDataChange;
+            }
+            _manager = aCampaignsManager;
             for (int i = 0; i < GetNumOfMatches(); i++)
             {
                 GetSeasonMatch(i).LinkRequirementObjects(aCampaignsManager);
             }
+            if (CompletionSeasonRequirement != null && CompletionSeasonRequirement.Enabled)
+            {
+                CompletionSeasonRequirement.LinkToSourceObject(aCampaignsManager);
+            }
+            _wasUnlocked = IsUnlocked;
+            _wasCompleted = IsCompleted;
+            _manager.OnDataChangeEvent += OnCampaignDataChange;
+        }
+
+        private void OnCampaignDataChange(CampaignGlobalChangeType changeType)
+        {
+            if (IsUnlocked != _wasUnlocked)
+            {
+                _wasUnlocked = !_wasUnlocked;
+                DispatchGlobalChange(CampaignChangeType.Unlock.ToCampaignGlobalType());
+            }
+            if (IsCompleted != _wasCompleted)
+            {
+                _wasCompleted = !_wasCompleted;
+                DispatchGlobalChange(CampaignChangeType.Complete.ToCampaignGlobalType());
+            }
+        }
+
+        private void DispatchGlobalChange(CampaignGlobalChangeType changeType)
+        {
+            _globalChangeSignal.Dispatch(this, changeType);
+            _manager.DispatchDataChange(changeType);
         }
     }
 }

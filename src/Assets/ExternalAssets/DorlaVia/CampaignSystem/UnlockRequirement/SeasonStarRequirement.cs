@@ -15,6 +15,8 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement
         public int StarsToUnlock;
 
         [NonSerialized] public Action OnUnlockEvent;
+        [NonSerialized] public Action OnProgressEvent;
+        [NonSerialized] private int _stars;
         [NonSerialized] private ACampaignsManager _manager;
         [NonSerialized] private bool _unlocked;
 
@@ -38,6 +40,7 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement
             UnlinkFromSourceObject();
             _manager = aCampaignsManager;
             _manager.OnDataChangeEvent += OnCampaignDataChange;
+            _stars = GetSeasonStars();
             CheckUnlock();
         }
 
@@ -58,6 +61,15 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement
 
         private void OnCampaignDataChange(CampaignGlobalChangeType changeType)
         {
+            int stars = GetSeasonStars();
+            if (stars != _stars)
+            {
+                _stars = stars;
+                if (OnProgressEvent != null)
+                {
+                    OnProgressEvent();
+                }
+            }
             CheckUnlock();
         }
 
