@@ -9,6 +9,7 @@
 using System.Collections.Generic;
 using Assets.Scripts.Core;
 using Assets.Scripts.Objects.LeveledCards;
+using Assets.Scripts.Playfab.Data;
 using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;
@@ -23,6 +24,8 @@ namespace Assets.Scripts.Playfab
         private bool _isLoading;
         private float _loadingProgress;
         private PlayfabPlayer _player;
+        private CrossPromoManager _crossPromo;
+        private bool _preventNextResync;
 
         public bool IsLoading { get { return _isLoading; } }
         public float LoadingProgress { get { return _loadingProgress; } }
@@ -30,6 +33,12 @@ namespace Assets.Scripts.Playfab
         public PlayfabPlayer Player
         {
             get { return _player ?? (_player = new PlayfabPlayer(LevelsXP)); }
+        }
+
+        // The other games to promote come with the server's title data, which the login does not load yet: none is known.
+        public CrossPromoManager CrossPromo
+        {
+            get { return _crossPromo ?? (_crossPromo = new CrossPromoManager { Games = new List<CrossPromoRecord>(), ShowedGames = new List<string>() }); }
         }
 
         protected override void Initialize()
@@ -46,6 +55,25 @@ namespace Assets.Scripts.Playfab
                 FunctionParameter = new { cards = cards.ConvertAll(c => new { id = c.CardID.ToString(), amount = c.Value }) }
             };
             PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+        }
+
+        // A card offer bought in the shop: the server's cloud script function BuyCardSpecialOffer charges and records
+        // count copies of the offer in slot index; videoIndices are the copies that a video or the free gift paid for.
+        public void BuyCardSpecialOfferServer(int index, int count, int[] videoIndices)
+        {
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "BuyCardSpecialOffer",
+                FunctionParameter = new { index = index, count = count, videoIndices = videoIndices }
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+        }
+
+        // Called before an ad or a store purchase takes the player out of the game: the return from that pause
+        // is not a reason to reload the player's data from the server.
+        public void PreventNextResyncOnUnpause()
+        {
+            _preventNextResync = true;
         }
 
         private void Login()
