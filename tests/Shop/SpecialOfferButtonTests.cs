@@ -32,7 +32,10 @@ namespace GameTests.Shop
             Host.LoadScene("Managers", () =>
             {
                 ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.SpecialOfferWindow, PathToPrefab = path, Preload = WindowPreloadSetting.LoadAndStore });
-                new GameObject("SoundModel").AddComponent<Assets.Scripts.Data.SoundModel>();
+                var sounds = new GameObject("SoundModel");
+                sounds.SetActive(false);
+                sounds.AddComponent<Assets.Scripts.Data.SoundModel>()._IgnoreListOnBuild = new List<AudioClip>();
+                sounds.SetActive(true);
                 var managerObject = new GameObject("OfferManager");
                 managerObject.SetActive(false);
                 offers = managerObject.AddComponent<OfferManager>();
@@ -59,6 +62,7 @@ namespace GameTests.Shop
             WindowDetail top = Game.WindowMgr.GetTopWindow(null);
             Assert.Equal(WindowID.SpecialOfferWindow, top.WindowId);
             Assert.Same(coins, ((WindowManagerTests.ContextWindow)top.WindowController).Context);
+            Assert.Empty(Host.Errors);
         }
     }
 }

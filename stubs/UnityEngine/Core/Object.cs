@@ -268,6 +268,14 @@ namespace UnityEngine
             go.transform.localPosition = st.localPosition;
             go.transform.localRotation = st.localRotation;
             go.transform.localScale = st.localScale;
+            if (st is RectTransform sourceRect)
+            {
+                var rect = (RectTransform)go.transform;
+                rect.sizeDelta = sourceRect.sizeDelta;
+                rect.pivot = sourceRect.pivot;
+                rect.anchorMin = sourceRect.anchorMin;
+                rect.anchorMax = sourceRect.anchorMax;
+            }
             pairs.Add(new KeyValuePair<Component, Component>(st, go.transform));
             foreach (var c in source.m_Components)
             {

@@ -1,0 +1,129 @@
+using Assets.ExternalAssets.DorlaVia.View.Screen;
+using Assets.ExternalAssets.DorlaVia.View.Window;
+using Assets.Scripts.Core;
+using Assets.Scripts.Core.Timer;
+using Assets.Scripts.Data.Offers;
+using Assets.Scripts.Graphic.Buttons;
+using Assets.Scripts.Mobile;
+using Assets.Scripts.Screens;
+using Assets.Scripts.Timers;
+using Assets.Scripts.Windows;
+using Assets.Scripts.Windows.Extensions;
+using GameTests.Timers;
+using GameTests.View;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace GameTests.Shop
+{
+    public class ShopWindowTests
+    {
+        private const string ShopPath = "Windows/Shop";
+
+        public ShopWindowTests()
+        {
+            ViewHost.FreshEngine();
+        }
+
+        private static RectTransform Rect(string name, Transform parent, float y, float height)
+        {
+            var rect = (RectTransform)new GameObject(name, typeof(RectTransform)).transform;
+            rect.SetParent(parent, false);
+            rect.sizeDelta = new Vector2(100f, height);
+            rect.anchoredPosition = new Vector2(0f, y);
+            return rect;
+        }
+
+        private static CustomButtonEnabler Tab(string name, Transform parent)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent, false);
+            var tab = go.AddComponent<CustomButtonEnabler>();
+            tab.Button = go.AddComponent<Button>();
+            tab.Highlight = new GameObject(name + "Highlight");
+            tab.Highlight.transform.SetParent(go.transform, false);
+            return tab;
+        }
+
+        // The shop prefab: a 200 high scroller over a 1000 high content panel whose sections lie 200 apart,
+        // with the page detector at the scroller's origin.
+        private static void BuildShop(GameObject go)
+        {
+            var shop = go.AddComponent<NewShopWindowController>();
+            var scrollerRect = Rect("Scroller", go.transform, 0f, 200f);
+            shop.Scroller = scrollerRect.gameObject.AddComponent<ScrollRect>();
+            shop.ContentPanel = Rect("Content", scrollerRect, 0f, 1000f);
+            shop.Scroller.content = shop.ContentPanel;
+            shop.PageChangeDetector = Rect("PageDetector", scrollerRect, 0f, 1f);
+            shop.ShieldPageDetector = Rect("ShieldDetector", scrollerRect, 0f, 1f);
+            shop.ChestsRootObject = Rect("Chests", shop.ContentPanel, 400f, 200f);
+            shop.OffersRootObject = Rect("Offers", shop.ContentPanel, 200f, 200f);
+            shop.DiamondsRootObject = Rect("Diamonds", shop.ContentPanel, 0f, 200f);
+            shop.CoinsRootObject = Rect("Coins", shop.ContentPanel, -200f, 200f);
+            shop.ShieldsRootObject = Rect("Shields", shop.ContentPanel, -400f, 200f);
+            shop.ChestTabButton = Tab("ChestTab", go.transform);
+            shop.OfferTabButton = Tab("OfferTab", go.transform);
+            shop.DiamondTabButton = Tab("DiamondTab", go.transform);
+            shop.CoinTabButton = Tab("CoinTab", go.transform);
+            shop.ShieldTabButton = Tab("ShieldTab", go.transform);
+        }
+
+        // The managers' scene as RegisterScreenAndWindowManagers hands it to Game, with the offer manager.
+        private static void BuildScene()
+        {
+            var windowManager = new GameObject("WindowManager").AddComponent<WindowManager>();
+            windowManager.WindowPrefabs.Add(new WindowPrefabLink { Type = WindowID.ShopWindow, PathToPrefab = ShopPath, Preload = WindowPreloadSetting.LoadAndStore });
+            var screenManager = new GameObject("ScreenManager").AddComponent<ScreenManager>();
+            screenManager.WindowManager = windowManager;
+            var dailyRewards = new GameObject("DailyRewardsManager").AddComponent<DailyRewardsManager>();
+            dailyRewards.DailyTimer = dailyRewards.gameObject.AddComponent<TimerController>();
+            TimerScene.BuildTimerManager<TimerManager>();
+            var offers = new GameObject("OfferManager");
+            offers.SetActive(false);
+            offers.AddComponent<OfferManager>().SpecialOfferTimer = TimerScene.AddTimer<SpecialOfferTimer>("SpecialOfferTimer", "SpecialOffer");
+            offers.SetActive(true);
+            var register = new GameObject("Register");
+            register.SetActive(false);
+            var registration = register.AddComponent<RegisterScreenAndWindowManagers>();
+            registration.ScreenManager = screenManager;
+            registration.WindowManager = windowManager;
+            registration.WindowExtensions = new GameObject("WindowExtensions").AddComponent<WindowExtensions>();
+            registration.DailyRewardsManager = dailyRewards;
+            register.SetActive(true);
+        }
+
+        [Fact]
+        public void ShopOpensAtItsTabAndManualScrollingMovesTheHighlight()
+        {
+            Resources.Register(ShopPath, Host.Prefab(ShopPath, BuildShop));
+            Host.LoadScene("Managers", BuildScene);
+            Game.ScreenMgr.ChangeScreen("Menu");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu");
+
+            Game.WindowExt.ShowShop(NewShopWindowController.Tab.Coins);
+            var shop = (NewShopWindowController)Game.WindowMgr.GetTopWindow(null).WindowController;
+
+            Assert.True(shop.CoinTabButton.Highlight.activeSelf);
+            Assert.False(shop.ChestTabButton.Highlight.activeSelf);
+            Assert.False(shop.DiamondTabButton.Highlight.activeSelf);
+            // No card offers: the offers tab and section are hidden and the shop is not handed to the offer manager.
+            Assert.False(shop.OfferTabButton.gameObject.activeSelf);
+            Assert.False(shop.OffersRootObject.gameObject.activeSelf);
+            Assert.Null(OfferManager.Instance.Shop);
+
+            // The panel slides until the coins section lines up with the scroller.
+            for (int i = 0; i < 400; i++)
+                Host.Frame(0.02f);
+            Assert.Equal(200f, shop.ContentPanel.anchoredPosition.y, 0);
+
+            // The player drags the diamonds section to the detector.
+            shop.ContentPanel.anchoredPosition = new Vector2(0f, 0f);
+            Host.Frame(0.02f);
+
+            Assert.True(shop.DiamondTabButton.Highlight.activeSelf);
+            Assert.False(shop.CoinTabButton.Highlight.activeSelf);
+            Assert.Empty(Host.Errors);
+        }
+    }
+}
