@@ -57,8 +57,8 @@ namespace Assets.Scripts.Playfab
             PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
-        // A card offer bought in the shop: the server's cloud script function BuyCardSpecialOffer charges and records
-        // count copies of the offer in slot index; videoIndices are the copies that a video or the free gift paid for.
+        // Copies of a shop card offer got while its window was open, for the server's cloud script function
+        // BuyCardSpecialOffer: count copies of the offer in slot index; videoIndices are those a video or the free gift paid for.
         public void BuyCardSpecialOfferServer(int index, int count, int[] videoIndices)
         {
             var request = new ExecuteCloudScriptRequest
