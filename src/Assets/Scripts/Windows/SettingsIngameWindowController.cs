@@ -4,7 +4,6 @@ using Assets.Scripts.Data;
 using Assets.Scripts.Utils;
 using Assets.Scripts.Utils.Analytics;
 using Assets.Scripts.Utils.I2Utils;
-using Assets.Scripts.Utils.IO;
 using Assets.Scripts.Windows.Extensions;
 using I2.Loc;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Data;
-using Assets.Scripts.Managers;
 using Assets.Scripts.Windows;
 using Assets.Scripts.Windows.Extensions;
 using UnityEngine;
