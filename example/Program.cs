@@ -14,6 +14,8 @@ using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Mobile;
 using Assets.Scripts.Objects.LuckyWheel;
 using Assets.Scripts.Playfab;
+using Assets.Scripts.Windows.Extensions;
+using Assets.Scripts.Screens;
 using Assets.Scripts.Timers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -132,7 +134,8 @@ namespace ExampleHost
             type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
 
-        // Game's managers: the screen and window managers and the daily rewards manager.
+        // Game's managers: the screen and window managers, the window extensions and the daily rewards manager,
+        // handed to Game by RegisterScreenAndWindowManagers when the scene wakes.
         private static void BuildManagersScene()
         {
             WindowManager windowManager = new GameObject("WindowManager").AddComponent<WindowManager>();
@@ -141,23 +144,11 @@ namespace ExampleHost
             DailyRewardsManager dailyRewardsManager = new GameObject("DailyRewardsManager").AddComponent<DailyRewardsManager>();
             dailyRewardsManager.DailyTimer = dailyRewardsManager.gameObject.AddComponent<TimerController>();
 
-            // RegisterScreenAndWindowManagers does this in the scene once it is in the build (it waits for
-            // WindowExtensions); until then the host hands the managers to Game when the scene has loaded.
-            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> register = null;
-            register = (scene, mode) =>
-            {
-                if (scene.name != ManagersScene)
-                {
-                    return;
-                }
-                SceneManager.sceneLoaded -= register;
-                screenManager.transform.SetParent(Game.Instance.transform);
-                dailyRewardsManager.transform.SetParent(Game.Instance.transform);
-                Game.Instance.RegisterScreenManager(screenManager);
-                Game.Instance.RegisterWindowManager(windowManager);
-                Game.Instance.RegisterDailyRewardsManager(dailyRewardsManager);
-            };
-            SceneManager.sceneLoaded += register;
+            RegisterScreenAndWindowManagers register = new GameObject("RegisterScreenAndWindowManagers").AddComponent<RegisterScreenAndWindowManagers>();
+            register.ScreenManager = screenManager;
+            register.WindowManager = windowManager;
+            register.WindowExtensions = new GameObject("WindowExtensions").AddComponent<WindowExtensions>();
+            register.DailyRewardsManager = dailyRewardsManager;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.ExternalAssets.DorlaVia.View.Screen.ScreenTransition;
 using Assets.ExternalAssets.DorlaVia.View.Window;
@@ -8,6 +7,8 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Mobile;
 using Assets.Scripts.Playfab;
+using Assets.Scripts.Windows.Extensions;
+using Assets.Scripts.Screens;
 using UnityEngine;
 
 namespace GameTests.View
@@ -22,7 +23,7 @@ namespace GameTests.View
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         }
 
-        // The managers' scene as RegisterScreenAndWindowManagers hands it to Game: built by the caller inside a scene.
+        // The managers' scene, handed to Game by RegisterScreenAndWindowManagers: built by the caller inside a scene.
         internal static ScreenManager BuildManagers(params WindowPrefabLink[] windows)
         {
             WindowManager windowManager = new GameObject("WindowManager").AddComponent<WindowManager>();
@@ -32,26 +33,12 @@ namespace GameTests.View
             DailyRewardsManager dailyRewards = new GameObject("DailyRewardsManager").AddComponent<DailyRewardsManager>();
             dailyRewards.DailyTimer = dailyRewards.gameObject.AddComponent<TimerController>();
             GameTests.Timers.TimerScene.BuildTimerManager<TimerManager>();
-            Registration registration = new GameObject("Register").AddComponent<Registration>();
+            RegisterScreenAndWindowManagers registration = new GameObject("Register").AddComponent<RegisterScreenAndWindowManagers>();
             registration.ScreenManager = screenManager;
+            registration.WindowManager = windowManager;
+            registration.WindowExtensions = new GameObject("WindowExtensions").AddComponent<WindowExtensions>();
             registration.DailyRewardsManager = dailyRewards;
             return screenManager;
-        }
-
-        // Does in Awake what RegisterScreenAndWindowManagers does (it is not in the build yet: it needs WindowExtensions).
-        internal class Registration : MonoBehaviour
-        {
-            public ScreenManager ScreenManager;
-            public DailyRewardsManager DailyRewardsManager;
-
-            private void Awake()
-            {
-                ScreenManager.transform.SetParent(Game.Instance.transform);
-                DailyRewardsManager.transform.SetParent(Game.Instance.transform);
-                Game.Instance.RegisterScreenManager(ScreenManager);
-                Game.Instance.RegisterWindowManager(ScreenManager.WindowManager);
-                Game.Instance.RegisterDailyRewardsManager(DailyRewardsManager);
-            }
         }
 
         internal static void FramesUntil(Func<bool> done, int max = 600)
