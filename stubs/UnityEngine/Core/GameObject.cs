@@ -142,6 +142,7 @@ namespace UnityEngine
             }
             if (componentType.IsAbstract) throw new ArgumentException("Cannot add an abstract component: " + componentType);
             var c = (Component)Activator.CreateInstance(componentType, true);
+            ObjectCloner.FillSerializedDefaults(c);
             Attach(c);
             Host.ComponentAdded(c);
             return c;

@@ -292,6 +292,30 @@ namespace UnityEngine
             return go;
         }
 
+        // Unity's serializer leaves no serialized string, list, array or [Serializable] class field null on a new
+        // component or asset: it fills them with empty values (nested classes down to a few levels).
+        internal static void FillSerializedDefaults(object target, int depth = 0)
+        {
+            if (depth > 6) return;
+            foreach (var f in SerializedFields(target.GetType()))
+            {
+                if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsValueType) continue;
+                var t = f.FieldType;
+                object value;
+                if (t == typeof(string)) value = "";
+                else if (t.IsArray) value = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType) value = Activator.CreateInstance(t);
+                else
+                {
+                    value = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                        ? Activator.CreateInstance(t, true)
+                        : RuntimeHelpers.GetUninitializedObject(t);
+                    FillSerializedDefaults(value, depth + 1);
+                }
+                f.SetValue(target, value);
+            }
+        }
+
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             for (var t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)

@@ -13,6 +13,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            ObjectCloner.FillSerializedDefaults(so);
             so.name = "";
             Host.SendToAsset(so, "Awake");
             Host.SendToAsset(so, "OnEnable");

@@ -86,6 +86,7 @@ namespace UnityEngine.UI
         {
         }
 
+        [SerializeField]
         private ButtonClickedEvent _onClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Events): callbacks and events that keep their listeners and call them.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -10,11 +11,38 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
+    // A call that the inspector sets on an event: a method of an object. It is kept with the event, so Instantiate
+    // copies it (with its target mapped to the copy), and it runs before the listeners added by code.
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string methodName;
+    }
+
     [Serializable]
     public abstract class UnityEventBase
     {
         [NonSerialized]
         private readonly List<Delegate> _calls = new List<Delegate>();
+        [SerializeField]
+        private List<PersistentCall> _persistentCalls = new List<PersistentCall>();
+
+        // What the host or a test does in place of the inspector.
+        public void AddPersistentListener(Object target, string methodName)
+        {
+            _persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        protected void InvokePersistent(params object[] args)
+        {
+            foreach (var call in _persistentCalls.ToArray())
+            {
+                if (!call.target) continue;
+                var method = call.target.GetType().GetMethod(call.methodName, BindingFlags.Instance | BindingFlags.Public);
+                if (method != null) method.Invoke(call.target, method.GetParameters().Length == args.Length ? args : new object[0]);
+            }
+        }
 
         protected void AddCall(Delegate call)
         {
@@ -55,6 +83,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent();
             foreach (Delegate call in Snapshot())
             {
                 ((UnityAction)call)();
@@ -77,6 +106,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
+            InvokePersistent(arg0);
             foreach (Delegate call in Snapshot())
             {
                 ((UnityAction<T0>)call)(arg0);
@@ -99,6 +129,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1)
         {
+            InvokePersistent(arg0, arg1);
             foreach (Delegate call in Snapshot())
             {
                 ((UnityAction<T0, T1>)call)(arg0, arg1);
@@ -121,6 +152,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2)
         {
+            InvokePersistent(arg0, arg1, arg2);
             foreach (Delegate call in Snapshot())
             {
                 ((UnityAction<T0, T1, T2>)call)(arg0, arg1, arg2);
@@ -143,6 +175,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
         {
+            InvokePersistent(arg0, arg1, arg2, arg3);
             foreach (Delegate call in Snapshot())
             {
                 ((UnityAction<T0, T1, T2, T3>)call)(arg0, arg1, arg2, arg3);
