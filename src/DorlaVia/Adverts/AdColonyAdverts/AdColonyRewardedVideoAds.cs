@@ -5,7 +5,6 @@
 using UnityEngine;
 using Assets.ExternalAssets.DorlaVia.EditorUtils.EditorAtributes;
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.OA;
 using DorlaVia.Adverts;
 using strange.extensions.signal.impl;
 
