@@ -226,6 +226,7 @@ namespace DorlaVia.Adverts
                     {
                         if (interstitialToShow.IsLoaded())
                         {
+                            this._roundRobinIndex = (wrappedIndex + 1) % MiddleRoundRobin.Length;
                             return interstitialToShow;
                         }
                     }
@@ -294,6 +295,7 @@ namespace DorlaVia.Adverts
                     {
                         if (videoToShow.IsLoaded())
                         {
+                            this._roundRobinIndex = (wrappedIndex + 1) % MiddleRoundRobin.Length;
                             return videoToShow;
                         }
                     }
@@ -346,9 +348,9 @@ namespace DorlaVia.Adverts
                 UnityEngine.Object.Destroy(videoAds);
             }
 
-            if (AdmobAdverts.RewardedVideo != null)
+            if (AdmobAdverts.GetComponent<AdMobRewardedVideoAds>() != null)
             {
-                AdMobRewardedVideoAds videoAds = (AdMobRewardedVideoAds)AdmobAdverts.RewardedVideo;
+                AdMobRewardedVideoAds videoAds = AdmobAdverts.GetComponent<AdMobRewardedVideoAds>();
                 // Enabling the standard AdMob rewarded video component completes the fallback. If
                 // AdmobAdverts has no rewarded video, this step does nothing, and the destroyed
                 // high-floor video is not replaced.

@@ -243,7 +243,7 @@ namespace DorlaVia.Adverts.AdMob
 
 		private void DelayedHandleOnAdOpening()
 		{
-			_wasMuted = SoundManager.MuteMusic();
+			_wasMuted = SoundManager.IsMusicMuted();
 			SoundManager.MuteMusic(true);
 
 		}

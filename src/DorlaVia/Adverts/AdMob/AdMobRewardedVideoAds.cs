@@ -227,7 +227,7 @@ namespace DorlaVia.Adverts.AdMob
 
         public bool IsLoaded(string adTag = null)
         {
-            return _rewardBasedVideo.IsLoaded();
+            return _rewardBasedVideo != null && _rewardBasedVideo.IsLoaded();
         }
 
 
@@ -303,7 +303,6 @@ namespace DorlaVia.Adverts.AdMob
 		
         private void DelayedHandleRewardBasedVideoStarted()
         {
-            _wasMuted = SoundManager.MuteMusic();
             SoundManager.MuteMusic(true);
         }
 		
