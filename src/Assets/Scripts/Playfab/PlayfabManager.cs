@@ -69,6 +69,17 @@ namespace Assets.Scripts.Playfab
             PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
+        // The player doubled the after-match reward by watching a video: reported to the server's cloud script
+        // function UseVideoAdDouble.
+        public void UseVideoAdDouble()
+        {
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "UseVideoAdDouble"
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+        }
+
         // Called before an ad or a store purchase takes the player out of the game: the return from that pause
         // is not a reason to reload the player's data from the server.
         public void PreventNextResyncOnUnpause()
