@@ -1,7 +1,7 @@
 using DorlaVia.Utils;
 using System.Collections.Generic;
 using UnityEngine;
-using Assets.Scripts.Objects;
+using PowerUp = Assets.Scripts.Objects.PowerUp;
 
 namespace Assets.Scripts.SoccerMatchManager {
 	[CreateAssetMenu(fileName = "PowerUpPreset", menuName = "DorlaVia/Presets/PowerUp Preset")]

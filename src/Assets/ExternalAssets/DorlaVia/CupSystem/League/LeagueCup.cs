@@ -5,23 +5,13 @@ using Assets.Scripts.AI.Soccer;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
 using static Assets.Scripts.Core.Game;
-using Assets.Scripts.Core.Localizace;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Core.View.Screen;
 using Assets.Scripts.Data;
-using Assets.Scripts.Objects.BonusManagers.BonusDefinitions;
-using Assets.Scripts.Objects.BonusManagers.BonusMuggers;
 using Assets.Scripts.Objects.Chests;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Objects.PowerUp;
-using Assets.Scripts.Objects.PowerUp.PowreUpPlayer;
-using Assets.Scripts.Objects.PowerUp.PowreUpPlayer.PowerUps;
-using Assets.Scripts.Screens.MatchResultScreen;
-using Assets.Scripts.Screens.SubscreenShop;
 using Assets.Scripts.SoccerMatchManager;
-using Assets.Scripts.UI.GameObjects.Screens;
-using Assets.Scripts.UI.GameObjects.Screens.TabScreens;
-using Assets.Scripts.UI.GameObjects.Screens.TabScreens.Controllers;
 using Assets.Scripts.Utils;
 using UnityEngine;
 using UnityEngine.Serialization;
@@ -198,8 +188,8 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.League
             lvlSettings.OpponentControlType = Assets.Scripts.Screens.LevelScreen.PlayerControlType.AI;
             lvlSettings.PlayerControlType = Assets.Scripts.Screens.LevelScreen.PlayerControlType.Channel1;
 
-            lvlSettings.GetPlayerCard(0).OriginalQuality = lvlSettings.GetPlayerCard(0).Quality = opponentQuality;
-            lvlSettings.GetOpponentCard(0).OriginalQuality = lvlSettings.GetOpponentCard(0).Quality = playerQuality;
+            lvlSettings.GetPlayerCard(0).OriginalQuality = lvlSettings.GetPlayerCard(0).Quality = playerQuality;
+            lvlSettings.GetOpponentCard(0).OriginalQuality = lvlSettings.GetOpponentCard(0).Quality = opponentQuality;
 
 
             lvlSettings.OpponentShieldProviderType = ShieldDataProvider.ProviderType.PresetValue;

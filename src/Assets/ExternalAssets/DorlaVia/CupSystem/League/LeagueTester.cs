@@ -4,8 +4,6 @@ using Assets.Scripts.Core;
 using static Assets.Scripts.Core.Game;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Core.View.Screen;
-using Assets.Scripts.Screens.ShopScreen;
-using Assets.Scripts.Screens.SubscreenShop;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.UI;

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Assets.Scripts.AI.Soccer
+{
+    public abstract class BaseSoccerBrain : ScriptableObject
+    {
+    }
+}

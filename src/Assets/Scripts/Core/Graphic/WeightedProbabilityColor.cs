@@ -1,0 +1,9 @@
+using System;
+
+namespace Assets.Scripts.Core.Graphic
+{
+    [Serializable]
+    public class WeightedProbabilityColor
+    {
+    }
+}

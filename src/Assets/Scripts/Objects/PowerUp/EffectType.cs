@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Objects.PowerUp
+{
+    public enum EffectType
+    {
+        None
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Screens.LevelScreen
+{
+    public enum PlayerControlType
+    {
+        AI,
+        Channel1
+    }
+}
