@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Assets.ExternalAssets.DorlaVia.CupSystem.League;
+using Assets.ExternalAssets.DorlaVia.CupSystem.Table;
+using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Data;
 using Assets.Scripts.Graphic.Hints;
@@ -78,33 +81,38 @@ namespace GameTests.Saving
         [Fact]
         public void CorruptSaveThrowsAndTheResetPathRecreatesDefaults()
         {
-            GlobalData.ApplicationData.CoinsMultiplier = 3;
-            GlobalData.ApplicationDS.Save();
+            LeagueCup cup = WakeLeagueCup();
+            cup.CreateCup(new[] { CupGroupID.GroupA }, CupGroupID.GroupA, TeamID.Team02);
+            Assert.Equal(LeagueCupState.TableStage, cup.State);
+            Host.Reset();
             foreach (var file in Directory.GetFiles(_folder))
             {
                 File.WriteAllText(file, "garbage");
             }
-            var plain = new JSDataStorage<BuildingsSO>("plain", null);
-            plain.Data.StadiumLevel = 2;
-            plain.Save();
-            File.WriteAllText(Directory.GetFiles(_folder, "plain*")[0], "{\"StadiumLevel\":");
+            Assert.ThrowsAny<Exception>(() => new JSDataStorage<TableSO>("leaguetbdt", "tabulka"));
 
-            Assert.ThrowsAny<Exception>(() => new JSDataStorage<ApplicationSO>("appdt", "aplikacia"));
-            Assert.ThrowsAny<Exception>(() => new JSDataStorage<BuildingsSO>("plain", null));
+            cup = WakeLeagueCup();
 
-            // LeagueCup's reset path: delete the unreadable save and open the storage again.
-            JSDataStorage<ApplicationSO> storage;
-            try
+            Assert.Equal(LeagueCupState.Uninitialized, cup.State);
+            Assert.False(cup.Initialized);
+            Assert.False(cup.LeagueSO.Initialized);
+            Assert.Contains(Host.Errors, e => e.Contains("unable to load _tableStorage"));
+            Assert.False(new JSDataStorage<TableSO>("leaguetbdt", "tabulka").Data.Initialized);
+        }
+
+        private static LeagueCup WakeLeagueCup()
+        {
+            var go = new GameObject("LeagueCup");
+            go.SetActive(false);
+            var cup = go.AddComponent<LeagueCup>();
+            cup.LeagueUniqueID = "league";
+            cup.CupGroupDefinitions = ScriptableObject.CreateInstance<CupGroupDefinitions>();
+            cup.CupGroupDefinitions.List = new List<CupGroupDefinition>
             {
-                storage = new JSDataStorage<ApplicationSO>("appdt", "aplikacia");
-            }
-            catch (Exception)
-            {
-                ADataStorage.DeleteSaveFile("appdt");
-                storage = new JSDataStorage<ApplicationSO>("appdt", "aplikacia");
-            }
-            Assert.Equal(1, storage.Data.CoinsMultiplier);
-            Assert.True(storage.Data.SoundEnabled);
+                new CupGroupDefinition { GroupID = CupGroupID.GroupA, TeamIds = new[] { TeamID.Team01, TeamID.Team02, TeamID.Team03, TeamID.Team04 } }
+            };
+            go.SetActive(true);
+            return cup;
         }
 
         [Fact]
