@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -17,6 +18,8 @@ namespace PlayFab
             public DateTime Created;
             public DateTime? LastLogin;
             public Dictionary<string, string> UserData = new Dictionary<string, string>();
+            public string DisplayName;
+            public Dictionary<string, int> Statistics = new Dictionary<string, int>();
         }
 
         private class Store
@@ -77,6 +80,21 @@ namespace PlayFab
                 }
             };
             Host.OnFrame += step;
+        }
+
+        // The accounts holding a value of the statistic, highest first (ties by the order the accounts were made),
+        // as a leaderboard of zero-based positions.
+        internal static List<ClientModels.PlayerLeaderboardEntry> Ranking(List<Account> accounts, string statisticName)
+        {
+            var ranking = accounts.Where(a => a.Statistics.ContainsKey(statisticName))
+                .OrderByDescending(a => a.Statistics[statisticName]).ToList();
+            return ranking.Select((a, i) => new ClientModels.PlayerLeaderboardEntry
+            {
+                PlayFabId = a.PlayFabId,
+                DisplayName = a.DisplayName,
+                Position = i,
+                StatValue = a.Statistics[statisticName]
+            }).ToList();
         }
 
         internal static PlayFabException Fail(PlayFabErrorCode code, string message)

@@ -65,6 +65,44 @@ namespace PlayFab
             }, resultCallback, errorCallback);
         }
 
+        public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            LocalBackend.Call(accounts =>
+            {
+                LocalBackend.SignedIn(accounts);
+                if (string.IsNullOrEmpty(request.StatisticName))
+                    throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "StatisticName is required.");
+                var ranking = LocalBackend.Ranking(accounts, request.StatisticName);
+                var entries = ranking.Skip(Math.Max(0, request.StartPosition)).Take(request.MaxResultsCount ?? 10).ToList();
+                return new GetLeaderboardResult { Leaderboard = entries };
+            }, resultCallback, errorCallback);
+        }
+
+        // The entries around the player (the signed-in one unless PlayFabId names another), the player in the middle
+        // where the board allows; a player without a value of the statistic stands last with 0, as the service lists it.
+        public static void GetLeaderboardAroundPlayer(GetLeaderboardAroundPlayerRequest request, Action<GetLeaderboardAroundPlayerResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            LocalBackend.Call(accounts =>
+            {
+                var signedIn = LocalBackend.SignedIn(accounts);
+                if (string.IsNullOrEmpty(request.StatisticName))
+                    throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "StatisticName is required.");
+                var player = string.IsNullOrEmpty(request.PlayFabId) ? signedIn : accounts.FirstOrDefault(a => a.PlayFabId == request.PlayFabId);
+                if (player == null)
+                    throw LocalBackend.Fail(PlayFabErrorCode.AccountNotFound, "User not found");
+                var ranking = LocalBackend.Ranking(accounts, request.StatisticName);
+                int index = ranking.FindIndex(e => e.PlayFabId == player.PlayFabId);
+                if (index < 0)
+                {
+                    index = ranking.Count;
+                    ranking.Add(new PlayerLeaderboardEntry { PlayFabId = player.PlayFabId, DisplayName = player.DisplayName, Position = index, StatValue = 0 });
+                }
+                int count = request.MaxResultsCount ?? 10;
+                int start = Math.Max(0, Math.Min(index - (count - 1) / 2, ranking.Count - count));
+                return new GetLeaderboardAroundPlayerResult { Leaderboard = ranking.Skip(start).Take(count).ToList() };
+            }, resultCallback, errorCallback);
+        }
+
         // The title's cloud script is not part of this stand-in: every function answers as the service does
         // for a function the title does not hold.
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback)

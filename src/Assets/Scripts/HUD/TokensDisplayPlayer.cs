@@ -1,5 +1,5 @@
 using Assets.Scripts.Playfab;
-using Assets.Scripts.Playfab.Leaderboards;
+using static Assets.Scripts.Playfab.Leaderboards;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -27,6 +27,20 @@ namespace Assets.Scripts.Playfab
         private CrossPromoManager _crossPromo;
         private bool _preventNextResync;
 
+        // Set once the player's own leaderboard has loaded at start-up.
+        public static bool bPlayerLeaderboardLoaded;
+
+        private Leaderboards _leaderboards;
+
+        public string PlayfabId { get; private set; }
+        public int PlayerPosition { get; set; }
+        public int Crowns { get; set; }
+
+        public Leaderboards Leaderboards
+        {
+            get { return _leaderboards ?? (_leaderboards = new Leaderboards()); }
+        }
+
         public bool IsLoading { get { return _isLoading; } }
         public float LoadingProgress { get { return _loadingProgress; } }
 
@@ -93,7 +107,24 @@ namespace Assets.Scripts.Playfab
         private void OnLoginSuccess(LoginResult result)
         {
             Debug.LogFormat("PlayfabManager: logged in as {0}{1}", result.PlayFabId, result.NewlyCreated ? " (new account)" : "");
-            FinishLoading();
+            PlayfabId = result.PlayFabId;
+            bPlayerLeaderboardLoaded = false;
+            UpdateLoadingProgress();
+            Leaderboards.Player.UpdateFromServer();
+        }
+
+        // Start-up steps: the login, then the player's leaderboard (its position and crowns).
+        public void UpdateLoadingProgress()
+        {
+            if (!_isLoading)
+            {
+                return;
+            }
+            _loadingProgress = bPlayerLeaderboardLoaded ? 1f : 0.5f;
+            if (bPlayerLeaderboardLoaded)
+            {
+                FinishLoading();
+            }
         }
 
         public void OnApiError(PlayFabError error)

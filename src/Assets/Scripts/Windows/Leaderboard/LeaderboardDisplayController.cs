@@ -163,7 +163,7 @@ namespace Assets.Scripts.Windows.Leaderboard
 		{
 			if (!this._leaderboardListenersRegistered)
 			{
-				Leaderboard leaderboard = Leaderboards.Instance.GetLeaderboard(this._shownLeaderboard);
+				Playfab.Leaderboard leaderboard = Leaderboards.Instance.GetLeaderboard(this._shownLeaderboard);
 				if (leaderboard != null)
 				{
 					leaderboard.SignalOnLoaded.AddListener(OnLeaderboardLoaded);
@@ -180,7 +180,7 @@ namespace Assets.Scripts.Windows.Leaderboard
 		{
 			if (this._leaderboardListenersRegistered)
 			{
-				Leaderboard leaderboard = Leaderboards.Instance.GetLeaderboard(this._shownLeaderboard);
+				Playfab.Leaderboard leaderboard = Leaderboards.Instance.GetLeaderboard(this._shownLeaderboard);
 				if (leaderboard != null)
 				{
 					leaderboard.SignalOnLoaded.RemoveListener(OnLeaderboardLoaded);
@@ -382,7 +382,7 @@ namespace Assets.Scripts.Windows.Leaderboard
 		/// </summary>
 		private void RefreshPlayerEntry()
 		{
-			Leaderboard leaderboard = Leaderboards.Instance.GetLeaderboard(this.ShownLeaderboard);
+			Playfab.Leaderboard leaderboard = Leaderboards.Instance.GetLeaderboard(this.ShownLeaderboard);
 			if (leaderboard != null)
 			{
 				int overridePosition = 0;
@@ -407,7 +407,7 @@ namespace Assets.Scripts.Windows.Leaderboard
 		/// board's list is changed in place, so the order persists for every later reader. Returns
 		/// early when the own position is unknown or outside the list.
 		/// </summary>
-		private void ReorderTiedEntries(Leaderboard leaderboard)
+		private void ReorderTiedEntries(Playfab.Leaderboard leaderboard)
 		{
 			if (leaderboard.OwnEntry == null || leaderboard.OwnEntry.Position < 0 || leaderboard.OwnEntry.Position >= leaderboard.Entries.Count)
 			{
@@ -438,7 +438,7 @@ namespace Assets.Scripts.Windows.Leaderboard
 		/// before the recency check, so a stale board shows an empty list under the popup while
 		/// UpdateFromServer runs; its load signal then calls back through OnLeaderboardLoaded.
 		/// </summary>
-		private void InitializeFromLeaderboard(Leaderboard leaderboard)
+		private void InitializeFromLeaderboard(Playfab.Leaderboard leaderboard)
 		{
 			if (leaderboard == null)
 			{
@@ -479,7 +479,7 @@ namespace Assets.Scripts.Windows.Leaderboard
 		/// because it is rank 1. The player's row takes ColorOwn, gets a rank change on the global
 		/// and nearby boards, and records the scroll target with a margin of 5 rows.
 		/// </summary>
-		private IEnumerator setData(Leaderboard leaderboard)
+		private IEnumerator setData(Playfab.Leaderboard leaderboard)
 		{
 			Sprite sprite = (this.CurrentCustomization != null) ? this.CurrentCustomization.Icon : null;
 			Sprite statIcon = sprite;
