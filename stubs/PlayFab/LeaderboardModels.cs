@@ -10,6 +10,29 @@ namespace PlayFab.ClientModels
         public string DisplayName;
         public int Position;
         public int StatValue;
+        public PlayerProfileModel Profile;
+    }
+
+    // A player's profile comes with an entry only when the request asks for it; the local store holds no profiles.
+    public class PlayerProfileModel
+    {
+        public List<LocationModel> Locations;
+        public List<TagModel> Tags;
+    }
+
+    public class LocationModel
+    {
+        public CountryCode? CountryCode;
+    }
+
+    public class TagModel
+    {
+        public string TagValue;
+    }
+
+    // The service's ISO 3166-1 country codes; the local store records no location, so none is ever given.
+    public enum CountryCode
+    {
     }
 
     public class GetLeaderboardRequest

@@ -33,7 +33,9 @@ namespace Assets.Scripts.Playfab
         private Leaderboards _leaderboards;
 
         public string PlayfabId { get; private set; }
+        public string PlayerName { get; private set; }
         public int PlayerPosition { get; set; }
+        public int LastPlayerPosition { get; set; } = -1;
         public int Crowns { get; set; }
 
         public Leaderboards Leaderboards

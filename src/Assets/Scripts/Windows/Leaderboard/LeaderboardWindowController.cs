@@ -1,4 +1,3 @@
-using Assets.ExternalAssets.DorlaVia.Core.Extensions;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Windows.Extensions;
 using UnityEngine;
