@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.Graphic;
 using Assets.Scripts.Playfab;
+using Assets.Scripts.Windows.Leaderboard;
 using GameTests.View;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,9 +23,9 @@ namespace GameTests.Leaderboards
             string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, "{\"Accounts\":["
-                + "{\"PlayFabId\":\"AAA\",\"CustomId\":\"other1\",\"Statistics\":{\"MPPoints\":120}},"
-                + "{\"PlayFabId\":\"OWN\",\"CustomId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{\"MPPoints\":75}},"
-                + "{\"PlayFabId\":\"CCC\",\"CustomId\":\"other2\",\"Statistics\":{\"MPPoints\":300}},"
+                + "{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Ann\",\"CustomId\":\"other1\",\"Statistics\":{\"MPPoints\":120}},"
+                + "{\"PlayFabId\":\"OWN\",\"DisplayName\":\"Me\",\"CustomId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{\"MPPoints\":75}},"
+                + "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"CustomId\":\"other2\",\"Statistics\":{\"MPPoints\":300}},"
                 + "{\"PlayFabId\":\"DDD\",\"CustomId\":\"other3\",\"Statistics\":{}}]}");
         }
 
@@ -52,6 +53,59 @@ namespace GameTests.Leaderboards
             Assert.Equal(new[] { "CCC", "AAA", "OWN" }, global.Entries.Select(e => e.PlayFabId).ToArray());
             Assert.Equal(new[] { 300, 120, 75 }, global.Entries.Select(e => e.StatValue).ToArray());
             Assert.Equal("#3", display.PositionDisplay.text);
+            Assert.Empty(Host.Errors);
+        }
+
+        private static Text ChildText(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child.AddComponent<Text>();
+        }
+
+        [Fact]
+        public void GlobalTabLoadsTheBoardAndListsTheRowsWithThePlayersRowMarked()
+        {
+            SeedBackend();
+            PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+            ViewHost.FramesUntil(() => !manager.IsLoading);
+
+            GameObject entryPrefab = Host.Prefab("LeaderboardEntry", go =>
+            {
+                LeaderboardEntryDisplay entry = go.AddComponent<LeaderboardEntryDisplay>();
+                entry.Background = go.AddComponent<Image>();
+                entry.ClickButton = go.AddComponent<Button>();
+                entry.PositionNumber = ChildText(go, "Position");
+                entry.NameText = ChildText(go, "Name");
+                entry.CrownsNumber = ChildText(go, "Crowns");
+            });
+            GameObject root = new GameObject("Leaderboard");
+            root.SetActive(false);
+            LeaderboardDisplayController board = root.AddComponent<LeaderboardDisplayController>();
+            board.EntryPrefab = entryPrefab;
+            board.scroll = root.AddComponent<ScrollRect>();
+            board.LoadingPopUp = new GameObject("Loading");
+            board.ColorOdd = Color.white;
+            board.ColorEven = Color.black;
+            board.ColorOwn = Color.green;
+            board.GlobalButton = new GameObject("GlobalTab").AddComponent<Button>();
+            board.GlobalActive = new GameObject("GlobalActive");
+            board.GlobalNonActive = new GameObject("GlobalNonActive");
+            root.SetActive(true);
+
+            board.GlobalButton.onClick.Invoke();
+            Assert.True(board.LoadingPopUp.activeSelf);
+            ViewHost.FramesUntil(() => board._displayedEntries.Count == 3);
+            Host.Frames(2);
+
+            Assert.False(board.LoadingPopUp.activeSelf);
+            Assert.False(board.GlobalButton.interactable);
+            Assert.True(board.GlobalActive.activeSelf);
+            Assert.Equal(new[] { "1", "2", "3" }, board._displayedEntries.Select(e => e.PositionNumber.text).ToArray());
+            Assert.Equal(new[] { "Cal", "Ann", "Me" }, board._displayedEntries.Select(e => e.NameText.text).ToArray());
+            Assert.Equal(new[] { "300", "120", "75" }, board._displayedEntries.Select(e => e.CrownsNumber.text).ToArray());
+            Assert.Equal(Color.green, board._displayedEntries[2].Background.color);
+            Assert.Equal(Color.white, board._displayedEntries[0].Background.color);
             Assert.Empty(Host.Errors);
         }
     }
