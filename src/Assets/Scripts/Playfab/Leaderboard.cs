@@ -27,7 +27,6 @@ namespace Assets.Scripts.Playfab
 
         private readonly bool _aroundPlayer;
         private readonly int _maxCount;
-        private readonly bool _country;
         private DateTime? _loadedAt;
 
         public string StatisticName { get; private set; }
@@ -44,7 +43,6 @@ namespace Assets.Scripts.Playfab
             StatisticName = statisticName;
             _aroundPlayer = aroundPlayer;
             _maxCount = maxCount;
-            _country = country;
         }
 
         public void UpdateFromServer()
