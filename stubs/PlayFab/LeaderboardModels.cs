@@ -1,0 +1,65 @@
+// Stand-in for the PlayFab SDK (PlayFab.ClientModels): the requests and results of the leaderboard calls the game makes.
+using System;
+using System.Collections.Generic;
+
+namespace PlayFab.ClientModels
+{
+    public class PlayerLeaderboardEntry
+    {
+        public string PlayFabId;
+        public string DisplayName;
+        public int Position;
+        public int StatValue;
+        public PlayerProfileModel Profile;
+    }
+
+    // A player's profile comes with an entry only when the request asks for it; the local store holds no profiles.
+    public class PlayerProfileModel
+    {
+        public List<LocationModel> Locations;
+        public List<TagModel> Tags;
+    }
+
+    public class LocationModel
+    {
+        public CountryCode? CountryCode;
+    }
+
+    public class TagModel
+    {
+        public string TagValue;
+    }
+
+    // The service's ISO 3166-1 country codes; the local store records no location, so none is ever given.
+    public enum CountryCode
+    {
+    }
+
+    public class GetLeaderboardRequest
+    {
+        public string StatisticName;
+        public int StartPosition;
+        public int? MaxResultsCount;
+    }
+
+    public class GetLeaderboardAroundPlayerRequest
+    {
+        public string StatisticName;
+        public string PlayFabId;
+        public int? MaxResultsCount;
+    }
+
+    public class GetLeaderboardResult
+    {
+        public List<PlayerLeaderboardEntry> Leaderboard;
+        public DateTime? NextReset;
+        public int Version;
+    }
+
+    public class GetLeaderboardAroundPlayerResult
+    {
+        public List<PlayerLeaderboardEntry> Leaderboard;
+        public DateTime? NextReset;
+        public int Version;
+    }
+}
