@@ -5,7 +5,7 @@ using PlayFab.ClientModels;
 
 namespace PlayFab
 {
-    public static class PlayFabClientAPI
+    public static partial class PlayFabClientAPI
     {
         public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
         {

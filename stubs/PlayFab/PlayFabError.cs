@@ -8,6 +8,7 @@ namespace PlayFab
         InvalidParams = 1000,
         AccountNotFound = 1001,
         InvalidTitleId = 1004,
+        InvalidReceipt = 1021,
         NotAuthenticated = 1074,
         CloudScriptNotFound = 1251
     }

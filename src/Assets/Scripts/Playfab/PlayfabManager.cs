@@ -6,6 +6,7 @@
  * Cards the player gets are sent to the server's cloud script function AddCard; the game keeps its
  * own record of them either way.
  */
+using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
 using Assets.Scripts.Objects.LeveledCards;
@@ -13,6 +14,7 @@ using Assets.Scripts.Playfab.Data;
 using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;
+using UnityEngine.Purchasing;
 
 namespace Assets.Scripts.Playfab
 {
@@ -74,6 +76,23 @@ namespace Assets.Scripts.Playfab
         public void PreventNextResyncOnUnpause()
         {
             _preventNextResync = true;
+        }
+
+        // A store purchase is checked by the server against its receipt; the answer comes back with the reason of a refusal.
+        public void ValidatesStorePurchase(Product product, Action<bool, string> callback)
+        {
+            if (product == null || string.IsNullOrEmpty(product.receipt))
+            {
+                callback(false, "No receipt");
+                return;
+            }
+            var request = new ValidateGooglePlayPurchaseRequest
+            {
+                ReceiptJson = product.receipt,
+                CurrencyCode = product.metadata.isoCurrencyCode,
+                PurchasePrice = (uint)(product.metadata.localizedPrice * 100)
+            };
+            PlayFabClientAPI.ValidateGooglePlayPurchase(request, result => callback(true, null), error => callback(false, error.ErrorMessage));
         }
 
         private void Login()

@@ -2,7 +2,6 @@ using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.Rewarding;
 using static Assets.Scripts.Core.Game;
-using Assets.Scripts.Core.Singleton;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Core.View.Screen;
 using Assets.Scripts.Data;
