@@ -3,7 +3,6 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Data;
-using Assets.Scripts.Data.Audio;
 using Assets.Scripts.Objects;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Utils.Analytics;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough.Rewarding;
@@ -22,6 +23,8 @@ namespace Assets.Scripts.Data.Offers
         public static TimerController PeriodTimerRef => Instance != null ? Instance.PeriodTimer : null;
 
         private Signal _signalOnUpdateOffers;
+        private readonly List<DateTime> _specialOfferBoughtTimes = new List<DateTime>();
+        private readonly List<DateTime> _cardOfferBoughtTimes = new List<DateTime>();
 
         public Signal SignalOnUpdateOffers
         {
@@ -64,6 +67,12 @@ namespace Assets.Scripts.Data.Offers
             }
 
             return offer;
+        }
+
+        // The time of an offer bought, kept by kind: a card offer, or (false) a special offer.
+        public void AddLastBoughtTimestamp(bool cardOffer)
+        {
+            (cardOffer ? _cardOfferBoughtTimes : _specialOfferBoughtTimes).Add(DateTime.UtcNow);
         }
     }
 }
