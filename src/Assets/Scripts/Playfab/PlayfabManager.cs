@@ -71,6 +71,23 @@ namespace Assets.Scripts.Playfab
             PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
+        // The piggy bank's video and claim are reported to the server's cloud script functions of the same names.
+        public void PigVideoCompleted()
+        {
+            var request = new ExecuteCloudScriptRequest { FunctionName = "PigVideoCompleted" };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+        }
+
+        public void PigClaim(int balance, bool free)
+        {
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "PigClaim",
+                FunctionParameter = new { balance = balance, free = free }
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+        }
+
         // Called before an ad or a store purchase takes the player out of the game: the return from that pause
         // is not a reason to reload the player's data from the server.
         public void PreventNextResyncOnUnpause()
