@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Data;
-using Assets.Scripts.Data.Settings;
 using Assets.Scripts.Mobile;
 using Assets.Scripts.Windows.Extensions;
 using I2.Loc;
