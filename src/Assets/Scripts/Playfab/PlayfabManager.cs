@@ -6,6 +6,7 @@
  * Cards the player gets are sent to the server's cloud script function AddCard; the game keeps its
  * own record of them either way.
  */
+using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
 using Assets.Scripts.Objects.LeveledCards;
@@ -13,6 +14,7 @@ using Assets.Scripts.Playfab.Data;
 using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;
+using UnityEngine.Purchasing;
 
 namespace Assets.Scripts.Playfab
 {
@@ -96,11 +98,45 @@ namespace Assets.Scripts.Playfab
             PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
+        // The piggy bank's video and claim are reported to the server's cloud script functions of the same names.
+        public void PigVideoCompleted()
+        {
+            var request = new ExecuteCloudScriptRequest { FunctionName = "PigVideoCompleted" };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+        }
+
+        public void PigClaim(int balance, bool free)
+        {
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "PigClaim",
+                FunctionParameter = new { balance = balance, free = free }
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+        }
+
         // Called before an ad or a store purchase takes the player out of the game: the return from that pause
         // is not a reason to reload the player's data from the server.
         public void PreventNextResyncOnUnpause()
         {
             _preventNextResync = true;
+        }
+
+        // A store purchase is checked by the server against its receipt; the answer comes back with the reason of a refusal.
+        public void ValidatesStorePurchase(Product product, Action<bool, string> callback)
+        {
+            if (product == null || string.IsNullOrEmpty(product.receipt))
+            {
+                callback(false, "No receipt");
+                return;
+            }
+            var request = new ValidateGooglePlayPurchaseRequest
+            {
+                ReceiptJson = product.receipt,
+                CurrencyCode = product.metadata.isoCurrencyCode,
+                PurchasePrice = (uint)(product.metadata.localizedPrice * 100)
+            };
+            PlayFabClientAPI.ValidateGooglePlayPurchase(request, result => callback(true, null), error => callback(false, error.ErrorMessage));
         }
 
         private void Login()
