@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+
+namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem
+{
+    // The multiplayer leagues (arenas), unlocked one after another like the campaign's seasons.
+    public class MultiplayerLeaguesManager : BaseSoccerCampaignsManager
+    {
+        public static MultiplayerLeaguesManager Instance { get; private set; }
+
+        public List<SoccerSeason> Leagues = new List<SoccerSeason>();
+
+        private void Awake()
+        {
+            Instance = this;
+            _seasons.Clear();
+            _seasons.AddRange(Leagues.ConvertAll<ASeason>(s => s));
+        }
+
+        private void OnDestroy()
+        {
+            if (Instance == this)
+            {
+                Instance = null;
+            }
+        }
+    }
+}
