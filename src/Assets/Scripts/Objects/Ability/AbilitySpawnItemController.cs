@@ -1,4 +1,3 @@
-using Assets.Scripts.Objects.Ball;
 using Assets.Scripts.Objects.Player;
 using Assets.Scripts.SoccerMatchManager;
 using System.Collections;
