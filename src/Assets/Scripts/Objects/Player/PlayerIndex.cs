@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Objects.Player
+{
+    public enum PlayerIndex
+    {
+        Player1,
+        Player2
+    }
+}

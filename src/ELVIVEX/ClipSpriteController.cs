@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace ELVIVEX
+{
+    [RequireComponent(typeof(SpriteRenderer))]
+    public class ClipSpriteController : MonoBehaviour
+    {
+        [Range(0f, 1f)]
+        [SerializeField] private float _minY;
+
+        private SpriteRenderer _renderer;
+
+        public Vector2 SpriteSize
+        {
+            get
+            {
+                if (_renderer == null)
+                    _renderer = GetComponent<SpriteRenderer>();
+                return _renderer.sprite != null ? (Vector2)_renderer.sprite.bounds.size : Vector2.zero;
+            }
+        }
+
+        public float MinY
+        {
+            get { return _minY; }
+            set { _minY = Mathf.Clamp01(value); }
+        }
+    }
+}

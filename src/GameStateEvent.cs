@@ -1,0 +1,8 @@
+public enum GameStateEvent
+{
+    GameStarted,
+    GamePaused,
+    GameResumed,
+    GameOver,
+    PlayerFound
+}
