@@ -19,9 +19,6 @@ namespace Assets.Scripts.SoccerMatchManager
 
         public enum Result
         {
-            Won,
-            Lost,
-            Draw
         }
 
         public PlayerController PlayerLeftController;
