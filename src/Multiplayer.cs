@@ -12,7 +12,7 @@ using UnityEngine;
 using PlayFab.ClientModels;
 using Assets.Scripts.Playfab;
 
-public static class Multiplayer
+public static class MultiplayerData
 {
     /// <summary>
     /// Because the signal is static, listeners added to it stay attached until they are removed.

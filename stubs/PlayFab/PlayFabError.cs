@@ -7,6 +7,7 @@ namespace PlayFab
         Success = 0,
         InvalidParams = 1000,
         AccountNotFound = 1001,
+        NameNotAvailable = 1058,
         InvalidTitleId = 1004,
         InvalidReceipt = 1021,
         NotAuthenticated = 1074,

@@ -13,6 +13,7 @@ using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Playfab.Data;
 using PlayFab;
 using PlayFab.ClientModels;
+using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -193,6 +194,106 @@ namespace Assets.Scripts.Playfab
                 return;
             }
             Debug.LogFormat("PlayfabManager: campaign match {0} {1} starting", settings.SeasonID, settings.MatchID);
+        }
+
+        // Profile, match history and tournaments.
+        public static bool bOpponentLoaded;
+
+        public bool bNameEntered { get; private set; }
+        public Signal SignalOnPlayerInfoLoaded = new Signal();
+        public Signal SignalOnPlayerNameChangeFailed = new Signal();
+        public Signal SignalTutorialCompleted = new Signal();
+        public Signal SignalOnHistoryboardLoaded = new Signal();
+
+        // The player's last matches, as the server keeps them.
+        public Historyboard board = new Historyboard { Matches = new Match[0] };
+
+        [Serializable]
+        public class Historyboard
+        {
+            public Match[] Matches;
+        }
+
+        [Serializable]
+        public class Match
+        {
+            public bool Initiator;
+            public string Oname;
+            public int Yscore;
+            public int Oscore;
+            public int Crowns;
+            public string OID;
+            public bool Revenge;
+            public int ID;
+            public string Country;
+        }
+
+        // A finished tournament's result, the context of the tournament result window.
+        public class TournamentHistory
+        {
+            public TournamentType type;
+            public int reward;
+            public int rank;
+
+            public enum TournamentType
+            {
+                daily,
+                weekly,
+                monthly
+            }
+        }
+
+        public void SetUserName(string name)
+        {
+            var request = new UpdateUserTitleDisplayNameRequest { DisplayName = name };
+            PlayFabClientAPI.UpdateUserTitleDisplayName(request, result =>
+            {
+                PlayerName = result.DisplayName;
+                bNameEntered = true;
+                SignalOnPlayerInfoLoaded.Dispatch();
+            }, error =>
+            {
+                OnApiError(error);
+                SignalOnPlayerNameChangeFailed.Dispatch();
+            });
+        }
+
+        // A player's read-only statistics come from the server's cloud script function GetPlayerROStats.
+        public void LoadPlayerROStats(string playfabId, Action<ExecuteCloudScriptResult> callback)
+        {
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "GetPlayerROStats",
+                FunctionParameter = new { playfabId = playfabId }
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, callback, OnApiError);
+        }
+
+        // The team of a given opponent (a revenge match), from the server's cloud script function GetOpponentTeam.
+        public void GetOpponentTeam(string playfabId)
+        {
+            MultiplayerData.IsCurrentlyGettingOpponent = true;
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "GetOpponentTeam",
+                FunctionParameter = new { opponentId = playfabId }
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, MultiplayerData.OnOpponentTeamReceivedCallback, error =>
+            {
+                MultiplayerData.IsCurrentlyGettingOpponent = false;
+                OnApiError(error);
+            });
+        }
+
+        // The revenge of history match id is taken: reported to the server's cloud script function UpdateRevenge.
+        public void updateRevenge(int id, string playfabId)
+        {
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "UpdateRevenge",
+                FunctionParameter = new { id = id, opponentId = playfabId }
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
         private void FinishLoading()

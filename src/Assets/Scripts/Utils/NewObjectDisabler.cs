@@ -3,7 +3,6 @@
  * tutorial-completed signal fires.
  */
 using Assets.ExternalAssets.DorlaVia.EditorUtils.EditorAtributes;
-using Assets.ExternalAssets.DorlaVia.StarRewardsSystem;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
 using Assets.Scripts.Playfab;

@@ -7,7 +7,6 @@
  */
 using System;
 using Assets.Scripts.Playfab;
-using Assets.Scripts.Core.Dough.Services;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Utils.Analytics;

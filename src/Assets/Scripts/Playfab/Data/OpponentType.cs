@@ -1,0 +1,6 @@
+namespace Assets.Scripts.Playfab.Data
+{
+    public enum OpponentType
+    {
+    }
+}
