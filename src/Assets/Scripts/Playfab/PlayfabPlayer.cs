@@ -32,6 +32,7 @@ namespace Assets.Scripts.Playfab
             set
             {
                 _xp = value;
+                SignalOnXPChanged.Dispatch(value);
                 var level = GetLevelByXP(value);
                 if (level != _level)
                 {
@@ -49,6 +50,41 @@ namespace Assets.Scripts.Playfab
                 level++;
             }
             return level;
+        }
+
+        // XP bounds of a level, its progress, and the levels whose level-up the player has been shown (subscribed).
+        public readonly Signal<int> SignalOnXPChanged = new Signal<int>();
+
+        private int _subscribedLevel = 1;
+
+        public int GetMinXPAtLevel(int level)
+        {
+            return level <= 1 ? 0 : _levelsXP[System.Math.Min(level - 2, _levelsXP.Length - 1)];
+        }
+
+        public int GetMaxXPAtLevel(int level)
+        {
+            return level - 1 < _levelsXP.Length ? _levelsXP[level - 1] : GetMinXPAtLevel(level);
+        }
+
+        public float GetProgressInLevel()
+        {
+            int min = GetMinXPAtLevel(_level);
+            int max = GetMaxXPAtLevel(_level);
+            return max > min ? (float)(_xp - min) / (max - min) : 1f;
+        }
+
+        public int FirstUnsubscribeLevel()
+        {
+            return _subscribedLevel < _level ? _subscribedLevel + 1 : -1;
+        }
+
+        public void SubscribeLevel(int level)
+        {
+            if (level > _subscribedLevel)
+            {
+                _subscribedLevel = level;
+            }
         }
     }
 }
