@@ -15,6 +15,7 @@ namespace PlayFab
         {
             public string PlayFabId;
             public string CustomId;
+            public string AndroidDeviceId;
             public DateTime Created;
             public DateTime? LastLogin;
             public Dictionary<string, string> UserData = new Dictionary<string, string>();
