@@ -17,6 +17,7 @@ namespace PlayFab.ClientModels
     public class UserAccountInfo
     {
         public UserAndroidDeviceInfo AndroidDeviceInfo;
+        public UserFacebookInfo FacebookInfo;
     }
 
     public class LoginWithAndroidDeviceIDRequest
