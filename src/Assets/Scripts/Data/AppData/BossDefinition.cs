@@ -3,6 +3,7 @@ using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Screens.LevelScreen;
 using Assets.Scripts.Utils;
 using PlayFab.Json;
+using UnityEngine;
 
 namespace Assets.Scripts.Data.AppData {
 	public class BossDefinition
