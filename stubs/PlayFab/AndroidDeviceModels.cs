@@ -58,31 +58,7 @@ namespace PlayFab
             {
                 if (string.IsNullOrEmpty(request.AndroidDeviceId))
                     throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "AndroidDeviceId is required.");
-                var account = accounts.FirstOrDefault(a => a.AndroidDeviceId == request.AndroidDeviceId);
-                bool created = false;
-                if (account == null)
-                {
-                    if (request.CreateAccount != true)
-                        throw LocalBackend.Fail(PlayFabErrorCode.AccountNotFound, "User not found");
-                    account = new LocalBackend.Account
-                    {
-                        PlayFabId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(),
-                        AndroidDeviceId = request.AndroidDeviceId,
-                        Created = DateTime.UtcNow
-                    };
-                    accounts.Add(account);
-                    created = true;
-                }
-                var result = new LoginResult
-                {
-                    PlayFabId = account.PlayFabId,
-                    SessionTicket = account.PlayFabId + "-" + Guid.NewGuid().ToString("N"),
-                    NewlyCreated = created,
-                    LastLoginTime = account.LastLogin
-                };
-                account.LastLogin = DateTime.UtcNow;
-                LocalBackend.SignIn(account);
-                return result;
+                return LocalBackend.LogIn(accounts, a => a.AndroidDeviceId == request.AndroidDeviceId, a => a.AndroidDeviceId = request.AndroidDeviceId, request.CreateAccount);
             }, resultCallback, errorCallback);
         }
 

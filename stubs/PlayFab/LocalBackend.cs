@@ -38,6 +38,36 @@ namespace PlayFab
             s_SessionPlayFabId = account.PlayFabId;
         }
 
+        // Signs in the account that the login's id finds, created with that id when the request allows it.
+        internal static ClientModels.LoginResult LogIn(List<Account> accounts, Func<Account, bool> find, Action<Account> identify, bool? createAccount)
+        {
+            var account = accounts.FirstOrDefault(find);
+            bool created = false;
+            if (account == null)
+            {
+                if (createAccount != true)
+                    throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
+                account = new Account
+                {
+                    PlayFabId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(),
+                    Created = DateTime.UtcNow
+                };
+                identify(account);
+                accounts.Add(account);
+                created = true;
+            }
+            var result = new ClientModels.LoginResult
+            {
+                PlayFabId = account.PlayFabId,
+                SessionTicket = account.PlayFabId + "-" + Guid.NewGuid().ToString("N"),
+                NewlyCreated = created,
+                LastLoginTime = account.LastLogin
+            };
+            account.LastLogin = DateTime.UtcNow;
+            SignIn(account);
+            return result;
+        }
+
         internal static Account SignedIn(List<Account> accounts)
         {
             var account = s_SessionStore == StorePath ? accounts.Find(a => a.PlayFabId == s_SessionPlayFabId) : null;

@@ -13,31 +13,7 @@ namespace PlayFab
             {
                 if (string.IsNullOrEmpty(request.CustomId))
                     throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "CustomId is required.");
-                var account = accounts.FirstOrDefault(a => a.CustomId == request.CustomId);
-                bool created = false;
-                if (account == null)
-                {
-                    if (request.CreateAccount != true)
-                        throw LocalBackend.Fail(PlayFabErrorCode.AccountNotFound, "User not found");
-                    account = new LocalBackend.Account
-                    {
-                        PlayFabId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(),
-                        CustomId = request.CustomId,
-                        Created = DateTime.UtcNow
-                    };
-                    accounts.Add(account);
-                    created = true;
-                }
-                var result = new LoginResult
-                {
-                    PlayFabId = account.PlayFabId,
-                    SessionTicket = account.PlayFabId + "-" + Guid.NewGuid().ToString("N"),
-                    NewlyCreated = created,
-                    LastLoginTime = account.LastLogin
-                };
-                account.LastLogin = DateTime.UtcNow;
-                LocalBackend.SignIn(account);
-                return result;
+                return LocalBackend.LogIn(accounts, a => a.CustomId == request.CustomId, a => a.CustomId = request.CustomId, request.CreateAccount);
             }, resultCallback, errorCallback);
         }
     
