@@ -627,7 +627,7 @@ namespace Assets.Scripts.Graphic.LeveledCards
         }
 
         //-------------------------------------------------------------
-        private int SetQualityText(CardUpgradeConstants.LevelStats stats, PlayerClassTag position)
+        internal static int SetQualityText(CardUpgradeConstants.LevelStats stats, PlayerClassTag position)
         {
             switch (position)
             {

@@ -10,6 +10,7 @@
 using System;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
+using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Graphic.Team;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
@@ -210,22 +211,7 @@ namespace Assets.Scripts.Screens.AlbumScreen
         {
             var position = (PlayerClassTag)((int)slot.Position % 4);
             var current = slot.Occupied ? CardUpgradeConstants.GetLevelStats(slot.AttachedCard.LinkedCardID) : null;
-            return GetPositionValue(playerLevelStats, position) - (current == null ? 0 : GetPositionValue(current, position));
-        }
-
-        private static int GetPositionValue(CardUpgradeConstants.LevelStats stats, PlayerClassTag position)
-        {
-            switch (position)
-            {
-                case PlayerClassTag.Attack:
-                    return stats.Attack;
-                case PlayerClassTag.Tank:
-                    return stats.Defense;
-                case PlayerClassTag.Assassin:
-                    return stats.Speed;
-                default:
-                    return stats.Goal;
-            }
+            return CardController.SetQualityText(playerLevelStats, position) - (current == null ? 0 : CardController.SetQualityText(current, position));
         }
 
         /// <summary>
