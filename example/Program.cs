@@ -36,6 +36,10 @@ namespace ExampleHost
         {
             Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Directory.GetCurrentDirectory(), "example-data");
             Console.WriteLine("host: data folder " + Application.persistentDataPath);
+            // The backend's configuration (its title data), as the server holds it, beside the backend stand-in's store.
+            string titleData = Path.Combine(Application.persistentDataPath, "PlayFab", "title-data.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(titleData));
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), titleData, true);
 
             Host.RegisterScene(LoaderScene, BuildLoaderScene);
             Host.RegisterScene(ServicesScene, BuildServicesScene);

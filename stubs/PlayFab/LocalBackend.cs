@@ -81,6 +81,22 @@ namespace PlayFab
             get { return Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json"); }
         }
 
+        internal static string TitleDataPath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "PlayFab", "title-data.json"); }
+        }
+
+        internal static Dictionary<string, string> TitleData()
+        {
+            var path = TitleDataPath;
+            var data = new Dictionary<string, string>();
+            if (!File.Exists(path))
+                return data;
+            foreach (var pair in Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path)))
+                data[pair.Key] = pair.Value.Type == Newtonsoft.Json.Linq.JTokenType.String ? (string)pair.Value : pair.Value.ToString(Formatting.None);
+            return data;
+        }
+
         // Reads the store, lets change work on it, writes it back and answers through the callbacks on the next frame.
         internal static void Call<TResult>(Func<List<Account>, TResult> change, Action<TResult> resultCallback, Action<PlayFabError> errorCallback)
         {

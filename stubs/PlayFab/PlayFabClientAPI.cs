@@ -79,6 +79,20 @@ namespace PlayFab
             }, resultCallback, errorCallback);
         }
 
+        // The title's configuration: the key-value pairs of the title data file beside the store (a JSON object whose
+        // values are kept as text; a value that is itself JSON is handed on as its JSON text), all or the keys asked.
+        public static void GetTitleData(GetTitleDataRequest request, Action<GetTitleDataResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            LocalBackend.Call(accounts =>
+            {
+                LocalBackend.SignedIn(accounts);
+                var data = LocalBackend.TitleData();
+                if (request.Keys != null)
+                    data = data.Where(pair => request.Keys.Contains(pair.Key)).ToDictionary(pair => pair.Key, pair => pair.Value);
+                return new GetTitleDataResult { Data = data };
+            }, resultCallback, errorCallback);
+        }
+
         // The title's cloud script is not part of this stand-in: every function answers as the service does
         // for a function the title does not hold.
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> resultCallback, Action<PlayFabError> errorCallback)

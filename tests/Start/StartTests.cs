@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Loader;
+using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Playfab;
 using GameTests.View;
 using UnityEngine;
@@ -72,6 +75,22 @@ namespace GameTests.Start
             Assert.False(SceneManager.GetSceneByName("Boot").IsValid());
             Assert.False(SceneManager.GetSceneByName("Loader").IsValid());
             Assert.True(Game.WindowMgr);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void AfterLoginTheServersTitleDataSetsTheCardUpgradePrices()
+        {
+            string titleData = Path.Combine(Application.persistentDataPath, "PlayFab", "title-data.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(titleData));
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), titleData);
+            CardUpgradeConstants.LevelsCoinPrice = null;
+
+            new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+            ViewHost.FramesUntil(() => !PlayfabManager.Instance.IsLoading);
+
+            Assert.Equal(200, CardUpgradeConstants.LevelsCoinPrice["Common"][0]);
+            Assert.Equal(1000, CardUpgradeConstants.LevelsCoinPrice["Rare"][0]);
             Assert.Empty(Host.Errors);
         }
     }

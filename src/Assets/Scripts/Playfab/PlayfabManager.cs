@@ -1,7 +1,8 @@
 /*
  * The game's link to the backend. It logs the player in as soon as it wakes (a custom id taken
  * from the device, with the account created on the first start); the boot loader waits while
- * IsLoading and shows LoadingProgress. A failed login also ends the loading, so the game starts
+ * IsLoading and shows LoadingProgress. After the login the server's title data (its configuration) is
+ * handed to the appliers that take it. A failed login also ends the loading, so the game starts
  * without the backend.
  * Cards the player gets are sent to the server's cloud script function AddCard; the game keeps its
  * own record of them either way.
@@ -29,6 +30,7 @@ namespace Assets.Scripts.Playfab
         private PlayfabPlayer _player;
         private CrossPromoManager _crossPromo;
         private bool _preventNextResync;
+        private bool _titleDataLoaded;
 
         // Set once the player's own leaderboard has loaded at start-up.
         public static bool bPlayerLeaderboardLoaded;
@@ -54,7 +56,7 @@ namespace Assets.Scripts.Playfab
             get { return _player ?? (_player = new PlayfabPlayer(LevelsXP)); }
         }
 
-        // The other games to promote come with the server's title data, which the login does not load yet: none is known.
+        // The other games to promote come with the server's title data: none is known before it is loaded.
         public CrossPromoManager CrossPromo
         {
             get { return _crossPromo ?? (_crossPromo = new CrossPromoManager { Games = new List<CrossPromoRecord>(), ShowedGames = new List<string>() }); }
@@ -159,19 +161,46 @@ namespace Assets.Scripts.Playfab
             Debug.LogFormat("PlayfabManager: logged in as {0}{1}", result.PlayFabId, result.NewlyCreated ? " (new account)" : "");
             PlayfabId = result.PlayFabId;
             bPlayerLeaderboardLoaded = false;
+            _titleDataLoaded = false;
             UpdateLoadingProgress();
+            PlayFabClientAPI.GetTitleData(new GetTitleDataRequest(), OnTitleDataLoaded, OnApiError);
             Leaderboards.Player.UpdateFromServer();
         }
 
-        // Start-up steps: the login, then the player's leaderboard (its position and crowns).
+        private void OnTitleDataLoaded(GetTitleDataResult result)
+        {
+            ApplyTitleData(result.Data);
+            _titleDataLoaded = true;
+            UpdateLoadingProgress();
+        }
+
+        // The server's configuration replaces the game's own where the title data holds it.
+        private void ApplyTitleData(Dictionary<string, string> titleData)
+        {
+            string json;
+            if (titleData.TryGetValue("CardsStats", out json))
+            {
+                JsonUtility.FromJson<CardsStats>(json).SetConstant();
+            }
+            if (titleData.TryGetValue("CardsDefinition", out json))
+            {
+                JsonUtility.FromJson<CardsDefinition>(json).SetDef();
+            }
+            if (titleData.TryGetValue("CrossPromo", out json))
+            {
+                _crossPromo = JsonUtility.FromJson<CrossPromoManager>(json);
+            }
+        }
+
+        // Start-up steps: the login, then the title data and the player's leaderboard (its position and crowns).
         public void UpdateLoadingProgress()
         {
             if (!_isLoading)
             {
                 return;
             }
-            _loadingProgress = bPlayerLeaderboardLoaded ? 1f : 0.5f;
-            if (bPlayerLeaderboardLoaded)
+            _loadingProgress = (1f + (_titleDataLoaded ? 1f : 0f) + (bPlayerLeaderboardLoaded ? 1f : 0f)) / 3f;
+            if (_titleDataLoaded && bPlayerLeaderboardLoaded)
             {
                 FinishLoading();
             }
