@@ -100,7 +100,7 @@ namespace GameTests.Saving
             Assert.False(new JSDataStorage<TableSO>("leaguetbdt", "tabulka").Data.Initialized);
         }
 
-        private static LeagueCup WakeLeagueCup()
+        internal static LeagueCup WakeLeagueCup()
         {
             var go = new GameObject("LeagueCup");
             go.SetActive(false);

@@ -2,16 +2,12 @@ namespace Assets.Scripts.Screens.ChampionshipScreen
 {
     using ExternalAssets.DorlaVia.CupSystem.League;
     using ExternalAssets.DorlaVia.CupSystem.Teams;
-    using ExternalAssets.DorlaVia.Definition.Session;
     using ExternalAssets.DorlaVia.View.Window;
     using Firebase.Analytics;
     using Screens.LevelScreen;
-    using Scripts.Audio;
     using Scripts.Core;
     using Scripts.Data;
-    using Scripts.Screens.Base;
     using Scripts.Screens.LevelScreen.Controls;
-    using Scripts.Screens.SelectArea;
     using Scripts.Windows;
     using UnityEngine;
     using UnityEngine.SceneManagement;
@@ -84,7 +80,7 @@ namespace Assets.Scripts.Screens.ChampionshipScreen
 
         public void OnGroupAndTeamSelected(CupGroupID groupID, TeamID teamID)
         {
-            if (Singleton<LeagueCup>.Instance.State == LeagueCupState.Undefined ||
+            if (Singleton<LeagueCup>.Instance.State == LeagueCupState.Uninitialized ||
                 Singleton<LeagueCup>.Instance.State == LeagueCupState.TableStage && Singleton<LeagueCup>.Instance.TableSO.CurrentRound == 0)
             {
                 this.CreateNewLeague(groupID, teamID);
@@ -168,7 +164,7 @@ namespace Assets.Scripts.Screens.ChampionshipScreen
                 this.TableContinueButtonGO.SetActive(true);
                 this.SpiderContinueButtonGO.SetActive(true);
             }
-            else if (Singleton<LeagueCup>.Instance.State == LeagueCupState.Undefined)
+            else if (Singleton<LeagueCup>.Instance.State == LeagueCupState.Uninitialized)
             {
                 this.ShowPages(1);
 

@@ -7,7 +7,6 @@
 using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
 using Assets.ExternalAssets.DorlaVia.EditorUtils.EditorAtributes;
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.AudioEngine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

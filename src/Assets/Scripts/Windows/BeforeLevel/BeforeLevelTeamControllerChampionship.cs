@@ -2,12 +2,8 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Assets.Scripts.Data;
-using Assets.Scripts.Graphic.Level.Drag.Enum;
-using Assets.Scripts.Inventory.Solders;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
-using GameSparks.Api.Requests;
-using TMPro;
 
 
 namespace Assets.Scripts.Windows.BeforeLevel
