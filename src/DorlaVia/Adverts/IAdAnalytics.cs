@@ -1,5 +1,3 @@
-using DorlaVia.Unlockables;
-using strange.extensions.mediation.impl;
 using UnityEngine;
 
 namespace DorlaVia.Adverts

@@ -10,7 +10,17 @@ namespace Assets.Scripts.Playfab
         [Serializable]
         public class ServerSpecialOffer
         {
+            [Serializable]
+            public class OfferPrice
+            {
+                public float To;
+            }
+
             public string ID;
+            public int CoinMultiplier;
+            // Hours.
+            public int EffectDuration;
+            public OfferPrice Price;
         }
 
         public List<ServerSpecialOffer> SpecialOffers = new List<ServerSpecialOffer>();

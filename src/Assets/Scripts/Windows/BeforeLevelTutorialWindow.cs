@@ -1,13 +1,10 @@
 #region using namespaces
 
-using Assets.Scripts.Audio;
 using Assets.Scripts.Data;
-using Assets.Scripts.Inventory.Solders;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Windows.Extensions;
 
-using TMPro;
 
 using UnityEngine;
 using UnityEngine.UI;

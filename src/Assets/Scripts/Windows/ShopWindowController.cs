@@ -3,14 +3,6 @@ using Assets.Scripts.Windows.Extensions;
 using UnityEngine;
 using Assets.Scripts.Graphic.Buttons;
 using Assets.Scripts.Timers;
-using Assets.Scripts.UI.Modals;
-using Assets.Scripts.UI.Rewards;
-using Assets.Scripts.Boosters;
-using Assets.Scripts.Data.Settings;
-using Rewards;
-using Assets.Scripts.Core.Expire;
-using Assets.Scripts.Core.Expire.Timers;
-using Assets.Scripts.Boosters.Interface.ChooseGem;
 
 namespace Assets.Scripts.Windows{
 

@@ -1,18 +1,12 @@
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Data;
 using Assets.Scripts.Graphic.Offers;
-using Assets.Scripts.Meta;
 using Assets.Scripts.Utils.I2Utils;
 using Assets.Scripts.Windows.Extensions;
-using DG.Tweening;
 using I2.Loc;
-using UI.Modals;
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Menu.MainMenu;
-using Core.Tycoon.Rewards;
 using DorlaVia.WebGL;
-using Core.AssetManagement;
 
 namespace Assets.Scripts.Windows
 {

@@ -35,7 +35,7 @@ namespace Assets.Scripts.Objects.LuckyWheel
         {
             if (_start)
             {
-                float angle = 360 / fields.Length;
+                float angle = 360f / fields.Length;
                 float angleR = transform.rotation.eulerAngles.z + angle / 2;
                 angleR = angleR > 360f ? angleR - 360f : angleR;
                 angleR = angleR / (angle);
@@ -145,7 +145,7 @@ namespace Assets.Scripts.Objects.LuckyWheel
         }
         void EndOnPosition(int pos)
         {
-            float angle = 360 / fields.Length;
+            float angle = 360f / fields.Length;
             float ang = pos * angle;
             transform.rotation = Quaternion.Euler(0, 0, ang);
             rigidbody2d.angularVelocity = 0f;
@@ -156,7 +156,7 @@ namespace Assets.Scripts.Objects.LuckyWheel
             List<WheelTile> holder = new List<WheelTile>();
             if (tilePrefab)
             {
-                float angle = 360 / tiles.Length;
+                float angle = 360f / tiles.Length;
                 for (int i = 0; i < tiles.Length; i++)
                 {
                     GameObject holderGo = Instantiate(tilePrefab);

@@ -20,6 +20,11 @@ namespace Assets.Scripts.Utils.Analytics
             ChestDiamondGift
         }
 
+        // How the player paid to skip an upgrade's wait (FirebaseQueryController.LogPlayerSpeedUpUpgrade).
+        public enum SkipPayment
+        {
+        }
+
         public static void LogSpecialOfferShow(string offerId)
         {
             FirebaseAnalytics.LogEvent(EventSpecialOfferShown, FirebaseAnalytics.ParameterItemId, offerId);
