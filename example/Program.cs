@@ -12,6 +12,7 @@ using Assets.Scripts.Core.Loader;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Mobile;
+using Assets.Scripts.Mobile.Facebook;
 using Assets.Scripts.Objects.LuckyWheel;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Windows.Extensions;
@@ -92,11 +93,12 @@ namespace ExampleHost
             display.ContinueButton = display.ContinueButtonGO.AddComponent<Button>();
         }
 
-        // The services: the backend link, which logs in when it wakes, and the timer service that the game's TimerManager
+        // The services: the link to Facebook, the backend link, which logs in when it wakes, and the timer service that the game's TimerManager
         // reaches through its hidden inspector field, with the timers it holds (stadium daily reward, lucky wheel, two
         // server special offer slots), the listeners of expired timers and the offer manager with its special offer timer.
         private static void BuildServicesScene()
         {
+            new GameObject("FacebookManager").AddComponent<FacebookManager>();
             new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             GameObject timers = new GameObject("TimerManager");
             timers.SetActive(false);

@@ -1,4 +1,5 @@
-// Stand-in for the PlayFab SDK: sign-in with the Android device id and linking it to an account, served by the local store (LocalBackend).
+// Stand-in for the PlayFab SDK: sign-in with the Android device id and linking it to an account, served by the local store (LocalBackend);
+// a login that asks for the account's infos gets its links.
 using System;
 using System.Linq;
 using PlayFab.ClientModels;
@@ -7,6 +8,12 @@ namespace PlayFab.ClientModels
 {
     public class GetPlayerCombinedInfoRequestParams
     {
+        public bool GetUserAccountInfo;
+    }
+
+    public class GetPlayerCombinedInfoResultPayload
+    {
+        public UserAccountInfo AccountInfo;
     }
 
     public class UserAndroidDeviceInfo
@@ -58,7 +65,7 @@ namespace PlayFab
             {
                 if (string.IsNullOrEmpty(request.AndroidDeviceId))
                     throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "AndroidDeviceId is required.");
-                return LocalBackend.LogIn(accounts, a => a.AndroidDeviceId == request.AndroidDeviceId, a => a.AndroidDeviceId = request.AndroidDeviceId, request.CreateAccount);
+                return LocalBackend.LogIn(accounts, a => a.AndroidDeviceId == request.AndroidDeviceId, a => a.AndroidDeviceId = request.AndroidDeviceId, request.CreateAccount, request.InfoRequestParameters);
             }, resultCallback, errorCallback);
         }
 

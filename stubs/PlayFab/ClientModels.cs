@@ -8,6 +8,7 @@ namespace PlayFab.ClientModels
         public string TitleId;
         public string CustomId;
         public bool? CreateAccount;
+        public GetPlayerCombinedInfoRequestParams InfoRequestParameters;
     }
 
     public class LoginResult
@@ -16,5 +17,6 @@ namespace PlayFab.ClientModels
         public string SessionTicket;
         public bool NewlyCreated;
         public DateTime? LastLoginTime;
+        public GetPlayerCombinedInfoResultPayload InfoResultPayload;
     }
 }

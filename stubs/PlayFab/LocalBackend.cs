@@ -38,8 +38,9 @@ namespace PlayFab
             s_SessionPlayFabId = account.PlayFabId;
         }
 
-        // Signs in the account that the login's id finds, created with that id when the request allows it.
-        internal static ClientModels.LoginResult LogIn(List<Account> accounts, Func<Account, bool> find, Action<Account> identify, bool? createAccount)
+        // Signs in the account that the login's id finds, created with that id when the request allows it; the result
+        // carries the account's links where the request asks for them.
+        internal static ClientModels.LoginResult LogIn(List<Account> accounts, Func<Account, bool> find, Action<Account> identify, bool? createAccount, ClientModels.GetPlayerCombinedInfoRequestParams infoRequest)
         {
             var account = accounts.FirstOrDefault(find);
             bool created = false;
@@ -63,6 +64,11 @@ namespace PlayFab
                 NewlyCreated = created,
                 LastLoginTime = account.LastLogin
             };
+            if (infoRequest != null && infoRequest.GetUserAccountInfo)
+            {
+                var androidDevice = account.AndroidDeviceId == null ? null : new ClientModels.UserAndroidDeviceInfo { AndroidDeviceId = account.AndroidDeviceId };
+                result.InfoResultPayload = new ClientModels.GetPlayerCombinedInfoResultPayload { AccountInfo = new ClientModels.UserAccountInfo { AndroidDeviceInfo = androidDevice } };
+            }
             account.LastLogin = DateTime.UtcNow;
             SignIn(account);
             return result;

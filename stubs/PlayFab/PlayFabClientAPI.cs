@@ -13,7 +13,7 @@ namespace PlayFab
             {
                 if (string.IsNullOrEmpty(request.CustomId))
                     throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "CustomId is required.");
-                return LocalBackend.LogIn(accounts, a => a.CustomId == request.CustomId, a => a.CustomId = request.CustomId, request.CreateAccount);
+                return LocalBackend.LogIn(accounts, a => a.CustomId == request.CustomId, a => a.CustomId = request.CustomId, request.CreateAccount, request.InfoRequestParameters);
             }, resultCallback, errorCallback);
         }
     

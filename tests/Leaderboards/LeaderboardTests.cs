@@ -24,7 +24,7 @@ namespace GameTests.Leaderboards
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, "{\"Accounts\":["
                 + "{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Ann\",\"CustomId\":\"other1\",\"Statistics\":{\"MPPoints\":120}},"
-                + "{\"PlayFabId\":\"OWN\",\"DisplayName\":\"Me\",\"CustomId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{\"MPPoints\":75}},"
+                + "{\"PlayFabId\":\"OWN\",\"DisplayName\":\"Me\",\"AndroidDeviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{\"MPPoints\":75}},"
                 + "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"CustomId\":\"other2\",\"Statistics\":{\"MPPoints\":300}},"
                 + "{\"PlayFabId\":\"DDD\",\"CustomId\":\"other3\",\"Statistics\":{}}]}");
         }

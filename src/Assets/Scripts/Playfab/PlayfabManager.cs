@@ -1,6 +1,7 @@
 /*
- * The game's link to the backend. It logs the player in as soon as it wakes (a custom id taken
- * from the device, with the account created on the first start); the boot loader waits while
+ * The game's link to the backend. It logs the player in as soon as it wakes (through PlayfabLogin, with
+ * the login method saved by the last login, the device's on the first start, which creates the
+ * account); the boot loader waits while
  * IsLoading and shows LoadingProgress. A failed login also ends the loading, so the game starts
  * without the backend.
  * Cards the player gets are sent to the server's cloud script function AddCard; the game keeps its
@@ -9,6 +10,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
+using Assets.Scripts.Mobile.PlayfabUtils;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Playfab.Data;
 using PlayFab;
@@ -34,6 +36,7 @@ namespace Assets.Scripts.Playfab
         public static bool bPlayerLeaderboardLoaded;
 
         private Leaderboards _leaderboards;
+        private PlayfabLogin _playfabLogin;
 
         public string PlayfabId { get; private set; }
         public string PlayerName { get; private set; }
@@ -44,6 +47,11 @@ namespace Assets.Scripts.Playfab
         public Leaderboards Leaderboards
         {
             get { return _leaderboards ?? (_leaderboards = new Leaderboards()); }
+        }
+
+        public PlayfabLogin PlayfabLogin
+        {
+            get { return _playfabLogin ?? (_playfabLogin = new PlayfabLogin(this, OnLoginSuccess, OnApiError)); }
         }
 
         public bool IsLoading { get { return _isLoading; } }
@@ -144,14 +152,7 @@ namespace Assets.Scripts.Playfab
         {
             _isLoading = true;
             _loadingProgress = 0f;
-
-            var request = new LoginWithCustomIDRequest
-            {
-                TitleId = PlayFabSettings.TitleId,
-                CustomId = PlayFabSettings.DeviceUniqueIdentifier,
-                CreateAccount = true
-            };
-            PlayFabClientAPI.LoginWithCustomID(request, OnLoginSuccess, OnApiError);
+            PlayfabLogin.Login(PlayfabLogin.SavedLoginType);
         }
 
         private void OnLoginSuccess(LoginResult result)

@@ -95,6 +95,7 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 			}
 
 			OnLoginStatusMessageSignal.Dispatch(FacebookPlayfabLoginEvent.LoginFacebookFailed);
+			OnLoginApiError(new PlayFabError { Error = PlayFabErrorCode.InvalidFacebookToken, ErrorMessage = "Facebook login failed" });
 		}
 
 		/// <summary>

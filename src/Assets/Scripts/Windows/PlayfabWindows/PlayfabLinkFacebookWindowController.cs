@@ -138,8 +138,9 @@ namespace Assets.Scripts.Windows.PlayfabWindows
                     case PlayfabFBLinkPreference.LinkNewGameToFB:
                         Singleton<PlayfabManager>.Instance.PlayfabLogin.LinkToFacebookAccount(true, OnLinkResult);
                         break;
+                    case PlayfabFBLinkPreference.UseExistingFBGame:
                     case PlayfabFBLinkPreference.RelinkNewGameToFB:
-                        Singleton<PlayfabManager>.Instance.PlayfabLogin.FacebookPlayfabLogin.Login(false, onLoggedInAction: OnFBLoginResult);
+                        Singleton<PlayfabManager>.Instance.PlayfabLogin.FacebookPlayfabLogin.Login(false, null, OnFBLoginResult);
                         break;
 
                 }
