@@ -1,0 +1,139 @@
+using System.IO;
+using Assets.ExternalAssets.DorlaVia.View.Window;
+using Assets.Scripts.Core;
+using Assets.Scripts.Data;
+using Assets.Scripts.Mobile.Facebook;
+using Assets.Scripts.Mobile.PlayfabUtils;
+using Assets.Scripts.Playfab;
+using Assets.Scripts.Windows.PlayfabWindows;
+using GameTests.View;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace GameTests.Login
+{
+    public class LoginTests
+    {
+        public LoginTests()
+        {
+            ViewHost.FreshEngine();
+        }
+
+        private static string StorePath
+        {
+            get { return Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json"); }
+        }
+
+        // The backend's store with one account, found by the given id.
+        private static void SeedAccount(string idField)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(StorePath));
+            File.WriteAllText(StorePath, "{\"Accounts\":[{\"PlayFabId\":\"OWN\",\"" + idField + "\":\"" + SystemInfo.deviceUniqueIdentifier + "\"}]}");
+        }
+
+        private static int AccountCount()
+        {
+            return ((Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(StorePath))["Accounts"]).Count;
+        }
+
+        // A new start of the game on the same device and data.
+        private static PlayfabManager Start()
+        {
+            Host.Reset();
+            PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+            ViewHost.FramesUntil(() => !manager.IsLoading);
+            return manager;
+        }
+
+        [Fact]
+        public void FirstStartCreatesTheAccountWithTheDeviceLoginAndTheNextStartFindsIt()
+        {
+            PlayfabManager manager = Start();
+            string playfabId = manager.PlayfabId;
+
+            Assert.NotNull(playfabId);
+            Assert.Equal("AndroidIdLogin", GlobalData.ApplicationData.PFLoginType);
+            Assert.Contains(SystemInfo.deviceUniqueIdentifier, File.ReadAllText(StorePath));
+
+            manager = Start();
+            Assert.Equal(playfabId, manager.PlayfabId);
+            Assert.Equal(1, AccountCount());
+        }
+
+        private static void AddLoginTypeButton(GameObject window, PlayfabLoginType loginType)
+        {
+            GameObject go = new GameObject(loginType.ToString());
+            go.transform.SetParent(window.transform, false);
+            go.AddComponent<Button>();
+            go.AddComponent<PlayfabLoginTypeButton>().LoginType = loginType;
+        }
+
+        [Fact]
+        public void RefusedFacebookLoginOpensTheChooserWhichShowsTheRefusalAndLogsInWithTheDeviceChosen()
+        {
+            SeedAccount("AndroidDeviceId");
+            GlobalData.ApplicationData.PFLoginType = "FacebookLogin";
+            Resources.Register("Windows/ChooseLogin", Host.Prefab("ChooseLogin", go =>
+            {
+                GameObject text = new GameObject("Notification");
+                text.transform.SetParent(go.transform, false);
+                text.AddComponent<Text>();
+                go.AddComponent<PlayfabChooseLoginWindowController>().Notification = text.AddComponent<Localize>();
+                AddLoginTypeButton(go, PlayfabLoginType.FacebookLogin);
+                AddLoginTypeButton(go, PlayfabLoginType.AndroidIdLogin);
+            }));
+            PlayfabManager manager = null;
+            Host.LoadScene("Managers", () =>
+            {
+                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.PlayfabChooseLoginWindow, PathToPrefab = "Windows/ChooseLogin", Preload = WindowPreloadSetting.LoadAndStore });
+                new GameObject("FacebookManager").AddComponent<FacebookManager>();
+                manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+            });
+            ViewHost.FramesUntil(() => Game.WindowMgr.GetTopWindow(null) != null);
+
+            PlayfabChooseLoginWindowController chooser = Object.FindObjectOfType<PlayfabChooseLoginWindowController>();
+            Text notification = chooser.Notification.GetComponent<Text>();
+            Assert.Equal(WindowID.PlayfabChooseLoginWindow, Game.WindowMgr.GetTopWindow(null).WindowId);
+            Assert.Equal(PlayfabLogin.LoginFailedTerm, chooser.Notification.Term);
+            Assert.False(manager.IsLoading);
+
+            chooser.transform.Find("FacebookLogin").GetComponent<Button>().onClick.Invoke();
+            ViewHost.FramesUntil(() => notification.text == "Facebook login failed");
+
+            Assert.Equal("Facebook login failed", notification.text);
+            Assert.Null(manager.PlayfabId);
+            Assert.Equal("FacebookLogin", GlobalData.ApplicationData.PFLoginType);
+            Assert.Equal(FacebookState.Initialized, FacebookManager.GetState());
+            Assert.Equal(1, AccountCount());
+
+            chooser.transform.Find("AndroidIdLogin").GetComponent<Button>().onClick.Invoke();
+            ViewHost.FramesUntil(() => manager.PlayfabId != null);
+
+            Assert.Equal("OWN", manager.PlayfabId);
+            Assert.Null(Game.WindowMgr.GetTopWindow(null));
+            Assert.Equal("AndroidIdLogin", GlobalData.ApplicationData.PFLoginType);
+        }
+
+        [Fact]
+        public void DeviceLinkedToTheCustomIdAccountSignsInToItOnANewInstall()
+        {
+            SeedAccount("CustomId");
+            GlobalData.ApplicationData.PFLoginType = "UnityLogin";
+            PlayfabManager manager = Start();
+            Assert.Equal("OWN", manager.PlayfabId);
+
+            PlayfabLinkResult? linked = null;
+            manager.PlayfabLogin.AndroidPlayfabLogin.LinkToPlayfabAccount(false, result => linked = result);
+            ViewHost.FramesUntil(() => linked != null);
+            Assert.Equal(PlayfabLinkResult.SuccessfullyLinked, linked);
+
+            GlobalData.ApplicationData.PFLoginType = string.Empty;
+            manager = Start();
+            Assert.Equal("OWN", manager.PlayfabId);
+            Assert.Equal("AndroidIdLogin", GlobalData.ApplicationData.PFLoginType);
+            Assert.Equal(1, AccountCount());
+        }
+    }
+}
