@@ -5,6 +5,7 @@ using Assets.Scripts.Data;
 using Assets.Scripts.Mobile.Facebook;
 using Assets.Scripts.Mobile.PlayfabUtils;
 using Assets.Scripts.Playfab;
+using Assets.Scripts.Utils.I2Utils;
 using Assets.Scripts.Windows.PlayfabWindows;
 using GameTests.View;
 using I2.Loc;
@@ -134,6 +135,49 @@ namespace GameTests.Login
             Assert.Equal("OWN", manager.PlayfabId);
             Assert.Equal("AndroidIdLogin", GlobalData.ApplicationData.PFLoginType);
             Assert.Equal(1, AccountCount());
+        }
+
+        private static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        [Fact]
+        public void FacebookLoginButtonTriesTheRefusedLoginAndTheLinkWindowShowsTheLinkError()
+        {
+            PlayfabManager manager = Start();
+            new GameObject("FacebookManager").AddComponent<FacebookManager>();
+            GameObject buttons = new GameObject("FacebookButtons");
+            Button login = Child<Button>(buttons, "Login");
+            login.gameObject.AddComponent<FacebookLoginButton>();
+            Button invite = Child<Button>(buttons, "Invite");
+            invite.gameObject.AddComponent<FacebookInviteButton>();
+            Assert.True(login.interactable);
+            Assert.False(invite.interactable);
+
+            login.onClick.Invoke();
+            Assert.False(login.interactable);
+            Host.Frame();
+            Assert.True(login.interactable);
+            Assert.Null(FacebookManager.Instance.AccessTokenString);
+
+            GameObject go = new GameObject("LinkFacebookWindow");
+            go.SetActive(false);
+            PlayfabLinkFacebookWindowController window = go.AddComponent<PlayfabLinkFacebookWindowController>();
+            window.LinkStatus = Child<Localize>(go, "Status");
+            window.LinkButton = Child<Button>(go, "Link");
+            window.UnlinkButton = Child<Button>(go, "Unlink");
+            window.FacebookNotLinked = new I2TermSelector { Term = "NotLinked" };
+            window.PlayfabLinkError = new I2TermSelector { Term = "LinkError" };
+            go.SetActive(true);
+            window.LinkButton.onClick.Invoke();
+            ViewHost.FramesUntil(() => !string.IsNullOrEmpty(window.LinkStatus.Term));
+
+            Assert.Equal("LinkError", window.LinkStatus.Term);
+            Assert.True(window.LinkButton.gameObject.activeSelf);
+            Assert.False(manager.PlayfabLogin.IsFacebookAccountLinked());
         }
     }
 }
