@@ -116,15 +116,6 @@ public class MatchPlayer
         SpecialAbility = new Assets.Scripts.Objects.SpecialAbility.SpecialAbility(this, PlayerController, opponentTeam, powerUpManager);
     }
 
-    public void TakeHit(float damage, Vector2 reflectNormal, Vector2 ballVelocity, Vector2 contactPoint)
-    {
-        if (IsEliminated)
-            return;
-        Health -= damage * (1f - _armor);
-        if (OnDamagedByHit != null)
-            OnDamagedByHit(reflectNormal, ballVelocity, contactPoint);
-    }
-
     public void Revive(float health)
     {
         if (!IsEliminated)

@@ -1,4 +1,3 @@
-using Assets.Scripts.Data.MatchData;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Objects.Player;

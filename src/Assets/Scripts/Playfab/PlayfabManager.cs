@@ -29,6 +29,7 @@ namespace Assets.Scripts.Playfab
         private PlayfabPlayer _player;
         private CrossPromoManager _crossPromo;
         private bool _preventNextResync;
+        private int _crowns;
 
         // Set once the player's own leaderboard has loaded at start-up.
         public static bool bPlayerLeaderboardLoaded;
@@ -39,7 +40,25 @@ namespace Assets.Scripts.Playfab
         public string PlayerName { get; private set; }
         public int PlayerPosition { get; set; }
         public int LastPlayerPosition { get; set; } = -1;
-        public int Crowns { get; set; }
+        public int Crowns
+        {
+            get { return _crowns; }
+            set
+            {
+                _crowns = value;
+                SignalOnCrownsChanged.Dispatch(_crowns);
+            }
+        }
+
+        public Signal<int> SignalOnCrownsChanged = new Signal<int>();
+
+        // The crowns the last match result gave, as the results display shows them.
+        public int LastTimeAddedCrowns { get; set; }
+
+        public string OpponentName
+        {
+            get { return MultiplayerData.CurrentOpponent.Name; }
+        }
 
         public Leaderboards Leaderboards
         {
@@ -194,6 +213,26 @@ namespace Assets.Scripts.Playfab
                 return;
             }
             Debug.LogFormat("PlayfabManager: campaign match {0} {1} starting", settings.SeasonID, settings.MatchID);
+        }
+
+        public MatchResults LastMatchResults { get; set; }
+        public Signal SignalOnMatchResultsReceived = new Signal();
+
+        // A match's end is reported to the server's cloud script function MatchEnded, which answers with the
+        // crowns of both players before the match and the crowns the winner and the loser get.
+        public void OnMatchEnded(bool won)
+        {
+            var request = new ExecuteCloudScriptRequest
+            {
+                FunctionName = "MatchEnded",
+                FunctionParameter = new { won = won }
+            };
+            PlayFabClientAPI.ExecuteCloudScript(request, result =>
+            {
+                LastMatchResults = JsonUtility.FromJson<MatchResults>(PlayFab.Json.PlayFabSimpleJson.SerializeObject(result.FunctionResult));
+                Crowns += LastMatchResults.Won ? LastMatchResults.WinnerP : LastMatchResults.LoserP;
+                SignalOnMatchResultsReceived.Dispatch();
+            }, OnApiError);
         }
 
         // Profile, match history and tournaments.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Assets.Scripts.Objects;
 using Assets.Scripts.Objects.Player;
@@ -29,6 +30,8 @@ namespace Assets.Scripts.SoccerMatchManager
         public ScoreTrigger RightGoalTrigger;
         public float MatchDuration = 90f;
 
+        public event Action<MatchState> OnMatchEnded;
+
         public PlayerController LastPlayerKicked { get; set; }
 
         public object Settings { get; private set; }
@@ -36,6 +39,10 @@ namespace Assets.Scripts.SoccerMatchManager
         public MatchState CurrentState { get; private set; }
 
         public float CurrentTime { get; private set; }
+
+        public int LeftScore { get; private set; }
+
+        public int RightScore { get; private set; }
 
         public int CurrentIntTime
         {
@@ -77,6 +84,8 @@ namespace Assets.Scripts.SoccerMatchManager
             PlayerRightController.ControlsEnabled = true;
             LastPlayerKicked = null;
             CurrentTime = 0f;
+            LeftScore = 0;
+            RightScore = 0;
             CurrentState = MatchState.Playing;
             if (BallController != null)
                 BallController.ResetObject();
@@ -116,6 +125,10 @@ namespace Assets.Scripts.SoccerMatchManager
             MatchPlayer keeper = receiver.CurrentPlayer;
             if (shooter != null && keeper != null)
                 keeper.Health -= shooter.Damage * shooter.GoalMultiplierOutgoing * keeper.GoalMultiplierIncoming;
+            if (scorer == PlayerLeftController)
+                LeftScore++;
+            else
+                RightScore++;
             scorer.GoalScored();
             if (BallController != null)
                 BallController.ResetObject();
@@ -126,6 +139,8 @@ namespace Assets.Scripts.SoccerMatchManager
             CurrentState = state;
             PlayerLeftController.ControlsEnabled = false;
             PlayerRightController.ControlsEnabled = false;
+            if (OnMatchEnded != null)
+                OnMatchEnded(state);
         }
     }
 }

@@ -9,11 +9,5 @@ namespace Assets.Scripts.SoccerMatchManager
         public event Action OnHitPowerup;
 
         public PlayerController LastTouchPlayer { get; set; }
-
-        public void HitPowerup()
-        {
-            if (OnHitPowerup != null)
-                OnHitPowerup();
-        }
     }
 }

@@ -27,7 +27,7 @@ namespace Assets.ExternalAssets.DorlaVia.LevelProps
         /// </summary>
         public GameObject InstantiateLevelObject(LevelObjectID levelObjectID)
         {
-            if (levelObjectID != LevelObjectID.Undefined)
+            if (levelObjectID != LevelObjectID.None)
             {
                 for (int i = 0; i < this.LevelObjectPrefabLinks.Count; i++)
                 {

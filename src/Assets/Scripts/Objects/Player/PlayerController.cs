@@ -119,12 +119,6 @@ namespace Assets.Scripts.Objects.Player
                 OnGoalScored();
         }
 
-        public void HitByBall(Vector2 reflectNormal, Vector2 ballVelocity, Vector2 contactPoint, float damage)
-        {
-            if (CurrentPlayer != null)
-                CurrentPlayer.TakeHit(damage, reflectNormal, ballVelocity, contactPoint);
-        }
-
         public void PlayHitAnimation()
         {
             if (Animator != null)

@@ -1,5 +1,5 @@
 using System;
-using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem.StarRequirement;
+using static Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem.StarRequirement;
 using Assets.Scripts.Core.Graphic;
 using Assets.Scripts.Utils.I2Utils;
 using I2.Loc;

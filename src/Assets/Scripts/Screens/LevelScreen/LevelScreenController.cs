@@ -1,0 +1,152 @@
+using System.Collections.Generic;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+using Assets.ExternalAssets.DorlaVia.CupSystem;
+using Assets.ExternalAssets.DorlaVia.CupSystem.League;
+using Assets.ExternalAssets.DorlaVia.View.Screen;
+using Assets.Scripts.Core;
+using Assets.Scripts.Core.Dough;
+using Assets.Scripts.Core.View.Screen;
+using Assets.Scripts.Data;
+using Assets.Scripts.Graphic;
+using Assets.Scripts.Graphic.Rewards;
+using Assets.Scripts.Objects.LeveledCards;
+using Assets.Scripts.Objects.LeveledCards.Presets;
+using Assets.Scripts.Playfab;
+using Assets.Scripts.SoccerMatchManager;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.Screens.LevelScreen
+{
+    /// <summary>
+    /// The Level screen. It starts the match of the settings it is opened with (a campaign match or a cup match)
+    /// and, when the match ends, hands the result to the campaign (stars) or to the cup, pays the after-match
+    /// bonus, the cup reward and the match's XP, reports the match to the server and shows the match end panel.
+    /// </summary>
+    public class LevelScreenController : BaseScreenController
+    {
+        public MatchManager MatchManager;
+        // The star requirements of the campaign's matches: the first star is the win, the preset gives the others.
+        public MatchStarsPreset StarsPreset;
+        public StarRequirementDisplay[] StarRequirementDisplays;
+        public AfterLevelBonusDisplay AfterLevelBonusDisplay;
+        public RewardsDisplay RewardsDisplay;
+        public ProfileDisplay ProfileDisplay;
+        public int MatchXP;
+        public GameObject MatchEndPanel;
+        public Button ContinueButton;
+
+        private object _settings;
+
+        private void Awake()
+        {
+            MatchManager.OnMatchEnded += OnMatchEnded;
+            ContinueButton.onClick.AddListener(OnContinueClicked);
+        }
+
+        public override void PrepareScreen(params object[] list)
+        {
+            _settings = list.Length > 0 ? list[0] : null;
+        }
+
+        public override void OnScreenOpened()
+        {
+            MatchEndPanel.SetActive(false);
+            LeagueLevelSetings cupSettings = _settings as LeagueLevelSetings;
+            if (cupSettings != null)
+            {
+                MatchManager.StartMatch(_settings, new[] { cupSettings.GetPlayerCard(0) }, new[] { cupSettings.GetOpponentCard(0) });
+            }
+            else
+            {
+                // A campaign match: the player's line-up against the match's team in the same positions.
+                List<LevelCardSetup> lineUp = GetLineUp();
+                MatchManager.StartMatch(_settings, lineUp, lineUp);
+            }
+        }
+
+        private static List<LevelCardSetup> GetLineUp()
+        {
+            CampaignGlobalSO data = GlobalData.CampaignGlobalData;
+            List<LevelCardSetup> cards = new List<LevelCardSetup>();
+            foreach (CardID cardID in new[] { data.AttackerEnumID, data.MidfielderEnumID, data.DefenderEnumID, data.GoalKeeperEnumID })
+            {
+                if (cardID != CardID.Undefined)
+                {
+                    cards.Add(new LevelCardSetup { CardID = cardID, Level = Card.GetCachedCard(cardID).Data.Level });
+                }
+            }
+            return cards;
+        }
+
+        private void OnMatchEnded(MatchManager.MatchState state)
+        {
+            bool won = state == MatchManager.MatchState.LeftPlayerWon;
+            CampaignLevelSettings campaignSettings = _settings as CampaignLevelSettings;
+            LeagueLevelSetings cupSettings = _settings as LeagueLevelSetings;
+            if (campaignSettings != null)
+            {
+                CompleteCampaignMatch(campaignSettings, won);
+            }
+            else if (cupSettings != null)
+            {
+                CompleteCupMatch(cupSettings, state);
+            }
+            AfterLevelBonusDisplay.RewardAndDisplayBonus(MatchManager.LeftScore, 0, 0, 0, 0);
+            ProfileDisplay.AddXP(MatchXP, MatchEndPanel.transform.position);
+            Singleton<PlayfabManager>.Instance.OnMatchEnded(won);
+            MatchEndPanel.SetActive(true);
+        }
+
+        private void CompleteCampaignMatch(CampaignLevelSettings settings, bool won)
+        {
+            int stars = won ? 1 : 0;
+            StarRequirementDisplays[0].Setup(StarRequirement.Requirement.Win, string.Empty, won);
+            StarRequirement[] requirements = { StarsPreset.Requrement1, StarsPreset.Requrement2 };
+            for (int i = 0; i < requirements.Length; i++)
+            {
+                bool completed = won && IsCompleted(requirements[i]);
+                if (completed)
+                {
+                    stars++;
+                }
+                StarRequirementDisplays[i + 1].Setup(requirements[i].RequirementType, requirements[i].RequirementValue.ToString(), completed);
+            }
+            SoccerMatch match = SoccerCampaignsManager.Instance.GetSoccerSeasonMatch(settings.SeasonID, settings.MatchID);
+            match.SetNumberOfUnlockedStars(Mathf.Max(stars, match.GetNumberOfUnlockedStars()));
+        }
+
+        private bool IsCompleted(StarRequirement requirement)
+        {
+            switch (requirement.RequirementType)
+            {
+                case StarRequirement.Requirement.MinScoredGoals:
+                    return MatchManager.LeftScore >= requirement.RequirementValue;
+                case StarRequirement.Requirement.MaxOpponentGoals:
+                    return MatchManager.RightScore <= requirement.RequirementValue;
+                case StarRequirement.Requirement.MaxPlayersEliminated:
+                    return MatchManager.PlayerLeftController.Players.FindAll(p => p.IsEliminated).Count <= requirement.RequirementValue;
+                default:
+                    return true;
+            }
+        }
+
+        private void CompleteCupMatch(LeagueLevelSetings settings, MatchManager.MatchState state)
+        {
+            MatchResult result = state == MatchManager.MatchState.LeftPlayerWon ? MatchResult.Victory
+                : state == MatchManager.MatchState.RightPlayerWon ? MatchResult.Defeat : MatchResult.Tie;
+            CurrencyAmount reward = LeagueCup.Instance.GetCurrentMatchReward(result);
+            // The cup's match for the player has the opponent first and the player's team second.
+            LeagueCup.Instance.CompleteCurrentMatch(new BasicMatch(settings.MatchSetup.Team1, settings.MatchSetup.Team2, MatchManager.RightScore, MatchManager.LeftScore));
+            if (reward != null)
+            {
+                RewardsDisplay.ApplyRewards(new List<CurrencyAmount> { reward });
+            }
+        }
+
+        private void OnContinueClicked()
+        {
+            Game.ScreenMgr.ChangeScreen((_settings is CampaignLevelSettings ? ScreenID.Campaign : ScreenID.Menu).ToStringID());
+        }
+    }
+}

@@ -1,0 +1,188 @@
+using System.Collections.Generic;
+using System.IO;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
+using Assets.ExternalAssets.DorlaVia.CupSystem.League;
+using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
+using Assets.Scripts.Core;
+using Assets.Scripts.Core.Dough;
+using Assets.Scripts.Core.Dough.View;
+using Assets.Scripts.Core.Graphic;
+using Assets.Scripts.Data;
+using Assets.Scripts.Graphic;
+using Assets.Scripts.Graphic.Rewards;
+using Assets.Scripts.Graphic.UI;
+using Assets.Scripts.HUD;
+using Assets.Scripts.Objects;
+using Assets.Scripts.Objects.LeveledCards;
+using Assets.Scripts.Objects.LeveledCards.Presets;
+using Assets.Scripts.Objects.Player;
+using Assets.Scripts.Playfab;
+using Assets.Scripts.Screens.LevelScreen;
+using Assets.Scripts.SoccerMatchManager;
+using Assets.Scripts.Utils.I2Utils;
+using GameTests.Cards;
+using GameTests.View;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Requirement = Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem.StarRequirement.Requirement;
+using Wallet = Assets.Scripts.Core.Dough.Currency;
+
+namespace GameTests.Match
+{
+    public class LevelScreenTests
+    {
+        private Collider2D _ball;
+
+        public LevelScreenTests()
+        {
+            ViewHost.FreshEngine();
+            Directory.CreateDirectory(Application.persistentDataPath);
+            Host.RegisterScene("Level", BuildLevelScene);
+        }
+
+        private static GameObject Child(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        private static CardDefinition Card(CardID id)
+        {
+            var definition = CardScene.Definition(id, PlayerRarityTag.Common, PlayerClassTag.Attack);
+            definition.Damage = 60f;
+            definition.Health = 100f;
+            definition.SpecialAbilityFromLevel = 99;
+            return definition;
+        }
+
+        private static StarRequirementDisplay Star(GameObject parent, string name)
+        {
+            var star = Child(parent, name).AddComponent<StarRequirementDisplay>();
+            star.Localize = star.gameObject.AddComponent<Localize>();
+            star.LocalizationParamsManager = star.gameObject.AddComponent<LocalizationParamsManager>();
+            star.WinTerm = new I2TermSelector { Term = "Win" };
+            star.MinGoalsTerm = new I2TermSelector { Term = "MinGoals" };
+            star.OpponentGoalsTerm = new I2TermSelector { Term = "OpponentGoals" };
+            star.ToggleDisplays = star.gameObject.AddComponent<ToggleDisplays>();
+            star.ToggleDisplays.OnDisplays = new[] { Child(star.gameObject, "Full") };
+            star.ToggleDisplays.OffDisplays = new[] { Child(star.gameObject, "Empty") };
+            return star;
+        }
+
+        // The Level scene as its inspector holds it: the match with its goals and ball, and the screen with its end panel.
+        private void BuildLevelScene()
+        {
+            var manager = new GameObject("MatchManager").AddComponent<MatchManager>();
+            manager.PlayerLeftController = new GameObject("Left").AddComponent<PlayerController>();
+            manager.PlayerRightController = new GameObject("Right").AddComponent<PlayerController>();
+            manager.LeftGoalTrigger = new GameObject("BrankaLeft").AddComponent<ScoreTrigger>();
+            manager.RightGoalTrigger = new GameObject("BrankaRight").AddComponent<ScoreTrigger>();
+            var ball = new GameObject("Ball");
+            ball.AddComponent<Rigidbody2D>();
+            _ball = ball.AddComponent<BoxCollider2D>();
+            manager.BallController = ball.AddComponent<BallController>();
+            var screen = new GameObject("LevelScreen").AddComponent<LevelScreenController>();
+            screen.MatchManager = manager;
+            screen.StarsPreset = ScriptableObject.CreateInstance<MatchStarsPreset>();
+            screen.StarsPreset.Requrement1 = new StarRequirement { RequirementType = Requirement.MinScoredGoals, RequirementValue = 3 };
+            screen.StarsPreset.Requrement2 = new StarRequirement { RequirementType = Requirement.MaxOpponentGoals, RequirementValue = 0 };
+            var panel = screen.MatchEndPanel = Child(screen.gameObject, "MatchEnd");
+            screen.StarRequirementDisplays = new[] { Star(panel, "Star1"), Star(panel, "Star2"), Star(panel, "Star3") };
+            screen.AfterLevelBonusDisplay = Child(panel, "Bonus").AddComponent<AfterLevelBonusDisplay>();
+            screen.AfterLevelBonusDisplay.RewardGoals = 10;
+            screen.RewardsDisplay = Child(panel, "REWARDS").AddComponent<RewardsDisplay>();
+            screen.ContinueButton = Child(panel, "ButtonContinue").AddComponent<Button>();
+            var results = Child(panel, "Results").AddComponent<MatchResultsDisplay>();
+            results.CrownsLeft = Child(results.gameObject, "Left").AddComponent<Text>();
+            results.CrownsRight = Child(results.gameObject, "Right").AddComponent<Text>();
+            var profile = Child(screen.gameObject, "Profile").AddComponent<ProfileDisplay>();
+            profile.LevelNumber = Child(profile.gameObject, "Level").AddComponent<Text>();
+            profile.LevelNumber.gameObject.AddComponent<RectTransform>();
+            profile.ProgressFill = Child(profile.gameObject, "Fill").AddComponent<Image>();
+            profile.XPFly = Host.Prefab("XPFly", go => go.AddComponent<XPFlyAnimation>());
+            screen.ProfileDisplay = profile;
+            screen.MatchXP = 25;
+        }
+
+        // The managers' scene with the backend link, the wallet and the card presets.
+        private static void BuildManagers()
+        {
+            ViewHost.BuildManagers();
+            CardScene.BuildPresets(Card(CardID.Punk), Card(CardID.Mason), Card(CardID.Welder));
+            new GameObject("Currency").AddComponent<Wallet>();
+            new GameObject("PlayfabManager").AddComponent<PlayfabManager>().LevelsXP = new[] { 100, 300 };
+        }
+
+        private LevelScreenController OpenedLevelScreen()
+        {
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Level" && ((LevelScreenController)Game.ScreenMgr.ActiveSceneController).MatchManager.CurrentState == MatchManager.MatchState.Playing);
+            return (LevelScreenController)Game.ScreenMgr.ActiveSceneController;
+        }
+
+        private void Goals(ScoreTrigger goal, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                goal.SendMessage("OnTriggerStay2D", _ball);
+            }
+        }
+
+        [Fact]
+        public void ACampaignMatchStartsFromTheCampaignAndItsEndSavesTheStarsUnlocksTheNextMatchAndPays()
+        {
+            Host.LoadScene("Managers", () =>
+            {
+                BuildManagers();
+                var season = new SoccerSeason { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 } };
+                foreach (var id in new[] { CampaignMatchIDs.ID.CampMatch1, CampaignMatchIDs.ID.CampMatch2 })
+                {
+                    season.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = id } });
+                }
+                season.Matches[0].NoLock = true;
+                season.Matches[1].SeasonRequirement = new SeasonStarRequirement { Enabled = true, SeasonID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 }, StarsToUnlock = 2 };
+                new GameObject("SoccerCampaignsManager").AddComponent<SoccerCampaignsManager>().CampaignSeasons.Add(season);
+            });
+            Host.Frame();
+            var campaign = SoccerCampaignsManager.Instance;
+            campaign.InitializeLinks();
+            GlobalData.CampaignGlobalData.AttackerEnumID = CardID.Punk;
+            GlobalData.CampaignGlobalData.DefenderEnumID = CardID.Mason;
+
+            Assert.True(campaign.StartCurrentMatch());
+            var screen = OpenedLevelScreen();
+            var match = screen.MatchManager;
+            Assert.Equal(new[] { CardID.Punk, CardID.Mason }, match.PlayerLeftController.Players.ConvertAll(p => p.CardID));
+            Assert.False(screen.MatchEndPanel.activeSelf);
+
+            // One goal against the player, then four that eliminate both opponents (60 damage a goal, 100 health each).
+            Goals(match.LeftGoalTrigger, 1);
+            Goals(match.RightGoalTrigger, 4);
+            Assert.Equal(40f, match.PlayerLeftController.CurrentPlayer.Health);
+            Assert.Equal(4, match.LeftScore);
+            Host.Frames(40);
+
+            Assert.Equal(MatchManager.MatchState.LeftPlayerWon, match.CurrentState);
+            Assert.True(screen.MatchEndPanel.activeSelf);
+            // The win and four goals of three give two stars; the goal against the player loses the third.
+            Assert.Equal(2, campaign.GetSoccerSeasonMatch("_ssn1", "_cmat1").GetNumberOfUnlockedStars());
+            Assert.True(screen.StarRequirementDisplays[1].ToggleDisplays.OnDisplays[0].activeSelf);
+            Assert.False(screen.StarRequirementDisplays[2].ToggleDisplays.OnDisplays[0].activeSelf);
+            string seasonID, matchID;
+            campaign.GetCurrentMatch(out seasonID, out matchID);
+            Assert.Equal("_cmat2", matchID);
+            Assert.Equal(25, PlayfabManager.Instance.Player.XP);
+            // The server refuses the match report: no crowns result, the results display keeps its texts hidden.
+            Assert.Contains(Host.Errors, e => e.Contains("MatchEnded"));
+            Assert.Null(PlayfabManager.Instance.LastMatchResults);
+            Assert.False(screen.MatchEndPanel.GetComponentInChildren<MatchResultsDisplay>().CrownsLeft.gameObject.activeSelf);
+
+            screen.AfterLevelBonusDisplay.SendMessage("OnAnimationFinished");
+            Assert.Equal(40, Wallet.Instance.GetCurrency(CurrencyID.Coins));
+        }
+    }
+}
