@@ -184,5 +184,38 @@ namespace GameTests.Match
             screen.AfterLevelBonusDisplay.SendMessage("OnAnimationFinished");
             Assert.Equal(40, Wallet.Instance.GetCurrency(CurrencyID.Coins));
         }
+
+        [Fact]
+        public void ACupMatchStartedByTheCupEndsWithItsResultInTheTableAndTheCupReward()
+        {
+            LeagueCup cup = null;
+            Host.LoadScene("Managers", () =>
+            {
+                BuildManagers();
+                cup = new GameObject("LeagueCup").AddComponent<LeagueCup>();
+                cup.LeagueUniqueID = "cup";
+                cup.CupGroupDefinitions = ScriptableObject.CreateInstance<CupGroupDefinitions>();
+                cup.CupGroupDefinitions.List = new List<CupGroupDefinition>
+                {
+                    new CupGroupDefinition { GroupID = CupGroupID.GroupA, TeamIds = new[] { TeamID.Team01, TeamID.Team02, TeamID.Team03, TeamID.Team04 } }
+                };
+                cup.TableLevelPreset = ScriptableObject.CreateInstance<LeagueLevelPreset>();
+                cup.TableWinMatchReward = new CurrencyAmount(CurrencyID.Coins, 200);
+            });
+            Host.Frame();
+            GlobalData.CampaignGlobalData.CurrentLeveledCardID = CardID.Welder;
+            cup.CreateCup(new[] { CupGroupID.GroupA }, CupGroupID.GroupA, TeamID.Team01);
+
+            Assert.True(cup.StartCurrentMatch());
+            var match = OpenedLevelScreen().MatchManager;
+            Assert.Equal(CardID.Welder, match.PlayerRightController.CurrentPlayer.CardID);
+            Goals(match.RightGoalTrigger, 2);
+            Host.Frames(40);
+
+            int player = cup.TableSO.GetTeamIndex(cup.TableSO.PlayerTeam);
+            Assert.Equal(1, cup.TableSO.GetMatchesWon(player));
+            Assert.Equal(2, cup.TableSO.GetGoalsScored(player));
+            Assert.Equal(200, Wallet.Instance.GetCurrency(CurrencyID.Coins));
+        }
     }
 }
