@@ -20,6 +20,7 @@ using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Objects.Player;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Screens.LevelScreen;
+using Assets.Scripts.UI;
 using Assets.Scripts.SoccerMatchManager;
 using Assets.Scripts.Utils.I2Utils;
 using GameTests.Cards;
@@ -88,6 +89,11 @@ namespace GameTests.Match
             manager.BallController = ball.AddComponent<BallController>();
             var screen = new GameObject("LevelScreen").AddComponent<LevelScreenController>();
             screen.MatchManager = manager;
+            screen.Hud = Child(screen.gameObject, "Hud");
+            screen.Hud.SetActive(false);
+            var opponentName = Child(screen.Hud, "OpponentName").AddComponent<NameDisplayOpponent>();
+            opponentName.MatchManager = manager;
+            opponentName.NameText = opponentName.gameObject.AddComponent<Text>();
             screen.StarsPreset = ScriptableObject.CreateInstance<MatchStarsPreset>();
             screen.StarsPreset.Requrement1 = new StarRequirement { RequirementType = Requirement.MinScoredGoals, RequirementValue = 3 };
             screen.StarsPreset.Requrement2 = new StarRequirement { RequirementType = Requirement.MaxOpponentGoals, RequirementValue = 0 };
@@ -164,6 +170,7 @@ namespace GameTests.Match
             Goals(match.RightGoalTrigger, 4);
             Assert.Equal(40f, match.PlayerLeftController.CurrentPlayer.Health);
             Assert.Equal(4, match.LeftScore);
+            Assert.Equal("Cards/Mason", screen.Hud.GetComponentInChildren<NameDisplayOpponent>().NameText.text);
             Host.Frames(40);
 
             Assert.Equal(MatchManager.MatchState.LeftPlayerWon, match.CurrentState);
@@ -183,6 +190,25 @@ namespace GameTests.Match
 
             screen.AfterLevelBonusDisplay.SendMessage("OnAnimationFinished");
             Assert.Equal(40, Wallet.Instance.GetCurrency(CurrencyID.Coins));
+        }
+
+        [Fact]
+        public void TheCrownsDisplayShowsThePlayersCrownsOnceTheBackendHasLoadedThem()
+        {
+            string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "{\"Accounts\":[{\"PlayFabId\":\"OWN\",\"CustomId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{\"MPPoints\":75}}]}");
+            var manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+            var crowns = new GameObject("Crowns");
+            crowns.SetActive(false);
+            var display = crowns.AddComponent<CrownsDisplay>();
+            display.AmountText = crowns.AddComponent<Text>();
+            crowns.SetActive(true);
+            Assert.Equal("0", display.AmountText.text);
+
+            ViewHost.FramesUntil(() => !manager.IsLoading);
+
+            Assert.Equal("75", display.AmountText.text);
         }
 
         [Fact]
@@ -216,6 +242,7 @@ namespace GameTests.Match
             Assert.Equal(1, cup.TableSO.GetMatchesWon(player));
             Assert.Equal(2, cup.TableSO.GetGoalsScored(player));
             Assert.Equal(200, Wallet.Instance.GetCurrency(CurrencyID.Coins));
+            Assert.All(Host.Errors, e => Assert.Contains("No function named MatchEnded", e));
         }
     }
 }

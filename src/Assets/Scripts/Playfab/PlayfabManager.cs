@@ -55,9 +55,10 @@ namespace Assets.Scripts.Playfab
         // The crowns the last match result gave, as the results display shows them.
         public int LastTimeAddedCrowns { get; set; }
 
+        // The multiplayer opponent's name; none before an opponent is loaded (campaign and cup matches).
         public string OpponentName
         {
-            get { return MultiplayerData.CurrentOpponent.Name; }
+            get { return MultiplayerData.CurrentOpponent != null ? MultiplayerData.CurrentOpponent.Name : string.Empty; }
         }
 
         public Leaderboards Leaderboards

@@ -26,6 +26,8 @@ namespace Assets.Scripts.Screens.LevelScreen
     public class LevelScreenController : BaseScreenController
     {
         public MatchManager MatchManager;
+        // The match's HUD, shown once the match has started with its settings.
+        public GameObject Hud;
         // The star requirements of the campaign's matches: the first star is the win, the preset gives the others.
         public MatchStarsPreset StarsPreset;
         public StarRequirementDisplay[] StarRequirementDisplays;
@@ -59,10 +61,11 @@ namespace Assets.Scripts.Screens.LevelScreen
             }
             else
             {
-                // A campaign match: the player's line-up against the match's team in the same positions.
+                // A campaign match: the player's line-up, against the same cards on the other side.
                 List<LevelCardSetup> lineUp = GetLineUp();
                 MatchManager.StartMatch(_settings, lineUp, lineUp);
             }
+            Hud.SetActive(true);
         }
 
         private static List<LevelCardSetup> GetLineUp()
