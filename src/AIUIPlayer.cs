@@ -190,8 +190,8 @@ public class AIUIPlayer : MonoBehaviour
             fileName = playerName + System.DateTime.Now.Hour + System.DateTime.Now.Minute;
         }
         // Each row is prefixed with a newline, so the file starts with an empty line.
-        Directory.CreateDirectory(StandardPaths.SaveDataDirectory + "\\Log");
-        File.AppendAllText(StandardPaths.SaveDataDirectory + "\\Log\\" + fileName + ".csv", "\n" + text);
+        Directory.CreateDirectory(StandardPaths.SaveDataDirectory + "/Log");
+        File.AppendAllText(StandardPaths.SaveDataDirectory + "/Log/" + fileName + ".csv", "\n" + text);
     
         Logs.Add(battleLog);
     }

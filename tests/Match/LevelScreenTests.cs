@@ -19,6 +19,7 @@ using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Objects.Player;
 using Assets.Scripts.Playfab;
+using Assets.Scripts.Screens;
 using Assets.Scripts.Screens.LevelScreen;
 using Assets.Scripts.UI;
 using Assets.Scripts.SoccerMatchManager;
@@ -94,6 +95,8 @@ namespace GameTests.Match
             var opponentName = Child(screen.Hud, "OpponentName").AddComponent<NameDisplayOpponent>();
             opponentName.MatchManager = manager;
             opponentName.NameText = opponentName.gameObject.AddComponent<Text>();
+            var autoplay = Child(screen.Hud, "Autoplay").AddComponent<ToggleButton>();
+            autoplay.Button = autoplay.gameObject.AddComponent<Button>();
             screen.StarsPreset = ScriptableObject.CreateInstance<MatchStarsPreset>();
             screen.StarsPreset.Requrement1 = new StarRequirement { RequirementType = Requirement.MinScoredGoals, RequirementValue = 3 };
             screen.StarsPreset.Requrement2 = new StarRequirement { RequirementType = Requirement.MaxOpponentGoals, RequirementValue = 0 };
@@ -156,6 +159,8 @@ namespace GameTests.Match
             Host.Frame();
             var campaign = SoccerCampaignsManager.Instance;
             campaign.InitializeLinks();
+            // The QA autoplay bot, which logs each match it sees on the Level screen.
+            new GameObject("AIUIPlayer").AddComponent<AIUIPlayer>().AI = true;
             GlobalData.CampaignGlobalData.AttackerEnumID = CardID.Punk;
             GlobalData.CampaignGlobalData.DefenderEnumID = CardID.Mason;
 
@@ -188,8 +193,16 @@ namespace GameTests.Match
             Assert.Null(PlayfabManager.Instance.LastMatchResults);
             Assert.False(screen.MatchEndPanel.GetComponentInChildren<MatchResultsDisplay>().CrownsLeft.gameObject.activeSelf);
 
+            string[] log = Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Log"));
+            Assert.EndsWith(", 0, 2, WON", File.ReadAllText(Assert.Single(log)));
+
             screen.AfterLevelBonusDisplay.SendMessage("OnAnimationFinished");
             Assert.Equal(40, Wallet.Instance.GetCurrency(CurrencyID.Coins));
+
+            Host.RegisterScene("Campaign", () => new GameObject("CampaignScreen").AddComponent<PuppetBaseScreenController>());
+            screen.ContinueButton.onClick.Invoke();
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Campaign");
+            Assert.Equal("Campaign", Game.ScreenMgr.CurrentScreenID);
         }
 
         [Fact]

@@ -149,7 +149,8 @@ namespace Assets.Scripts.Screens.LevelScreen
 
         private void OnContinueClicked()
         {
-            Game.ScreenMgr.ChangeScreen((_settings is CampaignLevelSettings ? ScreenID.Campaign : ScreenID.Menu).ToStringID());
+            // Back to the cup's screen or to the campaign.
+            Game.ScreenMgr.ChangeScreen(_settings is LeagueLevelSetings ? ScreenIDs.TOURNAMENT_SCREEN : ScreenID.Campaign.ToString());
         }
     }
 }
