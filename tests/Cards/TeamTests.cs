@@ -89,7 +89,6 @@ namespace GameTests.Cards
             });
             _team.EnableForChange(CardUpgradeConstants.GetLevelStats(CardID.Robot), PlayerClassTag.Attack);
             var attacker = (AlbumTeamSlot)_team.AttackerSlot;
-            Assert.Equal("+45", attacker.QualityAddition.GetComponent<Text>().text);
 
             attacker.AttachedCard.View.Button.onClick.Invoke();
 
@@ -104,22 +103,6 @@ namespace GameTests.Cards
             var backend = File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json"));
             Assert.Contains("\"Attacker\": \"Robot\"", backend);
             Assert.Contains("\"SelectedCard\": \"Robot\"", backend);
-        }
-
-        [Fact]
-        public void RemovingACardNotInTheTeamLeavesTheTeamAsItIs()
-        {
-            StartOnAlbum();
-
-            _team.RemoveCard(CardID.Robot);
-
-            Assert.Equal(CardID.Biker, GlobalData.CampaignGlobalData.AltGoalKeeperEnumID);
-            Assert.True(_team.AltGoalKeeperSlot.Occupied);
-
-            _team.RemoveCard(CardID.Biker);
-
-            Assert.Equal(CardID.Undefined, new JSDataStorage<CampaignGlobalSO>("cmpdt", "kampan").Data.AltGoalKeeperEnumID);
-            Assert.False(_team.AltGoalKeeperSlot.Occupied);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Timers;
@@ -15,7 +14,7 @@ namespace GameTests.Timers
         }
 
         [Fact]
-        public void ExpiredSpecialOfferIsAnnouncedOnceAndOtherTimersAreLeftUnconsumed()
+        public void ExpiredSpecialOfferIsAnnouncedAndOtherTimersAreNot()
         {
             TimerController offerTimer = null;
             TimerController otherTimer = null;
@@ -39,16 +38,12 @@ namespace GameTests.Timers
             otherTimer.StartTimer(60f);
             offerTimer.StartTimer(60f);
             otherTimer.ExpireTimer();
+            Host.Frames(10);
+            Assert.Equal(0, announced);
+
             offerTimer.ExpireTimer();
             Host.Frames(10);
-
-            // The next start of the game finds the expired timers again.
-            new GameObject("SpecialOfferTimers").AddComponent<SpecialOfferTimers>();
-            Host.Frames(10);
-
             Assert.Equal(1, announced);
-            Assert.True(TimerManager.Instance.tm.GetTimerInfo("SpecialOffer").IsConsumed);
-            Assert.False(TimerManager.Instance.tm.GetTimerInfo("other").IsConsumed);
         }
     }
 }

@@ -28,10 +28,8 @@ namespace Assets.Scripts.Timers
 
 		protected override void OnConsume(TimerInfoSO timer)
 		{
-			if (OfferManager.SpecialOfferTimerRef != null && timer.ID == OfferManager.SpecialOfferTimerRef.TimerID)
+			if (timer.ID == OfferManager.SpecialOfferTimerRef.TimerID)
 			{
-				timer.IsConsumed = true;
-				TimerManager.Instance.tm.Save();
 				if (_offerExpiredSignal != null)
 				{
 					_offerExpiredSignal.Dispatch();

@@ -22,6 +22,11 @@ namespace Assets.Scripts.Data
         public int PiggyBankBalance;
         public int PiggyBankFreeUsesRemaining;
 
+        public string AttackerID => AttackerEnumID.ToString();
+        public string DefenderID => DefenderEnumID.ToString();
+        public string MidfielderID => MidfielderEnumID.ToString();
+        public string GoalKeeperID => GoalKeeperEnumID.ToString();
+
         public override void WriteDefaults()
         {
             AttackerEnumID = CardID.Undefined;

@@ -627,7 +627,7 @@ namespace Assets.Scripts.Graphic.LeveledCards
         }
 
         //-------------------------------------------------------------
-        internal static int SetQualityText(CardUpgradeConstants.LevelStats stats, PlayerClassTag position)
+        private int SetQualityText(CardUpgradeConstants.LevelStats stats, PlayerClassTag position)
         {
             switch (position)
             {

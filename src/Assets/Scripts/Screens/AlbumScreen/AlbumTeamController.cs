@@ -10,7 +10,6 @@
 using System;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
-using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Graphic.Team;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
@@ -108,7 +107,7 @@ namespace Assets.Scripts.Screens.AlbumScreen
             {
                 ((AlbumTeamSlot) AltDefenderSlot).RemoveCardFromSlot();
             }
-            else if (cardToRemove == ((AltGoalKeeperSlot).AttachedCard).LinkedCardID)
+            else
             {
                 ((AlbumTeamSlot) AltGoalKeeperSlot).RemoveCardFromSlot();
             }
@@ -192,28 +191,21 @@ namespace Assets.Scripts.Screens.AlbumScreen
 		/// </summary>
 		public void EnableForChange(CardUpgradeConstants.LevelStats playerLevelStats, PlayerClassTag playerClass)
         {
-            ((AlbumTeamSlot) AttackerSlot).EnableForChange(GetQualityDifference(AttackerSlot, playerLevelStats));
-            ((AlbumTeamSlot) DefenderSlot).EnableForChange(GetQualityDifference(DefenderSlot, playerLevelStats));
-            ((AlbumTeamSlot) MidfielderSlot).EnableForChange(GetQualityDifference(MidfielderSlot, playerLevelStats));
-            ((AlbumTeamSlot) GoalKeeperSlot).EnableForChange(GetQualityDifference(GoalKeeperSlot, playerLevelStats));
+            int difference = AdditionInitialValue;
+            ((AlbumTeamSlot) AttackerSlot).EnableForChange(difference);
+            ((AlbumTeamSlot) DefenderSlot).EnableForChange(difference);
+            ((AlbumTeamSlot) MidfielderSlot).EnableForChange(difference);
+            ((AlbumTeamSlot) GoalKeeperSlot).EnableForChange(difference);
 
-            ((AlbumTeamSlot) AltAttackerSlot).EnableForChange(GetQualityDifference(AltAttackerSlot, playerLevelStats));
-            ((AlbumTeamSlot) AltDefenderSlot).EnableForChange(GetQualityDifference(AltDefenderSlot, playerLevelStats));
-            ((AlbumTeamSlot) AltMidfielderSlot).EnableForChange(GetQualityDifference(AltMidfielderSlot, playerLevelStats));
-            ((AlbumTeamSlot) AltGoalKeeperSlot).EnableForChange(GetQualityDifference(AltGoalKeeperSlot, playerLevelStats));
+            ((AlbumTeamSlot) AltAttackerSlot).EnableForChange(difference);
+            ((AlbumTeamSlot) AltDefenderSlot).EnableForChange(difference);
+            ((AlbumTeamSlot) AltMidfielderSlot).EnableForChange(difference);
+            ((AlbumTeamSlot) AltGoalKeeperSlot).EnableForChange(difference);
             // Hides the team-level additions in TeamStats, which are separate from the per-slot
             // QualityAddition shown above.
             HideAdditions();
         }
         
-        // What the card being placed would show in the slot's position, less what the slot's card shows there.
-        private static int GetQualityDifference(TeamSlot slot, CardUpgradeConstants.LevelStats playerLevelStats)
-        {
-            var position = (PlayerClassTag)((int)slot.Position % 4);
-            var current = slot.Occupied ? CardUpgradeConstants.GetLevelStats(slot.AttachedCard.LinkedCardID) : null;
-            return CardController.SetQualityText(playerLevelStats, position) - (current == null ? 0 : CardController.SetQualityText(current, position));
-        }
-
         /// <summary>
         /// Undoes EnableForChange on all eight slots, locked ones included, removing the swap click
         /// handlers and hiding selectors and hints.

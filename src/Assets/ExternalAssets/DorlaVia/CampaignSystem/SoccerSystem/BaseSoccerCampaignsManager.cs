@@ -78,21 +78,21 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem
             // Track cards usage
             if (GlobalData.CampaignGlobalDS.Data.AttackerEnumID != CardID.Undefined)
             {
-                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.AttackerEnumID.ToString());
+                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.AttackerID);
             }
             if (GlobalData.CampaignGlobalDS.Data.DefenderEnumID != CardID.Undefined)
             {
-                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.DefenderEnumID.ToString());
+                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.DefenderID);
             }
 
             if (GlobalData.CampaignGlobalDS.Data.MidfielderEnumID != CardID.Undefined)
             {
-                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.MidfielderEnumID.ToString());
+                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.MidfielderID);
             }
 
             if (GlobalData.CampaignGlobalDS.Data.GoalKeeperEnumID != CardID.Undefined)
             {
-                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.GoalKeeperEnumID.ToString());
+                GlobalAnalytics.LogPlayerUsedCards(GlobalData.CampaignGlobalDS.Data.GoalKeeperID);
             }
 
 

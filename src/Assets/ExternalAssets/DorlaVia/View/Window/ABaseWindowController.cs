@@ -245,10 +245,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
             OnWindowOpened();
 
             //invoke internal callback
-            Action openFinishedInternalCallback = _openFinishedInternalCallback;
-            _openFinishedInternalCallback = null;
-            if (openFinishedInternalCallback != null)
-                openFinishedInternalCallback();
+            _openFinishedInternalCallback();
 
             //dispatch open signal
             _onOpenAnimationFinishedSignal.Dispatch();
