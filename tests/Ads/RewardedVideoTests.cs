@@ -43,7 +43,11 @@ namespace GameTests.Ads
                 manager.BackFill = new AAdverts[0];
                 manager.AdmobHFloorAdverts = highFloorAdverts;
                 manager.AdmobAdverts = standardAdverts;
-
+            });
+            // The ad providers start with the game, before any screen shows a video button.
+            Host.Frame();
+            Host.LoadScene("Menu", () =>
+            {
                 var buttonObject = new GameObject("WatchVideo");
                 button = buttonObject.AddComponent<Button>();
                 buttonObject.AddComponent<VideoButtonEnabler>().WhenUnavailable = VideoButtonEnabler.Behaviour.Uninteractible;

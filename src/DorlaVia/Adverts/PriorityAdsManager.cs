@@ -121,6 +121,7 @@ namespace DorlaVia.Adverts
             IInterstitialAds interstitialToShow = GetHighestPriorityLoadedInterstitial();
             if (interstitialToShow != null)
             {
+                AdvanceRoundRobinPast(Array.FindIndex(MiddleRoundRobin, advert => advert != null && advert.Interstitial == interstitialToShow));
                 var result = interstitialToShow.ShowIfReady();
                 // Analytics are logged only when the provider reports that it actually showed. A
                 // loaded provider that refuses to show logs nothing.
@@ -142,10 +143,20 @@ namespace DorlaVia.Adverts
             {
                 // locationID is handed straight to the provider. No analytics are logged here,
                 // unlike the interstitial path.
+                AdvanceRoundRobinPast(Array.FindIndex(MiddleRoundRobin, advert => advert != null && advert.RewardedVideo == videoToShow));
                 return videoToShow.ShowIfReady(locationID);
             }
 
             return false;
+        }
+
+        // The next middle tier scan starts after the provider being shown.
+        private void AdvanceRoundRobinPast(int servedIndex)
+        {
+            if (servedIndex >= 0)
+            {
+                this._roundRobinIndex = (servedIndex + 1) % MiddleRoundRobin.Length;
+            }
         }
 
         public override bool ShowBanner(BannerPosition position, BannerAlignment alignment = BannerAlignment.Center, BannerSize size = BannerSize.Normal)
@@ -226,7 +237,6 @@ namespace DorlaVia.Adverts
                     {
                         if (interstitialToShow.IsLoaded())
                         {
-                            this._roundRobinIndex = (wrappedIndex + 1) % MiddleRoundRobin.Length;
                             return interstitialToShow;
                         }
                     }
@@ -295,7 +305,6 @@ namespace DorlaVia.Adverts
                     {
                         if (videoToShow.IsLoaded())
                         {
-                            this._roundRobinIndex = (wrappedIndex + 1) % MiddleRoundRobin.Length;
                             return videoToShow;
                         }
                     }

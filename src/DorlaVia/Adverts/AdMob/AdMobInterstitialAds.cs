@@ -243,7 +243,7 @@ namespace DorlaVia.Adverts.AdMob
 
 		private void DelayedHandleOnAdOpening()
 		{
-			_wasMuted = SoundManager.IsMusicMuted();
+			_wasMuted = SoundManager.MuteMusic();
 			SoundManager.MuteMusic(true);
 
 		}

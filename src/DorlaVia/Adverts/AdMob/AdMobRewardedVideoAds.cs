@@ -227,7 +227,7 @@ namespace DorlaVia.Adverts.AdMob
 
         public bool IsLoaded(string adTag = null)
         {
-            return _rewardBasedVideo != null && _rewardBasedVideo.IsLoaded();
+            return _rewardBasedVideo.IsLoaded();
         }
 
 

@@ -1,7 +1,7 @@
 /*
  * The one place the game reports to analytics: every call becomes a Firebase event (through
- * FirebaseManager where it has the event already), and real-money payments also go to AppsFlyer,
- * which attributes revenue. Texts and numbers are passed on as the callers give them.
+ * FirebaseManager where it has the event already). Texts and numbers are passed on as the callers
+ * give them.
  */
 using System.Collections.Generic;
 using System.Globalization;
@@ -90,16 +90,9 @@ namespace Assets.Scripts.Utils.Analytics
         public static void LogRealPayment(string placement, string productType, string productId, int quantity, int price, string currency)
         {
             FirebaseAnalytics.LogEvent(EventRealPayment, PaymentParameters(placement, productType, productId, quantity, price, currency));
-            AppsFlyer.trackRichEvent("af_purchase", new Dictionary<string, string>
-            {
-                { "af_revenue", price.ToString(CultureInfo.InvariantCulture) },
-                { "af_currency", currency },
-                { "af_content_id", productId },
-                { "af_content_type", productType }
-            });
         }
 
-        // A payment the store reported but the validation refused: recorded for Firebase only, never as revenue.
+        // A payment the store reported but the validation refused.
         public static void LogFakePayment(string placement, string error, string productType, string productId, int quantity, int price, string currency)
         {
             var logParameters = new List<Parameter>(PaymentParameters(placement, productType, productId, quantity, price, currency));
