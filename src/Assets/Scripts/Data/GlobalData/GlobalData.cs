@@ -6,20 +6,13 @@ using UnityEngine;
 
 namespace Assets.Scripts.Data
 {
-    // The saved state of the game: each data object lives in its own storage, opened on first use
-    // (and again when the data folder changes).
+    // The saved state of the game: each data object lives in its own storage, opened on first use.
     public static partial class GlobalData
     {
         private static readonly Dictionary<string, ADataStorage> _storages = new Dictionary<string, ADataStorage>();
-        private static string _folder;
 
         private static JSDataStorage<T> Storage<T>(string uniqueSaveID, string kluc, Action<T> onOpened = null) where T : ASaveObject, new()
         {
-            if (_folder != Application.persistentDataPath)
-            {
-                _storages.Clear();
-                _folder = Application.persistentDataPath;
-            }
             ADataStorage storage;
             if (!_storages.TryGetValue(uniqueSaveID, out storage))
             {
