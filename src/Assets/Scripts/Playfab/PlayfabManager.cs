@@ -28,7 +28,6 @@ namespace Assets.Scripts.Playfab
         private float _loadingProgress;
         private PlayfabPlayer _player;
         private CrossPromoManager _crossPromo;
-        private bool _preventNextResync;
 
         // Set once the player's own leaderboard has loaded at start-up.
         public static bool bPlayerLeaderboardLoaded;
@@ -116,11 +115,10 @@ namespace Assets.Scripts.Playfab
             PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
-        // Called before an ad or a store purchase takes the player out of the game: the return from that pause
-        // is not a reason to reload the player's data from the server.
+        // Called before an ad or a store purchase takes the player out of the game. The player's data is not
+        // reloaded from the server on unpause, so there is no resync to prevent.
         public void PreventNextResyncOnUnpause()
         {
-            _preventNextResync = true;
         }
 
         // A store purchase is checked by the server against its receipt; the answer comes back with the reason of a refusal.

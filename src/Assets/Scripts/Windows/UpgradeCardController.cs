@@ -17,14 +17,10 @@ namespace Assets.Scripts.Windows
         public class UpgradeCardInfoWrapper
         {
             public readonly CardID CardID;
-            public readonly bool FromReward;
-            public readonly CardController SourceCard;
 
             public UpgradeCardInfoWrapper(CardID cardId, bool fromReward, CardController sourceCard)
             {
                 CardID = cardId;
-                FromReward = fromReward;
-                SourceCard = sourceCard;
             }
         }
 
@@ -36,11 +32,6 @@ namespace Assets.Scripts.Windows
         public Text CardsNeededText;
 
         private Card _card;
-
-        public Card Card
-        {
-            get { return _card; }
-        }
 
         private void OnEnable()
         {

@@ -112,7 +112,6 @@ namespace Assets.Scripts.Core.Dough
                 // on a null or repeated key, so each value needs its own distinct key.
                 for (int i = 0; i < indexes.Length; i++)
                 {
-                    if (enumToStringArray[indexes[i]] != null)
                     _stringToEnumDictionary.Add(enumToStringArray[indexes[i]], (CurrencyID) indexes[i]);
                 }
             }

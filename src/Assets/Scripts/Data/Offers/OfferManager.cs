@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough.Rewarding;
@@ -23,8 +22,6 @@ namespace Assets.Scripts.Data.Offers
         public static TimerController PeriodTimerRef => Instance != null ? Instance.PeriodTimer : null;
 
         private Signal _signalOnUpdateOffers;
-        private readonly List<DateTime> _specialOfferBoughtTimes = new List<DateTime>();
-        private readonly List<DateTime> _cardOfferBoughtTimes = new List<DateTime>();
 
         public Signal SignalOnUpdateOffers
         {
@@ -69,10 +66,10 @@ namespace Assets.Scripts.Data.Offers
             return offer;
         }
 
-        // The time of an offer bought, kept by kind: a card offer, or (false) a special offer.
+        // Called when an offer is bought: a card offer, or (false) a special offer. Nothing in the game reads the
+        // bought times, so none is kept.
         public void AddLastBoughtTimestamp(bool cardOffer)
         {
-            (cardOffer ? _cardOfferBoughtTimes : _specialOfferBoughtTimes).Add(DateTime.UtcNow);
         }
     }
 }

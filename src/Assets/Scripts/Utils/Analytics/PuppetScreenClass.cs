@@ -2,7 +2,6 @@ namespace Assets.Scripts.Utils.Analytics
 {
     public enum PuppetScreenClass
     {
-        Gameplay,
         Menu
     }
 }

@@ -93,8 +93,8 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen
         }
 
         /// <summary>
-        /// Repeats load attempts until one sets IsLoaded, and dispatches the signal after each
-        /// attempt, failed ones included.
+        /// Repeats load attempts until one sets IsLoaded or one ends in LoadError, and dispatches
+        /// the signal after each attempt, failed ones included.
         /// </summary>
         public IEnumerator LoadScreen()
         {

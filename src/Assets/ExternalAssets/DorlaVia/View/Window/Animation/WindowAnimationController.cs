@@ -16,12 +16,10 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window.Animation
 
         private readonly Signal _onOpenAnimationFinishedSignal = new Signal();
         private readonly Signal _onCloseAnimationFinishedSignal = new Signal();
-        private WindowAnimationState _state;
         private Coroutine _animation;
 
         public Signal OnOpenAnimationFinishedSignal { get { return _onOpenAnimationFinishedSignal; } }
         public Signal OnCloseAnimationFinishedSignal { get { return _onCloseAnimationFinishedSignal; } }
-        public WindowAnimationState State { get { return _state; } }
 
         public void SetToOpenState()
         {
@@ -79,7 +77,6 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window.Animation
 
         private void SetState(WindowAnimationState state)
         {
-            _state = state;
             if (Animator != null)
             {
                 Animator.SetInteger(StateParameter, (int)state);
