@@ -13,7 +13,7 @@ namespace DorlaVia.Adverts.AdColonyAdverts
     /// <summary>
     /// AdColony interstitial ads.
     /// </summary>
-    public partial class AdColonyInterstitialAds : MonoBehaviour, IInterstitialAds
+    public partial class AdColonyInterstitialAds : AdColony.InterstitialAd, IInterstitialAds
     {
         public bool TryLoadOnFailedShowRequest;
         public string InterstitialZoneId = "zone_id_1";

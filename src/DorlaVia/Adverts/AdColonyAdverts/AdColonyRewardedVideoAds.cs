@@ -13,7 +13,7 @@ namespace DorlaVia.Adverts.AdColonyAdverts
     /// <summary>
     /// AdColony rewarded videos.
     /// </summary>
-    public partial class AdColonyRewardedVideoAds : MonoBehaviour, IRewardedVideoAds
+    public partial class AdColonyRewardedVideoAds : AdColony.RewardedVideoAd, IRewardedVideoAds
     {
         public bool TryLoadOnFailedShowRequest;
         public string VideoZoneId = "zone_id_1";

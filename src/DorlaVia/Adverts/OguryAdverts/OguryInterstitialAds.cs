@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DorlaVia.Adverts.OguryAdverts
 {
-	public class OguryInterstitialAds : MonoBehaviour, IInterstitialAds
+	public class OguryInterstitialAds : Ogury.InterstitialAd, IInterstitialAds
 	{
 		public bool TryLoadOnFailedShowRequest;
 		
@@ -15,32 +15,5 @@ namespace DorlaVia.Adverts.OguryAdverts
 		public int AutoPreloadDelay = 5;
 		
 		public bool ReloadAfterShown = false;
-
-		private Signal<bool> _onInterstitialLoadedChangeSignal;
-		private Signal _onInterstitialClosedSignal;
-
-		public Signal<bool> OnInterstitialLoadedChangeSignal
-		{
-			get { return _onInterstitialLoadedChangeSignal ?? (_onInterstitialLoadedChangeSignal = new Signal<bool>()); }
-		}
-
-		public Signal OnInterstitialClosedSignal
-		{
-			get { return _onInterstitialClosedSignal ?? (_onInterstitialClosedSignal = new Signal()); }
-		}
-
-		public void Load(string adTag = null)
-		{
-		}
-
-		public bool ShowIfReady(string adTag = null)
-		{
-			return false;
-		}
-
-		public bool IsLoaded(string adTag = null)
-		{
-			return false;
-		}
 	}
 }
