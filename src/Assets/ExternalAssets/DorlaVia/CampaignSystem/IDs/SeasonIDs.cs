@@ -4,6 +4,9 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs
 {
     public class SeasonIDs
     {
+        //---- FIELDS ----
+        #region ID Defines
+
         public enum ID
         {
             Custom,
@@ -19,6 +22,7 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs
             Season10
         }
 
+        #endregion
         private static readonly string[] SeasonStrings =
         {
             null,
@@ -34,6 +38,7 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs
             "_ssn10"
         };
 
+        //---- FUNCTIONS ----
         public static string ToString(ID seasonID)
         {
             var index = (int) seasonID;
