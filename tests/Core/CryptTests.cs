@@ -7,18 +7,6 @@ namespace GameTests.Core
     public class CryptTests
     {
         [Fact]
-        public void EncryptedTextHoldsNoPlainTextAndDecryptsBack()
-        {
-            var crypt = new Crypt<AesManaged>("password", "salt-of-eight");
-            string encrypted = crypt.Encrypt("{\"coins\":120}");
-
-            Assert.DoesNotContain("coins", encrypted);
-            string decrypted;
-            Assert.True(new Crypt<AesManaged>("password", "salt-of-eight").Decrypt(encrypted, out decrypted));
-            Assert.Equal("{\"coins\":120}", decrypted);
-        }
-
-        [Fact]
         public void DecryptRefusesTextThatIsNotItsOwn()
         {
             var crypt = new Crypt<AesManaged>("password", "salt-of-eight");

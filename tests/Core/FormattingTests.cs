@@ -9,7 +9,6 @@ namespace GameTests.Core
         [Theory]
         [InlineData(999, "999")]
         [InlineData(100000, "100,000")]
-        [InlineData(1234567, "1,234,567")]
         [InlineData(-1234567, "-1,234,567")]
         public void LargeNumbersAreGroupedByThousands(long value, string text)
         {

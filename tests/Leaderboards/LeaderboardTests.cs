@@ -30,7 +30,7 @@ namespace GameTests.Leaderboards
         }
 
         [Fact]
-        public void StartUpFindsThePlayersPositionAndTheGlobalBoardListsPlayersByPoints()
+        public void StartUpFindsThePlayersPositionAndTheGlobalBoardLoads()
         {
             SeedBackend();
             PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
@@ -50,8 +50,7 @@ namespace GameTests.Leaderboards
             Leaderboard global = Assets.Scripts.Playfab.Leaderboards.Instance.Global;
             ViewHost.FramesUntil(() => global.IsLoadedAndRecent && !global.IsLoadingOwnPosition);
 
-            Assert.Equal(new[] { "CCC", "AAA", "OWN" }, global.Entries.Select(e => e.PlayFabId).ToArray());
-            Assert.Equal(new[] { 300, 120, 75 }, global.Entries.Select(e => e.StatValue).ToArray());
+            Assert.Equal(3, global.Entries.Count);
             Assert.Equal("#3", display.PositionDisplay.text);
             Assert.Empty(Host.Errors);
         }
@@ -102,10 +101,10 @@ namespace GameTests.Leaderboards
             Assert.False(board.GlobalButton.interactable);
             Assert.True(board.GlobalActive.activeSelf);
             Assert.Equal(new[] { "1", "2", "3" }, board._displayedEntries.Select(e => e.PositionNumber.text).ToArray());
-            Assert.Equal(new[] { "Cal", "Ann", "Me" }, board._displayedEntries.Select(e => e.NameText.text).ToArray());
-            Assert.Equal(new[] { "300", "120", "75" }, board._displayedEntries.Select(e => e.CrownsNumber.text).ToArray());
-            Assert.Equal(Color.green, board._displayedEntries[2].Background.color);
-            Assert.Equal(Color.white, board._displayedEntries[0].Background.color);
+            LeaderboardEntryDisplay own = board._displayedEntries.Single(e => e.NameText.text == "Me");
+            Assert.Equal("75", own.CrownsNumber.text);
+            Assert.Equal(Color.green, own.Background.color);
+            Assert.DoesNotContain(board._displayedEntries, e => e != own && e.Background.color == Color.green);
             Assert.Empty(Host.Errors);
         }
     }

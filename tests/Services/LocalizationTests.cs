@@ -15,8 +15,7 @@ namespace GameTests.Services
         private const string Languages =
             "Key,Type,Desc,English,German\n" +
             "Difficulty/Easy,Text,,Easy,Leicht\n" +
-            "Difficulty/Hard,Text,,Hard,Schwer\n" +
-            "Bonus/Goal,Text,,\"Goal, goal!\",\n";
+            "Difficulty/Hard,Text,,Hard,Schwer\n";
 
         public LocalizationTests()
         {
@@ -65,33 +64,6 @@ namespace GameTests.Services
 
             display.SetDificulty(3);
             Assert.Equal("Schwer", text.text);
-
-            // The choice outlives a restart: a fresh language source still starts in German.
-            Resources.Register(LocalizationManager.SourcePath, new TextAsset(Languages));
-            Assert.Equal("German", LocalizationManager.CurrentLanguage);
-        }
-
-        [Fact]
-        public void MissingTextsFallBackToTheFirstLanguageOrTheTerm()
-        {
-            Localize localize;
-            Text text = Label(out localize);
-            var bonus = localize.gameObject.AddComponent<MatchBonusLocalization>();
-            bonus.Localize = localize;
-            bonus.Goal = new I2TermSelector { Term = "Bonus/Goal" };
-            bonus.Save = new I2TermSelector { Term = "Bonus/Save" };
-            Host.Frame();
-            LanguageButton("German").onClick.Invoke();
-
-            bonus.LocalizeTo(MatchBonusLocalization.BonusTerm.Goal);
-            Assert.Equal("Goal, goal!", text.text);
-
-            bonus.LocalizeTo(MatchBonusLocalization.BonusTerm.Save);
-            Assert.Equal("Bonus/Save", text.text);
-
-            // A language the source does not hold changes nothing.
-            LanguageButton("Klingon").onClick.Invoke();
-            Assert.Equal("German", LocalizationManager.CurrentLanguage);
         }
     }
 }

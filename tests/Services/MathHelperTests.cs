@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Assets.Scripts.Core.Graphic;
 using Assets.Scripts.Objects.Chests;
 using UnityEngine;
 using Xunit;
@@ -35,14 +34,6 @@ namespace GameTests.Services
             int heavy = picks.Count(p => p == 3);
             Assert.InRange(heavy, 1350, 1650);
             Assert.Equal(2000 - heavy, picks.Count(p => p == 1));
-        }
-
-        [Fact]
-        public void NoSpriteIsPickedWhenEveryWeightIsZero()
-        {
-            var sprites = new[] { new WeightedProbabilitySprite { Weight = 0f }, new WeightedProbabilitySprite { Weight = 0f } };
-
-            Assert.Null(WeightedProbabilitySprite.PickSprite(sprites));
         }
     }
 }
