@@ -2,6 +2,9 @@ using UnityEngine;
 
 namespace ELVIVEX
 {
+    /// <summary>
+    /// The size of its sprite and the lowest part of it (0 to 1) that is shown.
+    /// </summary>
     [RequireComponent(typeof(SpriteRenderer))]
     public class ClipSpriteController : MonoBehaviour
     {

@@ -2,6 +2,9 @@ using strange.extensions.signal.impl;
 
 namespace DorlaVia.Adverts
 {
+    /// <summary>
+    /// An interstitial ad provider, as AAdverts finds it on its GameObject.
+    /// </summary>
     public interface IInterstitialAds
     {
         void Load(string adTag = null);

@@ -2,8 +2,10 @@ using UnityEngine;
 
 namespace Assets.Scripts.Utils
 {
-    // Base of the visibility gates: its objects are shown or hidden as the subclass's condition decides, checked
-    // when the gate is enabled and whenever one of the subclass's listeners calls Reevaluate.
+    /// <summary>
+    /// Base of the visibility gates: its objects are shown or hidden as the subclass's condition decides, checked
+    /// when the gate is enabled and whenever one of the subclass's listeners calls Reevaluate.
+    /// </summary>
     public abstract class AObjectDisabler : MonoBehaviour
     {
         public GameObject[] Objects;

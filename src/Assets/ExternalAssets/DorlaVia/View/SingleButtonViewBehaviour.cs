@@ -4,7 +4,9 @@ using UnityEngine.UI;
 
 namespace Assets.ExternalAssets.DorlaVia.View
 {
-    // A view with one button; a click is passed on through OnClickEvent.
+    /// <summary>
+    /// A view with one button; a click is passed on through OnClickEvent.
+    /// </summary>
     public class SingleButtonViewBehaviour : MonoBehaviour
     {
         public Button Button;

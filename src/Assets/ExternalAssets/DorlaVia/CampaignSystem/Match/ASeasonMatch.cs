@@ -5,6 +5,9 @@ using UnityEngine;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Match
 {
+    /// <summary>
+    /// A match of a season, with its saved data (MatchSO): unlocked, and the stars won up to StarsMaximum.
+    /// </summary>
     [Serializable]
     public abstract class ASeasonMatch : ISeasonMatch
     {

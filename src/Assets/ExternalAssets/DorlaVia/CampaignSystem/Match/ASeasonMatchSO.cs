@@ -4,6 +4,9 @@ using UnityEngine;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Match
 {
+    /// <summary>
+    /// The saved data of a season's match: unlocked and the stars won.
+    /// </summary>
     [Serializable]
     public class ASeasonMatchSO : ISeasonMatchSO
     {

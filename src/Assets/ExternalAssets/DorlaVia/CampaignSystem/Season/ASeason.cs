@@ -8,6 +8,9 @@ using UnityEngine;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Season
 {
+    /// <summary>
+    /// A season of the campaign: its matches (unlocked while one of them is), their stars and its completion requirement.
+    /// </summary>
     [Serializable]
     public abstract class ASeason
     {

@@ -7,6 +7,9 @@ using UnityEngine;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Season
 {
+    /// <summary>
+    /// The saved data of a season: its state, its matches' data and the rewards claimed.
+    /// </summary>
     [Serializable]
     public abstract class ASeasonSO : ISeasonSO
     {

@@ -6,7 +6,9 @@ using UnityEngine;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement
 {
-    //Unlocked when the season named by SeasonID holds at least StarsToUnlock stars
+    /// <summary>
+    /// Unlocked when the season named by SeasonID holds at least StarsToUnlock stars.
+    /// </summary>
     [Serializable]
     public class SeasonStarRequirement : IUnlockRquirement
     {

@@ -2,8 +2,10 @@ using UnityEngine;
 
 namespace Assets.ExternalAssets.DorlaVia.CupSystem.Teams
 {
-    // The cup teams' definitions (the CupTeamDefinitions asset, served by Resources) and the results of the
-    // matches that no player plays: each of the maxScore chances goes to a team in proportion to its skill.
+    /// <summary>
+    /// The cup teams' definitions (the CupTeamDefinitions asset, served by Resources) and the results of the
+    /// matches that no player plays: each of the maxScore chances goes to a team in proportion to its skill.
+    /// </summary>
     public static class TeamPresets
     {
         private const string DefinitionsPath = "CupTeamDefinitions";

@@ -2,7 +2,9 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.Core.Dough.View
 {
-    // A CurrencyDisplay with a second text for the amount that is added to it ("+5x").
+    /// <summary>
+    /// A CurrencyDisplay with a second text for the amount that is added to it ("+5x").
+    /// </summary>
     public class CurrencyAdditionDisplay : CurrencyDisplay
     {
         public Text AdditionText;

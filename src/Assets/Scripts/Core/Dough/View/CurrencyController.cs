@@ -2,7 +2,9 @@ using UnityEngine;
 
 namespace Assets.Scripts.Core.Dough.View
 {
-    // Keeps a CurrencyDisplay showing the wallet's balance of one currency while AutoUpdate is on.
+    /// <summary>
+    /// Keeps a CurrencyDisplay showing the wallet's balance of one currency while AutoUpdate is on.
+    /// </summary>
     public class CurrencyController : MonoBehaviour
     {
         public CurrencyDisplay Display;

@@ -1,6 +1,8 @@
 namespace Assets.Scripts.Core.Dough.View
 {
-    // A CurrencyDisplay whose prefab carries a label beside the amount.
+    /// <summary>
+    /// A CurrencyDisplay whose prefab carries a label beside the amount.
+    /// </summary>
     public class CurrencyDisplayWithLabel : CurrencyDisplay
     {
     }

@@ -3,7 +3,9 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.Core.Dough.View
 {
-    // Shows the icon of a currency from its definition; hidden for a currency with none.
+    /// <summary>
+    /// Shows the icon of a currency from its definition; hidden for a currency with none.
+    /// </summary>
     public class CurrencyIconDisplay : MonoBehaviour
     {
         public Image Icon;

@@ -4,7 +4,9 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.Core.Dough.View
 {
-    // The XP gained flies from where it was earned to the profile badge; on arrival the badge is told and the flyer goes.
+    /// <summary>
+    /// The XP gained flies from where it was earned to the profile badge; on arrival the badge is told and the flyer goes.
+    /// </summary>
     public class XPFlyAnimation : MonoBehaviour
     {
         public float Duration = 1f;
