@@ -10,10 +10,12 @@ namespace Assets.Scripts.Playfab
     public class PlayfabPlayer
     {
         public readonly Signal<int> SignalOnLevelChanged = new Signal<int>();
+        public readonly Signal<int> SignalOnXPChanged = new Signal<int>();
 
         private readonly int[] _levelsXP;
         private int _xp;
         private int _level;
+        private int _subscribedLevel = 1;
 
         public PlayfabPlayer(int[] levelsXP)
         {
@@ -53,10 +55,6 @@ namespace Assets.Scripts.Playfab
         }
 
         // XP bounds of a level, its progress, and the levels whose level-up the player has been shown (subscribed).
-        public readonly Signal<int> SignalOnXPChanged = new Signal<int>();
-
-        private int _subscribedLevel = 1;
-
         public int GetMinXPAtLevel(int level)
         {
             return level <= 1 ? 0 : _levelsXP[System.Math.Min(level - 2, _levelsXP.Length - 1)];

@@ -10,6 +10,13 @@ namespace Assets.Scripts.Core.Dough
     {
         public List<Balance> Balances;
 
+        [Serializable]
+        public class Balance
+        {
+            public string ID;
+            public long Value;
+        }
+
         public override void WriteDefaults()
         {
             Balances = new List<Balance>();
@@ -32,13 +39,6 @@ namespace Assets.Scripts.Core.Dough
             {
                 balance.Value = value;
             }
-        }
-
-        [Serializable]
-        public class Balance
-        {
-            public string ID;
-            public long Value;
         }
     }
 }
