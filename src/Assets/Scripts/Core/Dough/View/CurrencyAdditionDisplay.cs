@@ -7,7 +7,11 @@ namespace Assets.Scripts.Core.Dough.View
     /// </summary>
     public class CurrencyAdditionDisplay : CurrencyDisplay
     {
+        #region Containers
+
         public Text AdditionText;
+
+        #endregion Containers
 
         public void SetCurrencyAddition(int addition)
         {

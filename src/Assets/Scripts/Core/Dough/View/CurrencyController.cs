@@ -7,12 +7,16 @@ namespace Assets.Scripts.Core.Dough.View
     /// </summary>
     public class CurrencyController : MonoBehaviour
     {
+        #region Settings
+
         public CurrencyDisplay Display;
 
         [SerializeField]
         private CurrencyID _currencyID = CurrencyID.Coins;
         [SerializeField]
         private bool _autoUpdate = true;
+
+        #endregion Settings
 
         public CurrencyID CurrencyID
         {

@@ -8,8 +8,12 @@ namespace Assets.Scripts.Core.Dough.View
     /// </summary>
     public class CurrencyIconDisplay : MonoBehaviour
     {
+        #region Settings
+
         public Image Icon;
         public CurrencyDefinition.SpriteSize SpriteSize = CurrencyDefinition.SpriteSize.Normal;
+
+        #endregion Settings
 
         public void SetCurrency(CurrencyID currencyID)
         {

@@ -9,14 +9,22 @@ namespace Assets.Scripts.Core.Dough.View
     /// </summary>
     public class XPFlyAnimation : MonoBehaviour
     {
+        #region Settings
+
         public float Duration = 1f;
         public Text AmountText;
+
+        #endregion Settings
+
+        #region Variables
 
         private Vector3 _start;
         private Vector3 _target;
         private Action _onFinished;
         private float _time;
         private bool _flying;
+
+        #endregion Variables
 
         public void Initialize(int amount, Vector3 startPosition, Vector3 targetPosition, Action onFinished)
         {
