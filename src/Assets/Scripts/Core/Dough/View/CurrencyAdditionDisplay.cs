@@ -2,10 +2,16 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.Core.Dough.View
 {
-    // A CurrencyDisplay with a second text for the amount that is added to it ("+5x").
+    /// <summary>
+    /// A CurrencyDisplay with a second text for the amount that is added to it ("+5x").
+    /// </summary>
     public class CurrencyAdditionDisplay : CurrencyDisplay
     {
+        #region Containers
+
         public Text AdditionText;
+
+        #endregion Containers
 
         public void SetCurrencyAddition(int addition)
         {

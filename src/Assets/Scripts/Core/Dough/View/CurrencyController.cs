@@ -2,15 +2,21 @@ using UnityEngine;
 
 namespace Assets.Scripts.Core.Dough.View
 {
-    // Keeps a CurrencyDisplay showing the wallet's balance of one currency while AutoUpdate is on.
+    /// <summary>
+    /// Keeps a CurrencyDisplay showing the wallet's balance of one currency while AutoUpdate is on.
+    /// </summary>
     public class CurrencyController : MonoBehaviour
     {
+        #region Settings
+
         public CurrencyDisplay Display;
 
         [SerializeField]
         private CurrencyID _currencyID = CurrencyID.Coins;
         [SerializeField]
         private bool _autoUpdate = true;
+
+        #endregion Settings
 
         public CurrencyID CurrencyID
         {

@@ -3,11 +3,17 @@ using UnityEngine.UI;
 
 namespace Assets.Scripts.Core.Dough.View
 {
-    // Shows the icon of a currency from its definition; hidden for a currency with none.
+    /// <summary>
+    /// Shows the icon of a currency from its definition; hidden for a currency with none.
+    /// </summary>
     public class CurrencyIconDisplay : MonoBehaviour
     {
+        #region Settings
+
         public Image Icon;
         public CurrencyDefinition.SpriteSize SpriteSize = CurrencyDefinition.SpriteSize.Normal;
+
+        #endregion Settings
 
         public void SetCurrency(CurrencyID currencyID)
         {
