@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using Assets.ExternalAssets.DorlaVia.View.Window;
+using Assets.Scripts.Core;
 using Assets.Scripts.Graphic;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Windows.Leaderboard;
@@ -63,35 +65,47 @@ namespace GameTests.Leaderboards
             return child.AddComponent<Text>();
         }
 
-        [Fact]
-        public void GlobalTabLoadsTheBoardAndListsTheRowsWithThePlayersRowMarked()
+        // The leaderboard window's prefab: its display with the rows' prefab and the global tab.
+        private static void BuildWindow(GameObject go)
         {
-            SeedBackend();
-            PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
-            ViewHost.FramesUntil(() => !manager.IsLoading);
-
-            GameObject entryPrefab = Host.Prefab("LeaderboardEntry", go =>
+            LeaderboardWindowController window = go.AddComponent<LeaderboardWindowController>();
+            window.CloseWindowOnBackPress = true;
+            window.Scroller = go.AddComponent<ScrollRect>();
+            LeaderboardDisplayController board = window.Display = go.AddComponent<LeaderboardDisplayController>();
+            board.EntryPrefab = Host.Prefab("LeaderboardEntry", entryObject =>
             {
-                LeaderboardEntryDisplay entry = go.AddComponent<LeaderboardEntryDisplay>();
-                entry.Background = go.AddComponent<Image>();
-                entry.ClickButton = go.AddComponent<Button>();
-                entry.PositionNumber = ChildText(go, "Position");
-                entry.NameText = ChildText(go, "Name");
-                entry.CrownsNumber = ChildText(go, "Crowns");
+                LeaderboardEntryDisplay entry = entryObject.AddComponent<LeaderboardEntryDisplay>();
+                entry.Background = entryObject.AddComponent<Image>();
+                entry.ClickButton = entryObject.AddComponent<Button>();
+                entry.PositionNumber = ChildText(entryObject, "Position");
+                entry.NameText = ChildText(entryObject, "Name");
+                entry.CrownsNumber = ChildText(entryObject, "Crowns");
             });
-            GameObject root = new GameObject("Leaderboard");
-            root.SetActive(false);
-            LeaderboardDisplayController board = root.AddComponent<LeaderboardDisplayController>();
-            board.EntryPrefab = entryPrefab;
-            board.scroll = root.AddComponent<ScrollRect>();
-            board.LoadingPopUp = new GameObject("Loading");
+            board.scroll = window.Scroller;
+            board.LoadingPopUp = ChildText(go, "Loading").gameObject;
             board.ColorOdd = Color.white;
             board.ColorEven = Color.black;
             board.ColorOwn = Color.green;
-            board.GlobalButton = new GameObject("GlobalTab").AddComponent<Button>();
-            board.GlobalActive = new GameObject("GlobalActive");
-            board.GlobalNonActive = new GameObject("GlobalNonActive");
-            root.SetActive(true);
+            board.GlobalButton = ChildText(go, "GlobalTab").gameObject.AddComponent<Button>();
+            board.GlobalActive = ChildText(go, "GlobalActive").gameObject;
+            board.GlobalNonActive = ChildText(go, "GlobalNonActive").gameObject;
+        }
+
+        [Fact]
+        public void WindowListsThePlayersNeighboursWhenOpenedTheGlobalTabListsAllAndTheBackKeyClosesIt()
+        {
+            SeedBackend();
+            Resources.Register("Windows/Leaderboard", Host.Prefab("Windows/Leaderboard", BuildWindow));
+            Host.LoadScene("Managers", () => ViewHost.BuildManagers(
+                new WindowPrefabLink { Type = WindowID.LeaderboardWindow, PathToPrefab = "Windows/Leaderboard", Preload = WindowPreloadSetting.LoadAndStore }));
+            PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+            Game.ScreenMgr.ChangeScreen("Menu");
+            ViewHost.FramesUntil(() => !manager.IsLoading && Game.ScreenMgr.CurrentScreenID == "Menu");
+
+            var window = (LeaderboardWindowController)Game.WindowMgr.OpenWindow(WindowID.LeaderboardWindow).WindowController;
+            LeaderboardDisplayController board = window.Display;
+            ViewHost.FramesUntil(() => board._displayedEntries.Count == 3);
+            Assert.Equal(new[] { "Cal", "Ann", "Me" }, board._displayedEntries.Select(e => e.NameText.text).ToArray());
 
             board.GlobalButton.onClick.Invoke();
             Assert.True(board.LoadingPopUp.activeSelf);
@@ -106,6 +120,11 @@ namespace GameTests.Leaderboards
             Assert.Equal(new[] { "300", "120", "75" }, board._displayedEntries.Select(e => e.CrownsNumber.text).ToArray());
             Assert.Equal(Color.green, board._displayedEntries[2].Background.color);
             Assert.Equal(Color.white, board._displayedEntries[0].Background.color);
+
+            Input.PressKey(KeyCode.Escape);
+            Host.Frame();
+            Assert.Empty(Game.WindowMgr.OpenedWindows);
+            Assert.False(window.gameObject.activeSelf);
             Assert.Empty(Host.Errors);
         }
     }

@@ -3,7 +3,7 @@
  * Resources), keeps the opened ones in a stack whose top window has the focus, tells windows
  * under an occluding window that they are occluded and reports to the screen whether the view is
  * occluded. A closed window is kept for the next opening (Preload, LoadAndStore) or destroyed
- * (LoadAndDestroy).
+ * (LoadAndDestroy). The back key goes to the top window.
  */
 using System;
 using System.Collections.Generic;
@@ -63,6 +63,17 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
             }
         }
 
+        // The back key (Android back, Escape) goes to the top window and the views under it.
+        private void Update()
+        {
+            WindowDetail top = GetTopWindow(null);
+            if (top != null && Input.GetKeyDown(KeyCode.Escape))
+            {
+                bool stopPropagation;
+                top.WindowController.PropagateBackKeyPress(out stopPropagation);
+            }
+        }
+
         public WindowDetail OpenWindow(WindowID windowId, WindowDetail parent = null, object context = null,
             Action<WindowDetail, object> onClosedCallback = null, Action<WindowDetail> onOpenedCallback = null)
         {
@@ -95,10 +106,9 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
                 controller.InitializeWindow();
             }
             controller.WindowWillOpen();
-            controller.PrepareToOpenWindow(context);
-
             controller.transform.SetAsLastSibling();
             controller.gameObject.SetActive(true);
+            controller.PrepareToOpenWindow(context);
             controller.State = WindowDetail.WindowState.Opening;
             if (previousTop != null && previousTop.WindowController.HasFocus)
             {
