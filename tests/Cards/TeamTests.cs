@@ -3,6 +3,7 @@ using System.IO;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Data;
 using Assets.Scripts.Data.Cards;
+using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Graphic.Team;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
@@ -17,6 +18,7 @@ namespace GameTests.Cards
     public class TeamTests
     {
         private AlbumTeamController _team;
+        private CardController _robotCard;
 
         public TeamTests()
         {
@@ -43,8 +45,12 @@ namespace GameTests.Cards
             {
                 CardScene.BuildPresets(CardScene.Squad);
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+                var screen = new GameObject("Album");
+                screen.SetActive(false);
                 var go = new GameObject("Team");
+                go.transform.SetParent(screen.transform);
                 _team = go.AddComponent<AlbumTeamController>();
+                screen.AddComponent<AlbumScreenController>().TeamController = _team;
                 _team.AttackerSlot = Slot(go, "Attacker", PlayerClassTag.Attack, 0);
                 _team.MidfielderSlot = Slot(go, "Midfielder", PlayerClassTag.Assassin, 1);
                 _team.DefenderSlot = Slot(go, "Defender", PlayerClassTag.Tank, 2);
@@ -53,6 +59,8 @@ namespace GameTests.Cards
                 _team.AltMidfielderSlot = Slot(go, "AltMidfielder", PlayerClassTag.AltAssassin, 5);
                 _team.AltDefenderSlot = Slot(go, "AltDefender", PlayerClassTag.AltTank, 6);
                 _team.AltGoalKeeperSlot = Slot(go, "AltGoalKeeper", PlayerClassTag.AltSupport, 7);
+                _robotCard = CardScene.BuildCard(go.transform.parent, "RobotCard");
+                _robotCard.View.UseButton = CardScene.Child<Button>(_robotCard.View.ButtonsRoot, "Use");
                 go.SetActive(false);
             });
             for (int i = 0; i < 600 && PlayfabManager.Instance.IsLoading; i++)
@@ -63,6 +71,8 @@ namespace GameTests.Cards
             CardUtils.UnlockAndAddCards(squad);
             CardUtils.SelectCard(CardID.Punk);
             _team.gameObject.SetActive(true);
+            _team.transform.parent.gameObject.SetActive(true);
+            _robotCard.LinkCard(CardID.Robot);
             Host.Frame();
             // The server has no AddCard function here and refuses the cards; the game keeps its own record.
             Assert.True(CardData.GetCachedCardData(CardID.Robot).Owned);
@@ -81,20 +91,16 @@ namespace GameTests.Cards
             // An alternate slot shows its card's value for the position it stands in for.
             Assert.Equal(CardUpgradeConstants.GetLevelStats(CardID.Biker).Goal.ToString(), _team.AltGoalKeeperSlot.AttachedCard.View.QualityText.text);
 
-            var swaps = new List<string>();
-            _team.SignalOnTeamChanged.AddListener((position, id) =>
-            {
-                swaps.Add(position + " " + id);
-                _team.ChangeTeamCard(position, CardID.Robot);
-            });
-            _team.EnableForChange(CardUpgradeConstants.GetLevelStats(CardID.Robot), PlayerClassTag.Attack);
+            // Use on the album's card, then a tap on the attacker's slot.
+            _robotCard.View.Button.onClick.Invoke();
+            _robotCard.View.UseButton.onClick.Invoke();
             var attacker = (AlbumTeamSlot)_team.AttackerSlot;
             Assert.Equal("+45", attacker.QualityAddition.GetComponent<Text>().text);
 
             attacker.AttachedCard.View.Button.onClick.Invoke();
 
-            Assert.Equal(new[] { "Attack Punk" }, swaps);
             Assert.Equal(CardID.Robot, attacker.AttachedCard.LinkedCardID);
+            Assert.False(attacker.QualityAddition.gameObject.activeSelf);
             var saved = new JSDataStorage<CampaignGlobalSO>("cmpdt", "kampan").Data;
             Assert.Equal(CardID.Robot, saved.AttackerEnumID);
             Assert.Equal(CardID.Robot, saved.CurrentLeveledCardID);
@@ -104,6 +110,10 @@ namespace GameTests.Cards
             var backend = File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json"));
             Assert.Contains("\"Attacker\": \"Robot\"", backend);
             Assert.Contains("\"SelectedCard\": \"Robot\"", backend);
+
+            // An upgrade shows on the team member's album card.
+            CardData.GetCachedCardData(CardID.Robot).Level = 2;
+            Assert.Equal("2", _robotCard.View.LevelNumText.text);
         }
 
         [Fact]

@@ -584,6 +584,10 @@ namespace Assets.Scripts.Graphic.LeveledCards
                 {
                     View.NotFoundGO.gameObject.SetActive(false);
                 }
+                if (View.LevelNumText != null)
+                {
+                    View.LevelNumText.text = player.Data.Level.ToString();
+                }
                 if (View.InTeamImage != null)
                 {
                     View.InTeamImage.gameObject.SetActive(true);
