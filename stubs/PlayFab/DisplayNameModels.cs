@@ -1,4 +1,5 @@
-// Stand-in for the PlayFab SDK: the player's display name, kept by the local store (LocalBackend).
+// Stand-in for the PlayFab SDK: the player's display name, kept by the local store (LocalBackend), and the player's
+// profile that carries it.
 using System;
 using System.Linq;
 using PlayFab.ClientModels;
@@ -13,6 +14,15 @@ namespace PlayFab.ClientModels
     public class UpdateUserTitleDisplayNameResult
     {
         public string DisplayName;
+    }
+
+    public class GetPlayerProfileRequest
+    {
+    }
+
+    public class GetPlayerProfileResult
+    {
+        public PlayerProfileModel PlayerProfile;
     }
 }
 
@@ -32,6 +42,16 @@ namespace PlayFab
                     throw LocalBackend.Fail(PlayFabErrorCode.NameNotAvailable, "Name not available");
                 account.DisplayName = name;
                 return new UpdateUserTitleDisplayNameResult { DisplayName = name };
+            }, resultCallback, errorCallback);
+        }
+
+        // The signed-in player's profile.
+        public static void GetPlayerProfile(GetPlayerProfileRequest request, Action<GetPlayerProfileResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            LocalBackend.Call(accounts =>
+            {
+                var account = LocalBackend.SignedIn(accounts);
+                return new GetPlayerProfileResult { PlayerProfile = new PlayerProfileModel { DisplayName = account.DisplayName } };
             }, resultCallback, errorCallback);
         }
     }

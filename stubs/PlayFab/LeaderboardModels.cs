@@ -13,9 +13,11 @@ namespace PlayFab.ClientModels
         public PlayerProfileModel Profile;
     }
 
-    // A player's profile comes with an entry only when the request asks for it; the local store holds no profiles.
+    // A player's profile comes with an entry only when the request asks for it; the local store keeps the display name
+    // alone.
     public class PlayerProfileModel
     {
+        public string DisplayName;
         public List<LocationModel> Locations;
         public List<TagModel> Tags;
     }

@@ -32,7 +32,7 @@ namespace GameTests.Leaderboards
         }
 
         [Fact]
-        public void StartUpFindsThePlayersPositionAndTheGlobalBoardListsPlayersByPoints()
+        public void StartUpFindsThePlayersNamePositionAndTheGlobalBoardListsPlayersByPoints()
         {
             SeedBackend();
             PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
@@ -40,6 +40,7 @@ namespace GameTests.Leaderboards
 
             Assert.Equal(3, manager.PlayerPosition);
             Assert.Equal(75, manager.Crowns);
+            Assert.Equal("Me", manager.PlayerName);
 
             GameObject root = new GameObject("Position");
             root.SetActive(false);

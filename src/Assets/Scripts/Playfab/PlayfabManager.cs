@@ -165,6 +165,7 @@ namespace Assets.Scripts.Playfab
             UpdateLoadingProgress();
             PlayFabClientAPI.GetTitleData(new GetTitleDataRequest(), OnTitleDataLoaded, OnApiError);
             Leaderboards.Player.UpdateFromServer();
+            PlayFabClientAPI.GetPlayerProfile(new GetPlayerProfileRequest(), OnProfileLoaded, OnApiError);
         }
 
         private void OnTitleDataLoaded(GetTitleDataResult result)
@@ -270,6 +271,14 @@ namespace Assets.Scripts.Playfab
                 weekly,
                 monthly
             }
+        }
+
+        // The player's display name, from the profile loaded after the login.
+        private void OnProfileLoaded(GetPlayerProfileResult result)
+        {
+            PlayerName = result.PlayerProfile.DisplayName;
+            bNameEntered = !string.IsNullOrEmpty(PlayerName);
+            SignalOnPlayerInfoLoaded.Dispatch();
         }
 
         public void SetUserName(string name)
