@@ -1,5 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the IAP button. A click on the Button beside it asks billing for
-// productId and answers through the inspector-set onPurchaseComplete or onPurchaseFailed event.
+// productId and answers on the next frame, as a store answers after the click, through the inspector-set
+// onPurchaseComplete or onPurchaseFailed event.
 using System;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -35,14 +36,21 @@ namespace UnityEngine.Purchasing
         {
             var product = new Product(productId);
             PurchaseFailureReason reason;
-            if (Billing.Purchase(product, out reason))
+            bool paid = Billing.Purchase(product, out reason);
+            Action answer = null;
+            answer = () =>
             {
-                onPurchaseComplete.Invoke(product);
-            }
-            else
-            {
-                onPurchaseFailed.Invoke(product, reason);
-            }
+                Host.OnFrame -= answer;
+                if (paid)
+                {
+                    onPurchaseComplete.Invoke(product);
+                }
+                else
+                {
+                    onPurchaseFailed.Invoke(product, reason);
+                }
+            };
+            Host.OnFrame += answer;
         }
     }
 }

@@ -104,8 +104,11 @@ namespace GameTests.Shop
             var window = (SpecialOfferWindowController)Game.WindowMgr.GetTopWindow(null).WindowController;
             Assert.Equal(pack.ID, window.PurchaseIAPButton.productId);
             Assert.True(offers.RewardTimerRunning);
+            window.CloseButton.onClick.Invoke();
+            Game.WindowMgr.OpenWindow(WindowID.SpecialOfferWindow, null, pack);
+            Host.Frames(2);
 
-            // Billing answers unpaid: the purchase fails, nothing is credited, the offer's timer runs on.
+            // Billing answers unpaid, after the click: the purchase fails, nothing is credited, the offer's timer runs on.
             window.PurchaseButton.onClick.Invoke();
             Host.Frames(2);
             Assert.Equal(0, Wallet.Instance.GetCurrency(CurrencyID.Coins));
