@@ -18,7 +18,7 @@ namespace GameTests.View
             Host.LoadScene("Managers", () => ViewHost.BuildManagers());
             Host.RegisterScene("Album", () => { throw new InvalidOperationException("missing asset"); });
             Game.ScreenMgr.ChangeScreen("Menu");
-            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu" && Game.ScreenMgr.ActiveSceneController.HasFocus);
 
             Assert.True(Game.ScreenMgr.ChangeScreen("Album"));
             Host.Frames(30);
@@ -26,9 +26,26 @@ namespace GameTests.View
             Assert.Equal("Menu", Game.ScreenMgr.CurrentScreenID);
             Assert.Contains(Host.Errors, e => e.Contains("Couldn't load screen [Album]"));
             Assert.True(Game.ScreenMgr.ChangeScreen("Stadium"));
-            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Stadium");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Stadium" && Game.ScreenMgr.ActiveSceneController.HasFocus);
             Assert.Equal("Stadium", Game.ScreenMgr.CurrentScreenID);
             Assert.True(Game.ScreenMgr.ActiveSceneController.HasFocus);
+        }
+
+        [Fact]
+        public void QuickReturnToAScreenWhoseSceneIsStillUnloadingEndsOnThatScreen()
+        {
+            Host.LoadScene("Managers", () => ViewHost.BuildManagers().UseTransitionManager = false);
+            Game.ScreenMgr.ChangeScreen("Menu");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu");
+            Game.ScreenMgr.ChangeScreen("Stadium");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Stadium");
+
+            Assert.True(Game.ScreenMgr.ChangeScreen("Menu"));
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu");
+
+            Assert.Equal("Menu", Game.ScreenMgr.CurrentScreenID);
+            Assert.True(Game.ScreenMgr.ActiveSceneController.HasFocus);
+            Assert.Contains(Host.Errors, e => e.Contains("[Menu] because scene is currently being unloaded"));
         }
     }
 }

@@ -47,7 +47,7 @@ namespace GameTests.View
         {
             Host.LoadScene("Managers", () => ViewHost.BuildManagers(windows));
             Game.ScreenMgr.ChangeScreen("Menu");
-            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu" && Game.ScreenMgr.ActiveSceneController.HasFocus);
             Game.WindowMgr.OnWindowEventSignal.AddListener((type, detail) => _events.Add(type));
         }
 

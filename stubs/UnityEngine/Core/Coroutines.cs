@@ -160,6 +160,7 @@ namespace UnityEngine
         internal bool WaitSetAtEnd;
         internal Coroutine WaitRoutine;
         internal AsyncOperation WaitOperation;
+        internal IEnumerator NestedNotYielded;
         internal bool Done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
@@ -212,8 +213,18 @@ namespace UnityEngine
                 if (!more)
                 {
                     Stack.Pop();
+                    // A yielded routine runs as a nested coroutine: one that ends without yielding resumes
+                    // its caller on the next frame; one that ended after yielding resumes it at once.
+                    if (top == NestedNotYielded)
+                    {
+                        NestedNotYielded = null;
+                        WaitFrame = Time.frameCount;
+                        WaitKind = Wait.NextFrame;
+                        return;
+                    }
                     continue;
                 }
+                NestedNotYielded = null;
                 var y = top.Current;
                 WaitFrame = Time.frameCount;
                 WaitSetAtEnd = Host.InEndOfFrame;
@@ -259,6 +270,7 @@ namespace UnityEngine
                 if (nested != null)
                 {
                     Stack.Push(nested);
+                    NestedNotYielded = nested;
                     continue;
                 }
                 WaitKind = Wait.NextFrame;
