@@ -111,7 +111,7 @@ namespace GameTests.Cup
             Host.RegisterScene(ScreenIDs.TOURNAMENT_SCREEN, BuildScreen);
             Host.RegisterScene(ScreenIDs.LEVEL_SCREEN, () => new GameObject("Level").AddComponent<LevelScreen>());
             Game.ScreenMgr.ChangeScreen(ScreenIDs.TOURNAMENT_SCREEN);
-            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.TOURNAMENT_SCREEN);
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.TOURNAMENT_SCREEN && Game.ScreenMgr.ActiveSceneController.HasFocus);
         }
 
         private static WindowPrefabLink Window(WindowID id, System.Action<GameObject> build)
@@ -225,7 +225,7 @@ namespace GameTests.Cup
             Assert.Equal(WindowID.BeforeLevelChampionship, detail.WindowId);
 
             window.PlayButton.onClick.Invoke();
-            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.LEVEL_SCREEN);
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.LEVEL_SCREEN && Game.ScreenMgr.ActiveSceneController.HasFocus);
 
             Assert.Empty(Game.WindowMgr.OpenedWindows);
             var settings = (LeagueLevelSetings)LevelScreen.Settings;
