@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using Assets.Scripts.Core;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Playfab.Data;
+using Assets.Scripts.SoccerMatchManager;
 using PlayFab;
 using PlayFab.ClientModels;
 using strange.extensions.signal.impl;
@@ -189,6 +190,11 @@ namespace Assets.Scripts.Playfab
             if (titleData.TryGetValue("CrossPromo", out json))
             {
                 _crossPromo = JsonUtility.FromJson<CrossPromoManager>(json);
+            }
+            // The campaign's seasons, each under its season id.
+            if (SoccerCampaignsManager.Instance != null)
+            {
+                ServerSeasonLoader.OverwriteSeasonDefinitionsFromTitleData(titleData);
             }
         }
 

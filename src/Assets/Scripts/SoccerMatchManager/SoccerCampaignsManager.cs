@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 
@@ -14,6 +15,7 @@ namespace Assets.Scripts.SoccerMatchManager
         private void Awake()
         {
             Instance = this;
+            MainManager = this;
             _seasons.Clear();
             _seasons.AddRange(CampaignSeasons.ConvertAll<ASeason>(s => s));
         }
@@ -24,6 +26,16 @@ namespace Assets.Scripts.SoccerMatchManager
             {
                 Instance = null;
             }
+            if (MainManager == this)
+            {
+                MainManager = null;
+            }
+        }
+
+        //Views of the latest match follow the progress overwritten from the server
+        public void RefreshLatestMatchProperties()
+        {
+            DispatchDataChange(CampaignGlobalChangeType.NONE);
         }
 
         public override ICampaignLevelSettings GetCampaignLevelSettings(string seasonID, string matchID)

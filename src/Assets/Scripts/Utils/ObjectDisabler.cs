@@ -8,13 +8,12 @@ using Assets.ExternalAssets.DorlaVia.CampaignSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Match;
+using ChangeType = Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
 
 using Assets.ExternalAssets.DorlaVia.EditorUtils.EditorAtributes;
-using Assets.ExternalAssets.DorlaVia.StarRewardsSystem;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
 using UnityEngine;
-using Assets.Scripts.UI.InboxSystem.MessageRewards;
 using Assets.Scripts.Playfab;
 
 namespace Assets.Scripts.Utils

@@ -10,6 +10,9 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem
 {
     public abstract class ACampaignsManager : MonoBehaviour
     {
+        //The campaign the game's progress follows
+        public static ACampaignsManager MainManager { get; protected set; }
+
         public event Action<CampaignGlobalChangeType> OnDataChangeEvent;
 
         public readonly Signal<string> SignalOnSeasonSelected = new Signal<string>();

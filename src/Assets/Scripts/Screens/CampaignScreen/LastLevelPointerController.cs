@@ -1,6 +1,5 @@
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
 using Assets.Scripts.Core.ExtensionMethods;
-using Assets.Scripts.Core.Utilities;
 using Assets.Scripts.Data;
 using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Graphic.LeveledCards.Player;

@@ -1,20 +1,11 @@
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
-using Assets.ExternalAssets.DorlaVia.CampaignSystem.Common;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.Scripts.Core.ExtensionMethods;
-using Assets.Scripts.Core.Movement;
-using Assets.Scripts.Core.MVC;
-using Assets.Scripts.GamePlay.GameStateScripts.RulesManager;
-using Assets.Scripts.GamePlay.GlobalMessages;
-using Assets.Scripts.Interface;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Screens.CampaignScreen.Display;
-using Assets.Scripts.Screens.CampaignScreen.Popup;
-using Assets.Scripts.Screens.CampaignScreen.Popup.TournamentPopup;
 using Assets.Scripts.SoccerMatchManager;
-using Assets.Scripts.SoccerMatchManager.Data;
 using UnityEngine;
 
 namespace Assets.Scripts.Screens.CampaignScreen

@@ -1,6 +1,7 @@
 using System;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
 using UnityEngine;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Match
@@ -11,6 +12,8 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.Match
         public CampaignMatchPresetID UniqueID;
         public int StarsMaximum = 3;
         public bool NoLock;
+        public SeasonStarRequirement SeasonRequirement = new SeasonStarRequirement();
+        public TotalStarRequirement TotalStarRequirement = new TotalStarRequirement();
 
         [NonSerialized] public int LevelNumber;
         [NonSerialized] private ASeasonMatchSO _matchSO;

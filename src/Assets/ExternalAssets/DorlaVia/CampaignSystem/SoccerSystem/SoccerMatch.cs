@@ -1,13 +1,23 @@
 using System;
+using System.Collections.Generic;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Match;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
+using Assets.Scripts.Objects.LevelObjects;
+using Assets.Scripts.Objects.Player;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem
 {
     [Serializable]
     public class SoccerMatch : ASeasonMatch
     {
-        public SeasonStarRequirement SeasonRequirement = new SeasonStarRequirement();
+        public MatchUnlockRequirement MatchRequirement = new MatchUnlockRequirement();
+        public CrownsRequirement CrownsRequirement = new CrownsRequirement();
+        public int[] OpponentLevels;
+        public float OpponentScale = 1f;
+        public int MaxPowerUps;
+        public int BaseShields;
+        public AIPreset AIPreset = AIPreset.Default();
+        public List<LevelObjectID> LevelObjects = new List<LevelObjectID>();
 
         protected override ASeasonMatchSO CreateMatchSO()
         {
@@ -17,17 +27,21 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem
         public override void LinkRequirementObjects(ACampaignsManager aCampaignsManager)
         {
             base.LinkRequirementObjects(aCampaignsManager);
-            if (SeasonRequirement != null && SeasonRequirement.Enabled)
+            foreach (SeasonStarRequirement requirement in new SeasonStarRequirement[] { SeasonRequirement, MatchRequirement, TotalStarRequirement })
             {
-                SeasonRequirement.OnUnlockEvent -= OnRequirementsChange;
-                SeasonRequirement.OnUnlockEvent += OnRequirementsChange;
-                SeasonRequirement.LinkToSourceObject(aCampaignsManager);
+                if (requirement != null && requirement.Enabled)
+                {
+                    requirement.OnUnlockEvent -= OnRequirementsChange;
+                    requirement.OnUnlockEvent += OnRequirementsChange;
+                    requirement.LinkToSourceObject(aCampaignsManager);
+                }
             }
         }
 
+        //The match unlocks once every enabled requirement is met
         private void OnRequirementsChange()
         {
-            if (MatchSO != null && SeasonRequirement.Unlocked)
+            if (MatchSO != null && SeasonRequirement.Unlocked && MatchRequirement.Unlocked && TotalStarRequirement.Unlocked)
             {
                 MatchSO.Unlocked = true;
             }

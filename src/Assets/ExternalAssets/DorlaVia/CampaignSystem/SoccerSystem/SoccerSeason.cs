@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Match;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
+using Assets.Scripts.Playfab;
 
 namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem
 {
@@ -9,6 +12,7 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem
     public class SoccerSeason : ASeason
     {
         public List<SoccerMatch> Matches = new List<SoccerMatch>();
+        public MatchStarsPreset MatchStarsPreset;
 
         public override int GetNumOfMatches()
         {
@@ -23,6 +27,20 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem
         public SoccerMatch GetSoccerSeasonMatch(string matchID)
         {
             return (SoccerMatch)GetSeasonMatch(matchID);
+        }
+
+        //The server's definition replaces the matches (numbered CampMatch1, CampMatch2... in order) and the stars
+        //the season needs for its completion reward
+        public void FromSoccerSeasonData(SoccerSeasonData data)
+        {
+            CompletionSeasonRequirement = new SeasonStarRequirement { Enabled = data.cStarReq > 0, SeasonID = new SeasonPresetID(), StarsToUnlock = data.cStarReq };
+            CompletionSeasonRequirement.SeasonID.PresetID = data.cSsnID;
+            Matches = data.matches.ConvertAll(MatchSerializationExtensions.FromSoccerMatchData);
+            for (int i = 0; i < Matches.Count; i++)
+            {
+                Matches[i].UniqueID = new CampaignMatchPresetID();
+                Matches[i].UniqueID.PresetID = (CampaignMatchIDs.ID)(i + 1);
+            }
         }
     }
 }

@@ -25,9 +25,15 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement
             get { return Enabled; }
         }
 
+        //A requirement that is not enabled holds nothing back
         public bool Unlocked
         {
-            get { return _unlocked; }
+            get { return !Enabled || _unlocked; }
+        }
+
+        public int Stars
+        {
+            get { return _stars; }
         }
 
         public float Progress
@@ -55,7 +61,12 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement
 
         private int GetSeasonStars()
         {
-            ASeason season = _manager != null && SeasonID != null ? _manager.GetSeason(SeasonID.Value) : null;
+            return _manager != null ? GetStars(_manager) : 0;
+        }
+
+        protected virtual int GetStars(ACampaignsManager manager)
+        {
+            ASeason season = SeasonID != null ? manager.GetSeason(SeasonID.Value) : null;
             return season != null ? season.GetNumberOfUnlockedStars() : 0;
         }
 

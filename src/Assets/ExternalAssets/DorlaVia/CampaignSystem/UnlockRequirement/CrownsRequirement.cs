@@ -1,0 +1,9 @@
+using System;
+
+namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement
+{
+    [Serializable]
+    public class CrownsRequirement
+    {
+    }
+}
