@@ -163,6 +163,12 @@ namespace GameTests.Campaign
             Assert.Equal(2.1f, _pointer.transform.position.y, 3);
             Assert.Equal(0f, _pointer.transform.position.x);
 
+            // One star on each match frees the second match; the next season also waits for four stars in all.
+            ServerSeasonLoader.OverwriteUserProgress("{\"s\":[{\"m\":[1,1]}]}");
+            Assert.True(Match(0, 1).IsLatest);
+            Assert.True(Match(1, 0).IsLocked);
+            Assert.Equal(1, _scroll.Scroller.MaxPages);
+
             // The player's stars come back from the server: three on the first match, one on the second.
             ServerSeasonLoader.OverwriteUserProgress("{\"s\":[{\"m\":[3,1],\"chestClaimed\":true}],\"diffMod\":1}");
 
