@@ -97,9 +97,6 @@ namespace GameTests.Match
             opponentName.NameText = opponentName.gameObject.AddComponent<Text>();
             var autoplay = Child(screen.Hud, "Autoplay").AddComponent<ToggleButton>();
             autoplay.Button = autoplay.gameObject.AddComponent<Button>();
-            screen.StarsPreset = ScriptableObject.CreateInstance<MatchStarsPreset>();
-            screen.StarsPreset.Requrement1 = new StarRequirement { RequirementType = Requirement.MinScoredGoals, RequirementValue = 3 };
-            screen.StarsPreset.Requrement2 = new StarRequirement { RequirementType = Requirement.MaxOpponentGoals, RequirementValue = 0 };
             var panel = screen.MatchEndPanel = Child(screen.gameObject, "MatchEnd");
             screen.StarRequirementDisplays = new[] { Star(panel, "Star1"), Star(panel, "Star2"), Star(panel, "Star3") };
             screen.AfterLevelBonusDisplay = Child(panel, "Bonus").AddComponent<AfterLevelBonusDisplay>();
@@ -153,6 +150,9 @@ namespace GameTests.Match
                     season.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = id } });
                 }
                 season.Matches[0].NoLock = true;
+                season.MatchStarsPreset = ScriptableObject.CreateInstance<MatchStarsPreset>();
+                season.MatchStarsPreset.Requrement1 = new StarRequirement { RequirementType = Requirement.MinScoredGoals, RequirementValue = 3 };
+                season.MatchStarsPreset.Requrement2 = new StarRequirement { RequirementType = Requirement.MaxOpponentGoals, RequirementValue = 0 };
                 season.Matches[1].SeasonRequirement = new SeasonStarRequirement { Enabled = true, SeasonID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 }, StarsToUnlock = 2 };
                 new GameObject("SoccerCampaignsManager").AddComponent<SoccerCampaignsManager>().CampaignSeasons.Add(season);
             });

@@ -14,6 +14,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Mobile.PlayfabUtils;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Playfab.Data;
+using Assets.Scripts.SoccerMatchManager;
 using PlayFab;
 using PlayFab.ClientModels;
 using strange.extensions.signal.impl;
@@ -209,6 +210,11 @@ namespace Assets.Scripts.Playfab
             if (titleData.TryGetValue("CrossPromo", out json))
             {
                 _crossPromo = JsonUtility.FromJson<CrossPromoManager>(json);
+            }
+            // The campaign's seasons, each under its season id.
+            if (SoccerCampaignsManager.Instance != null)
+            {
+                ServerSeasonLoader.OverwriteSeasonDefinitionsFromTitleData(titleData);
             }
         }
 

@@ -28,8 +28,6 @@ namespace Assets.Scripts.Screens.LevelScreen
         public MatchManager MatchManager;
         // The match's HUD, shown once the match has started with its settings.
         public GameObject Hud;
-        // The star requirements of the campaign's matches: the first star is the win, the preset gives the others.
-        public MatchStarsPreset StarsPreset;
         public StarRequirementDisplay[] StarRequirementDisplays;
         public AfterLevelBonusDisplay AfterLevelBonusDisplay;
         public RewardsDisplay RewardsDisplay;
@@ -103,9 +101,11 @@ namespace Assets.Scripts.Screens.LevelScreen
 
         private void CompleteCampaignMatch(CampaignLevelSettings settings, bool won)
         {
+            // The first star is the win; the season's stars preset gives the others.
+            MatchStarsPreset starsPreset = SoccerCampaignsManager.Instance.GetSoccerSeason(settings.SeasonID).MatchStarsPreset;
             int stars = won ? 1 : 0;
             StarRequirementDisplays[0].Setup(StarRequirement.Requirement.Win, string.Empty, won);
-            StarRequirement[] requirements = { StarsPreset.Requrement1, StarsPreset.Requrement2 };
+            StarRequirement[] requirements = { starsPreset.Requrement1, starsPreset.Requrement2 };
             for (int i = 0; i < requirements.Length; i++)
             {
                 bool completed = won && IsCompleted(requirements[i]);
