@@ -94,9 +94,9 @@ namespace Assets.Scripts.Windows
                 {
                     SingleButtonGO.SetActive(true);
                     DoubleButtonGO.SetActive(false);
-                    UpgradeButton.GetComponentInChildren<Localize>().Term = BuildTerm.Term;
-                    UpgradeButton.GetComponentInChildren<CurrencyDisplay>().SetCurrency(_popupData.TransactionPrice);
-                    SingleButtonGO.GetComponentInChildren<UpgradeRequirementsDisplay>().SetAmounts(
+                    UpgradeButton.GetComponentInChildren<Localize>(true).Term = BuildTerm.Term;
+                    UpgradeButton.GetComponentInChildren<CurrencyDisplay>(true).SetCurrency(_popupData.TransactionPrice);
+                    SingleButtonGO.GetComponentInChildren<UpgradeRequirementsDisplay>(true).SetAmounts(
                         _popupData.BuildingID == BuildingID.Brickyard ? null : new[] { _popupData.BrickPrice });
                     Rewards.SetReward(_popupData.PreviousDailyIncome, _popupData.NewDailyIncome);
                     break;
@@ -105,9 +105,9 @@ namespace Assets.Scripts.Windows
                 {
                     SingleButtonGO.SetActive(true);
                     DoubleButtonGO.SetActive(false);
-                    UpgradeButton.GetComponentInChildren<Localize>().Term = UpgradeTerm.Term;
-                    UpgradeButton.GetComponentInChildren<CurrencyDisplay>().SetCurrency(_popupData.TransactionPrice);
-                    SingleButtonGO.GetComponentInChildren<UpgradeRequirementsDisplay>().SetAmounts(
+                    UpgradeButton.GetComponentInChildren<Localize>(true).Term = UpgradeTerm.Term;
+                    UpgradeButton.GetComponentInChildren<CurrencyDisplay>(true).SetCurrency(_popupData.TransactionPrice);
+                    SingleButtonGO.GetComponentInChildren<UpgradeRequirementsDisplay>(true).SetAmounts(
                         _popupData.BuildingID == BuildingID.Brickyard ? null : new[] { _popupData.BrickPrice });
                     Rewards.SetReward(_popupData.PreviousDailyIncome, _popupData.NewDailyIncome);
                     break;

@@ -1,7 +1,4 @@
-using Assets.ExternalAssets.DorlaVia.Scripts.ScriptableObjects;
 using Assets.Scripts.Data;
-using Assets.Scripts.ScriptableObjects;
-using Assets.Scripts.Systems.SPlayer;
 using UnityEngine;
 
 namespace Assets.Scripts.Windows.Tutorial

@@ -28,6 +28,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
         SpecialOfferWindow = 23,
         TutorialMainWindow = 24,
         UpgradeWindow = 25,
-        w_NetworkErrorPopUp = 26
+        w_NetworkErrorPopUp = 26,
+        BuildingPopupWindow = 27
     }
 }
