@@ -18,14 +18,14 @@ namespace GameTests.Profile
             ViewHost.FreshEngine();
         }
 
-        private static GameObject Child(GameObject parent, string name)
+        internal static GameObject Child(GameObject parent, string name)
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent.transform, false);
             return go;
         }
 
-        private static ChangeNameWindowController OpenChangeName(out Text badgeName)
+        internal static void RegisterChangeNameWindow()
         {
             Resources.Register("Windows/ChangeName", Host.Prefab("ChangeNameWindow", go =>
             {
@@ -38,6 +38,11 @@ namespace GameTests.Profile
                 window.ErrorNameTaken.SetActive(false);
                 window.ErrorNameTooShort.SetActive(false);
             }));
+        }
+
+        private static ChangeNameWindowController OpenChangeName(out Text badgeName)
+        {
+            RegisterChangeNameWindow();
             Text name = null;
             Host.LoadScene("Managers", () =>
             {

@@ -457,7 +457,7 @@ namespace Assets.Scripts.Windows
 
             // The league is picked from the trophy points, and its UniqueID is turned into a
             // season index. The icon lookup below subtracts one from that index.
-            int leagueIndex = MultiplayerLeaguesManager.Instance.GetSeasonIndex(LeagueProgressDisplay.GetLeagueByCrowns(playerPoints, 0).UniqueID.Value);
+            int leagueIndex = MultiplayerLeaguesManager.Instance.GetSeasonIndex(LeagueProgressDisplay.GetLeagueByCrowns(playerPoints, 0).UniqueID.Value) + 1;
 			League.text = "League " + leagueIndex.ToString();
             Crowns.text = playerPoints.ToString();
 

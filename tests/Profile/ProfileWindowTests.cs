@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+using Assets.ExternalAssets.DorlaVia.View.Window;
+using Assets.Scripts.Core;
+using Assets.Scripts.Data;
+using Assets.Scripts.Graphic.LeveledCards;
+using Assets.Scripts.Playfab;
+using Assets.Scripts.Windows;
+using Assets.Scripts.Windows.Leaderboard;
+using GameTests.View;
+using PlayFab.ClientModels;
+using PlayFab.Json;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace GameTests.Profile
+{
+    public class ProfileWindowTests
+    {
+        private static Text Text(GameObject parent)
+        {
+            return ChangeNameTests.Child(parent, "Text").AddComponent<Text>();
+        }
+
+        private static MultiplayerLeague League(string id, int crowns)
+        {
+            return new MultiplayerLeague { UniqueID = new SeasonPresetID { Value = id }, CrownsToUnlock = crowns, LeagueIcon = new Sprite() };
+        }
+
+        [Fact]
+        public void ALeaderboardRowOpensTheProfileWithTheLeagueOfItsCrownsAndTheChangeNameButtonOpensTheRename()
+        {
+            ViewHost.FreshEngine();
+            ChangeNameTests.RegisterChangeNameWindow();
+            Resources.Register("Windows/Profile", Host.Prefab("ProfileWindow", go =>
+            {
+                var window = go.AddComponent<PlayerProfileWindowController>();
+                window.CloseButton = ChangeNameTests.Child(go, "Close").AddComponent<Button>();
+                window.ChangeNameButton = ChangeNameTests.Child(go, "ChangeName").AddComponent<Button>();
+                window.PlayerName = Text(go); window.League = Text(go); window.Crowns = Text(go); window.Matches = Text(go);
+                window.Wins = Text(go); window.Looses = Text(go); window.Players = Text(go); window.XP = Text(go); window.Level = Text(go);
+                window.Progress = go.AddComponent<Image>(); window.LeagueImage = ChangeNameTests.Child(go, "League").AddComponent<Image>();
+                window.Flag = ChangeNameTests.Child(go, "Flag").AddComponent<Image>(); window.FlagText = Text(go);
+                foreach (string field in new[] { "_crownsDaily", "_crownsWeekly", "_crownsMonthly" })
+                    typeof(PlayerProfileWindowController).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, Text(go));
+                window.slots = new List<CardController>();
+                window.LoadingPopUp = ChangeNameTests.Child(go, "Loading");
+                window.Stats = ChangeNameTests.Child(go, "Stats");
+                window.Player = ChangeNameTests.Child(go, "Player");
+            }));
+            MultiplayerLeague silver = League("silver", 100);
+            Host.LoadScene("Managers", () =>
+            {
+                ViewHost.BuildManagers(
+                    new WindowPrefabLink { Type = WindowID.ProfileWindow, PathToPrefab = "Windows/Profile", Preload = WindowPreloadSetting.LoadAndStore },
+                    new WindowPrefabLink { Type = WindowID.ChangeNameWindow, PathToPrefab = "Windows/ChangeName", Preload = WindowPreloadSetting.LoadAndStore });
+                new GameObject("SoundModel").AddComponent<SoundModel>();
+                new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+                new GameObject("Leagues").AddComponent<MultiplayerLeaguesManager>().Leagues = new List<SoccerSeason> { League("bronze", 0), silver, League("gold", 300) };
+                GameTests.Cards.CardScene.BuildPresets();
+            });
+            Game.ScreenMgr.ChangeScreen("Menu");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu" && !PlayfabManager.Instance.IsLoading);
+
+            var rowObject = new GameObject("Row");
+            rowObject.SetActive(false);
+            var row = rowObject.AddComponent<LeaderboardEntryDisplay>();
+            row.ClickButton = row.gameObject.AddComponent<Button>();
+            row.PositionNumber = Text(row.gameObject); row.NameText = Text(row.gameObject); row.CrownsNumber = Text(row.gameObject);
+            rowObject.SetActive(true);
+            row.Initialize(1, "Me", 150, PlayfabManager.Instance.PlayfabId, "SK");
+            row.ClickButton.onClick.Invoke();
+            Host.Frames(5);
+            var profile = (PlayerProfileWindowController)Game.WindowMgr.GetTopWindow(null).WindowController;
+
+            // The stats the server's GetPlayerROStats function answers for this player.
+            profile.SetPlayerROStats(new ExecuteCloudScriptResult { FunctionResult = new JsonObject
+            {
+                { "XP", 0 }, { "MatchesWon", 3 }, { "MatchesPlayed", 5 }, { "CardsUnlocked", 0 }, { "PlayerPoints", 150 },
+                { "team", new JsonArray() }, { "lvls", new JsonArray() }
+            } });
+
+            Assert.Equal("League 2", profile.League.text);
+            Assert.Same(silver.LeagueIcon, profile.LeagueImage.sprite);
+            Assert.Equal("2", profile.Looses.text);
+            Assert.True(profile.Stats.activeSelf);
+            Assert.True(profile.ChangeNameButton.gameObject.activeSelf);
+
+            profile.ChangeNameButton.onClick.Invoke();
+            Host.Frames(5);
+
+            Assert.IsType<ChangeNameWindowController>(Game.WindowMgr.GetTopWindow(null).WindowController);
+        }
+    }
+}
