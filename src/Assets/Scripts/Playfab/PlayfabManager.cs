@@ -190,6 +190,10 @@ namespace Assets.Scripts.Playfab
             {
                 _crossPromo = JsonUtility.FromJson<CrossPromoManager>(json);
             }
+            if (titleData.TryGetValue("PlayerLevels", out json))
+            {
+                Player.SetLevelTables(JsonUtility.FromJson<PlayerLevels>(json));
+            }
         }
 
         // Start-up steps: the login, then the title data and the player's leaderboard (its position and crowns).
@@ -296,6 +300,13 @@ namespace Assets.Scripts.Playfab
                 FunctionParameter = new { playfabId = playfabId }
             };
             PlayFabClientAPI.ExecuteCloudScript(request, callback, OnApiError);
+        }
+
+        // The update prompt's reward, granted by the server's cloud script function of the same name.
+        public void RequestAppUpdateReward()
+        {
+            var request = new ExecuteCloudScriptRequest { FunctionName = "RequestAppUpdateReward" };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
         // The team of a given opponent (a revenge match), from the server's cloud script function GetOpponentTeam.

@@ -1,8 +1,10 @@
 /*
  * The signed-in player's profile level. The level follows the player's XP through the table of XP
  * needed to reach each level (LevelsXP[0] for level 2, and so on); the table is the one the
- * PlayfabManager holds in the inspector.
+ * PlayfabManager holds in the inspector until the server's title data brings its own.
  */
+using System.Collections.Generic;
+using Assets.Scripts.Core.Dough;
 using strange.extensions.signal.impl;
 
 namespace Assets.Scripts.Playfab
@@ -11,7 +13,8 @@ namespace Assets.Scripts.Playfab
     {
         public readonly Signal<int> SignalOnLevelChanged = new Signal<int>();
 
-        private readonly int[] _levelsXP;
+        private int[] _levelsXP;
+        private PlayerLevels _levels;
         private int _xp;
         private int _level;
 
@@ -85,6 +88,30 @@ namespace Assets.Scripts.Playfab
             {
                 _subscribedLevel = level;
             }
+        }
+
+        // The server's level tables replace the inspector's XP table; the level follows the XP again.
+        public void SetLevelTables(PlayerLevels levels)
+        {
+            _levels = levels;
+            _levelsXP = levels.XP ?? new int[0];
+            XP = _xp;
+        }
+
+        // The coins and diamonds given for reaching a level (none where the tables hold nothing for it).
+        public CurrencyAmount[] GetLevelReward(int level)
+        {
+            var reward = new List<CurrencyAmount>();
+            int index = level - 2;
+            if (_levels != null && _levels.Coins != null && index >= 0 && index < _levels.Coins.Length && _levels.Coins[index] > 0)
+            {
+                reward.Add(new CurrencyAmount(CurrencyID.Coins, _levels.Coins[index]));
+            }
+            if (_levels != null && _levels.Diamonds != null && index >= 0 && index < _levels.Diamonds.Length && _levels.Diamonds[index] > 0)
+            {
+                reward.Add(new CurrencyAmount(CurrencyID.Diamonds, _levels.Diamonds[index]));
+            }
+            return reward.ToArray();
         }
     }
 }
