@@ -41,6 +41,20 @@ namespace PlayFab
             }, resultCallback, errorCallback);
         }
 
+        // The signed-in player's user data: all of it or the keys asked.
+        public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            LocalBackend.Call(accounts =>
+            {
+                var account = LocalBackend.SignedIn(accounts);
+                return new GetUserDataResult
+                {
+                    Data = account.UserData.Where(pair => request.Keys == null || request.Keys.Contains(pair.Key))
+                        .ToDictionary(pair => pair.Key, pair => new UserDataRecord { Value = pair.Value })
+                };
+            }, resultCallback, errorCallback);
+        }
+
         public static void GetLeaderboard(GetLeaderboardRequest request, Action<GetLeaderboardResult> resultCallback, Action<PlayFabError> errorCallback)
         {
             LocalBackend.Call(accounts =>

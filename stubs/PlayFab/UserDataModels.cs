@@ -13,6 +13,21 @@ namespace PlayFab.ClientModels
     {
     }
 
+    public class GetUserDataRequest
+    {
+        public List<string> Keys;
+    }
+
+    public class GetUserDataResult
+    {
+        public Dictionary<string, UserDataRecord> Data;
+    }
+
+    public class UserDataRecord
+    {
+        public string Value;
+    }
+
     public class ExecuteCloudScriptRequest
     {
         public string FunctionName;

@@ -241,6 +241,21 @@ namespace Assets.Scripts.Playfab
         // The player's last matches, as the server keeps them.
         public Historyboard board = new Historyboard { Matches = new Match[0] };
 
+        // The server keeps the player's last matches in the user data key Historyboard.
+        public void LoadHistoryboard()
+        {
+            var request = new GetUserDataRequest { Keys = new List<string> { "Historyboard" } };
+            PlayFabClientAPI.GetUserData(request, result =>
+            {
+                UserDataRecord record;
+                if (result.Data.TryGetValue("Historyboard", out record))
+                {
+                    board = JsonUtility.FromJson<Historyboard>(record.Value);
+                }
+                SignalOnHistoryboardLoaded.Dispatch();
+            }, OnApiError);
+        }
+
         [Serializable]
         public class Historyboard
         {

@@ -170,8 +170,15 @@ namespace Assets.Scripts.Windows.Historyboard
             WindowMgr.CloseAllWindows();
             if (ScreenMgr.CurrentScreenID != ScreenIDs.MULTIPLAYER_SCREEN.ToString())
             {
+                ScreenMgr.OnScreenChangedSignal.AddOnce(screen => StartRevengeMatch());
                 ScreenMgr.ChangeScreen(ScreenIDs.MULTIPLAYER_SCREEN);
+                return;
             }
+            StartRevengeMatch();
+        }
+
+        private static void StartRevengeMatch()
+        {
             if (ScreenMgr.ActiveSceneController is MultiplayerScreenController)
             {
                 MultiplayerScreenController mp = ScreenMgr.ActiveSceneController as MultiplayerScreenController;

@@ -34,6 +34,7 @@ namespace Assets.Scripts.Windows.Leaderboard
         protected internal override void PrepareToOpenWindow(object context)
         {
             Scroller.enabled = false;
+            Assets.Scripts.Core.Singleton<Assets.Scripts.Playfab.PlayfabManager>.Instance.LoadHistoryboard();
         }
 
         protected internal override void OnWindowOpened()
