@@ -40,6 +40,31 @@ namespace PlayFab.ClientModels
         public string StatisticName;
         public int StartPosition;
         public int? MaxResultsCount;
+        public int? Version;
+        public PlayerProfileViewConstraints ProfileConstraints;
+    }
+
+    // What of each player's profile an entry carries; the local store records no profile, so entries carry none.
+    public class PlayerProfileViewConstraints
+    {
+        public bool ShowDisplayName;
+        public bool ShowLocations;
+    }
+
+    public class GetPlayerStatisticVersionsRequest
+    {
+        public string StatisticName;
+    }
+
+    public class GetPlayerStatisticVersionsResult
+    {
+        public List<PlayerStatisticVersion> StatisticVersions;
+    }
+
+    public class PlayerStatisticVersion
+    {
+        public string StatisticName;
+        public uint Version;
     }
 
     public class GetLeaderboardAroundPlayerRequest

@@ -21,6 +21,8 @@ namespace PlayFab
             public Dictionary<string, string> UserData = new Dictionary<string, string>();
             public string DisplayName;
             public Dictionary<string, int> Statistics = new Dictionary<string, int>();
+            // The values of the statistics' ended versions: statistic name, then version.
+            public Dictionary<string, Dictionary<int, int>> PastStatistics = new Dictionary<string, Dictionary<int, int>>();
         }
 
         private class Store
@@ -141,6 +143,27 @@ namespace PlayFab
                 DisplayName = a.DisplayName,
                 Position = i,
                 StatValue = a.Statistics[statisticName]
+            }).ToList();
+        }
+
+        // A statistic's current version: the one after the last ended version any account holds a value of.
+        internal static int CurrentVersion(List<Account> accounts, string statisticName)
+        {
+            return accounts.Where(a => a.PastStatistics.ContainsKey(statisticName))
+                .SelectMany(a => a.PastStatistics[statisticName].Keys).Select(v => v + 1).DefaultIfEmpty(0).Max();
+        }
+
+        // The ranking of an ended version of the statistic, as Ranking gives the current one.
+        internal static List<ClientModels.PlayerLeaderboardEntry> PastRanking(List<Account> accounts, string statisticName, int version)
+        {
+            var ranking = accounts.Where(a => a.PastStatistics.ContainsKey(statisticName) && a.PastStatistics[statisticName].ContainsKey(version))
+                .OrderByDescending(a => a.PastStatistics[statisticName][version]).ToList();
+            return ranking.Select((a, i) => new ClientModels.PlayerLeaderboardEntry
+            {
+                PlayFabId = a.PlayFabId,
+                DisplayName = a.DisplayName,
+                Position = i,
+                StatValue = a.PastStatistics[statisticName][version]
             }).ToList();
         }
 

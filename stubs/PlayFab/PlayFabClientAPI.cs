@@ -62,9 +62,29 @@ namespace PlayFab
                 LocalBackend.SignedIn(accounts);
                 if (string.IsNullOrEmpty(request.StatisticName))
                     throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "StatisticName is required.");
-                var ranking = LocalBackend.Ranking(accounts, request.StatisticName);
+                int current = LocalBackend.CurrentVersion(accounts, request.StatisticName);
+                int version = request.Version ?? current;
+                if (version < 0 || version > current)
+                    throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "Statistic version not found.");
+                var ranking = version == current ? LocalBackend.Ranking(accounts, request.StatisticName) : LocalBackend.PastRanking(accounts, request.StatisticName, version);
                 var entries = ranking.Skip(Math.Max(0, request.StartPosition)).Take(request.MaxResultsCount ?? 10).ToList();
-                return new GetLeaderboardResult { Leaderboard = entries };
+                return new GetLeaderboardResult { Leaderboard = entries, Version = version };
+            }, resultCallback, errorCallback);
+        }
+
+        // The versions of a statistic, from 0 to the current one.
+        public static void GetPlayerStatisticVersions(GetPlayerStatisticVersionsRequest request, Action<GetPlayerStatisticVersionsResult> resultCallback, Action<PlayFabError> errorCallback)
+        {
+            LocalBackend.Call(accounts =>
+            {
+                LocalBackend.SignedIn(accounts);
+                if (string.IsNullOrEmpty(request.StatisticName))
+                    throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "StatisticName is required.");
+                return new GetPlayerStatisticVersionsResult
+                {
+                    StatisticVersions = Enumerable.Range(0, LocalBackend.CurrentVersion(accounts, request.StatisticName) + 1)
+                        .Select(v => new PlayerStatisticVersion { StatisticName = request.StatisticName, Version = (uint)v }).ToList()
+                };
             }, resultCallback, errorCallback);
         }
 

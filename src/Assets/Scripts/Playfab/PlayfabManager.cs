@@ -43,6 +43,9 @@ namespace Assets.Scripts.Playfab
         public int LastPlayerPosition { get; set; } = -1;
         public int Crowns { get; set; }
 
+        // The tournament bets: tokens (Key) for a coin price (Value), from the server's title data.
+        public KeyValuePair<int, int>[] TournamentTokensPrices = new KeyValuePair<int, int>[0];
+
         public Leaderboards Leaderboards
         {
             get { return _leaderboards ?? (_leaderboards = new Leaderboards()); }
@@ -189,6 +192,10 @@ namespace Assets.Scripts.Playfab
             if (titleData.TryGetValue("CrossPromo", out json))
             {
                 _crossPromo = JsonUtility.FromJson<CrossPromoManager>(json);
+            }
+            if (titleData.TryGetValue("TournamentTokensPrices", out json))
+            {
+                TournamentTokensPrices = JsonUtility.FromJson<TournamentBets>(json).ToPairs();
             }
             if (titleData.TryGetValue("PlayerLevels", out json))
             {

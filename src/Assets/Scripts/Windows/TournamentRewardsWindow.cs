@@ -1,12 +1,8 @@
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
 using Assets.Scripts.Playfab;
-using Assets.Scripts.Systems.SPlayer.PlayFabManager;
-using Assets.Scripts.Windows.Dialog;
 using Assets.Scripts.Windows.Extensions;
 using Assets.Scripts.Windows.Leaderboard;
-using Assets.Scripts.Windows.Parameters;
-using DG.Tweening;
 using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;

@@ -14,6 +14,7 @@ namespace Assets.Scripts.Data
         public int LabExperiments;
         public int CardUpgraded;
         public List<CrossPromoInfo> NumOfShowedPromo;
+        public TournamentHistories TournamentHistories;
 
         public int MAX_PROMO_SHOW { get { return 3; } }
 
