@@ -23,7 +23,7 @@ namespace GameTests.Campaign
             Directory.CreateDirectory(Application.persistentDataPath);
         }
 
-        private class LevelScreen : BaseScreenController
+        internal class LevelScreen : BaseScreenController
         {
             public static CampaignLevelSettings Settings;
 

@@ -4,11 +4,9 @@ using System.Linq;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
-using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
-using Assets.Scripts.Data;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Screens.MultiplayerScreen;
 using Assets.Scripts.SoccerMatchManager;
@@ -25,16 +23,6 @@ namespace GameTests.History
 {
     public class HistoryboardTests
     {
-        private class LevelScreen : BaseScreenController
-        {
-            public static CampaignLevelSettings Settings;
-
-            public override void PrepareScreen(params object[] list)
-            {
-                Settings = list[0] as CampaignLevelSettings;
-            }
-        }
-
         private static T Child<T>(GameObject parent) where T : Component
         {
             var go = new GameObject(typeof(T).Name);
@@ -78,7 +66,7 @@ namespace GameTests.History
                 list.LoadingPopUp = Child<Transform>(go).gameObject;
             }));
             Host.RegisterScene("Multiplayer", () => new GameObject("MultiplayerScreen").AddComponent<MultiplayerScreenController>());
-            Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<LevelScreen>());
+            Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<GameTests.Campaign.StartMatchTests.LevelScreen>());
             Host.LoadScene("Managers", () =>
             {
                 ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.MatchHistoryWindow, PathToPrefab = "Windows/History", Preload = WindowPreloadSetting.LoadAndStore });
@@ -112,8 +100,8 @@ namespace GameTests.History
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Level");
 
             Assert.Equal("Level", Game.ScreenMgr.CurrentScreenID);
-            Assert.Equal(SeasonIDs.ToString(SeasonIDs.ID.Season2), LevelScreen.Settings.SeasonID);
-            Assert.Equal(10 - SeasonIDs.getIndex(LevelScreen.Settings.SeasonID), Wallet.Instance.GetCurrency(CurrencyID.Coins));
+            Assert.Equal(SeasonIDs.ToString(SeasonIDs.ID.Season2), GameTests.Campaign.StartMatchTests.LevelScreen.Settings.SeasonID);
+            Assert.Equal(10 - SeasonIDs.getIndex(GameTests.Campaign.StartMatchTests.LevelScreen.Settings.SeasonID), Wallet.Instance.GetCurrency(CurrencyID.Coins));
             Assert.Empty(Game.WindowMgr.OpenedWindows);
         }
     }

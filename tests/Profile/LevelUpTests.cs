@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Data;
 using Assets.Scripts.Playfab;
