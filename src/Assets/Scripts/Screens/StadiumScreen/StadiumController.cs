@@ -133,7 +133,8 @@ namespace Assets.Scripts.Screens.StadiumScreen
             StadiumDailyRewardTimer rewardTimer = QUAROVIOTimerManager.StadiumDailyRewardTimerRef;
             CurrencyAmount daily = BuildingUtils.GetDailyReward(id, BuildingUtils.GetBuildingLevel(id));
             double day = rewardTimer.GetStartTimeInSeconds();
-            double gathered = Math.Min(1d, (day - Math.Max(0d, rewardTimer.GetRemainingTimeForBuildings(id))) / day);
+            double remaining = rewardTimer.GetRemainingTimeForBuildings(id);
+            double gathered = remaining == -1 ? 0d : Math.Min(1d, (day - Math.Max(0d, remaining)) / day);
             Currency.Instance.AddCurrency(new CurrencyAmount(daily.ID, (long)(daily.Value * gathered)), true);
             rewardTimer.ResetTimerForbuilding(id);
             rewardTimer.SaveTimes();
