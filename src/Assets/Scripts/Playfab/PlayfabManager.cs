@@ -66,6 +66,9 @@ namespace Assets.Scripts.Playfab
             get { return MultiplayerData.CurrentOpponent != null ? MultiplayerData.CurrentOpponent.Name : string.Empty; }
         }
 
+        // The tournament bets: tokens (Key) for a coin price (Value), from the server's title data.
+        public KeyValuePair<int, int>[] TournamentTokensPrices = new KeyValuePair<int, int>[0];
+
         public Leaderboards Leaderboards
         {
             get { return _leaderboards ?? (_leaderboards = new Leaderboards()); }
@@ -211,6 +214,14 @@ namespace Assets.Scripts.Playfab
             {
                 _crossPromo = JsonUtility.FromJson<CrossPromoManager>(json);
             }
+            if (titleData.TryGetValue("TournamentTokensPrices", out json))
+            {
+                TournamentTokensPrices = JsonUtility.FromJson<TournamentBets>(json).ToPairs();
+            }
+            if (titleData.TryGetValue("PlayerLevels", out json))
+            {
+                Player.SetLevelTables(JsonUtility.FromJson<PlayerLevels>(json));
+            }
             // The campaign's seasons, each under its season id.
             if (SoccerCampaignsManager.Instance != null)
             {
@@ -283,6 +294,21 @@ namespace Assets.Scripts.Playfab
         // The player's last matches, as the server keeps them.
         public Historyboard board = new Historyboard { Matches = new Match[0] };
 
+        // The server keeps the player's last matches in the user data key Historyboard.
+        public void LoadHistoryboard()
+        {
+            var request = new GetUserDataRequest { Keys = new List<string> { "Historyboard" } };
+            PlayFabClientAPI.GetUserData(request, result =>
+            {
+                UserDataRecord record;
+                if (result.Data.TryGetValue("Historyboard", out record))
+                {
+                    board = JsonUtility.FromJson<Historyboard>(record.Value);
+                }
+                SignalOnHistoryboardLoaded.Dispatch();
+            }, OnApiError);
+        }
+
         [Serializable]
         public class Historyboard
         {
@@ -350,6 +376,13 @@ namespace Assets.Scripts.Playfab
                 FunctionParameter = new { playfabId = playfabId }
             };
             PlayFabClientAPI.ExecuteCloudScript(request, callback, OnApiError);
+        }
+
+        // The update prompt's reward, granted by the server's cloud script function of the same name.
+        public void RequestAppUpdateReward()
+        {
+            var request = new ExecuteCloudScriptRequest { FunctionName = "RequestAppUpdateReward" };
+            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
         // The team of a given opponent (a revenge match), from the server's cloud script function GetOpponentTeam.

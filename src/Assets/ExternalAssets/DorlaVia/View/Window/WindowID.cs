@@ -29,6 +29,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
         TutorialMainWindow = 24,
         UpgradeWindow = 25,
         w_NetworkErrorPopUp = 26,
-        PlayfabChooseLoginWindow = 27
+        PlayfabChooseLoginWindow = 27,
+        BuildingPopupWindow = 28
     }
 }
