@@ -38,10 +38,7 @@ namespace Assets.Scripts.Graphic
         {
             foreach (GameObject state in new[] { ClosedObject, ReadyForOpenObject, OpenObject, ReadyToClaimObject })
             {
-                if (state != null)
-                {
-                    state.SetActive(state == stateObject);
-                }
+                state.SetActive(state == stateObject);
             }
         }
     }

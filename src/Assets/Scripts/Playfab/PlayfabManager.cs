@@ -3,8 +3,7 @@
  * the login method saved by the last login, the device's on the first start, which creates the
  * account); the boot loader waits while IsLoading and shows LoadingProgress. After the login the
  * server's title data (its configuration) is handed to the appliers that take it. A failed login
- * also ends the loading, so the game starts
- * without the backend.
+ * also ends the loading, so the game starts without the backend.
  * Cards the player gets are sent to the server's cloud script function AddCard; the game keeps its
  * own record of them either way.
  */
@@ -277,7 +276,6 @@ namespace Assets.Scripts.Playfab
             PlayFabClientAPI.ExecuteCloudScript(request, result =>
             {
                 LastMatchResults = JsonUtility.FromJson<MatchResults>(PlayFab.Json.PlayFabSimpleJson.SerializeObject(result.FunctionResult));
-                Crowns += LastMatchResults.Won ? LastMatchResults.WinnerP : LastMatchResults.LoserP;
                 SignalOnMatchResultsReceived.Dispatch();
             }, OnApiError);
         }

@@ -27,11 +27,8 @@ namespace Assets.Scripts.Windows.BeforeLevel
 
         protected internal override void PrepareToOpenWindow(object context)
         {
-            _settings = context as LeagueLevelSetings;
-            if (_settings != null)
-            {
-                Team.QualityAddition = _settings.GetPlayerCard(0).Quality - _settings.GetPlayerCard(0).OriginalQuality;
-            }
+            _settings = (LeagueLevelSetings)context;
+            Team.QualityAddition = _settings.GetPlayerCard(0).Quality - _settings.GetPlayerCard(0).OriginalQuality;
         }
 
         private void OnPlayClicked()
