@@ -94,7 +94,6 @@ namespace Assets.Scripts.Screens.StadiumScreen
             if (detail != null)
             {
                 var popup = (BuildingPopupWindowController)detail.WindowController;
-                popup._StadiumController = this;
                 popup.UpgradeButton.onClick.RemoveListener(OnUpgradeClicked);
                 popup.UpgradeButton.onClick.AddListener(OnUpgradeClicked);
             }
