@@ -19,10 +19,6 @@ namespace Assets.Scripts.Graphic
         public void SetMatch(string seasonID, string matchID)
         {
             ASeasonMatch match = SoccerCampaignsManager.Instance.GetSeasonMatch(seasonID, matchID);
-            if (match == null)
-            {
-                return;
-            }
             SeasonStarRequirement requirement = (UpdateTotalReq && match.TotalStarRequirement.Enabled) ? match.TotalStarRequirement : match.SeasonRequirement;
             StarsRequirement.RequiredStars = requirement.StarsToUnlock;
             StarsRequirement.OwnedStars = requirement.Stars;
