@@ -147,10 +147,7 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
                 yield break;
             }
             _chooseLoginWindow = Core.Game.WindowMgr.OpenWindow(WindowID.PlayfabChooseLoginWindow, null, new PlayfabChooseLoginParams(LoginFailedTerm), OnChooseLoginWindowClosed);
-            if (_chooseLoginWindow != null)
-            {
-                ((PlayfabChooseLoginWindowController)_chooseLoginWindow.WindowController).OnLoginMethodChosenSignal.AddListener(OnLoginMethodChosen);
-            }
+            ((PlayfabChooseLoginWindowController)_chooseLoginWindow.WindowController).OnLoginMethodChosenSignal.AddListener(OnLoginMethodChosen);
         }
 
         private void OnLoginMethodChosen(PlayfabLoginType loginType)

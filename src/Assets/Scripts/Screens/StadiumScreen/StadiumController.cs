@@ -91,12 +91,9 @@ namespace Assets.Scripts.Screens.StadiumScreen
                 BuildingUtils.GetDailyReward(id, level), BuildingUtils.GetDailyReward(id, level + 1),
                 null, BuildingUpgradeConstant.GetUpgradeTime(id, level + 1), level);
             WindowDetail detail = Game.WindowMgr.OpenWindow(WindowID.BuildingPopupWindow, null, _selectedBuilding);
-            if (detail != null)
-            {
-                var popup = (BuildingPopupWindowController)detail.WindowController;
-                popup.UpgradeButton.onClick.RemoveListener(OnUpgradeClicked);
-                popup.UpgradeButton.onClick.AddListener(OnUpgradeClicked);
-            }
+            var popup = (BuildingPopupWindowController)detail.WindowController;
+            popup.UpgradeButton.onClick.RemoveListener(OnUpgradeClicked);
+            popup.UpgradeButton.onClick.AddListener(OnUpgradeClicked);
         }
 
         /// <summary>
