@@ -92,7 +92,7 @@ namespace Assets.Scripts.Playfab
         public void SetLevelTables(PlayerLevels levels)
         {
             _levels = levels;
-            _levelsXP = levels.XP ?? new int[0];
+            _levelsXP = levels.XP;
             XP = _xp;
         }
 
@@ -101,11 +101,11 @@ namespace Assets.Scripts.Playfab
         {
             var reward = new List<CurrencyAmount>();
             int index = level - 2;
-            if (_levels != null && _levels.Coins != null && index >= 0 && index < _levels.Coins.Length && _levels.Coins[index] > 0)
+            if (_levels != null && index < _levels.Coins.Length && _levels.Coins[index] > 0)
             {
                 reward.Add(new CurrencyAmount(CurrencyID.Coins, _levels.Coins[index]));
             }
-            if (_levels != null && _levels.Diamonds != null && index >= 0 && index < _levels.Diamonds.Length && _levels.Diamonds[index] > 0)
+            if (_levels != null && index < _levels.Diamonds.Length && _levels.Diamonds[index] > 0)
             {
                 reward.Add(new CurrencyAmount(CurrencyID.Diamonds, _levels.Diamonds[index]));
             }
