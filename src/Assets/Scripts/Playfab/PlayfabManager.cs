@@ -59,6 +59,9 @@ namespace Assets.Scripts.Playfab
         // The crowns the last match result gave, as the results display shows them.
         public int LastTimeAddedCrowns { get; set; }
 
+        public MatchResults LastMatchResults { get; set; }
+        public Signal SignalOnMatchResultsReceived = new Signal();
+
         // The multiplayer opponent's name; none before an opponent is loaded (campaign and cup matches).
         public string OpponentName
         {
@@ -260,9 +263,6 @@ namespace Assets.Scripts.Playfab
             }
             Debug.LogFormat("PlayfabManager: campaign match {0} {1} starting", settings.SeasonID, settings.MatchID);
         }
-
-        public MatchResults LastMatchResults { get; set; }
-        public Signal SignalOnMatchResultsReceived = new Signal();
 
         // A match's end is reported to the server's cloud script function MatchEnded, which answers with the
         // crowns of both players before the match and the crowns the winner and the loser get.
