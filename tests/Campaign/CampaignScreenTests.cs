@@ -1,11 +1,10 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.Scripts.Core;
+using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Data;
 using Assets.Scripts.Graphic;
 using Assets.Scripts.Playfab;
@@ -19,6 +18,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
+using static GameTests.Cards.CardScene;
 
 namespace GameTests.Campaign
 {
@@ -35,9 +35,7 @@ namespace GameTests.Campaign
         public CampaignScreenTests()
         {
             ViewHost.FreshEngine();
-            string titleData = Path.Combine(Application.persistentDataPath, "PlayFab", "title-data.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(titleData));
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), titleData);
+            ViewHost.CopyTitleData();
             Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<LevelScreen>());
             Host.RegisterScene("Campaign", BuildCampaignScreen);
             Host.LoadScene("Managers", () =>
@@ -57,7 +55,7 @@ namespace GameTests.Campaign
             ViewHost.FramesUntil(() => !PlayfabManager.Instance.IsLoading);
         }
 
-        private class LevelScreen : BaseScreenController
+        internal class LevelScreen : BaseScreenController
         {
             public static CampaignLevelSettings Settings;
 
@@ -65,13 +63,6 @@ namespace GameTests.Campaign
             {
                 Settings = list[0] as CampaignLevelSettings;
             }
-        }
-
-        private static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go.AddComponent<T>();
         }
 
         private static StarsRequirementController Stars(GameObject parent)
@@ -200,6 +191,8 @@ namespace GameTests.Campaign
 
             Assert.Equal("_ssn2", LevelScreen.Settings.SeasonID);
             Assert.Equal("_cmat1", LevelScreen.Settings.MatchID);
+            // The saved campaign data, read back from its file.
+            Assert.Equal("_ssn2", new JSDataStorage<CampaignGlobalSO>("cmpdt", "kampan").Data.LastCampID);
             ViewHost.FramesUntil(() => !SceneManager.GetSceneByName("Campaign").IsValid());
             OpenCampaign();
             Assert.Equal(1, _scroll.Scroller.CurrentPage);

@@ -106,7 +106,7 @@ namespace GameTests.Cards
             Assert.Equal(CardID.Biker, saved.AltGoalKeeperEnumID);
             // The backend keeps the team and the selected card in the player's user data.
             Host.Frame();
-            var backend = File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json"));
+            var backend = File.ReadAllText(GameTests.View.ViewHost.BackendFile("accounts.json"));
             Assert.Contains("\"Attacker\": \"Robot\"", backend);
             Assert.Contains("\"SelectedCard\": \"Robot\"", backend);
 

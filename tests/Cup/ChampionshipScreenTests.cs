@@ -18,6 +18,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
+using static GameTests.Cards.CardScene;
 
 namespace GameTests.Cup
 {
@@ -39,11 +40,6 @@ namespace GameTests.Cup
             {
                 Settings = list[0];
             }
-        }
-
-        private static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            return CardScene.Child<T>(parent, name);
         }
 
         private static GameObject Page(GameObject screen, string name)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
@@ -17,19 +16,13 @@ using GameTests.View;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameTests.Stadium.BuildingPopupTests;
 using Wallet = Assets.Scripts.Core.Dough.Currency;
 
 namespace GameTests.History
 {
     public class HistoryboardTests
     {
-        private static T Child<T>(GameObject parent) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
-        }
-
         private static GameObject EntryPrefab()
         {
             return Host.Prefab("HistoryEntry", go =>
@@ -51,12 +44,9 @@ namespace GameTests.History
         public void TheHistoryWindowListsTheServersMatchesAndARevengeStartsTheLeaguesMatch()
         {
             ViewHost.FreshEngine();
-            string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
             string matches = "{\\\"Matches\\\":[{\\\"Initiator\\\":true,\\\"Oname\\\":\\\"Ann\\\",\\\"Yscore\\\":3,\\\"Oscore\\\":1,\\\"Crowns\\\":20,\\\"OID\\\":\\\"AAA\\\",\\\"ID\\\":1},"
                 + "{\\\"Initiator\\\":false,\\\"Oname\\\":\\\"Cal\\\",\\\"Yscore\\\":0,\\\"Oscore\\\":2,\\\"Crowns\\\":-10,\\\"OID\\\":\\\"CCC\\\",\\\"ID\\\":2}]}";
-            File.WriteAllText(path, "{\"Accounts\":[{\"PlayFabId\":\"OWN\",\"AndroidDeviceId\":\"" + SystemInfo.deviceUniqueIdentifier
-                + "\",\"Statistics\":{},\"UserData\":{\"Historyboard\":\"" + matches + "\"}}]}");
+            ViewHost.SeedAccounts("{" + ViewHost.OwnAccount + ",\"Statistics\":{},\"UserData\":{\"Historyboard\":\"" + matches + "\"}}");
             Resources.Register("Windows/History", Host.Prefab("HistoryWindow", go =>
             {
                 var window = go.AddComponent<HistoryboardWindowController>();
@@ -66,7 +56,7 @@ namespace GameTests.History
                 list.LoadingPopUp = Child<Transform>(go).gameObject;
             }));
             Host.RegisterScene("Multiplayer", () => new GameObject("MultiplayerScreen").AddComponent<MultiplayerScreenController>());
-            Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<GameTests.Campaign.StartMatchTests.LevelScreen>());
+            Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<GameTests.Campaign.CampaignScreenTests.LevelScreen>());
             Host.LoadScene("Managers", () =>
             {
                 ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.MatchHistoryWindow, PathToPrefab = "Windows/History", Preload = WindowPreloadSetting.LoadAndStore });
@@ -100,8 +90,8 @@ namespace GameTests.History
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Level");
 
             Assert.Equal("Level", Game.ScreenMgr.CurrentScreenID);
-            Assert.Equal(SeasonIDs.ToString(SeasonIDs.ID.Season2), GameTests.Campaign.StartMatchTests.LevelScreen.Settings.SeasonID);
-            Assert.Equal(10 - SeasonIDs.getIndex(GameTests.Campaign.StartMatchTests.LevelScreen.Settings.SeasonID), Wallet.Instance.GetCurrency(CurrencyID.Coins));
+            Assert.Equal(SeasonIDs.ToString(SeasonIDs.ID.Season2), GameTests.Campaign.CampaignScreenTests.LevelScreen.Settings.SeasonID);
+            Assert.Equal(10 - SeasonIDs.getIndex(GameTests.Campaign.CampaignScreenTests.LevelScreen.Settings.SeasonID), Wallet.Instance.GetCurrency(CurrencyID.Coins));
             Assert.Empty(Game.WindowMgr.OpenedWindows);
         }
     }

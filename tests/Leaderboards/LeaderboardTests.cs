@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
@@ -9,6 +8,7 @@ using GameTests.View;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameTests.Cards.CardScene;
 
 namespace GameTests.Leaderboards
 {
@@ -22,13 +22,11 @@ namespace GameTests.Leaderboards
         // The backend's store as other players left it: three accounts with points, this device's account among them.
         private static void SeedBackend()
         {
-            string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "{\"Accounts\":["
-                + "{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Ann\",\"CustomId\":\"other1\",\"Statistics\":{\"MPPoints\":120}},"
-                + "{\"PlayFabId\":\"OWN\",\"DisplayName\":\"Me\",\"AndroidDeviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{\"MPPoints\":75}},"
-                + "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"CustomId\":\"other2\",\"Statistics\":{\"MPPoints\":300}},"
-                + "{\"PlayFabId\":\"DDD\",\"CustomId\":\"other3\",\"Statistics\":{}}]}");
+            ViewHost.SeedAccounts(
+                "{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Ann\",\"CustomId\":\"other1\",\"Statistics\":{\"MPPoints\":120}}",
+                "{" + ViewHost.OwnAccount + ",\"DisplayName\":\"Me\",\"Statistics\":{\"MPPoints\":75}}",
+                "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"CustomId\":\"other2\",\"Statistics\":{\"MPPoints\":300}}",
+                "{\"PlayFabId\":\"DDD\",\"CustomId\":\"other3\",\"Statistics\":{}}");
         }
 
         [Fact]
@@ -58,13 +56,6 @@ namespace GameTests.Leaderboards
             Assert.Empty(Host.Errors);
         }
 
-        private static Text ChildText(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            return child.AddComponent<Text>();
-        }
-
         // The leaderboard window's prefab: its display with the rows' prefab and the global tab.
         private static void BuildWindow(GameObject go)
         {
@@ -77,18 +68,18 @@ namespace GameTests.Leaderboards
                 LeaderboardEntryDisplay entry = entryObject.AddComponent<LeaderboardEntryDisplay>();
                 entry.Background = entryObject.AddComponent<Image>();
                 entry.ClickButton = entryObject.AddComponent<Button>();
-                entry.PositionNumber = ChildText(entryObject, "Position");
-                entry.NameText = ChildText(entryObject, "Name");
-                entry.CrownsNumber = ChildText(entryObject, "Crowns");
+                entry.PositionNumber = Child<Text>(entryObject, "Position");
+                entry.NameText = Child<Text>(entryObject, "Name");
+                entry.CrownsNumber = Child<Text>(entryObject, "Crowns");
             });
             board.scroll = window.Scroller;
-            board.LoadingPopUp = ChildText(go, "Loading").gameObject;
+            board.LoadingPopUp = Child<Text>(go, "Loading").gameObject;
             board.ColorOdd = Color.white;
             board.ColorEven = Color.black;
             board.ColorOwn = Color.green;
-            board.GlobalButton = ChildText(go, "GlobalTab").gameObject.AddComponent<Button>();
-            board.GlobalActive = ChildText(go, "GlobalActive").gameObject;
-            board.GlobalNonActive = ChildText(go, "GlobalNonActive").gameObject;
+            board.GlobalButton = Child<Text>(go, "GlobalTab").gameObject.AddComponent<Button>();
+            board.GlobalActive = Child<Text>(go, "GlobalActive").gameObject;
+            board.GlobalNonActive = Child<Text>(go, "GlobalNonActive").gameObject;
         }
 
         [Fact]

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Data;
 using Assets.Scripts.Graphic;
@@ -18,9 +16,7 @@ namespace GameTests.Leaderboards
         public void TheBetPickerStepsThroughTheServersBetsAndTheStartButtonKeepsTheChosenOne()
         {
             ViewHost.FreshEngine();
-            string titleData = Path.Combine(Application.persistentDataPath, "PlayFab", "title-data.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(titleData));
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), titleData);
+            ViewHost.CopyTitleData();
             new GameObject("SoundModel").AddComponent<SoundModel>();
             var manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             ViewHost.FramesUntil(() => !manager.IsLoading);

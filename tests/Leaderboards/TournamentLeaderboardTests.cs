@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.Core;
 using Assets.Scripts.Playfab;
@@ -31,12 +30,10 @@ namespace GameTests.Leaderboards
         {
             ViewHost.FreshEngine();
             // The store as the weekly resets left it: weeks 0 and 1 ended, week 2 running.
-            string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "{\"Accounts\":["
-                + "{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Ann\",\"Statistics\":{\"tournament_weekly_score\":900},\"PastStatistics\":{\"tournament_weekly_score\":{\"0\":50,\"1\":40}}},"
-                + "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"Statistics\":{},\"PastStatistics\":{\"tournament_weekly_score\":{\"0\":10,\"1\":70}}},"
-                + "{\"PlayFabId\":\"OWN\",\"AndroidDeviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{}}]}");
+            ViewHost.SeedAccounts(
+                "{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Ann\",\"Statistics\":{\"tournament_weekly_score\":900},\"PastStatistics\":{\"tournament_weekly_score\":{\"0\":50,\"1\":40}}}",
+                "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"Statistics\":{},\"PastStatistics\":{\"tournament_weekly_score\":{\"0\":10,\"1\":70}}}",
+                "{" + ViewHost.OwnAccount + ",\"Statistics\":{}}");
             Host.LoadScene("Managers", () =>
             {
                 ViewHost.BuildManagers();

@@ -12,6 +12,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameTests.Cards.CardScene;
 
 namespace GameTests.Login
 {
@@ -24,14 +25,7 @@ namespace GameTests.Login
 
         private static string StorePath
         {
-            get { return Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json"); }
-        }
-
-        // The backend's store with one account, found by the given id.
-        private static void SeedAccount(string idField)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(StorePath));
-            File.WriteAllText(StorePath, "{\"Accounts\":[{\"PlayFabId\":\"OWN\",\"" + idField + "\":\"" + SystemInfo.deviceUniqueIdentifier + "\"}]}");
+            get { return ViewHost.BackendFile("accounts.json"); }
         }
 
         private static int AccountCount()
@@ -74,7 +68,7 @@ namespace GameTests.Login
         [Fact]
         public void RefusedFacebookLoginOpensTheChooserWhichShowsTheRefusalAndLogsInWithTheDeviceChosen()
         {
-            SeedAccount("AndroidDeviceId");
+            ViewHost.SeedAccounts("{" + ViewHost.OwnAccount + "}");
             GlobalData.ApplicationData.PFLoginType = "FacebookLogin";
             Resources.Register("Windows/ChooseLogin", Host.Prefab("ChooseLogin", go =>
             {
@@ -120,7 +114,7 @@ namespace GameTests.Login
         [Fact]
         public void DeviceLinkedToTheCustomIdAccountSignsInToItOnANewInstall()
         {
-            SeedAccount("CustomId");
+            ViewHost.SeedAccounts("{" + ViewHost.OwnAccount.Replace("AndroidDeviceId", "CustomId") + "}");
             GlobalData.ApplicationData.PFLoginType = "UnityLogin";
             PlayfabManager manager = Start();
             Assert.Equal("OWN", manager.PlayfabId);
@@ -135,13 +129,6 @@ namespace GameTests.Login
             Assert.Equal("OWN", manager.PlayfabId);
             Assert.Equal("AndroidIdLogin", GlobalData.ApplicationData.PFLoginType);
             Assert.Equal(1, AccountCount());
-        }
-
-        private static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
         }
 
         [Fact]

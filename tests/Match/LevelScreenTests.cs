@@ -30,6 +30,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameTests.Profile.ChangeNameTests;
 using Requirement = Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem.StarRequirement.Requirement;
 using Wallet = Assets.Scripts.Core.Dough.Currency;
 
@@ -44,13 +45,6 @@ namespace GameTests.Match
             ViewHost.FreshEngine();
             Directory.CreateDirectory(Application.persistentDataPath);
             Host.RegisterScene("Level", BuildLevelScene);
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
         }
 
         private static CardDefinition Card(CardID id)
@@ -208,9 +202,7 @@ namespace GameTests.Match
         [Fact]
         public void TheCrownsDisplayShowsThePlayersCrownsOnceTheBackendHasLoadedThem()
         {
-            string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "{\"Accounts\":[{\"PlayFabId\":\"OWN\",\"AndroidDeviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{\"MPPoints\":75}}]}");
+            ViewHost.SeedAccounts("{" + ViewHost.OwnAccount + ",\"Statistics\":{\"MPPoints\":75}}");
             var manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             var crowns = new GameObject("Crowns");
             crowns.SetActive(false);

@@ -77,15 +77,13 @@ namespace GameTests.Profile
             Assert.Equal("Striker", PlayfabManager.Instance.PlayerName);
             Assert.Equal("Striker", badgeName.text);
             Assert.False(window.gameObject.activeInHierarchy);
-            Assert.Matches("\"DisplayName\":\\s*\"Striker\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json")));
+            Assert.Matches("\"DisplayName\":\\s*\"Striker\"", File.ReadAllText(ViewHost.BackendFile("accounts.json")));
         }
 
         [Fact]
         public void ANameAnotherPlayerHoldsShowsTheTakenErrorAndKeepsTheWindowOpen()
         {
-            string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "{\"Accounts\":[{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Striker\",\"CustomId\":\"other1\",\"Statistics\":{}}]}");
+            ViewHost.SeedAccounts("{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Striker\",\"CustomId\":\"other1\",\"Statistics\":{}}");
             Text badgeName;
             var window = OpenChangeName(out badgeName);
             window.nameText.text = "Striker";

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough.View;
@@ -27,9 +25,7 @@ namespace GameTests.Profile
         public void XPReachingTheNextLevelOfTheServersTablesOpensTheLevelUpWindowWithThatLevelsReward()
         {
             ViewHost.FreshEngine();
-            string titleData = Path.Combine(Application.persistentDataPath, "PlayFab", "title-data.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(titleData));
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), titleData);
+            ViewHost.CopyTitleData();
             Resources.Register("Windows/LevelUp", Host.Prefab("LevelUpWindow", go =>
             {
                 var window = go.AddComponent<PlayerLevelUpWindowController>();

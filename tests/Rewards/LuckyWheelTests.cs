@@ -6,6 +6,7 @@ using GameTests.Currency;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameTests.Cards.CardScene;
 
 namespace GameTests.Rewards
 {
@@ -14,13 +15,6 @@ namespace GameTests.Rewards
         public LuckyWheelTests()
         {
             Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wheel-" + System.IO.Path.GetRandomFileName());
-        }
-
-        private static Text ChildText(GameObject parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            return child.AddComponent<Text>();
         }
 
         // Seven tiles, so that the sector angle is not a whole number of degrees.
@@ -37,7 +31,7 @@ namespace GameTests.Rewards
                 go.AddComponent<RectTransform>();
                 var tile = go.AddComponent<WheelTile>();
                 tile.Background = go.AddComponent<Image>();
-                tile.TextNumber = ChildText(go, "Number");
+                tile.TextNumber = Child<Text>(go, "Number");
                 var image = new GameObject("Currency");
                 image.transform.SetParent(go.transform);
                 tile.CurrencyImage = image.AddComponent<Image>();

@@ -5,6 +5,7 @@ using Assets.Scripts.Windows;
 using GameTests.View;
 using UnityEngine;
 using Xunit;
+using static GameTests.Profile.ChangeNameTests;
 
 namespace GameTests.Rewards
 {
@@ -15,13 +16,6 @@ namespace GameTests.Rewards
             ViewHost.FreshEngine();
         }
 
-        private static GameObject State(MysteryCrate crate, string name)
-        {
-            var state = new GameObject(name);
-            state.transform.SetParent(crate.transform);
-            return state;
-        }
-
         // The window as its prefab holds it: five crates, each with an object per state, and a four-piece puzzle.
         private static MysteryBoxWindowController BuildWindow()
         {
@@ -29,10 +23,10 @@ namespace GameTests.Rewards
             window.MysteryCrates = Enumerable.Range(0, 5).Select(i =>
             {
                 var crate = new GameObject("Crate" + i).AddComponent<MysteryCrate>();
-                crate.ClosedObject = State(crate, "closed");
-                crate.ReadyForOpenObject = State(crate, "ready");
-                crate.OpenObject = State(crate, "open");
-                crate.ReadyToClaimObject = State(crate, "claim");
+                crate.ClosedObject = Child(crate.gameObject, "closed");
+                crate.ReadyForOpenObject = Child(crate.gameObject, "ready");
+                crate.OpenObject = Child(crate.gameObject, "open");
+                crate.ReadyToClaimObject = Child(crate.gameObject, "claim");
                 return crate;
             }).ToArray();
             window.PuzzleCrate = new GameObject("Puzzle").AddComponent<MysteryPuzzleCrate>();

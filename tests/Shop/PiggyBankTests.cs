@@ -12,6 +12,7 @@ using GameTests.View;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameTests.Cards.CardScene;
 using Wallet = Assets.Scripts.Core.Dough.Currency;
 
 namespace GameTests.Shop
@@ -25,21 +26,14 @@ namespace GameTests.Shop
             ViewHost.FreshEngine();
         }
 
-        private static Button ChildButton(GameObject parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child.AddComponent<Button>();
-        }
-
         // The menu's services and the piggy bank and tutorial window prefabs; the piggy bank window takes its tutorial step.
         private void StartOnMenu(TutorialTask tutorial)
         {
             Resources.Register("Windows/PiggyBank", Host.Prefab("PiggyBankWindow", go =>
             {
                 var window = go.AddComponent<PiggyBankWindowController>();
-                window.BreakButtonFree = ChildButton(go, "BreakFree");
-                window.ClaimButton = ChildButton(go, "Claim");
+                window.BreakButtonFree = Child<Button>(go, "BreakFree");
+                window.ClaimButton = Child<Button>(go, "Claim");
                 window.PiggyBroken = new GameObject("PiggyBroken");
                 window.PiggyBroken.transform.SetParent(go.transform, false);
                 window.PiggyBroken.SetActive(false);

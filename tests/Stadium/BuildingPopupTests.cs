@@ -62,7 +62,7 @@ namespace GameTests.Stadium
             _stadium = stadium;
         }
 
-        private static T Child<T>(GameObject parent) where T : Component
+        internal static T Child<T>(GameObject parent) where T : Component
         {
             var go = new GameObject(typeof(T).Name);
             go.transform.SetParent(parent.transform, false);

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Loader;
 using Assets.Scripts.Objects.LeveledCards;
@@ -81,9 +79,7 @@ namespace GameTests.Start
         [Fact]
         public void AfterLoginTheServersTitleDataSetsTheCardUpgradePrices()
         {
-            string titleData = Path.Combine(Application.persistentDataPath, "PlayFab", "title-data.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(titleData));
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), titleData);
+            ViewHost.CopyTitleData();
             CardUpgradeConstants.LevelsCoinPrice = null;
 
             new GameObject("PlayfabManager").AddComponent<PlayfabManager>();

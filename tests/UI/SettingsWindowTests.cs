@@ -10,6 +10,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameTests.Cards.CardScene;
 
 namespace GameTests.UI
 {
@@ -18,13 +19,6 @@ namespace GameTests.UI
         public SettingsWindowTests()
         {
             ViewHost.FreshEngine();
-        }
-
-        private static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child.AddComponent<T>();
         }
 
         // The settings window prefab: its sound button cycles music and sound, with an icon and two labels.

@@ -41,6 +41,31 @@ namespace GameTests.View
             return screenManager;
         }
 
+        // The backend stand-in's file of that name under the data folder, its folder made.
+        internal static string BackendFile(string name)
+        {
+            string path = Path.Combine(Application.persistentDataPath, "PlayFab", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            return path;
+        }
+
+        // The backend's store with these accounts; OwnAccount is this device's.
+        internal static void SeedAccounts(params string[] accounts)
+        {
+            File.WriteAllText(BackendFile("accounts.json"), "{\"Accounts\":[" + string.Join(",", accounts) + "]}");
+        }
+
+        internal static string OwnAccount
+        {
+            get { return "\"PlayFabId\":\"OWN\",\"AndroidDeviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\""; }
+        }
+
+        // The server's title data as the example ships it.
+        internal static void CopyTitleData()
+        {
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), BackendFile("title-data.json"));
+        }
+
         internal static void FramesUntil(Func<bool> done, int max = 600)
         {
             for (int i = 0; i < max && !done(); i++)
