@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
@@ -223,13 +222,7 @@ namespace GameTests.Match
             Host.LoadScene("Managers", () =>
             {
                 BuildManagers();
-                cup = new GameObject("LeagueCup").AddComponent<LeagueCup>();
-                cup.LeagueUniqueID = "cup";
-                cup.CupGroupDefinitions = ScriptableObject.CreateInstance<CupGroupDefinitions>();
-                cup.CupGroupDefinitions.List = new List<CupGroupDefinition>
-                {
-                    new CupGroupDefinition { GroupID = CupGroupID.GroupA, TeamIds = new[] { TeamID.Team01, TeamID.Team02, TeamID.Team03, TeamID.Team04 } }
-                };
+                cup = GameTests.Saving.SavingTests.WakeLeagueCup();
                 cup.TableLevelPreset = ScriptableObject.CreateInstance<LeagueLevelPreset>();
                 cup.TableWinMatchReward = new CurrencyAmount(CurrencyID.Coins, 200);
             });

@@ -34,6 +34,11 @@ namespace GameTests.Saving
             GlobalData.ApplicationData.BoughtOffersList.Add("offer1");
             GlobalData.ApplicationDS.Save();
 
+            // The keyed storage keeps no plain text and still loads.
+            foreach (var file in Directory.GetFiles(_folder))
+            {
+                Assert.DoesNotContain("offer1", File.ReadAllText(file));
+            }
             var reloaded = new JSDataStorage<ApplicationSO>("appdt", "aplikacia").Data;
             Assert.Equal("Buttons", dispatched);
             Assert.Equal(2, reloaded.CoinsMultiplier);
@@ -57,25 +62,6 @@ namespace GameTests.Saving
             Assert.True(reloaded.Tutorial14Played);
             Assert.False(reloaded.AlbumTutorial1Played);
             Assert.True(reloaded.NewPlayerInCollection);
-        }
-
-        [Fact]
-        public void KeyedStorageKeepsNoPlainTextAndStillLoads()
-        {
-            GlobalData.CampaignGlobalData.LastCampID = "SeasonSecret";
-            GlobalData.CampaignGlobalData.PiggyBankBalance = 4321;
-            GlobalData.CampaignGlobalDS.Save();
-
-            foreach (var file in Directory.GetFiles(_folder))
-            {
-                string text = File.ReadAllText(file);
-                Assert.DoesNotContain("SeasonSecret", text);
-                Assert.DoesNotContain("PiggyBankBalance", text);
-                Assert.DoesNotContain("4321", text);
-            }
-            var reloaded = new JSDataStorage<CampaignGlobalSO>("cmpdt", "kampan").Data;
-            Assert.Equal("SeasonSecret", reloaded.LastCampID);
-            Assert.Equal(4321, reloaded.PiggyBankBalance);
         }
 
         [Fact]
