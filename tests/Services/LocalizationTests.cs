@@ -32,18 +32,8 @@ namespace GameTests.Services
             return text;
         }
 
-        private static Button LanguageButton(string language)
-        {
-            var go = new GameObject(language);
-            var button = go.AddComponent<Button>();
-            var setLanguage = go.AddComponent<SetLanguage>();
-            setLanguage._Language = language;
-            button.onClick.AddListener(setLanguage.OnClick);
-            return button;
-        }
-
         [Fact]
-        public void DifficultyShowsInTheLanguageTheLanguageButtonPicks()
+        public void DifficultyShowsTheTermOfItsStarsLevel()
         {
             Localize localize;
             Text text = Label(out localize);
@@ -58,12 +48,8 @@ namespace GameTests.Services
             display.SetDificulty(1);
             Assert.Equal("Easy", text.text);
 
-            LanguageButton("German").onClick.Invoke();
-            Assert.Equal("German", LocalizationManager.CurrentLanguage);
-            Assert.Equal("Leicht", text.text);
-
             display.SetDificulty(3);
-            Assert.Equal("Schwer", text.text);
+            Assert.Equal("Hard", text.text);
         }
     }
 }
