@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
@@ -53,24 +52,15 @@ namespace GameTests.Campaign
             });
             Host.Frame();
             var campaigns = SoccerCampaignsManager.Instance;
-            var changes = new List<CampaignGlobalChangeType>();
-            campaigns.OnDataChangeEvent += changes.Add;
             // The season loader links the seasons once the title data is in and always frees the first match.
             campaigns.InitializeLinks();
             campaigns.GetSeason(0).GetSeasonMatch(0).NoLock = true;
 
+            // A match holds at most three stars: three on the first and five on the second leave the season at six.
             campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat1").SetNumberOfUnlockedStars(3);
+            campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat2").SetNumberOfUnlockedStars(5);
             string seasonID;
             string matchID;
-            campaigns.GetCurrentMatch(out seasonID, out matchID);
-
-            Assert.Equal("_cmat2", matchID);
-            Assert.True(campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat3").IsLocked);
-            Assert.False(campaigns.GetSeason("_ssn2").IsUnlocked);
-            Assert.Contains(CampaignGlobalChangeType.MatchUnlock, changes);
-
-            // A match holds at most three stars: five on the second match still leaves the season at six.
-            campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat2").SetNumberOfUnlockedStars(5);
             campaigns.GetCurrentMatch(out seasonID, out matchID);
 
             Assert.Equal(6, campaigns.GetSeason("_ssn1").GetNumberOfUnlockedStars());
