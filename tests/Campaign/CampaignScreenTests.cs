@@ -55,13 +55,16 @@ namespace GameTests.Campaign
             ViewHost.FramesUntil(() => !PlayfabManager.Instance.IsLoading);
         }
 
+        // The Level screen, keeping what it was opened with.
         internal class LevelScreen : BaseScreenController
         {
+            public static object Argument;
             public static CampaignLevelSettings Settings;
 
             public override void PrepareScreen(params object[] list)
             {
-                Settings = list[0] as CampaignLevelSettings;
+                Argument = list[0];
+                Settings = Argument as CampaignLevelSettings;
             }
         }
 

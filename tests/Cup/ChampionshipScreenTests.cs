@@ -2,7 +2,6 @@ using Assets.ExternalAssets.DorlaVia.CupSystem;
 using Assets.ExternalAssets.DorlaVia.CupSystem.League;
 using Assets.ExternalAssets.DorlaVia.CupSystem.League.Display;
 using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
-using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.View.Screen;
@@ -30,16 +29,6 @@ namespace GameTests.Cup
         public ChampionshipScreenTests()
         {
             CardScene.FreshEngine();
-        }
-
-        private class LevelScreen : BaseScreenController
-        {
-            public static object Settings;
-
-            public override void PrepareScreen(params object[] list)
-            {
-                Settings = list[0];
-            }
         }
 
         private static GameObject Page(GameObject screen, string name)
@@ -105,7 +94,7 @@ namespace GameTests.Cup
                 CardScene.BuildPresets(CardScene.Squad);
             });
             Host.RegisterScene(ScreenIDs.TOURNAMENT_SCREEN, BuildScreen);
-            Host.RegisterScene(ScreenIDs.LEVEL_SCREEN, () => new GameObject("Level").AddComponent<LevelScreen>());
+            Host.RegisterScene(ScreenIDs.LEVEL_SCREEN, () => new GameObject("Level").AddComponent<GameTests.Campaign.CampaignScreenTests.LevelScreen>());
             Game.ScreenMgr.ChangeScreen(ScreenIDs.TOURNAMENT_SCREEN);
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.TOURNAMENT_SCREEN && Game.ScreenMgr.ActiveSceneController.HasFocus);
         }
@@ -224,7 +213,7 @@ namespace GameTests.Cup
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.LEVEL_SCREEN && Game.ScreenMgr.ActiveSceneController.HasFocus);
 
             Assert.Empty(Game.WindowMgr.OpenedWindows);
-            var settings = (LeagueLevelSetings)LevelScreen.Settings;
+            var settings = (LeagueLevelSetings)GameTests.Campaign.CampaignScreenTests.LevelScreen.Argument;
             Assert.Equal("Team01", settings.MatchSetup.Team2);
             Assert.Equal(CardUpgradeConstants.GetLevelStats(CardID.Punk).Quality, settings.GetPlayerCard(0).Quality);
         }
