@@ -1,10 +1,10 @@
-using System.IO;
 using Assets.Scripts.Mobile;
 using DorlaVia.Adverts;
 using DorlaVia.Adverts.AdMob;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Ads
 {
@@ -12,8 +12,7 @@ namespace GameTests.Ads
     {
         public RewardedVideoTests()
         {
-            Host.Reset();
-            Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            ViewHost.FreshEngine();
         }
 
         private static AdMobRewardedVideoAds Provider(string name, bool enabled, out AdMobAdverts adverts)

@@ -1,12 +1,11 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
 using Assets.Scripts.SoccerMatchManager;
 using UnityEngine;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Campaign
 {
@@ -14,9 +13,7 @@ namespace GameTests.Campaign
     {
         public SeasonUnlockTests()
         {
-            Host.Reset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "campaign-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Application.persistentDataPath);
+            ViewHost.FreshEngine();
         }
 
         private static SoccerMatch Match(CampaignMatchIDs.ID id, int seasonStarsToUnlock)

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Graphic.LeveledCards.Player;
@@ -18,10 +16,7 @@ namespace GameTests.Cards
     {
         internal static void FreshEngine()
         {
-            Host.Reset();
-            Resources.Clear();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "card-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Application.persistentDataPath);
+            GameTests.View.ViewHost.FreshEngine();
             CardUpgradeConstants.LevelsCoinPrice = new Dictionary<string, int[]>
             {
                 { "Common", new[] { 100, 250, 500, 1000 } },

@@ -1,11 +1,10 @@
-using System;
-using System.IO;
 using Assets.ExternalAssets.DorlaVia.CupSystem.Table;
 using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Data;
 using UnityEngine;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Cup
 {
@@ -13,9 +12,7 @@ namespace GameTests.Cup
     {
         public GroupTableTests()
         {
-            Host.Reset();
-            Resources.Clear();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cup-" + Guid.NewGuid().ToString("N"));
+            ViewHost.FreshEngine();
         }
 
         [Fact]

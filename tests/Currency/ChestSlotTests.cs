@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using System.IO;
 using Assets.Scripts.Data;
 using Assets.Scripts.Objects.Chests;
 using Assets.Scripts.Playfab.Data;
 using UnityEngine;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Currency
 {
@@ -13,9 +13,7 @@ namespace GameTests.Currency
         [Fact]
         public void SlotsTakeTheServersChestsAndRemovingASlotsRewardsRemovesEveryOneOfThem()
         {
-            Host.Reset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "chests-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(Application.persistentDataPath);
+            ViewHost.FreshEngine();
             Host.LoadScene("Game", () => new GameObject("Chests").AddComponent<ChestManager>());
             var manager = ChestManager.Instance;
             manager.SetSlotRewards(new List<ChestSlotReward>

@@ -1,4 +1,3 @@
-using System.IO;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Utils.I2Utils;
@@ -6,6 +5,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using GameTests.View;
 using Wallet = Assets.Scripts.Core.Dough.Currency;
 
 namespace GameTests.Currency
@@ -17,8 +17,7 @@ namespace GameTests.Currency
 
         public CurrencyDisplayTests()
         {
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "display-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(Application.persistentDataPath);
+            ViewHost.FreshEngine();
             _wallet = WalletTests.StartGame();
             _wallet.Definitions.List.Add(new CurrencyDefinition { ID = CurrencyID.Coins, Sprite = _coinSprite, TextColor = Color.yellow });
         }

@@ -1,22 +1,18 @@
 using System.Collections.Generic;
-using System.IO;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
 using UnityEngine;
 using Xunit;
+using GameTests.View;
 using Wallet = Assets.Scripts.Core.Dough.Currency;
 
 namespace GameTests.Currency
 {
     public class WalletTests
     {
-        private readonly string _saveFolder;
-
         public WalletTests()
         {
-            _saveFolder = Path.Combine(Path.GetTempPath(), "wallet-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(_saveFolder);
-            Application.persistentDataPath = _saveFolder;
+            ViewHost.FreshEngine();
             StartGame();
         }
 

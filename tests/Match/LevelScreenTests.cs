@@ -42,7 +42,6 @@ namespace GameTests.Match
         public LevelScreenTests()
         {
             ViewHost.FreshEngine();
-            Directory.CreateDirectory(Application.persistentDataPath);
             Host.RegisterScene("Level", BuildLevelScene);
         }
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Assets.Scripts.HUD;
 using Assets.Scripts.Objects;
 using Assets.Scripts.Objects.LeveledCards;
@@ -11,6 +9,7 @@ using Assets.Scripts.SoccerMatchManager;
 using GameTests.Cards;
 using UnityEngine;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Match
 {
@@ -18,10 +17,7 @@ namespace GameTests.Match
     {
         public MatchTests()
         {
-            Host.Reset();
-            Resources.Clear();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "match-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Application.persistentDataPath);
+            ViewHost.FreshEngine();
         }
 
         static CardDefinition Card(CardID id, float damage, float health)

@@ -6,6 +6,7 @@ using GameTests.Currency;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using GameTests.View;
 using static GameTests.Cards.CardScene;
 
 namespace GameTests.Rewards
@@ -14,7 +15,7 @@ namespace GameTests.Rewards
     {
         public LuckyWheelTests()
         {
-            Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wheel-" + System.IO.Path.GetRandomFileName());
+            ViewHost.FreshEngine();
         }
 
         // Seven tiles, so that the sector angle is not a whole number of degrees.

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Assets.Scripts.Core.Unlockables;
 using Assets.Scripts.Core.Unlockables.Achievements;
 using Assets.Scripts.Core.Unlockables.Requirements;
@@ -8,6 +6,7 @@ using Assets.Scripts.Data;
 using Assets.Scripts.Data.Achievements;
 using UnityEngine;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Saving
 {
@@ -15,8 +14,7 @@ namespace GameTests.Saving
     {
         public AchievementsSaveTests()
         {
-            Host.Reset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "achievements-" + Guid.NewGuid().ToString("N"));
+            ViewHost.FreshEngine();
         }
 
         private static Achievement GoalsAchievement(string id, int goals)

@@ -9,6 +9,7 @@ using Assets.Scripts.Data;
 using Assets.Scripts.Graphic.Hints;
 using UnityEngine;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Saving
 {
@@ -18,9 +19,8 @@ namespace GameTests.Saving
 
         public SavingTests()
         {
-            Host.Reset();
-            _folder = Path.Combine(Path.GetTempPath(), "saving-" + Guid.NewGuid().ToString("N"));
-            Application.persistentDataPath = _folder;
+            ViewHost.FreshEngine();
+            _folder = Application.persistentDataPath;
         }
 
         [Fact]

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Assets.Scripts.Graphic;
 using Assets.Scripts.Localization;
 using Assets.Scripts.Utils.I2Utils;
@@ -7,6 +5,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Services
 {
@@ -19,8 +18,7 @@ namespace GameTests.Services
 
         public LocalizationTests()
         {
-            Host.Reset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "loc-tests-" + Guid.NewGuid().ToString("N"));
+            ViewHost.FreshEngine();
             Resources.Register(LocalizationManager.SourcePath, new TextAsset(Languages));
         }
 

@@ -1,9 +1,9 @@
 using System;
-using System.IO;
 using System.Linq;
 using Assets.Scripts.Objects.Chests;
 using UnityEngine;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Services
 {
@@ -11,8 +11,7 @@ namespace GameTests.Services
     {
         public MathHelperTests()
         {
-            Host.Reset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "math-tests-" + Guid.NewGuid().ToString("N"));
+            ViewHost.FreshEngine();
         }
 
         [Fact]

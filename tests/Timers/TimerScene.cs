@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Reflection;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Timer;
@@ -13,8 +11,7 @@ namespace GameTests.Timers
     {
         public static void FreshEngine()
         {
-            Host.Reset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "timers-" + Guid.NewGuid().ToString("N"));
+            GameTests.View.ViewHost.FreshEngine();
         }
 
         public static TimeManager BuildTimerManager<T>() where T : TimerManager

@@ -21,6 +21,7 @@ namespace GameTests.View
             Host.Reset();
             Resources.Clear();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Application.persistentDataPath);
         }
 
         // The managers' scene, handed to Game by RegisterScreenAndWindowManagers: built by the caller inside a scene.
