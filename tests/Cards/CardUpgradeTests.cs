@@ -29,8 +29,7 @@ namespace GameTests.Cards
         // The game scene (managers, wallet, card presets) with the upgrade window as its prefab and one album card.
         private void StartOnAlbum()
         {
-            const string path = "Windows/UpgradeWindow";
-            Resources.Register(path, Host.Prefab(path, go =>
+            var link = ViewHost.Window(WindowID.UpgradeWindow, go =>
             {
                 var window = go.AddComponent<UpgradeCardController>();
                 window.CardController = CardScene.BuildCard(go.transform, "Card");
@@ -38,8 +37,7 @@ namespace GameTests.Cards
                 window.Upgradebutton = CardScene.Child<Button>(go, "Upgrade");
                 window.PriceText = CardScene.Child<Text>(go, "Price");
                 window.CardsNeededText = CardScene.Child<Text>(go, "Cards");
-            }));
-            var link = new WindowPrefabLink { Type = WindowID.UpgradeWindow, PathToPrefab = path, Preload = WindowPreloadSetting.LoadAndStore };
+            });
             Host.LoadScene("Game", () =>
             {
                 ViewHost.BuildManagers(link);

@@ -99,12 +99,6 @@ namespace GameTests.Cup
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.TOURNAMENT_SCREEN && Game.ScreenMgr.ActiveSceneController.HasFocus);
         }
 
-        private static WindowPrefabLink Window(WindowID id, System.Action<GameObject> build)
-        {
-            Resources.Register("Windows/" + id, Host.Prefab("Windows/" + id, build));
-            return new WindowPrefabLink { Type = id, PathToPrefab = "Windows/" + id };
-        }
-
         private static void Pick(int team)
         {
             GameObject.Find("Team" + team).GetComponent<Button>().onClick.Invoke();
@@ -122,7 +116,7 @@ namespace GameTests.Cup
         [Fact]
         public void PickingATeamCreatesTheCupAndPickingAnotherAfterARoundAsksFirst()
         {
-            StartOnTournament(Window(WindowID.ConfirmationWindow, go => go.AddComponent<DefaultWindowController>()));
+            StartOnTournament(ViewHost.Window(WindowID.ConfirmationWindow, go => go.AddComponent<DefaultWindowController>()));
             Assert.Equal(1, _screen.HorizontalScrollSnap.MaxPages);
 
             Pick(2);
@@ -171,7 +165,7 @@ namespace GameTests.Cup
         [Fact]
         public void TheBeforeMatchWindowShowsTheTeamsQualityAndPlayStartsTheCupMatch()
         {
-            StartOnTournament(Window(WindowID.BeforeLevelChampionship, go =>
+            StartOnTournament(ViewHost.Window(WindowID.BeforeLevelChampionship, go =>
             {
                 var window = go.AddComponent<BeforeLevelChampionshipWindowController>();
                 window.PlayButton = Child<Button>(go, "Play");

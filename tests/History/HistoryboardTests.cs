@@ -47,19 +47,19 @@ namespace GameTests.History
             string matches = "{\\\"Matches\\\":[{\\\"Initiator\\\":true,\\\"Oname\\\":\\\"Ann\\\",\\\"Yscore\\\":3,\\\"Oscore\\\":1,\\\"Crowns\\\":20,\\\"OID\\\":\\\"AAA\\\",\\\"ID\\\":1},"
                 + "{\\\"Initiator\\\":false,\\\"Oname\\\":\\\"Cal\\\",\\\"Yscore\\\":0,\\\"Oscore\\\":2,\\\"Crowns\\\":-10,\\\"OID\\\":\\\"CCC\\\",\\\"ID\\\":2}]}";
             ViewHost.SeedAccounts("{" + ViewHost.OwnAccount + ",\"Statistics\":{},\"UserData\":{\"Historyboard\":\"" + matches + "\"}}");
-            Resources.Register("Windows/History", Host.Prefab("HistoryWindow", go =>
+            var history = ViewHost.Window(WindowID.MatchHistoryWindow, go =>
             {
                 var window = go.AddComponent<HistoryboardWindowController>();
                 window.Scroller = go.AddComponent<ScrollRect>();
                 var list = Child<HistoryboardDisplayController>(go);
                 list.EntryPrefab = EntryPrefab();
                 list.LoadingPopUp = Child<Transform>(go).gameObject;
-            }));
+            });
             Host.RegisterScene("Multiplayer", () => new GameObject("MultiplayerScreen").AddComponent<MultiplayerScreenController>());
             Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<GameTests.Campaign.CampaignScreenTests.LevelScreen>());
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.MatchHistoryWindow, PathToPrefab = "Windows/History", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(history);
                 new GameObject("Currency").AddComponent<Wallet>().AddCurrencyLocal(CurrencyID.Coins, 10);
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
                 var league = new MultiplayerLeague { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season2 } };

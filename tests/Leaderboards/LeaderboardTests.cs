@@ -86,9 +86,8 @@ namespace GameTests.Leaderboards
         public void WindowListsThePlayersNeighboursWhenOpenedTheGlobalTabListsAllAndTheBackKeyClosesIt()
         {
             SeedBackend();
-            Resources.Register("Windows/Leaderboard", Host.Prefab("Windows/Leaderboard", BuildWindow));
-            Host.LoadScene("Managers", () => ViewHost.BuildManagers(
-                new WindowPrefabLink { Type = WindowID.LeaderboardWindow, PathToPrefab = "Windows/Leaderboard", Preload = WindowPreloadSetting.LoadAndStore }));
+            var link = ViewHost.Window(WindowID.LeaderboardWindow, BuildWindow);
+            Host.LoadScene("Managers", () => ViewHost.BuildManagers(link));
             PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             Game.ScreenMgr.ChangeScreen("Menu");
             ViewHost.FramesUntil(() => !manager.IsLoading && Game.ScreenMgr.CurrentScreenID == "Menu");

@@ -70,7 +70,7 @@ namespace GameTests.Login
         {
             ViewHost.SeedAccounts("{" + ViewHost.OwnAccount + "}");
             GlobalData.ApplicationData.PFLoginType = "FacebookLogin";
-            Resources.Register("Windows/ChooseLogin", Host.Prefab("ChooseLogin", go =>
+            var chooseLogin = ViewHost.Window(WindowID.PlayfabChooseLoginWindow, go =>
             {
                 GameObject text = new GameObject("Notification");
                 text.transform.SetParent(go.transform, false);
@@ -78,11 +78,11 @@ namespace GameTests.Login
                 go.AddComponent<PlayfabChooseLoginWindowController>().Notification = text.AddComponent<Localize>();
                 AddLoginTypeButton(go, PlayfabLoginType.FacebookLogin);
                 AddLoginTypeButton(go, PlayfabLoginType.AndroidIdLogin);
-            }));
+            });
             PlayfabManager manager = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.PlayfabChooseLoginWindow, PathToPrefab = "Windows/ChooseLogin", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(chooseLogin);
                 new GameObject("FacebookManager").AddComponent<FacebookManager>();
                 manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             });

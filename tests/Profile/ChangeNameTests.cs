@@ -25,9 +25,9 @@ namespace GameTests.Profile
             return go;
         }
 
-        internal static void RegisterChangeNameWindow()
+        internal static WindowPrefabLink RegisterChangeNameWindow()
         {
-            Resources.Register("Windows/ChangeName", Host.Prefab("ChangeNameWindow", go =>
+            return ViewHost.Window(WindowID.ChangeNameWindow, go =>
             {
                 var window = go.AddComponent<ChangeNameWindowController>();
                 window.ButtonSubmit = Child(go, "Submit").AddComponent<Button>();
@@ -37,16 +37,16 @@ namespace GameTests.Profile
                 window.ErrorNameTooShort = Child(go, "TooShort");
                 window.ErrorNameTaken.SetActive(false);
                 window.ErrorNameTooShort.SetActive(false);
-            }));
+            });
         }
 
         private static ChangeNameWindowController OpenChangeName(out Text badgeName)
         {
-            RegisterChangeNameWindow();
+            var link = RegisterChangeNameWindow();
             Text name = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.ChangeNameWindow, PathToPrefab = "Windows/ChangeName", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(link);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
                 var badge = new GameObject("Profile");

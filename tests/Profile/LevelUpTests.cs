@@ -26,18 +26,18 @@ namespace GameTests.Profile
         {
             ViewHost.FreshEngine();
             ViewHost.CopyTitleData();
-            Resources.Register("Windows/LevelUp", Host.Prefab("LevelUpWindow", go =>
+            var levelUp = ViewHost.Window(WindowID.PlayerLevelUpWindow, go =>
             {
                 var window = go.AddComponent<PlayerLevelUpWindowController>();
                 window.newLevel = go.AddComponent<Text>();
                 window.Reward1 = Reward(go);
                 window.Reward2 = Reward(go);
                 window.Delay = 0.5f;
-            }));
+            });
             ProfileDisplay badge = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.PlayerLevelUpWindow, PathToPrefab = "Windows/LevelUp", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(levelUp);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
                 new GameObject("Currency").AddComponent<Wallet>();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();

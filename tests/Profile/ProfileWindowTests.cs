@@ -35,8 +35,8 @@ namespace GameTests.Profile
         public void ALeaderboardRowOpensTheProfileWithTheLeagueOfItsCrownsAndTheChangeNameButtonOpensTheRename()
         {
             ViewHost.FreshEngine();
-            ChangeNameTests.RegisterChangeNameWindow();
-            Resources.Register("Windows/Profile", Host.Prefab("ProfileWindow", go =>
+            var changeName = ChangeNameTests.RegisterChangeNameWindow();
+            var profileWindow = ViewHost.Window(WindowID.ProfileWindow, go =>
             {
                 var window = go.AddComponent<PlayerProfileWindowController>();
                 window.CloseButton = ChangeNameTests.Child(go, "Close").AddComponent<Button>();
@@ -51,13 +51,11 @@ namespace GameTests.Profile
                 window.LoadingPopUp = ChangeNameTests.Child(go, "Loading");
                 window.Stats = ChangeNameTests.Child(go, "Stats");
                 window.Player = ChangeNameTests.Child(go, "Player");
-            }));
+            });
             MultiplayerLeague silver = League("silver", 100);
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(
-                    new WindowPrefabLink { Type = WindowID.ProfileWindow, PathToPrefab = "Windows/Profile", Preload = WindowPreloadSetting.LoadAndStore },
-                    new WindowPrefabLink { Type = WindowID.ChangeNameWindow, PathToPrefab = "Windows/ChangeName", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(profileWindow, changeName);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
                 new GameObject("Leagues").AddComponent<MultiplayerLeaguesManager>().Leagues = new List<SoccerSeason> { League("bronze", 0), silver, League("gold", 300) };

@@ -18,8 +18,8 @@ namespace GameTests.Services
         [Fact]
         public void OpeningTheSettingsWindowRecordsItsScreenView()
         {
-            Resources.Register("Windows/Settings", Host.Prefab("SettingsWindow", go => go.AddComponent<SettingsWindowController>()));
-            Host.LoadScene("Managers", () => ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.GlobalSettingsWindow, PathToPrefab = "Windows/Settings" }));
+            var settings = ViewHost.Window(WindowID.GlobalSettingsWindow, go => go.AddComponent<SettingsWindowController>());
+            Host.LoadScene("Managers", () => ViewHost.BuildManagers(settings));
             Game.ScreenMgr.ChangeScreen("Menu");
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu");
 

@@ -33,7 +33,7 @@ namespace GameTests.Services
         [Fact]
         public void PressingALanguageSwitchesTheTextsAndMovesTheSelectionToIt()
         {
-            Resources.Register("Windows/Language", Host.Prefab("LanguageWindow", go =>
+            var languageWindow = ViewHost.Window(WindowID.LanguageWindow, go =>
             {
                 var window = go.AddComponent<LanguageWindowController>();
                 LanguageButton(go, "English", 100f);
@@ -41,11 +41,11 @@ namespace GameTests.Services
                 window.LanguageButtonGameObjects = new[] { go.transform.Find("English").gameObject, go.transform.Find("German").gameObject };
                 window.Selection = (RectTransform)new GameObject("Selection", typeof(RectTransform)).transform;
                 window.Selection.SetParent(go.transform, false);
-            }));
+            });
             Text label = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.LanguageWindow, PathToPrefab = "Windows/Language", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(languageWindow);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
                 label = new GameObject("PlayLabel").AddComponent<Text>();
                 label.gameObject.AddComponent<Localize>().SetTerm("Menu/Play");

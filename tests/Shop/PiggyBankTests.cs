@@ -29,7 +29,7 @@ namespace GameTests.Shop
         // The menu's services and the piggy bank and tutorial window prefabs; the piggy bank window takes its tutorial step.
         private void StartOnMenu(TutorialTask tutorial)
         {
-            Resources.Register("Windows/PiggyBank", Host.Prefab("PiggyBankWindow", go =>
+            var piggyWindow = ViewHost.Window(WindowID.PiggyBankWindow, go =>
             {
                 var window = go.AddComponent<PiggyBankWindowController>();
                 window.BreakButtonFree = Child<Button>(go, "BreakFree");
@@ -39,13 +39,11 @@ namespace GameTests.Shop
                 window.PiggyBroken.SetActive(false);
                 window.ClaimButton.gameObject.SetActive(false);
                 window.Tutorial14 = tutorial;
-            }));
-            Resources.Register("Windows/Tutorial", Host.Prefab("TutorialWindow", go => go.AddComponent<TutorialMainWindow>().ClickButton = go.AddComponent<Button>()));
+            });
+            var tutorialWindow = ViewHost.Window(WindowID.TutorialMainWindow, go => go.AddComponent<TutorialMainWindow>().ClickButton = go.AddComponent<Button>());
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(
-                    new WindowPrefabLink { Type = WindowID.PiggyBankWindow, PathToPrefab = "Windows/PiggyBank" },
-                    new WindowPrefabLink { Type = WindowID.TutorialMainWindow, PathToPrefab = "Windows/Tutorial" });
+                ViewHost.BuildManagers(piggyWindow, tutorialWindow);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
                 new GameObject("Currency").AddComponent<Wallet>();

@@ -21,9 +21,6 @@ namespace GameTests.Shop
 {
     public class PurchaseTests : System.IDisposable
     {
-        private const string OfferPath = "Windows/SpecialOffer";
-        private const string PopUpPath = "Windows/PurchaseOfferPopUp";
-
         public PurchaseTests()
         {
             ViewHost.FreshEngine();
@@ -69,8 +66,8 @@ namespace GameTests.Shop
         [Fact]
         public void RefusedPurchaseLeavesTheWalletUnchangedAndAPaidOneCreditsTheOffer()
         {
-            Resources.Register(OfferPath, Host.Prefab(OfferPath, BuildOfferWindow));
-            Resources.Register(PopUpPath, Host.Prefab(PopUpPath, go => go.AddComponent<WindowManagerTests.ContextWindow>()));
+            var offerWindow = ViewHost.Window(WindowID.SpecialOfferWindow, BuildOfferWindow);
+            var popUp = ViewHost.Window(WindowID.PurchaseOfferPopUp, go => go.AddComponent<WindowManagerTests.ContextWindow>());
             var pack = new RewardPack
             {
                 ID = "CoinsPack_2",
@@ -85,9 +82,7 @@ namespace GameTests.Shop
             OfferManager offers = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(
-                    new WindowPrefabLink { Type = WindowID.SpecialOfferWindow, PathToPrefab = OfferPath, Preload = WindowPreloadSetting.LoadAndStore },
-                    new WindowPrefabLink { Type = WindowID.PurchaseOfferPopUp, PathToPrefab = PopUpPath, Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(offerWindow, popUp);
                 new GameObject("Currency").AddComponent<Wallet>();
                 var managerObject = new GameObject("OfferManager");
                 managerObject.SetActive(false);

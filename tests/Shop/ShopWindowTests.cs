@@ -1,14 +1,9 @@
-using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
-using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Graphic.Buttons;
-using Assets.Scripts.Mobile;
-using Assets.Scripts.Screens;
 using Assets.Scripts.Timers;
 using Assets.Scripts.Windows;
-using Assets.Scripts.Windows.Extensions;
 using GameTests.Timers;
 using GameTests.View;
 using UnityEngine;
@@ -19,8 +14,6 @@ namespace GameTests.Shop
 {
     public class ShopWindowTests
     {
-        private const string ShopPath = "Windows/Shop";
-
         public ShopWindowTests()
         {
             ViewHost.FreshEngine();
@@ -69,35 +62,21 @@ namespace GameTests.Shop
             shop.ShieldTabButton = Tab("ShieldTab", go.transform);
         }
 
-        // The managers' scene as RegisterScreenAndWindowManagers hands it to Game, with the offer manager.
-        private static void BuildScene()
+        // The managers' scene with the offer manager.
+        private static void BuildScene(WindowPrefabLink shop)
         {
-            var windowManager = new GameObject("WindowManager").AddComponent<WindowManager>();
-            windowManager.WindowPrefabs.Add(new WindowPrefabLink { Type = WindowID.ShopWindow, PathToPrefab = ShopPath, Preload = WindowPreloadSetting.LoadAndStore });
-            var screenManager = new GameObject("ScreenManager").AddComponent<ScreenManager>();
-            screenManager.WindowManager = windowManager;
-            var dailyRewards = new GameObject("DailyRewardsManager").AddComponent<DailyRewardsManager>();
-            dailyRewards.DailyTimer = dailyRewards.gameObject.AddComponent<TimerController>();
-            TimerScene.BuildTimerManager<TimerManager>();
+            ViewHost.BuildManagers(shop);
             var offers = new GameObject("OfferManager");
             offers.SetActive(false);
             offers.AddComponent<OfferManager>().SpecialOfferTimer = TimerScene.AddTimer<SpecialOfferTimer>("SpecialOfferTimer", "SpecialOffer");
             offers.SetActive(true);
-            var register = new GameObject("Register");
-            register.SetActive(false);
-            var registration = register.AddComponent<RegisterScreenAndWindowManagers>();
-            registration.ScreenManager = screenManager;
-            registration.WindowManager = windowManager;
-            registration.WindowExtensions = new GameObject("WindowExtensions").AddComponent<WindowExtensions>();
-            registration.DailyRewardsManager = dailyRewards;
-            register.SetActive(true);
         }
 
         [Fact]
         public void ShopOpensAtItsTabAndManualScrollingMovesTheHighlight()
         {
-            Resources.Register(ShopPath, Host.Prefab(ShopPath, BuildShop));
-            Host.LoadScene("Managers", BuildScene);
+            var link = ViewHost.Window(WindowID.ShopWindow, BuildShop);
+            Host.LoadScene("Managers", () => BuildScene(link));
             Game.ScreenMgr.ChangeScreen("Menu");
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu");
 

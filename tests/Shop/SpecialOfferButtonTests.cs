@@ -23,15 +23,14 @@ namespace GameTests.Shop
         [Fact]
         public void ButtonShowsWhileTheOfferRunsAndOpensTheRunningOffer()
         {
-            const string path = "Windows/SpecialOffer";
-            Resources.Register(path, Host.Prefab(path, go => go.AddComponent<WindowManagerTests.ContextWindow>()));
+            var offerWindow = ViewHost.Window(WindowID.SpecialOfferWindow, go => go.AddComponent<WindowManagerTests.ContextWindow>());
             var starter = new RewardPack { ID = "StarterPack_1", Rewards = new Reward[0] };
             var coins = new RewardPack { ID = "CoinsPack_2", Rewards = new Reward[0] };
             OfferManager offers = null;
             SpecialOfferButton offerButton = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.SpecialOfferWindow, PathToPrefab = path, Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(offerWindow);
                 var sounds = new GameObject("SoundModel");
                 sounds.SetActive(false);
                 sounds.AddComponent<Assets.Scripts.Data.SoundModel>()._IgnoreListOnBuild = new List<AudioClip>();

@@ -26,7 +26,7 @@ namespace GameTests.Stadium
         public BuildingPopupTests()
         {
             ViewHost.FreshEngine();
-            Resources.Register("Windows/BuildingPopup", Host.Prefab("BuildingPopup", go =>
+            var popup = ViewHost.Window(WindowID.BuildingPopupWindow, go =>
             {
                 var window = go.AddComponent<BuildingPopupWindowController>();
                 window.BuildTimer = Child<BuildingTimerController>(go);
@@ -47,11 +47,11 @@ namespace GameTests.Stadium
                 window.UpgradeButton = Child<Button>(window.SingleButtonGO);
                 Child<Localize>(window.UpgradeButton.gameObject);
                 Child<CurrencyDisplay>(window.UpgradeButton.gameObject).TextField = Child<Text>(window.UpgradeButton.gameObject);
-            }));
+            });
             StadiumController stadium = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.BuildingPopupWindow, PathToPrefab = "Windows/BuildingPopup", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(popup);
                 new GameObject("Currency").AddComponent<Wallet>();
                 new GameObject("ConsumedTimers").AddComponent<ConsumedTimersChecker>();
                 var town = new GameObject("Town").AddComponent<TownManager>();

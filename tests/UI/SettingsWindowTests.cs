@@ -40,10 +40,10 @@ namespace GameTests.UI
         [Fact]
         public void SoundButtonTurnsMusicOffThenSoundOffThenBothOnAndSavesEachChoice()
         {
-            Resources.Register("Windows/Settings", Host.Prefab("SettingsWindow", BuildSettingsWindow));
+            var settings = ViewHost.Window(WindowID.GlobalSettingsWindow, BuildSettingsWindow);
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.GlobalSettingsWindow, PathToPrefab = "Windows/Settings" });
+                ViewHost.BuildManagers(settings);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
             });
             Game.ScreenMgr.ChangeScreen("Menu");

@@ -42,6 +42,13 @@ namespace GameTests.View
             return screenManager;
         }
 
+        // A window's prefab as the window manager's list links it, registered under its path.
+        internal static WindowPrefabLink Window(WindowID id, Action<GameObject> build)
+        {
+            Resources.Register("Windows/" + id, Host.Prefab("Windows/" + id, build));
+            return new WindowPrefabLink { Type = id, PathToPrefab = "Windows/" + id, Preload = WindowPreloadSetting.LoadAndStore };
+        }
+
         // The backend stand-in's file of that name under the data folder, its folder made.
         internal static string BackendFile(string name)
         {

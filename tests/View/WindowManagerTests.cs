@@ -33,14 +33,13 @@ namespace GameTests.View
             ViewHost.FreshEngine();
         }
 
-        private static WindowPrefabLink Prefab(WindowID id, string path, System.Action<GameObject> build = null)
+        private static WindowPrefabLink Prefab(WindowID id, System.Action<GameObject> build = null)
         {
-            Resources.Register(path, Host.Prefab(path, go =>
+            return ViewHost.Window(id, go =>
             {
                 go.AddComponent<ContextWindow>();
                 if (build != null) build(go);
-            }));
-            return new WindowPrefabLink { Type = id, PathToPrefab = path, Preload = WindowPreloadSetting.LoadAndStore };
+            });
         }
 
         private void StartOnMenu(params WindowPrefabLink[] windows)
@@ -54,7 +53,7 @@ namespace GameTests.View
         [Fact]
         public void WindowOpensWithItsContextAndClosesWithItsResult()
         {
-            StartOnMenu(Prefab(WindowID.ConfirmationWindow, "Windows/Confirmation"));
+            StartOnMenu(Prefab(WindowID.ConfirmationWindow));
             object result = null;
             int opened = 0, closed = 0;
 
@@ -91,8 +90,8 @@ namespace GameTests.View
         public void AnimatedWindowOverAnotherTakesFocusOccludesItAndGivesBothBackOnClose()
         {
             StartOnMenu(
-                Prefab(WindowID.ShopWindow, "Windows/Shop", go => go.GetComponent<ContextWindow>().ActionOnBeingOccluded = WindowOccludedAction.Hide),
-                Prefab(WindowID.PlayerOffer, "Windows/Offer", go =>
+                Prefab(WindowID.ShopWindow, go => go.GetComponent<ContextWindow>().ActionOnBeingOccluded = WindowOccludedAction.Hide),
+                Prefab(WindowID.PlayerOffer, go =>
                 {
                     var window = go.GetComponent<ContextWindow>();
                     window.WindowOccludesView = WindowOccludingView.SinceOpened;
