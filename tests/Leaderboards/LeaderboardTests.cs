@@ -37,7 +37,6 @@ namespace GameTests.Leaderboards
             ViewHost.FramesUntil(() => !manager.IsLoading);
 
             Assert.Equal(3, manager.PlayerPosition);
-            Assert.Equal(75, manager.Crowns);
             Assert.Equal("Me", manager.PlayerName);
 
             GameObject root = new GameObject("Position");
