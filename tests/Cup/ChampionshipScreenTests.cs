@@ -2,7 +2,6 @@ using Assets.ExternalAssets.DorlaVia.CupSystem;
 using Assets.ExternalAssets.DorlaVia.CupSystem.League;
 using Assets.ExternalAssets.DorlaVia.CupSystem.League.Display;
 using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
-using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.View.Screen;
@@ -18,6 +17,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
+using static GameTests.Cards.CardScene;
 
 namespace GameTests.Cup
 {
@@ -29,21 +29,6 @@ namespace GameTests.Cup
         public ChampionshipScreenTests()
         {
             CardScene.FreshEngine();
-        }
-
-        private class LevelScreen : BaseScreenController
-        {
-            public static object Settings;
-
-            public override void PrepareScreen(params object[] list)
-            {
-                Settings = list[0];
-            }
-        }
-
-        private static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            return CardScene.Child<T>(parent, name);
         }
 
         private static GameObject Page(GameObject screen, string name)
@@ -109,15 +94,9 @@ namespace GameTests.Cup
                 CardScene.BuildPresets(CardScene.Squad);
             });
             Host.RegisterScene(ScreenIDs.TOURNAMENT_SCREEN, BuildScreen);
-            Host.RegisterScene(ScreenIDs.LEVEL_SCREEN, () => new GameObject("Level").AddComponent<LevelScreen>());
+            Host.RegisterScene(ScreenIDs.LEVEL_SCREEN, () => new GameObject("Level").AddComponent<GameTests.Campaign.CampaignScreenTests.LevelScreen>());
             Game.ScreenMgr.ChangeScreen(ScreenIDs.TOURNAMENT_SCREEN);
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.TOURNAMENT_SCREEN && Game.ScreenMgr.ActiveSceneController.HasFocus);
-        }
-
-        private static WindowPrefabLink Window(WindowID id, System.Action<GameObject> build)
-        {
-            Resources.Register("Windows/" + id, Host.Prefab("Windows/" + id, build));
-            return new WindowPrefabLink { Type = id, PathToPrefab = "Windows/" + id };
         }
 
         private static void Pick(int team)
@@ -137,7 +116,7 @@ namespace GameTests.Cup
         [Fact]
         public void PickingATeamCreatesTheCupAndPickingAnotherAfterARoundAsksFirst()
         {
-            StartOnTournament(Window(WindowID.ConfirmationWindow, go => go.AddComponent<DefaultWindowController>()));
+            StartOnTournament(ViewHost.Window(WindowID.ConfirmationWindow, go => go.AddComponent<DefaultWindowController>()));
             Assert.Equal(1, _screen.HorizontalScrollSnap.MaxPages);
 
             Pick(2);
@@ -186,7 +165,7 @@ namespace GameTests.Cup
         [Fact]
         public void TheBeforeMatchWindowShowsTheTeamsQualityAndPlayStartsTheCupMatch()
         {
-            StartOnTournament(Window(WindowID.BeforeLevelChampionship, go =>
+            StartOnTournament(ViewHost.Window(WindowID.BeforeLevelChampionship, go =>
             {
                 var window = go.AddComponent<BeforeLevelChampionshipWindowController>();
                 window.PlayButton = Child<Button>(go, "Play");
@@ -228,7 +207,7 @@ namespace GameTests.Cup
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == ScreenIDs.LEVEL_SCREEN && Game.ScreenMgr.ActiveSceneController.HasFocus);
 
             Assert.Empty(Game.WindowMgr.OpenedWindows);
-            var settings = (LeagueLevelSetings)LevelScreen.Settings;
+            var settings = (LeagueLevelSetings)GameTests.Campaign.CampaignScreenTests.LevelScreen.Argument;
             Assert.Equal("Team01", settings.MatchSetup.Team2);
             Assert.Equal(CardUpgradeConstants.GetLevelStats(CardID.Punk).Quality, settings.GetPlayerCard(0).Quality);
         }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
@@ -30,6 +29,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameTests.Profile.ChangeNameTests;
 using Requirement = Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem.StarRequirement.Requirement;
 using Wallet = Assets.Scripts.Core.Dough.Currency;
 
@@ -42,15 +42,7 @@ namespace GameTests.Match
         public LevelScreenTests()
         {
             ViewHost.FreshEngine();
-            Directory.CreateDirectory(Application.persistentDataPath);
             Host.RegisterScene("Level", BuildLevelScene);
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
         }
 
         private static CardDefinition Card(CardID id)
@@ -208,9 +200,7 @@ namespace GameTests.Match
         [Fact]
         public void TheCrownsDisplayShowsThePlayersCrownsOnceTheBackendHasLoadedThem()
         {
-            string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "{\"Accounts\":[{\"PlayFabId\":\"OWN\",\"AndroidDeviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"Statistics\":{\"MPPoints\":75}}]}");
+            ViewHost.SeedAccounts("{" + ViewHost.OwnAccount + ",\"Statistics\":{\"MPPoints\":75}}");
             var manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             var crowns = new GameObject("Crowns");
             crowns.SetActive(false);
@@ -231,13 +221,7 @@ namespace GameTests.Match
             Host.LoadScene("Managers", () =>
             {
                 BuildManagers();
-                cup = new GameObject("LeagueCup").AddComponent<LeagueCup>();
-                cup.LeagueUniqueID = "cup";
-                cup.CupGroupDefinitions = ScriptableObject.CreateInstance<CupGroupDefinitions>();
-                cup.CupGroupDefinitions.List = new List<CupGroupDefinition>
-                {
-                    new CupGroupDefinition { GroupID = CupGroupID.GroupA, TeamIds = new[] { TeamID.Team01, TeamID.Team02, TeamID.Team03, TeamID.Team04 } }
-                };
+                cup = GameTests.Saving.SavingTests.WakeLeagueCup();
                 cup.TableLevelPreset = ScriptableObject.CreateInstance<LeagueLevelPreset>();
                 cup.TableWinMatchReward = new CurrencyAmount(CurrencyID.Coins, 200);
             });

@@ -25,9 +25,9 @@ namespace GameTests.Profile
             return go;
         }
 
-        internal static void RegisterChangeNameWindow()
+        internal static WindowPrefabLink RegisterChangeNameWindow()
         {
-            Resources.Register("Windows/ChangeName", Host.Prefab("ChangeNameWindow", go =>
+            return ViewHost.Window(WindowID.ChangeNameWindow, go =>
             {
                 var window = go.AddComponent<ChangeNameWindowController>();
                 window.ButtonSubmit = Child(go, "Submit").AddComponent<Button>();
@@ -37,16 +37,16 @@ namespace GameTests.Profile
                 window.ErrorNameTooShort = Child(go, "TooShort");
                 window.ErrorNameTaken.SetActive(false);
                 window.ErrorNameTooShort.SetActive(false);
-            }));
+            });
         }
 
         private static ChangeNameWindowController OpenChangeName(out Text badgeName)
         {
-            RegisterChangeNameWindow();
+            var link = RegisterChangeNameWindow();
             Text name = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.ChangeNameWindow, PathToPrefab = "Windows/ChangeName", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(link);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
                 var badge = new GameObject("Profile");
@@ -77,15 +77,13 @@ namespace GameTests.Profile
             Assert.Equal("Striker", PlayfabManager.Instance.PlayerName);
             Assert.Equal("Striker", badgeName.text);
             Assert.False(window.gameObject.activeInHierarchy);
-            Assert.Matches("\"DisplayName\":\\s*\"Striker\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json")));
+            Assert.Matches("\"DisplayName\":\\s*\"Striker\"", File.ReadAllText(ViewHost.BackendFile("accounts.json")));
         }
 
         [Fact]
         public void ANameAnotherPlayerHoldsShowsTheTakenErrorAndKeepsTheWindowOpen()
         {
-            string path = Path.Combine(Application.persistentDataPath, "PlayFab", "accounts.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, "{\"Accounts\":[{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Striker\",\"CustomId\":\"other1\",\"Statistics\":{}}]}");
+            ViewHost.SeedAccounts("{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Striker\",\"CustomId\":\"other1\",\"Statistics\":{}}");
             Text badgeName;
             var window = OpenChangeName(out badgeName);
             window.nameText.text = "Striker";

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough.View;
@@ -27,21 +25,19 @@ namespace GameTests.Profile
         public void XPReachingTheNextLevelOfTheServersTablesOpensTheLevelUpWindowWithThatLevelsReward()
         {
             ViewHost.FreshEngine();
-            string titleData = Path.Combine(Application.persistentDataPath, "PlayFab", "title-data.json");
-            Directory.CreateDirectory(Path.GetDirectoryName(titleData));
-            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), titleData);
-            Resources.Register("Windows/LevelUp", Host.Prefab("LevelUpWindow", go =>
+            ViewHost.CopyTitleData();
+            var levelUp = ViewHost.Window(WindowID.PlayerLevelUpWindow, go =>
             {
                 var window = go.AddComponent<PlayerLevelUpWindowController>();
                 window.newLevel = go.AddComponent<Text>();
                 window.Reward1 = Reward(go);
                 window.Reward2 = Reward(go);
                 window.Delay = 0.5f;
-            }));
+            });
             ProfileDisplay badge = null;
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(new WindowPrefabLink { Type = WindowID.PlayerLevelUpWindow, PathToPrefab = "Windows/LevelUp", Preload = WindowPreloadSetting.LoadAndStore });
+                ViewHost.BuildManagers(levelUp);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
                 new GameObject("Currency").AddComponent<Wallet>();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();

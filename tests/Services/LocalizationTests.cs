@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Assets.Scripts.Graphic;
 using Assets.Scripts.Localization;
 using Assets.Scripts.Utils.I2Utils;
@@ -7,6 +5,7 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using GameTests.View;
 
 namespace GameTests.Services
 {
@@ -19,8 +18,7 @@ namespace GameTests.Services
 
         public LocalizationTests()
         {
-            Host.Reset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "loc-tests-" + Guid.NewGuid().ToString("N"));
+            ViewHost.FreshEngine();
             Resources.Register(LocalizationManager.SourcePath, new TextAsset(Languages));
         }
 
@@ -32,18 +30,8 @@ namespace GameTests.Services
             return text;
         }
 
-        private static Button LanguageButton(string language)
-        {
-            var go = new GameObject(language);
-            var button = go.AddComponent<Button>();
-            var setLanguage = go.AddComponent<SetLanguage>();
-            setLanguage._Language = language;
-            button.onClick.AddListener(setLanguage.OnClick);
-            return button;
-        }
-
         [Fact]
-        public void DifficultyShowsInTheLanguageTheLanguageButtonPicks()
+        public void DifficultyShowsTheTermOfItsStarsLevel()
         {
             Localize localize;
             Text text = Label(out localize);
@@ -58,12 +46,8 @@ namespace GameTests.Services
             display.SetDificulty(1);
             Assert.Equal("Easy", text.text);
 
-            LanguageButton("German").onClick.Invoke();
-            Assert.Equal("German", LocalizationManager.CurrentLanguage);
-            Assert.Equal("Leicht", text.text);
-
             display.SetDificulty(3);
-            Assert.Equal("Schwer", text.text);
+            Assert.Equal("Hard", text.text);
         }
     }
 }

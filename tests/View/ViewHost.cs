@@ -21,6 +21,7 @@ namespace GameTests.View
             Host.Reset();
             Resources.Clear();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Application.persistentDataPath);
         }
 
         // The managers' scene, handed to Game by RegisterScreenAndWindowManagers: built by the caller inside a scene.
@@ -39,6 +40,38 @@ namespace GameTests.View
             registration.WindowExtensions = new GameObject("WindowExtensions").AddComponent<WindowExtensions>();
             registration.DailyRewardsManager = dailyRewards;
             return screenManager;
+        }
+
+        // A window's prefab as the window manager's list links it, registered under its path.
+        internal static WindowPrefabLink Window(WindowID id, Action<GameObject> build)
+        {
+            Resources.Register("Windows/" + id, Host.Prefab("Windows/" + id, build));
+            return new WindowPrefabLink { Type = id, PathToPrefab = "Windows/" + id, Preload = WindowPreloadSetting.LoadAndStore };
+        }
+
+        // The backend stand-in's file of that name under the data folder, its folder made.
+        internal static string BackendFile(string name)
+        {
+            string path = Path.Combine(Application.persistentDataPath, "PlayFab", name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            return path;
+        }
+
+        // The backend's store with these accounts; OwnAccount is this device's.
+        internal static void SeedAccounts(params string[] accounts)
+        {
+            File.WriteAllText(BackendFile("accounts.json"), "{\"Accounts\":[" + string.Join(",", accounts) + "]}");
+        }
+
+        internal static string OwnAccount
+        {
+            get { return "\"PlayFabId\":\"OWN\",\"AndroidDeviceId\":\"" + SystemInfo.deviceUniqueIdentifier + "\""; }
+        }
+
+        // The server's title data as the example ships it.
+        internal static void CopyTitleData()
+        {
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "title-data.json"), BackendFile("title-data.json"));
         }
 
         internal static void FramesUntil(Func<bool> done, int max = 600)
