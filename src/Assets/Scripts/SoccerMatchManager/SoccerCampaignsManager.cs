@@ -18,6 +18,7 @@ namespace Assets.Scripts.SoccerMatchManager
             MainManager = this;
             _seasons.Clear();
             _seasons.AddRange(CampaignSeasons.ConvertAll<ASeason>(s => s));
+            SignalOnMatchSelected.AddListener((seasonID, matchID) => StartMatch(seasonID, matchID));
         }
 
         private void OnDestroy()

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.IO;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+using Assets.ExternalAssets.DorlaVia.View.Screen;
+using Assets.Scripts.Core;
+using Assets.Scripts.Graphic;
+using Assets.Scripts.Playfab;
+using Assets.Scripts.Screens.CampaignScreen;
+using Assets.Scripts.Screens.CampaignScreen.Display;
+using Assets.Scripts.SoccerMatchManager;
+using GameTests.View;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace GameTests.Joins
+{
+    // Jobs whose parts the game joins by a signal or a call: each test presses what the player presses.
+    public class JoinTests
+    {
+        public JoinTests()
+        {
+            ViewHost.FreshEngine();
+            Directory.CreateDirectory(Application.persistentDataPath);
+        }
+
+        private class LevelScreen : BaseScreenController
+        {
+        }
+
+        [Fact]
+        public void AnUnlockedCampaignMatchClickedInItsSeasonStartsThatMatch()
+        {
+            Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<LevelScreen>());
+            Host.LoadScene("Managers", () =>
+            {
+                ViewHost.BuildManagers();
+                new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+                var manager = new GameObject("SoccerCampaignsManager").AddComponent<SoccerCampaignsManager>();
+                var season = new SoccerSeason { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 }, Matches = new List<SoccerMatch>() };
+                season.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch1 }, NoLock = true });
+                manager.CampaignSeasons.Add(season);
+            });
+            Host.Frame();
+            SoccerCampaignsManager.Instance.InitializeLinks();
+
+            var seasonGO = new GameObject("Season1");
+            seasonGO.SetActive(false);
+            var seasonController = seasonGO.AddComponent<SeasonController>();
+            seasonController.UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 };
+            var matchGO = new GameObject("Match1");
+            matchGO.transform.SetParent(seasonGO.transform);
+            var match = matchGO.AddComponent<SeasonMatchController>();
+            match.UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch1 };
+            match.View = match.gameObject.AddComponent<SeasonMatchView>();
+            match.View.Button = match.gameObject.AddComponent<Button>();
+            match.View.Background = match.gameObject.AddComponent<MatchBackgrounDisplay>();
+            match.View.LevelText = match.gameObject.AddComponent<Text>();
+            seasonController.MatchControllers = new[] { match };
+            seasonGO.SetActive(true);
+
+            match.View.Button.onClick.Invoke();
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Level");
+
+            Assert.Equal("Level", Game.ScreenMgr.CurrentScreenID);
+        }
+    }
+}
