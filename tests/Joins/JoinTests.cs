@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.Scripts.Core;
@@ -8,6 +9,7 @@ using Assets.Scripts.Graphic;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Screens.CampaignScreen;
 using Assets.Scripts.Screens.CampaignScreen.Display;
+using Assets.Scripts.Screens.MultiplayerScreen;
 using Assets.Scripts.SoccerMatchManager;
 using GameTests.View;
 using UnityEngine;
@@ -61,6 +63,39 @@ namespace GameTests.Joins
             seasonGO.SetActive(true);
 
             match.View.Button.onClick.Invoke();
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Level");
+
+            Assert.Equal("Level", Game.ScreenMgr.CurrentScreenID);
+        }
+
+        [Fact]
+        public void TheMultiplayerScreensStartButtonStartsTheLeaguesMatch()
+        {
+            Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<LevelScreen>());
+            Host.RegisterScene("Multiplayer", () =>
+            {
+                var screen = new GameObject("MultiplayerScreen");
+                screen.SetActive(false);
+                screen.AddComponent<MultiplayerScreenController>().StartMatchButton = screen.AddComponent<Button>();
+                screen.SetActive(true);
+            });
+            Host.LoadScene("Managers", () =>
+            {
+                ViewHost.BuildManagers();
+                new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+                var league = new MultiplayerLeague { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 } };
+                league.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch1 }, NoLock = true });
+                var leagues = new GameObject("Leagues");
+                leagues.SetActive(false);
+                leagues.AddComponent<MultiplayerLeaguesManager>().Leagues = new List<SoccerSeason> { league };
+                leagues.SetActive(true);
+            });
+            Host.Frame();
+            MultiplayerLeaguesManager.Instance.InitializeLinks();
+            Game.ScreenMgr.ChangeScreen("Multiplayer");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Multiplayer" && Game.ScreenMgr.ActiveSceneController.HasFocus);
+
+            ((MultiplayerScreenController)Game.ScreenMgr.ActiveSceneController).StartMatchButton.onClick.Invoke();
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Level");
 
             Assert.Equal("Level", Game.ScreenMgr.CurrentScreenID);

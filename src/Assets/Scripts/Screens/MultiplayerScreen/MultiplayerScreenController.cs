@@ -12,6 +12,22 @@ namespace Assets.Scripts.Screens.MultiplayerScreen
     {
         public Button StartMatchButton;
 
+        private void OnEnable()
+        {
+            if (StartMatchButton != null)
+            {
+                StartMatchButton.onClick.AddListener(OnStartMatchClicked);
+            }
+        }
+
+        private void OnDisable()
+        {
+            if (StartMatchButton != null)
+            {
+                StartMatchButton.onClick.RemoveListener(OnStartMatchClicked);
+            }
+        }
+
         public void OnStartMatchClicked()
         {
             string leagueID;
