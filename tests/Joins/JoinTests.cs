@@ -1,16 +1,24 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.Scripts.Core;
+using Assets.Scripts.Core.Dough.Rewarding;
+using Assets.Scripts.Core.Timer;
+using Assets.Scripts.Data;
+using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Graphic;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Screens.CampaignScreen;
 using Assets.Scripts.Screens.CampaignScreen.Display;
 using Assets.Scripts.Screens.MultiplayerScreen;
 using Assets.Scripts.SoccerMatchManager;
+using Assets.Scripts.Timers;
+using GameTests.Timers;
 using GameTests.View;
 using UnityEngine;
 using UnityEngine.UI;
@@ -99,6 +107,31 @@ namespace GameTests.Joins
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Level");
 
             Assert.Equal("Level", Game.ScreenMgr.CurrentScreenID);
+        }
+
+        [Fact]
+        public void ARunningSpecialOfferIsNewOncePerAppStart()
+        {
+            var pack = new RewardPack { ID = "CoinsPack_2", Rewards = new Reward[0] };
+            var offers = new GameObject("OfferManager");
+            offers.SetActive(false);
+            TimerScene.BuildTimerManager<TimerManager>();
+            var manager = offers.AddComponent<OfferManager>();
+            manager.SpecialOfferTimer = TimerScene.AddTimer<SpecialOfferTimer>("SpecialOfferTimer", "SpecialOffer");
+            manager.SpecialOffers = new List<RewardPack> { pack };
+            offers.SetActive(true);
+            manager.SpecialOfferTimer.RunTimer(2, pack.ID);
+            Host.Frame();
+
+            Assert.Same(pack, manager.GetNewActualOffer());
+            // The special offer window, when it opens, marks the offer shown for this app start.
+            GlobalData.ApplicationData.SpecialOfferLastShown = GlobalData.ApplicationData.AppOpenCount;
+            GlobalData.ApplicationDS.Save();
+            Assert.Null(manager.GetNewActualOffer());
+
+            // The next start of the app opens the saved data again.
+            ((IDictionary)typeof(GlobalData).GetField("_storages", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            Assert.Same(pack, manager.GetNewActualOffer());
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Assets.Scripts.Data
             return (JSDataStorage<T>)storage;
         }
 
-        public static JSDataStorage<ApplicationSO> ApplicationDS { get { return Storage<ApplicationSO>("appdt", "aplikacia"); } }
+        public static JSDataStorage<ApplicationSO> ApplicationDS { get { return Storage<ApplicationSO>("appdt", "aplikacia", app => app.AppOpenCount++); } }
 
         public static ApplicationSO ApplicationData { get { return ApplicationDS.Data; } }
 
