@@ -12,12 +12,18 @@ using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data;
 using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Graphic;
+using Assets.Scripts.Graphic.Navigation;
+using Assets.Scripts.Graphic.Rewards;
+using Assets.Scripts.Objects.LeveledCards.Presets;
+using Assets.Scripts.Objects.Player;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Screens.CampaignScreen;
 using Assets.Scripts.Screens.CampaignScreen.Display;
+using Assets.Scripts.Screens.LevelScreen;
 using Assets.Scripts.Screens.MultiplayerScreen;
 using Assets.Scripts.SoccerMatchManager;
 using Assets.Scripts.Timers;
+using GameTests.Cards;
 using GameTests.Timers;
 using GameTests.View;
 using UnityEngine;
@@ -132,6 +138,55 @@ namespace GameTests.Joins
             // The next start of the app opens the saved data again.
             ((IDictionary)typeof(GlobalData).GetField("_storages", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             Assert.Same(pack, manager.GetNewActualOffer());
+        }
+
+        [Fact]
+        public void AWonMatchCountsInTheStatsAndUnlocksTheChampionshipButton()
+        {
+            MatchManager match = null;
+            var ball = new GameObject("Ball").AddComponent<BoxCollider2D>();
+            Host.RegisterScene("Level", () =>
+            {
+                match = new GameObject("MatchManager").AddComponent<MatchManager>();
+                match.PlayerLeftController = new GameObject("Left").AddComponent<PlayerController>();
+                match.PlayerRightController = new GameObject("Right").AddComponent<PlayerController>();
+                match.LeftGoalTrigger = new GameObject("BrankaLeft").AddComponent<ScoreTrigger>();
+                match.RightGoalTrigger = new GameObject("BrankaRight").AddComponent<ScoreTrigger>();
+                var screen = new GameObject("LevelScreen").AddComponent<LevelScreenController>();
+                screen.MatchManager = match;
+                screen.Hud = screen.MatchEndPanel = new GameObject("MatchEnd");
+                screen.AfterLevelBonusDisplay = screen.Hud.AddComponent<AfterLevelBonusDisplay>();
+                screen.ContinueButton = screen.Hud.AddComponent<Button>();
+                screen.ProfileDisplay = screen.Hud.AddComponent<ProfileDisplay>();
+            });
+            Host.LoadScene("Managers", () =>
+            {
+                ViewHost.BuildManagers();
+                var definition = CardScene.Definition(CardID.Punk, PlayerRarityTag.Common, PlayerClassTag.Attack);
+                definition.Damage = 60f;
+                definition.Health = 100f;
+                definition.SpecialAbilityFromLevel = 99;
+                CardScene.BuildPresets(definition);
+                new GameObject("PlayfabManager").AddComponent<PlayfabManager>().LevelsXP = new[] { 100, 300 };
+            });
+            GlobalData.CampaignGlobalData.AttackerEnumID = CardID.Punk;
+            Game.ScreenMgr.ChangeScreen("Level");
+            ViewHost.FramesUntil(() => match != null && match.CurrentState == MatchManager.MatchState.Playing);
+
+            match.RightGoalTrigger.SendMessage("OnTriggerStay2D", ball);
+            match.RightGoalTrigger.SendMessage("OnTriggerStay2D", ball);
+            Host.Frame();
+
+            Assert.Equal(MatchManager.MatchState.LeftPlayerWon, match.CurrentState);
+            Assert.Equal(1, GlobalData.StatsData.MatchesPlayed);
+            Assert.Equal(1, GlobalData.StatsData.MatchesWon);
+            var bar = new GameObject("NavigationBar");
+            bar.SetActive(false);
+            var navigation = bar.AddComponent<NavigationBarController>();
+            navigation.UnlockTournamentFromMatchesWon = 1;
+            navigation.ChampionshipButton = new GameObject("Championship").AddComponent<Button>();
+            bar.SetActive(true);
+            Assert.True(navigation.ChampionshipButton.gameObject.activeSelf);
         }
     }
 }

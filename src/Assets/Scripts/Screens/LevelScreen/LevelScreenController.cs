@@ -83,6 +83,9 @@ namespace Assets.Scripts.Screens.LevelScreen
         private void OnMatchEnded(MatchManager.MatchState state)
         {
             bool won = state == MatchManager.MatchState.LeftPlayerWon;
+            GlobalData.StatsData.MatchesPlayed++;
+            GlobalData.StatsData.MatchesWon += won ? 1 : 0;
+            GlobalData.StatsData.Save();
             CampaignLevelSettings campaignSettings = _settings as CampaignLevelSettings;
             LeagueLevelSetings cupSettings = _settings as LeagueLevelSetings;
             if (campaignSettings != null)
