@@ -180,6 +180,7 @@ namespace GameTests.Joins
             Assert.Equal(MatchManager.MatchState.LeftPlayerWon, match.CurrentState);
             Assert.Equal(1, GlobalData.StatsData.MatchesPlayed);
             Assert.Equal(1, GlobalData.StatsData.MatchesWon);
+            Assert.Equal(2, GlobalData.StatsData.ScoredGoals);
             var bar = new GameObject("NavigationBar");
             bar.SetActive(false);
             var navigation = bar.AddComponent<NavigationBarController>();

@@ -85,6 +85,7 @@ namespace Assets.Scripts.Screens.LevelScreen
             bool won = state == MatchManager.MatchState.LeftPlayerWon;
             GlobalData.StatsData.MatchesPlayed++;
             GlobalData.StatsData.MatchesWon += won ? 1 : 0;
+            GlobalData.StatsData.ScoredGoals += MatchManager.LeftScore;
             GlobalData.StatsData.Save();
             CampaignLevelSettings campaignSettings = _settings as CampaignLevelSettings;
             LeagueLevelSetings cupSettings = _settings as LeagueLevelSetings;
