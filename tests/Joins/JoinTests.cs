@@ -7,6 +7,7 @@ using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.Scripts.Core;
+using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.Rewarding;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data;
@@ -29,6 +30,7 @@ using GameTests.View;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Wallet = Assets.Scripts.Core.Dough.Currency;
 
 namespace GameTests.Joins
 {
@@ -140,8 +142,8 @@ namespace GameTests.Joins
             Assert.Same(pack, manager.GetNewActualOffer());
         }
 
-        [Fact]
-        public void AWonMatchCountsInTheStatsAndUnlocksTheChampionshipButton()
+        // The Level scene with the match and its end panel; the player's one card scores twice against the same card and wins.
+        private static LevelScreenController PlayWonMatch(int rewardGoals)
         {
             MatchManager match = null;
             var ball = new GameObject("Ball").AddComponent<BoxCollider2D>();
@@ -156,6 +158,7 @@ namespace GameTests.Joins
                 screen.MatchManager = match;
                 screen.Hud = screen.MatchEndPanel = new GameObject("MatchEnd");
                 screen.AfterLevelBonusDisplay = screen.Hud.AddComponent<AfterLevelBonusDisplay>();
+                screen.AfterLevelBonusDisplay.RewardGoals = rewardGoals;
                 screen.ContinueButton = screen.Hud.AddComponent<Button>();
                 screen.ProfileDisplay = screen.Hud.AddComponent<ProfileDisplay>();
             });
@@ -167,6 +170,7 @@ namespace GameTests.Joins
                 definition.Health = 100f;
                 definition.SpecialAbilityFromLevel = 99;
                 CardScene.BuildPresets(definition);
+                new GameObject("Currency").AddComponent<Wallet>();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>().LevelsXP = new[] { 100, 300 };
             });
             GlobalData.CampaignGlobalData.AttackerEnumID = CardID.Punk;
@@ -176,6 +180,13 @@ namespace GameTests.Joins
             match.RightGoalTrigger.SendMessage("OnTriggerStay2D", ball);
             match.RightGoalTrigger.SendMessage("OnTriggerStay2D", ball);
             Host.Frame();
+            return (LevelScreenController)Game.ScreenMgr.ActiveSceneController;
+        }
+
+        [Fact]
+        public void AWonMatchCountsInTheStatsAndUnlocksTheChampionshipButton()
+        {
+            MatchManager match = PlayWonMatch(0).MatchManager;
 
             Assert.Equal(MatchManager.MatchState.LeftPlayerWon, match.CurrentState);
             Assert.Equal(1, GlobalData.StatsData.MatchesPlayed);
@@ -188,6 +199,17 @@ namespace GameTests.Joins
             navigation.ChampionshipButton = new GameObject("Championship").AddComponent<Button>();
             bar.SetActive(true);
             Assert.True(navigation.ChampionshipButton.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheMatchBonusIsPaidWhenThePlayerContinuesBeforeItsAnimationEnds()
+        {
+            LevelScreenController screen = PlayWonMatch(10);
+
+            screen.ContinueButton.onClick.Invoke();
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Campaign");
+
+            Assert.Equal(20, Wallet.Instance.GetCurrency(CurrencyID.Coins));
         }
     }
 }

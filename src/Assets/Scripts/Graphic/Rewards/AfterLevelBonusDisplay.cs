@@ -40,6 +40,7 @@ namespace Assets.Scripts.Graphic.Rewards
         public void RewardAndDisplayBonus(int goals, int powerUps, int saves, int goalHits, int abilities)
         {
             _sum = 0;
+            _ready = true;
 
             var reward = RewardGoals * goals;
             _sum += reward;
