@@ -55,7 +55,13 @@ namespace GameTests.History
                 list.EntryPrefab = EntryPrefab();
                 list.LoadingPopUp = Child<Transform>(go).gameObject;
             });
-            Host.RegisterScene("Multiplayer", () => new GameObject("MultiplayerScreen").AddComponent<MultiplayerScreenController>());
+            Host.RegisterScene("Multiplayer", () =>
+            {
+                var screen = new GameObject("MultiplayerScreen");
+                screen.SetActive(false);
+                screen.AddComponent<MultiplayerScreenController>().StartMatchButton = screen.AddComponent<Button>();
+                screen.SetActive(true);
+            });
             Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<GameTests.Campaign.CampaignScreenTests.LevelScreen>());
             Host.LoadScene("Managers", () =>
             {

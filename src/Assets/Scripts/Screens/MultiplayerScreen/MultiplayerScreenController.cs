@@ -14,18 +14,12 @@ namespace Assets.Scripts.Screens.MultiplayerScreen
 
         private void OnEnable()
         {
-            if (StartMatchButton != null)
-            {
-                StartMatchButton.onClick.AddListener(OnStartMatchClicked);
-            }
+            StartMatchButton.onClick.AddListener(OnStartMatchClicked);
         }
 
         private void OnDisable()
         {
-            if (StartMatchButton != null)
-            {
-                StartMatchButton.onClick.RemoveListener(OnStartMatchClicked);
-            }
+            StartMatchButton.onClick.RemoveListener(OnStartMatchClicked);
         }
 
         public void OnStartMatchClicked()
