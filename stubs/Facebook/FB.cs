@@ -19,12 +19,10 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
     }
 
     public class AccessToken
@@ -40,8 +38,6 @@ namespace Facebook.Unity
         {
             public string Error { get; set; }
             public bool Cancelled { get { return false; } }
-            public AccessToken AccessToken { get { return null; } }
-            public string RequestID { get { return null; } }
         }
 
         public static bool IsLoggedIn
