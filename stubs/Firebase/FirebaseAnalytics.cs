@@ -22,11 +22,6 @@ namespace Firebase.Analytics
             : this(parameterName, parameterValue.ToString(CultureInfo.InvariantCulture))
         {
         }
-
-        public Parameter(string parameterName, double parameterValue)
-            : this(parameterName, parameterValue.ToString(CultureInfo.InvariantCulture))
-        {
-        }
     }
 
     public static class FirebaseAnalytics
@@ -53,22 +48,12 @@ namespace Firebase.Analytics
             LogEvent(EventScreenView, new Parameter(ParameterScreenName, screenName), new Parameter(ParameterScreenClass, screenClass));
         }
 
-        public static void LogEvent(string name)
-        {
-            LogEvent(name, new Parameter[0]);
-        }
-
         public static void LogEvent(string name, string parameterName, string parameterValue)
         {
             LogEvent(name, new Parameter(parameterName, parameterValue));
         }
 
         public static void LogEvent(string name, string parameterName, long parameterValue)
-        {
-            LogEvent(name, new Parameter(parameterName, parameterValue));
-        }
-
-        public static void LogEvent(string name, string parameterName, double parameterValue)
         {
             LogEvent(name, new Parameter(parameterName, parameterValue));
         }
