@@ -52,12 +52,6 @@ namespace I2.Loc
             }
         }
 
-        public static List<string> GetAllLanguages()
-        {
-            LoadSource();
-            return new List<string>(s_Languages);
-        }
-
         public static string GetTranslation(string Term)
         {
             string translation;

@@ -6,6 +6,5 @@ namespace I2.Loc
     [Serializable]
     public struct LocalizedString
     {
-        public string mTerm;
     }
 }
