@@ -87,6 +87,5 @@ namespace PlayFab.ClientModels
     {
         public List<PlayerLeaderboardEntry> Leaderboard;
         public DateTime? NextReset;
-        public int Version;
     }
 }

@@ -3,8 +3,6 @@ namespace PlayFab
 {
     public enum PlayFabErrorCode
     {
-        Unknown = 1,
-        Success = 0,
         InvalidParams = 1000,
         AccountNotFound = 1001,
         NameNotAvailable = 1058,
@@ -12,7 +10,6 @@ namespace PlayFab
         AccountAlreadyLinked = 1011,
         LinkedAccountAlreadyClaimed = 1012,
         InvalidFacebookToken = 1013,
-        InvalidTitleId = 1004,
         InvalidReceipt = 1021,
         NotAuthenticated = 1074,
         CloudScriptNotFound = 1251

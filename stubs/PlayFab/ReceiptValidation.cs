@@ -8,7 +8,6 @@ namespace PlayFab.ClientModels
     public class ValidateGooglePlayPurchaseRequest
     {
         public string ReceiptJson;
-        public string Signature;
         public string CurrencyCode;
         public uint? PurchasePrice;
     }
