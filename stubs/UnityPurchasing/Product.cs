@@ -35,12 +35,6 @@ namespace UnityEngine.Purchasing
     public enum PurchaseFailureReason
     {
         PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
         Unknown
     }
 }
