@@ -24,43 +24,15 @@ namespace UnityEngine
         internal float m_NormalizedTime;
         internal float m_Speed;
 
-        public int shortNameHash
-        {
-            get { return m_Hash; }
-        }
-
         public float length
         {
             get { return m_Length; }
-        }
-
-        public float normalizedTime
-        {
-            get { return m_NormalizedTime; }
-        }
-
-        public float speed
-        {
-            get { return m_Speed; }
-        }
-
-        public bool IsName(string name)
-        {
-            return Animator.StringToHash(name) == m_Hash;
         }
     }
 
     public class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
-
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
-
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
         }
     }
@@ -86,12 +58,6 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
-        public RuntimeAnimatorController runtimeAnimatorController
-        {
-            get { return m_Controller; }
-            set { m_Controller = value; }
-        }
-
         // The CRC-32 of the name's UTF-8 bytes: stable across runs.
         public static int StringToHash(string name)
         {
@@ -107,22 +73,14 @@ namespace UnityEngine
         public void SetBool(int id, bool value) => m_Bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => m_Bools.TryGetValue(id, out var v) && v;
-
-        public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => m_Floats[id] = value;
-        public float GetFloat(string name) => GetFloat(StringToHash(name));
-        public float GetFloat(int id) => m_Floats.TryGetValue(id, out var v) ? v : 0f;
 
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
         public void SetInteger(int id, int value) => m_Ints[id] = value;
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-        public int GetInteger(int id) => m_Ints.TryGetValue(id, out var v) ? v : 0;
 
-        // No transition consumes a trigger, so it stays set (GetBool reads it) until ResetTrigger.
+        // No transition consumes a trigger, so it stays set (GetBool reads it).
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => m_Bools[id] = true;
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => m_Bools[id] = false;
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
@@ -158,19 +116,7 @@ namespace UnityEngine
         public AnimationClip clip { get; private set; }
         public string name { get; private set; }
         public bool enabled { get; set; }
-        public float speed { get; set; } = 1f;
         public float time { get; set; }
-
-        public float length
-        {
-            get { return clip != null ? clip.length : 0f; }
-        }
-
-        public float normalizedTime
-        {
-            get { return length > 0f ? time / length : 0f; }
-            set { time = value * length; }
-        }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -178,30 +124,9 @@ namespace UnityEngine
         [SerializeField] private AnimationClip m_Clip;
         private readonly List<AnimationState> m_States = new List<AnimationState>();
 
-        public AnimationClip clip
-        {
-            get { return m_Clip; }
-            set { m_Clip = value; }
-        }
-
         public AnimationState this[string name]
         {
             get { return m_States.FirstOrDefault(s => s.name == name); }
-        }
-
-        public bool isPlaying
-        {
-            get { return m_States.Any(s => s.enabled); }
-        }
-
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            m_States.RemoveAll(s => s.name == newName);
-            m_States.Add(new AnimationState(clip, newName));
-            if (m_Clip == null)
-            {
-                m_Clip = clip;
-            }
         }
 
         // Plays the default clip; nothing advances, the state is only marked as playing.
@@ -233,21 +158,6 @@ namespace UnityEngine
             }
             state.time = 0f;
             return true;
-        }
-
-        public bool IsPlaying(string name)
-        {
-            var state = this[name];
-            return state != null && state.enabled;
-        }
-
-        public void Stop()
-        {
-            foreach (var s in m_States)
-            {
-                s.enabled = false;
-                s.time = 0f;
-            }
         }
 
         public IEnumerator GetEnumerator()

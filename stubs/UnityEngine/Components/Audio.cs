@@ -15,11 +15,6 @@ namespace UnityEngine
         public int channels { get; private set; }
         public int frequency { get; private set; }
 
-        public float length
-        {
-            get { return frequency > 0 ? (float)samples / frequency : 0f; }
-        }
-
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             if (lengthSamples <= 0 || channels <= 0 || frequency <= 0)
@@ -47,20 +42,6 @@ namespace UnityEngine
             for (int i = 0; i < Math.Min(data.Length, m_Data.Length); i++)
             {
                 m_Data[(start + i) % m_Data.Length] = data[i];
-            }
-            return true;
-        }
-
-        public bool GetData(float[] data, int offsetSamples)
-        {
-            if (data == null || offsetSamples < 0 || offsetSamples >= samples)
-            {
-                return false;
-            }
-            int start = offsetSamples * channels;
-            for (int i = 0; i < Math.Min(data.Length, m_Data.Length); i++)
-            {
-                data[i] = m_Data[(start + i) % m_Data.Length];
             }
             return true;
         }

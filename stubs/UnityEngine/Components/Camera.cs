@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         Skybox = 1,
         SolidColor = 2,
-        Depth = 3,
         Nothing = 4
     }
 

@@ -5,9 +5,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Escape = 27,
-        P = 112
+        Escape = 27
     }
 
     public static class Input

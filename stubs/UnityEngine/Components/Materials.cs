@@ -79,21 +79,10 @@ namespace UnityEngine
             m_Floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float v;
-            return m_Floats.TryGetValue(name, out v) ? v : 0f;
-        }
-
         // Unity keeps integer properties as floats.
         public void SetInt(string name, int value)
         {
             m_Floats[name] = value;
-        }
-
-        public int GetInt(string name)
-        {
-            return (int)GetFloat(name);
         }
 
         // Colours and vectors share one slot per name, as in Unity.
@@ -135,21 +124,9 @@ namespace UnityEngine
             m_Offsets[name] = value;
         }
 
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector2 v;
-            return m_Offsets.TryGetValue(name, out v) ? v : new Vector2(0f, 0f);
-        }
-
         public void SetTextureScale(string name, Vector2 value)
         {
             m_Scales[name] = value;
-        }
-
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector2 v;
-            return m_Scales.TryGetValue(name, out v) ? v : new Vector2(1f, 1f);
         }
 
         public void EnableKeyword(string keyword)
@@ -160,11 +137,6 @@ namespace UnityEngine
         public void DisableKeyword(string keyword)
         {
             m_Keywords.Remove(keyword);
-        }
-
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return m_Keywords.Contains(keyword);
         }
     }
 }

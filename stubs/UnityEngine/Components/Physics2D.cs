@@ -11,12 +11,7 @@ namespace UnityEngine
 
     public enum RigidbodyConstraints2D
     {
-        None = 0,
-        FreezePositionX = 1,
-        FreezePositionY = 2,
         FreezePosition = 3,
-        FreezeRotation = 4,
-        FreezeAll = 7
     }
 
     public class Rigidbody2D : Component
@@ -96,11 +91,6 @@ namespace UnityEngine
             get { return m_Offset; }
             set { m_Offset = value; }
         }
-
-        public Rigidbody2D attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody2D>(); }
-        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -114,26 +104,14 @@ namespace UnityEngine
         }
     }
 
-    // What OnCollisionEnter2D receives: collider is the other object's, otherCollider the receiver's.
+    // What OnCollisionEnter2D receives: collider is the other object's.
     public class Collision2D
     {
-        public Collision2D(Collider2D collider, Collider2D otherCollider)
-        {
-            this.collider = collider;
-            this.otherCollider = otherCollider;
-        }
-
         public Collider2D collider { get; private set; }
-        public Collider2D otherCollider { get; private set; }
 
         public GameObject gameObject
         {
             get { return collider != null ? collider.gameObject : null; }
-        }
-
-        public Rigidbody2D rigidbody
-        {
-            get { return collider != null ? collider.attachedRigidbody : null; }
         }
     }
 
@@ -154,11 +132,6 @@ namespace UnityEngine
             {
                 s_Ignored.Remove(key);
             }
-        }
-
-        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2)
-        {
-            return s_Ignored.Contains(Key(collider1, collider2));
         }
 
         private static (int, int) Key(Collider2D a, Collider2D b)

@@ -14,8 +14,7 @@ namespace UnityEngine
         RightCenter = 5,
         BottomLeft = 6,
         BottomCenter = 7,
-        BottomRight = 8,
-        Custom = 9
+        BottomRight = 8
     }
 
     public class Sprite : Object
@@ -44,26 +43,6 @@ namespace UnityEngine
                 var center = new Vector3((rect.width / 2f - pivot.x) / pixelsPerUnit, (rect.height / 2f - pivot.y) / pixelsPerUnit, 0f);
                 return new Bounds(center, size);
             }
-        }
-
-        // Local-space vertices: the geometry given to OverrideGeometry, or the sprite's rectangle.
-        public Vector2[] vertices
-        {
-            get
-            {
-                var source = m_Vertices ?? new[] { new Vector2(0f, 0f), new Vector2(rect.width, 0f), new Vector2(0f, rect.height), new Vector2(rect.width, rect.height) };
-                var result = new Vector2[source.Length];
-                for (int i = 0; i < source.Length; i++)
-                {
-                    result[i] = new Vector2((source[i].x - pivot.x) / pixelsPerUnit, (source[i].y - pivot.y) / pixelsPerUnit);
-                }
-                return result;
-            }
-        }
-
-        public ushort[] triangles
-        {
-            get { return (ushort[])(m_Triangles ?? new ushort[] { 0, 1, 2, 2, 1, 3 }).Clone(); }
         }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
@@ -224,11 +203,6 @@ namespace UnityEngine
         public void SetPositions(Vector3[] positions)
         {
             Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return m_Positions[index];
         }
     }
 

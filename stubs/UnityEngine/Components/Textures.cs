@@ -8,22 +8,18 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
         RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        RGBA32 = 4
     }
 
     public enum RenderTextureFormat
     {
-        ARGB32 = 0,
         Default = 7
     }
 
     public enum TextureWrapMode
     {
-        Repeat = 0,
-        Clamp = 1
+        Repeat = 0
     }
 
     public class Texture : Object
@@ -94,19 +90,6 @@ namespace UnityEngine
             Reset(width, height, new Color(0f, 0f, 0f, 0f));
         }
 
-        public Color GetPixel(int x, int y)
-        {
-            return PixelAt(Wrap(x, width), Wrap(y, height));
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && y >= 0 && x < width && y < height)
-            {
-                SetPixelAt(x, y, color);
-            }
-        }
-
         public Color[] GetPixels()
         {
             var result = new Color[width * height];
@@ -174,15 +157,6 @@ namespace UnityEngine
             Reset(w, h, new Color(0f, 0f, 0f, 0f));
             SetPixels(pixels);
             return true;
-        }
-
-        private int Wrap(int v, int size)
-        {
-            if (wrapMode == TextureWrapMode.Repeat)
-            {
-                return ((v % size) + size) % size;
-            }
-            return Math.Max(0, Math.Min(size - 1, v));
         }
 
         private static class Png

@@ -69,36 +69,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_Predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         private Action<AsyncOperation> m_Completed;
@@ -110,17 +80,6 @@ namespace UnityEngine
         public bool isDone { get; private set; }
         public float progress { get; private set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone) value(this);
-                else m_Completed += value;
-            }
-            remove { m_Completed -= value; }
-        }
 
         internal void SetProgress(float p)
         {

@@ -160,25 +160,9 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            return m_Components.FirstOrDefault(c => !c.m_Destroyed && c.GetType().Name == type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return m_Components.Where(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
         }
 
         internal IEnumerable<GameObject> Subtree(bool includeInactive)
@@ -210,20 +194,9 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return Subtree(includeInactive).SelectMany(go => go.GetComponents<T>()).ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
         }
 
         public T GetComponentInParent<T>()
@@ -239,14 +212,6 @@ namespace UnityEngine
                 if (c != null) return c;
             }
             return null;
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
         }
 
         public void SendMessage(string methodName, object value = null)
@@ -274,21 +239,6 @@ namespace UnityEngine
             for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
                 if (t == null || t.name != parts[i]) return false;
             return !path.StartsWith("/") || t == null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Host.LiveGameObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
         }
     }
 }

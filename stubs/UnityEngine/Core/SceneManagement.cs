@@ -51,11 +51,6 @@ namespace UnityEngine.SceneManagement
             get { return m_Data != null && m_Data.isLoaded; }
         }
 
-        public int rootCount
-        {
-            get { return m_Data != null ? m_Data.roots.Count : 0; }
-        }
-
         public bool IsValid()
         {
             return m_Data != null;
@@ -65,12 +60,6 @@ namespace UnityEngine.SceneManagement
         {
             if (m_Data == null) throw new ArgumentException("The scene is invalid.");
             return m_Data.roots.ToArray();
-        }
-
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            rootGameObjects.AddRange(GetRootGameObjects());
         }
 
         public static bool operator ==(Scene lhs, Scene rhs)
@@ -162,11 +151,6 @@ namespace UnityEngine.SceneManagement
             go.MoveToScene(scene.Data);
         }
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            LoadScene(sceneName, mode, false);
-        }
-
         internal static Scene LoadScene(string sceneName, LoadSceneMode mode, bool makeActive)
         {
             if (mode == LoadSceneMode.Single)
@@ -204,11 +188,6 @@ namespace UnityEngine.SceneManagement
             var loaded = sceneLoaded;
             if (loaded != null) loaded(new Scene(data), mode);
             return new Scene(data);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)

@@ -43,11 +43,6 @@ namespace UnityEngine
             Log(message);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message, Object context)
         {
             LogError(message);

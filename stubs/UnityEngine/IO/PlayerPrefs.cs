@@ -38,22 +38,6 @@ namespace UnityEngine
             s.strings.Remove(key);
         }
 
-        public static void SetInt(string key, int value)
-        {
-            Store s = Data;
-            Remove(s, key);
-            s.ints[key] = value;
-            Save();
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Store s = Data;
-            Remove(s, key);
-            s.floats[key] = value;
-            Save();
-        }
-
         public static void SetString(string key, string value)
         {
             Store s = Data;
@@ -62,40 +46,9 @@ namespace UnityEngine
             Save();
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            Store s = Data;
-            return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(Data, key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Store s = Data;
-            s.ints.Clear();
-            s.floats.Clear();
-            s.strings.Clear();
-            Save();
         }
 
         public static void Save()

@@ -23,12 +23,6 @@ namespace UnityEngine
             return path != null && Assets.TryGetValue(path, out Object asset) ? asset : null;
         }
 
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            Object asset = Load(path);
-            return asset is object && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return Load(path) as T;

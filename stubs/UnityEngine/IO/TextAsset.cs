@@ -21,10 +21,5 @@ namespace UnityEngine
         {
             get { return m_Text; }
         }
-
-        public byte[] bytes
-        {
-            get { return Encoding.UTF8.GetBytes(m_Text); }
-        }
     }
 }

@@ -9,40 +9,16 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         public byte[] data { get; internal set; } = new byte[0];
-
-        public string text
-        {
-            get { return Encoding.UTF8.GetString(data); }
-        }
     }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     public class UnityWebRequest : IDisposable
     {
-        private readonly Dictionary<string, string> _headers = new Dictionary<string, string>();
         private Task<WebResult> _task;
         private UnityWebRequestAsyncOperation _operation;
-
-        public UnityWebRequest(string url, string method)
-        {
-            this.url = url;
-            this.method = method;
-        }
-
-        public static UnityWebRequest Get(string uri)
-        {
-            return new UnityWebRequest(uri, "GET");
-        }
-
-        public string url { get; set; }
-
-        public string method { get; set; }
-
-        public int timeout { get; set; }
 
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
 
@@ -51,19 +27,6 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
 
         public long responseCode { get; private set; }
-
-        public void SetRequestHeader(string name, string value)
-        {
-            _headers[name] = value;
-        }
-
-        public UnityWebRequestAsyncOperation SendWebRequest()
-        {
-            _operation = new UnityWebRequestAsyncOperation { webRequest = this };
-            _task = WebFetch.Start(url, method, null, _headers, timeout);
-            Host.OnFrame += Poll;
-            return _operation;
-        }
 
         private void Poll()
         {

@@ -18,11 +18,6 @@ namespace UnityEngine
 
         public string url { get; }
 
-        public bool isDone
-        {
-            get { return _task.IsCompleted; }
-        }
-
         public override bool keepWaiting
         {
             get { return !_task.IsCompleted; }
@@ -41,11 +36,6 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return Result?.data ?? new byte[0]; }
-        }
-
-        public string text
-        {
-            get { return Encoding.UTF8.GetString(bytes); }
         }
 
         public Texture2D texture

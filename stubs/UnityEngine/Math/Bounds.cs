@@ -14,9 +14,5 @@ namespace UnityEngine
             this.center = center;
             this.size = size;
         }
-
-        public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
     }
 }

@@ -62,9 +62,6 @@ namespace UnityEngine.UI
     {
         public enum Type
         {
-            Simple,
-            Sliced,
-            Tiled,
             Filled
         }
 

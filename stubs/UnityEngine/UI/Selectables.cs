@@ -28,16 +28,6 @@ namespace UnityEngine.UI
         {
             return normalColor.GetHashCode() ^ highlightedColor.GetHashCode() ^ pressedColor.GetHashCode() ^ disabledColor.GetHashCode();
         }
-
-        public static bool operator ==(ColorBlock a, ColorBlock b)
-        {
-            return a.Equals(b);
-        }
-
-        public static bool operator !=(ColorBlock a, ColorBlock b)
-        {
-            return !a.Equals(b);
-        }
     }
 
     public class Selectable : UIBehaviour
@@ -58,25 +48,6 @@ namespace UnityEngine.UI
             get { return _colors; }
             set { _colors = value; }
         }
-
-        public virtual bool IsInteractable()
-        {
-            if (!_interactable)
-            {
-                return false;
-            }
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
-                {
-                    if (group.enabled && !group.interactable)
-                    {
-                        return false;
-                    }
-                }
-            }
-            return true;
-        }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -93,15 +64,6 @@ namespace UnityEngine.UI
         {
             get { return _onClick; }
             set { _onClick = value; }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
-            {
-                return;
-            }
-            _onClick.Invoke();
         }
     }
 }

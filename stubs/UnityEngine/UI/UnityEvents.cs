@@ -9,7 +9,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     // A call that the inspector sets on an event: a method of an object. It is kept with the event, so Instantiate
     // copies it (with its target mapped to the copy), and it runs before the listeners added by code.
@@ -60,11 +59,6 @@ namespace UnityEngine.Events
         protected Delegate[] Snapshot()
         {
             return _calls.ToArray();
-        }
-
-        public void RemoveAllListeners()
-        {
-            _calls.Clear();
         }
     }
 
@@ -117,16 +111,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            RemoveCall(call);
-        }
-
         public void Invoke(T0 arg0, T1 arg1)
         {
             InvokePersistent(arg0, arg1);
@@ -138,48 +122,7 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call)
-        {
-            AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1, T2> call)
-        {
-            RemoveCall(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            InvokePersistent(arg0, arg1, arg2);
-            foreach (Delegate call in Snapshot())
-            {
-                ((UnityAction<T0, T1, T2>)call)(arg0, arg1, arg2);
-            }
-        }
-    }
-
-    [Serializable]
     public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1, T2, T3> call)
-        {
-            AddCall(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call)
-        {
-            RemoveCall(call);
-        }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
-        {
-            InvokePersistent(arg0, arg1, arg2, arg3);
-            foreach (Delegate call in Snapshot())
-            {
-                ((UnityAction<T0, T1, T2, T3>)call)(arg0, arg1, arg2, arg3);
-            }
-        }
     }
 }
