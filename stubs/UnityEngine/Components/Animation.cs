@@ -116,6 +116,7 @@ namespace UnityEngine
         public AnimationClip clip { get; private set; }
         public string name { get; private set; }
         public bool enabled { get; set; }
+        public float speed { get; set; } = 1f;
         public float time { get; set; }
     }
 
@@ -158,6 +159,15 @@ namespace UnityEngine
             }
             state.time = 0f;
             return true;
+        }
+
+        public void Stop()
+        {
+            foreach (var s in m_States)
+            {
+                s.enabled = false;
+                s.time = 0f;
+            }
         }
 
         public IEnumerator GetEnumerator()

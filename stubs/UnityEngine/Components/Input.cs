@@ -5,7 +5,8 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        Escape = 27
+        Escape = 27,
+        P = 112
     }
 
     public static class Input

@@ -112,6 +112,11 @@ namespace UnityEngine
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
         internal readonly List<Host.PendingInvoke> m_Invokes = new List<Host.PendingInvoke>();
 
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");

@@ -120,9 +120,4 @@ namespace UnityEngine.Events
             }
         }
     }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
-    {
-    }
 }
