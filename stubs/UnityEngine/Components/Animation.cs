@@ -19,10 +19,7 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal int m_Hash;
         internal float m_Length;
-        internal float m_NormalizedTime;
-        internal float m_Speed;
 
         public float length
         {
@@ -53,8 +50,6 @@ namespace UnityEngine
         private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
         private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
         private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
-        private string m_State;
-        private float m_StateTime;
 
         public float speed { get; set; } = 1f;
 
@@ -82,25 +77,14 @@ namespace UnityEngine
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => m_Bools[id] = true;
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
-        {
-            m_State = stateName;
-            m_StateTime = normalizedTime;
-        }
-
-        // The state is the one last played, else the controller's first clip; its length is
-        // that of the controller's clip of the same name.
+        // The state is the controller's first clip; its length is that clip's.
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             var clips = m_Controller != null ? m_Controller.animationClips : new AnimationClip[0];
-            string state = m_State ?? (clips.Length > 0 && clips[0] != null ? clips[0].name : "");
-            var clip = clips.FirstOrDefault(c => c != null && c.name == state);
+            var clip = clips.Length > 0 ? clips[0] : null;
             return new AnimatorStateInfo
             {
-                m_Hash = StringToHash(state),
-                m_Length = clip != null ? clip.length : 0f,
-                m_NormalizedTime = m_StateTime,
-                m_Speed = 1f
+                m_Length = clip != null ? clip.length : 0f
             };
         }
     }

@@ -38,11 +38,6 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogError(object message, Object context)
         {
             LogError(message);
