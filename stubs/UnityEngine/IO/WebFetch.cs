@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (the transport behind WWW and UnityWebRequest): files and the loopback only; other hosts fail as when offline.
+// Stand-in for the Unity engine (the transport behind WWW): files and the loopback only; other hosts fail as when offline.
 using System;
 using System.Collections.Generic;
 using System.IO;
