@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public int samples { get; private set; }
         public int channels { get; private set; }
-        public int frequency { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
@@ -26,7 +25,6 @@ namespace UnityEngine
                 name = name,
                 samples = lengthSamples,
                 channels = channels,
-                frequency = frequency,
                 m_Data = new float[lengthSamples * channels]
             };
         }

@@ -19,9 +19,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        private Vector2[] m_Vertices;
-        private ushort[] m_Triangles;
-
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Rect textureRect
@@ -68,8 +65,6 @@ namespace UnityEngine
 
         public void OverrideGeometry(Vector2[] vertices, ushort[] triangles)
         {
-            m_Vertices = (Vector2[])vertices.Clone();
-            m_Triangles = (ushort[])triangles.Clone();
         }
     }
 

@@ -78,15 +78,12 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public TextureFormat format { get; private set; }
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
         {
         }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            format = textureFormat;
             Reset(width, height, new Color(0f, 0f, 0f, 0f));
         }
 

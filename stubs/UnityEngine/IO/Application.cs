@@ -41,18 +41,12 @@ namespace UnityEngine
 
         public static bool runInBackground { get; set; }
 
-        public static string lastOpenedURL { get; set; }
-
-        public static bool isQuitting { get; set; }
-
         public static void OpenURL(string url)
         {
-            lastOpenedURL = url;
         }
 
         public static void Quit()
         {
-            isQuitting = true;
         }
     }
 }

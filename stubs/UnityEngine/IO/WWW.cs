@@ -12,11 +12,8 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             _task = WebFetch.Start(url, "GET", null, new Dictionary<string, string>(), 0);
         }
-
-        public string url { get; }
 
         public override bool keepWaiting
         {
