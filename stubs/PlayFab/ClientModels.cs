@@ -16,7 +16,6 @@ namespace PlayFab.ClientModels
         public string PlayFabId;
         public string SessionTicket;
         public bool NewlyCreated;
-        public DateTime? LastLoginTime;
         public GetPlayerCombinedInfoResultPayload InfoResultPayload;
     }
 }

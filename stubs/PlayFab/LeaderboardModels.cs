@@ -65,7 +65,6 @@ namespace PlayFab.ClientModels
 
     public class PlayerStatisticVersion
     {
-        public string StatisticName;
         public uint Version;
     }
 
@@ -80,7 +79,6 @@ namespace PlayFab.ClientModels
     {
         public List<PlayerLeaderboardEntry> Leaderboard;
         public DateTime? NextReset;
-        public int Version;
     }
 
     public class GetLeaderboardAroundPlayerResult

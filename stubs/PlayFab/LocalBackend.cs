@@ -16,8 +16,6 @@ namespace PlayFab
             public string PlayFabId;
             public string CustomId;
             public string AndroidDeviceId;
-            public DateTime Created;
-            public DateTime? LastLogin;
             public Dictionary<string, string> UserData = new Dictionary<string, string>();
             public string DisplayName;
             public Dictionary<string, int> Statistics = new Dictionary<string, int>();
@@ -52,8 +50,7 @@ namespace PlayFab
                     throw Fail(PlayFabErrorCode.AccountNotFound, "User not found");
                 account = new Account
                 {
-                    PlayFabId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant(),
-                    Created = DateTime.UtcNow
+                    PlayFabId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant()
                 };
                 identify(account);
                 accounts.Add(account);
@@ -63,15 +60,13 @@ namespace PlayFab
             {
                 PlayFabId = account.PlayFabId,
                 SessionTicket = account.PlayFabId + "-" + Guid.NewGuid().ToString("N"),
-                NewlyCreated = created,
-                LastLoginTime = account.LastLogin
+                NewlyCreated = created
             };
             if (infoRequest != null && infoRequest.GetUserAccountInfo)
             {
                 var androidDevice = account.AndroidDeviceId == null ? null : new ClientModels.UserAndroidDeviceInfo { AndroidDeviceId = account.AndroidDeviceId };
                 result.InfoResultPayload = new ClientModels.GetPlayerCombinedInfoResultPayload { AccountInfo = new ClientModels.UserAccountInfo { AndroidDeviceInfo = androidDevice } };
             }
-            account.LastLogin = DateTime.UtcNow;
             SignIn(account);
             return result;
         }
@@ -175,7 +170,7 @@ namespace PlayFab
 
         internal static PlayFabException Fail(PlayFabErrorCode code, string message)
         {
-            return new PlayFabException(new PlayFabError { HttpCode = 400, HttpStatus = "BadRequest", Error = code, ErrorMessage = message });
+            return new PlayFabException(new PlayFabError { Error = code, ErrorMessage = message });
         }
 
         private static Store Load()

@@ -68,7 +68,7 @@ namespace PlayFab
                     throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "Statistic version not found.");
                 var ranking = version == current ? LocalBackend.Ranking(accounts, request.StatisticName) : LocalBackend.PastRanking(accounts, request.StatisticName, version);
                 var entries = ranking.Skip(Math.Max(0, request.StartPosition)).Take(request.MaxResultsCount ?? 10).ToList();
-                return new GetLeaderboardResult { Leaderboard = entries, Version = version };
+                return new GetLeaderboardResult { Leaderboard = entries };
             }, resultCallback, errorCallback);
         }
 
@@ -83,7 +83,7 @@ namespace PlayFab
                 return new GetPlayerStatisticVersionsResult
                 {
                     StatisticVersions = Enumerable.Range(0, LocalBackend.CurrentVersion(accounts, request.StatisticName) + 1)
-                        .Select(v => new PlayerStatisticVersion { StatisticName = request.StatisticName, Version = (uint)v }).ToList()
+                        .Select(v => new PlayerStatisticVersion { Version = (uint)v }).ToList()
                 };
             }, resultCallback, errorCallback);
         }

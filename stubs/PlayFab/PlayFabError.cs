@@ -17,8 +17,6 @@ namespace PlayFab
 
     public class PlayFabError
     {
-        public int HttpCode;
-        public string HttpStatus;
         public PlayFabErrorCode Error;
         public string ErrorMessage;
 
