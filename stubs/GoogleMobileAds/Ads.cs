@@ -7,43 +7,33 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        public static string AppId { get; private set; }
-
         public static void Initialize(string appId)
         {
-            AppId = appId;
         }
     }
 
     public class AdRequest
     {
-        private readonly string[] _testDevices;
-
-        private AdRequest(string[] testDevices)
+        private AdRequest()
         {
-            _testDevices = testDevices;
         }
 
         public class Builder
         {
-            private readonly System.Collections.Generic.List<string> _testDevices = new System.Collections.Generic.List<string>();
-
             public Builder AddTestDevice(string deviceId)
             {
-                _testDevices.Add(deviceId);
                 return this;
             }
 
             public AdRequest Build()
             {
-                return new AdRequest(_testDevices.ToArray());
+                return new AdRequest();
             }
         }
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class Reward : EventArgs
@@ -58,18 +48,15 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        public string AdUnitId { get; private set; }
-
         public InterstitialAd(string adUnitId)
         {
-            AdUnitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)
         {
             if (OnAdFailedToLoad != null)
             {
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
             }
         }
 
@@ -111,7 +98,7 @@ namespace GoogleMobileAds.Api
         {
             if (OnAdFailedToLoad != null)
             {
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
             }
         }
 
