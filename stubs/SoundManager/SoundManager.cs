@@ -1,5 +1,4 @@
-// Stand-in for the sound manager asset (a global audio facade): it keeps the music and sound-effect mute state and
-// plays nothing.
+// Stand-in for the sound manager asset (a global audio facade): it keeps the music mute state and plays nothing.
 using UnityEngine;
 
 public enum SoundDuckingSetting
@@ -12,7 +11,6 @@ public delegate void SongCallBack();
 public static class SoundManager
 {
     private static bool s_MusicMuted;
-    private static bool s_SFXMuted;
 
     public static void PlaySFX(AudioClip clip)
     {
@@ -55,6 +53,5 @@ public static class SoundManager
 
     public static void MuteSFX(bool toggle)
     {
-        s_SFXMuted = toggle;
     }
 }
