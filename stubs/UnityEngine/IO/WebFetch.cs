@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public byte[] data = new byte[0];
         public string error;
-        public long responseCode;
-        public bool httpError;
     }
 
     internal static class WebFetch
@@ -51,7 +49,7 @@ namespace UnityEngine
         {
             try
             {
-                return new WebResult { data = File.ReadAllBytes(path), responseCode = 0 };
+                return new WebResult { data = File.ReadAllBytes(path) };
             }
             catch (Exception)
             {
@@ -82,12 +80,10 @@ namespace UnityEngine
                     {
                         var result = new WebResult
                         {
-                            data = await response.Content.ReadAsByteArrayAsync(),
-                            responseCode = (long)response.StatusCode
+                            data = await response.Content.ReadAsByteArrayAsync()
                         };
                         if (!response.IsSuccessStatusCode)
                         {
-                            result.httpError = true;
                             result.error = (int)response.StatusCode + " " + response.ReasonPhrase;
                         }
                         return result;
