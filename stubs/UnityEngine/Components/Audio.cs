@@ -13,12 +13,6 @@ namespace UnityEngine
 
         public int samples { get; private set; }
         public int channels { get; private set; }
-        public int frequency { get; private set; }
-
-        public float length
-        {
-            get { return frequency > 0 ? (float)samples / frequency : 0f; }
-        }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
@@ -31,7 +25,6 @@ namespace UnityEngine
                 name = name,
                 samples = lengthSamples,
                 channels = channels,
-                frequency = frequency,
                 m_Data = new float[lengthSamples * channels]
             };
         }
@@ -47,20 +40,6 @@ namespace UnityEngine
             for (int i = 0; i < Math.Min(data.Length, m_Data.Length); i++)
             {
                 m_Data[(start + i) % m_Data.Length] = data[i];
-            }
-            return true;
-        }
-
-        public bool GetData(float[] data, int offsetSamples)
-        {
-            if (data == null || offsetSamples < 0 || offsetSamples >= samples)
-            {
-                return false;
-            }
-            int start = offsetSamples * channels;
-            for (int i = 0; i < Math.Min(data.Length, m_Data.Length); i++)
-            {
-                data[i] = m_Data[(start + i) % m_Data.Length];
             }
             return true;
         }

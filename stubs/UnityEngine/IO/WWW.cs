@@ -12,15 +12,7 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             _task = WebFetch.Start(url, "GET", null, new Dictionary<string, string>(), 0);
-        }
-
-        public string url { get; }
-
-        public bool isDone
-        {
-            get { return _task.IsCompleted; }
         }
 
         public override bool keepWaiting
@@ -41,11 +33,6 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return Result?.data ?? new byte[0]; }
-        }
-
-        public string text
-        {
-            get { return Encoding.UTF8.GetString(bytes); }
         }
 
         public Texture2D texture
