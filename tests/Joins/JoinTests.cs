@@ -5,6 +5,7 @@ using System.Reflection;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
@@ -95,19 +96,23 @@ namespace GameTests.Joins
                 screen.AddComponent<MultiplayerScreenController>().StartMatchButton = screen.AddComponent<Button>();
                 screen.SetActive(true);
             });
+            var league = new MultiplayerLeague { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 } };
             Host.LoadScene("Managers", () =>
             {
                 ViewHost.BuildManagers();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
-                var league = new MultiplayerLeague { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 } };
                 league.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch1 }, NoLock = true });
+                var second = new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch2 } };
+                second.MatchRequirement = new MatchUnlockRequirement { Enabled = true, SeasonID = league.UniqueID, MatchID = league.Matches[0].UniqueID, StarsToUnlock = 1 };
+                league.Matches.Add(second);
                 var leagues = new GameObject("Leagues");
                 leagues.SetActive(false);
                 leagues.AddComponent<MultiplayerLeaguesManager>().Leagues = new List<SoccerSeason> { league };
                 leagues.SetActive(true);
             });
             Host.Frame();
-            MultiplayerLeaguesManager.Instance.InitializeLinks();
+            league.Matches[0].SetNumberOfUnlockedStars(1);
+            Assert.True(league.Matches[1].IsUnlocked);
             Game.ScreenMgr.ChangeScreen("Multiplayer");
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Multiplayer" && Game.ScreenMgr.ActiveSceneController.HasFocus);
 

@@ -18,6 +18,12 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem
             _seasons.AddRange(Leagues.ConvertAll<ASeason>(s => s));
         }
 
+        //The leagues are ready once the scene has loaded
+        protected override void Start()
+        {
+            InitializeLinks();
+        }
+
         private void OnDestroy()
         {
             if (Instance == this)
