@@ -94,6 +94,7 @@ namespace GameTests.Cards
             Assert.True(saved.GetSO("Welder").Own);
             Assert.Equal(50, new JSDataStorage<Assets.Scripts.Core.Dough.CurrencySO>("currency", "penize").Data.Get(Assets.Scripts.Core.Dough.CurrencyUtils.IDToSaveID(CurrencyID.Coins)));
             Assert.True(new JSDataStorage<HintsSO>("hndt", "napovedy").Data.CardUpgradeBought);
+            Assert.Equal(1, new JSDataStorage<StatsSO>("stdt", "statistiky").Data.CardUpgraded);
         }
 
         [Fact]

@@ -120,6 +120,8 @@ namespace Assets.Scripts.Windows
             _card.Data.NumOfCardsOwned -= CardUpgradeConstants.GetNeededCardsForLevelUpgrade(nextLevel);
             _card.Data.Level = nextLevel;
             GlobalData.LeveledCardsDS.Save();
+            GlobalData.StatsData.CardUpgraded++;
+            GlobalData.StatsData.Save();
 
             GlobalData.HintsData.CardUpgradeBought = true;
             GlobalData.HintsDS.Save();
