@@ -14,6 +14,7 @@ using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data;
 using Assets.Scripts.Data.Offers;
 using Assets.Scripts.Graphic;
+using Assets.Scripts.Graphic.Buttons;
 using Assets.Scripts.Graphic.Navigation;
 using Assets.Scripts.Graphic.Rewards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
@@ -25,6 +26,7 @@ using Assets.Scripts.Screens.LevelScreen;
 using Assets.Scripts.Screens.MultiplayerScreen;
 using Assets.Scripts.SoccerMatchManager;
 using Assets.Scripts.Timers;
+using Assets.Scripts.UI;
 using GameTests.Cards;
 using GameTests.Timers;
 using GameTests.View;
@@ -215,6 +217,32 @@ namespace GameTests.Joins
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Campaign");
 
             Assert.Equal(20, Wallet.Instance.GetCurrency(CurrencyID.Coins));
+        }
+
+        [Fact]
+        public void TheLeaderboardButtonShowsThePlayersRiseSinceTheLastLoadOfTheirPosition()
+        {
+            string me = "{" + ViewHost.OwnAccount + ",\"DisplayName\":\"Me\",\"Statistics\":{\"MPPoints\":75}}";
+            ViewHost.SeedAccounts("{\"PlayFabId\":\"CCC\",\"CustomId\":\"other\",\"Statistics\":{\"MPPoints\":300}}", me);
+            var manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+            ViewHost.FramesUntil(() => !manager.IsLoading);
+            var go = new GameObject("LeaderboardButton");
+            go.SetActive(false);
+            var button = go.AddComponent<LeaderboardButton>();
+            button.PositionUpdateUp = CardScene.Child<ValueDisplay>(go, "Up");
+            button.PositionUpdateUp.AmountText = button.PositionUpdateUp.gameObject.AddComponent<Text>();
+            button.PositionUpdateDown = CardScene.Child<ValueDisplay>(go, "Down");
+            go.SetActive(true);
+            Assert.Equal(-1, manager.LastPlayerPosition);
+            Assert.False(button.PositionUpdateUp.gameObject.activeSelf);
+
+            ViewHost.SeedAccounts("{\"PlayFabId\":\"CCC\",\"CustomId\":\"other\",\"Statistics\":{\"MPPoints\":50}}", me);
+            manager.Leaderboards.Player.UpdateFromServer();
+            ViewHost.FramesUntil(() => !manager.Leaderboards.Player.IsLoading);
+
+            Assert.Equal(2, manager.LastPlayerPosition);
+            Assert.True(button.PositionUpdateUp.gameObject.activeSelf);
+            Assert.Equal("1", button.PositionUpdateUp.AmountText.text);
         }
     }
 }

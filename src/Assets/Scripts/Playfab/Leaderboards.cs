@@ -57,6 +57,10 @@ namespace Assets.Scripts.Playfab
 			{
 				if (entry.PlayFabId == Singleton<PlayfabManager>.Instance.PlayfabId)
 				{
+					if (PlayfabManager.bPlayerLeaderboardLoaded)
+					{
+						Singleton<PlayfabManager>.Instance.LastPlayerPosition = Singleton<PlayfabManager>.Instance.PlayerPosition;
+					}
 					Singleton<PlayfabManager>.Instance.PlayerPosition = entry.Position + 1;
 					Singleton<PlayfabManager>.Instance.Crowns = entry.StatValue;
 					break;
