@@ -103,52 +103,32 @@ namespace Assets.Scripts.Playfab
 
         public void AddCard(List<CardAmount> cards)
         {
-            var request = new ExecuteCloudScriptRequest
-            {
-                FunctionName = "AddCard",
-                FunctionParameter = new { cards = cards.ConvertAll(c => new { id = c.CardID.ToString(), amount = c.Value }) }
-            };
-            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+            CallCloudScript("AddCard", new { cards = cards.ConvertAll(c => new { id = c.CardID.ToString(), amount = c.Value }) });
         }
 
         // Copies of a shop card offer got while its window was open, for the server's cloud script function
         // BuyCardSpecialOffer: count copies of the offer in slot index; videoIndices are those a video or the free gift paid for.
         public void BuyCardSpecialOfferServer(int index, int count, int[] videoIndices)
         {
-            var request = new ExecuteCloudScriptRequest
-            {
-                FunctionName = "BuyCardSpecialOffer",
-                FunctionParameter = new { index = index, count = count, videoIndices = videoIndices }
-            };
-            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+            CallCloudScript("BuyCardSpecialOffer", new { index = index, count = count, videoIndices = videoIndices });
         }
 
         // The player doubled the after-match reward by watching a video: reported to the server's cloud script
         // function UseVideoAdDouble.
         public void UseVideoAdDouble()
         {
-            var request = new ExecuteCloudScriptRequest
-            {
-                FunctionName = "UseVideoAdDouble"
-            };
-            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+            CallCloudScript("UseVideoAdDouble");
         }
 
         // The piggy bank's video and claim are reported to the server's cloud script functions of the same names.
         public void PigVideoCompleted()
         {
-            var request = new ExecuteCloudScriptRequest { FunctionName = "PigVideoCompleted" };
-            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+            CallCloudScript("PigVideoCompleted");
         }
 
         public void PigClaim(int balance, bool free)
         {
-            var request = new ExecuteCloudScriptRequest
-            {
-                FunctionName = "PigClaim",
-                FunctionParameter = new { balance = balance, free = free }
-            };
-            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+            CallCloudScript("PigClaim", new { balance = balance, free = free });
         }
 
         // Called before an ad or a store purchase takes the player out of the game. The player's data is not
@@ -379,8 +359,7 @@ namespace Assets.Scripts.Playfab
         // The update prompt's reward, granted by the server's cloud script function of the same name.
         public void RequestAppUpdateReward()
         {
-            var request = new ExecuteCloudScriptRequest { FunctionName = "RequestAppUpdateReward" };
-            PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
+            CallCloudScript("RequestAppUpdateReward");
         }
 
         // The team of a given opponent (a revenge match), from the server's cloud script function GetOpponentTeam.
@@ -402,11 +381,13 @@ namespace Assets.Scripts.Playfab
         // The revenge of history match id is taken: reported to the server's cloud script function UpdateRevenge.
         public void updateRevenge(int id, string playfabId)
         {
-            var request = new ExecuteCloudScriptRequest
-            {
-                FunctionName = "UpdateRevenge",
-                FunctionParameter = new { id = id, opponentId = playfabId }
-            };
+            CallCloudScript("UpdateRevenge", new { id = id, opponentId = playfabId });
+        }
+
+        // A report to the server's cloud script whose answer the game does not wait for; a refusal is logged.
+        private void CallCloudScript(string functionName, object functionParameter = null)
+        {
+            var request = new ExecuteCloudScriptRequest { FunctionName = functionName, FunctionParameter = functionParameter };
             PlayFabClientAPI.ExecuteCloudScript(request, result => { }, OnApiError);
         }
 
