@@ -7,7 +7,6 @@ using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Playfab;
-using Assets.Scripts.Screens.MultiplayerScreen;
 using Assets.Scripts.SoccerMatchManager;
 using Assets.Scripts.UI;
 using Assets.Scripts.Windows.Historyboard;
@@ -55,13 +54,7 @@ namespace GameTests.History
                 list.EntryPrefab = EntryPrefab();
                 list.LoadingPopUp = Child<Transform>(go).gameObject;
             });
-            Host.RegisterScene("Multiplayer", () =>
-            {
-                var screen = new GameObject("MultiplayerScreen");
-                screen.SetActive(false);
-                screen.AddComponent<MultiplayerScreenController>().StartMatchButton = screen.AddComponent<Button>();
-                screen.SetActive(true);
-            });
+            Host.RegisterScene("Multiplayer", GameTests.Joins.JoinTests.BuildMultiplayerScreen);
             Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<GameTests.Campaign.CampaignScreenTests.LevelScreen>());
             Host.LoadScene("Managers", () =>
             {

@@ -87,17 +87,20 @@ namespace GameTests.Joins
             Assert.Equal("Level", Game.ScreenMgr.CurrentScreenID);
         }
 
+        // The Multiplayer scene as it holds its screen, with the start match button.
+        internal static void BuildMultiplayerScreen()
+        {
+            var screen = new GameObject("MultiplayerScreen");
+            screen.SetActive(false);
+            screen.AddComponent<MultiplayerScreenController>().StartMatchButton = screen.AddComponent<Button>();
+            screen.SetActive(true);
+        }
+
         [Fact]
         public void TheMultiplayerScreensStartButtonStartsTheLeaguesMatch()
         {
             Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<LevelScreen>());
-            Host.RegisterScene("Multiplayer", () =>
-            {
-                var screen = new GameObject("MultiplayerScreen");
-                screen.SetActive(false);
-                screen.AddComponent<MultiplayerScreenController>().StartMatchButton = screen.AddComponent<Button>();
-                screen.SetActive(true);
-            });
+            Host.RegisterScene("Multiplayer", BuildMultiplayerScreen);
             var league = new MultiplayerLeague { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 } };
             Host.LoadScene("Managers", () =>
             {
