@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (Animator, Animation): they keep parameters, states and clips; nothing is played or blended.
+// Stand-in for the Unity engine (Animator, Animation): they keep bool parameters, states and clips; nothing is played or blended.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,8 +48,6 @@ namespace UnityEngine
 
         [SerializeField] private RuntimeAnimatorController m_Controller;
         private readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
-        private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-        private readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
 
         public float speed { get; set; } = 1f;
 
@@ -68,10 +66,10 @@ namespace UnityEngine
         public void SetBool(int id, bool value) => m_Bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
         public bool GetBool(int id) => m_Bools.TryGetValue(id, out var v) && v;
-        public void SetFloat(int id, float value) => m_Floats[id] = value;
+        public void SetFloat(int id, float value) { }
 
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
-        public void SetInteger(int id, int value) => m_Ints[id] = value;
+        public void SetInteger(int id, int value) { }
 
         // No transition consumes a trigger, so it stays set (GetBool reads it).
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
@@ -91,17 +89,13 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        internal AnimationState(AnimationClip clip, string name)
+        internal AnimationState(AnimationClip clip)
         {
             this.clip = clip;
-            this.name = name;
         }
 
         public AnimationClip clip { get; private set; }
-        public string name { get; private set; }
-        public bool enabled { get; set; }
         public float speed { get; set; } = 1f;
-        public float time { get; set; }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -109,49 +103,22 @@ namespace UnityEngine
         [SerializeField] private AnimationClip m_Clip;
         private readonly List<AnimationState> m_States = new List<AnimationState>();
 
-        public AnimationState this[string name]
-        {
-            get { return m_States.FirstOrDefault(s => s.name == name); }
-        }
-
-        // Plays the default clip; nothing advances, the state is only marked as playing.
+        // Plays the default clip: its state is made, and nothing advances.
         public bool Play()
         {
             if (m_Clip == null)
             {
                 return false;
             }
-            var state = m_States.FirstOrDefault(s => s.clip == m_Clip);
-            if (state == null)
+            if (!m_States.Any(s => s.clip == m_Clip))
             {
-                state = new AnimationState(m_Clip, m_Clip.name);
-                m_States.Add(state);
+                m_States.Add(new AnimationState(m_Clip));
             }
-            return Play(state.name);
-        }
-
-        public bool Play(string animation)
-        {
-            var state = this[animation];
-            if (state == null)
-            {
-                return false;
-            }
-            foreach (var s in m_States)
-            {
-                s.enabled = s == state;
-            }
-            state.time = 0f;
             return true;
         }
 
         public void Stop()
         {
-            foreach (var s in m_States)
-            {
-                s.enabled = false;
-                s.time = 0f;
-            }
         }
 
         public IEnumerator GetEnumerator()

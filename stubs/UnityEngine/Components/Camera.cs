@@ -17,7 +17,7 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
-    // The host sets the screen size; the defaults are a portrait phone.
+    // The screen is a portrait phone's.
     public static class Screen
     {
         public static int width = 1080;

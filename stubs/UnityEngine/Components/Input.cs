@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (Input, Gizmos, GUI): input is what the host presses; gizmos and IMGUI draw nothing.
+// Stand-in for the Unity engine (Input, Gizmos, GUI): a key is down in the frame after PressKey; gizmos and IMGUI draw nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,7 +22,7 @@ namespace UnityEngine
             return s_PressedInFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
-        // The host's part: the key goes down in the next frame that Host.Frame runs.
+        // The key goes down in the next frame that Host.Frame runs.
         public static void PressKey(KeyCode key)
         {
             Sync();

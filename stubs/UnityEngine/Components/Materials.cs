@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (materials and shaders): a material is a bag of named shader properties; nothing is drawn.
+// Stand-in for the Unity engine (materials and shaders): a material keeps its colours, vectors and textures by name; nothing is drawn.
 using System;
 using System.Collections.Generic;
 
@@ -24,12 +24,8 @@ namespace UnityEngine
     public class Material : Object
     {
         private Shader m_Shader;
-        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         private readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
         private readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-        private readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-        private readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
-        private readonly HashSet<string> m_Keywords = new HashSet<string>();
 
         public Material(Shader shader)
         {
@@ -48,12 +44,8 @@ namespace UnityEngine
             }
             m_Shader = source.m_Shader;
             name = source.name;
-            m_Floats = new Dictionary<string, float>(source.m_Floats);
             m_Vectors = new Dictionary<string, Vector4>(source.m_Vectors);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
-            m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
-            m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
-            m_Keywords = new HashSet<string>(source.m_Keywords);
         }
 
         public Shader shader
@@ -76,13 +68,10 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value)
         {
-            m_Floats[name] = value;
         }
 
-        // Unity keeps integer properties as floats.
         public void SetInt(string name, int value)
         {
-            m_Floats[name] = value;
         }
 
         // Colours and vectors share one slot per name, as in Unity.
@@ -121,22 +110,18 @@ namespace UnityEngine
 
         public void SetTextureOffset(string name, Vector2 value)
         {
-            m_Offsets[name] = value;
         }
 
         public void SetTextureScale(string name, Vector2 value)
         {
-            m_Scales[name] = value;
         }
 
         public void EnableKeyword(string keyword)
         {
-            m_Keywords.Add(keyword);
         }
 
         public void DisableKeyword(string keyword)
         {
-            m_Keywords.Remove(keyword);
         }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (2D physics): bodies and colliders hold their state; nothing is simulated.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -23,11 +22,6 @@ namespace UnityEngine
 
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
-
-        // Forces, torques and impulses added since they were last cleared: with no simulation step
-        // they are recorded here and never turned into motion.
-        public Vector2 totalForce { get; set; }
-        public float totalTorque { get; set; }
 
         public float gravityScale
         {
@@ -59,14 +53,13 @@ namespace UnityEngine
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
+        // With no simulation step, forces and torques never turn into motion.
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            totalForce += force;
         }
 
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
         {
-            totalTorque += torque;
         }
 
         public void MovePosition(Vector2 position)
@@ -117,27 +110,11 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        private static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
-
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
+        // No collisions are simulated, so there is nothing to ignore.
         public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
         {
-            var key = Key(collider1, collider2);
-            if (ignore)
-            {
-                s_Ignored.Add(key);
-            }
-            else
-            {
-                s_Ignored.Remove(key);
-            }
-        }
-
-        private static (int, int) Key(Collider2D a, Collider2D b)
-        {
-            int x = a.GetInstanceID(), y = b.GetInstanceID();
-            return x < y ? (x, y) : (y, x);
         }
     }
 }

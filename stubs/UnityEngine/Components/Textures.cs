@@ -1,8 +1,5 @@
 // Stand-in for the Unity engine (textures): textures keep their pixels in memory; nothing is uploaded or drawn.
 using System;
-using System.IO;
-using System.IO.Compression;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -78,6 +75,8 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
+        private byte[] m_ImageData;
+
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
         {
         }
@@ -141,184 +140,11 @@ namespace UnityEngine
         {
         }
 
-        // Decodes PNG data (any bit depth, colour type and filter; not interlaced) into this
-        // texture, which takes the image's size. Other formats are not decoded and return false.
+        // Keeps the encoded image; decoding it is the renderer's work, so the texture keeps its size and pixels.
         public bool LoadImage(byte[] data)
         {
-            int w, h;
-            var pixels = Png.Decode(data, out w, out h);
-            if (pixels == null)
-            {
-                return false;
-            }
-            Reset(w, h, new Color(0f, 0f, 0f, 0f));
-            SetPixels(pixels);
-            return true;
-        }
-
-        private static class Png
-        {
-            internal static Color[] Decode(byte[] d, out int w, out int h)
-            {
-                w = h = 0;
-                byte[] sig = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
-                if (d == null || d.Length < 8)
-                {
-                    return null;
-                }
-                for (int i = 0; i < 8; i++)
-                {
-                    if (d[i] != sig[i])
-                    {
-                        return null;
-                    }
-                }
-                int depth = 0, type = 0, interlace = 0, pos = 8;
-                byte[] palette = null, trns = null;
-                var idat = new MemoryStream();
-                while (pos + 8 <= d.Length)
-                {
-                    int len = BigEndian(d, pos);
-                    string kind = Encoding.ASCII.GetString(d, pos + 4, 4);
-                    int s = pos + 8;
-                    if (len < 0 || s + len > d.Length)
-                    {
-                        return null;
-                    }
-                    if (kind == "IHDR")
-                    {
-                        w = BigEndian(d, s);
-                        h = BigEndian(d, s + 4);
-                        depth = d[s + 8];
-                        type = d[s + 9];
-                        interlace = d[s + 12];
-                    }
-                    else if (kind == "PLTE")
-                    {
-                        palette = new byte[len];
-                        Buffer.BlockCopy(d, s, palette, 0, len);
-                    }
-                    else if (kind == "tRNS")
-                    {
-                        trns = new byte[len];
-                        Buffer.BlockCopy(d, s, trns, 0, len);
-                    }
-                    else if (kind == "IDAT")
-                    {
-                        idat.Write(d, s, len);
-                    }
-                    else if (kind == "IEND")
-                    {
-                        break;
-                    }
-                    pos = s + len + 4;
-                }
-                int channels = type == 0 || type == 3 ? 1 : type == 2 ? 3 : type == 4 ? 2 : type == 6 ? 4 : 0;
-                if (w <= 0 || h <= 0 || channels == 0 || interlace != 0 || (type == 3 && palette == null))
-                {
-                    return null;
-                }
-                int bitsPerPixel = channels * depth;
-                int stride = (w * bitsPerPixel + 7) / 8;
-                int bpp = Math.Max(1, bitsPerPixel / 8);
-                var raw = new byte[h * (stride + 1)];
-                try
-                {
-                    idat.Position = 0;
-                    using (var z = new ZLibStream(idat, CompressionMode.Decompress))
-                    {
-                        int read = 0, n;
-                        while (read < raw.Length && (n = z.Read(raw, read, raw.Length - read)) > 0)
-                        {
-                            read += n;
-                        }
-                        if (read < raw.Length)
-                        {
-                            return null;
-                        }
-                    }
-                }
-                catch (InvalidDataException)
-                {
-                    return null;
-                }
-                var prev = new byte[stride];
-                var row = new byte[stride];
-                var result = new Color[w * h];
-                int max = (1 << Math.Min(depth, 8)) - 1;
-                for (int r = 0; r < h; r++)
-                {
-                    int filter = raw[r * (stride + 1)];
-                    Buffer.BlockCopy(raw, r * (stride + 1) + 1, row, 0, stride);
-                    for (int i = 0; i < stride; i++)
-                    {
-                        int a = i >= bpp ? row[i - bpp] : 0, b = prev[i], c = i >= bpp ? prev[i - bpp] : 0;
-                        switch (filter)
-                        {
-                            case 1: row[i] = (byte)(row[i] + a); break;
-                            case 2: row[i] = (byte)(row[i] + b); break;
-                            case 3: row[i] = (byte)(row[i] + ((a + b) >> 1)); break;
-                            case 4: row[i] = (byte)(row[i] + Paeth(a, b, c)); break;
-                        }
-                    }
-                    // PNG rows run top to bottom; Unity's y runs bottom to top.
-                    int y = h - 1 - r;
-                    for (int x = 0; x < w; x++)
-                    {
-                        int s0 = Sample(row, x * channels, depth);
-                        Color col;
-                        if (type == 3)
-                        {
-                            float alpha = trns != null && s0 < trns.Length ? trns[s0] / 255f : 1f;
-                            col = 3 * s0 + 2 < palette.Length
-                                ? new Color(palette[3 * s0] / 255f, palette[3 * s0 + 1] / 255f, palette[3 * s0 + 2] / 255f, alpha)
-                                : new Color(0f, 0f, 0f, alpha);
-                        }
-                        else if (channels <= 2)
-                        {
-                            float g = (float)s0 / max;
-                            col = new Color(g, g, g, channels == 2 ? (float)Sample(row, x * 2 + 1, depth) / max : 1f);
-                        }
-                        else
-                        {
-                            col = new Color((float)s0 / max, (float)Sample(row, x * channels + 1, depth) / max,
-                                (float)Sample(row, x * channels + 2, depth) / max,
-                                channels == 4 ? (float)Sample(row, x * 4 + 3, depth) / max : 1f);
-                        }
-                        result[y * w + x] = col;
-                    }
-                    var t = prev;
-                    prev = row;
-                    row = t;
-                }
-                return result;
-            }
-
-            // Sample index i of a row; 16-bit samples keep their high byte.
-            private static int Sample(byte[] row, int i, int depth)
-            {
-                if (depth == 8)
-                {
-                    return row[i];
-                }
-                if (depth == 16)
-                {
-                    return row[2 * i];
-                }
-                int bit = i * depth;
-                return (row[bit >> 3] >> (8 - depth - (bit & 7))) & ((1 << depth) - 1);
-            }
-
-            private static int Paeth(int a, int b, int c)
-            {
-                int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
-                return pa <= pb && pa <= pc ? a : pb <= pc ? b : c;
-            }
-
-            private static int BigEndian(byte[] d, int i)
-            {
-                return (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3];
-            }
+            m_ImageData = data;
+            return data != null && data.Length > 0;
         }
     }
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -27,11 +26,6 @@ namespace UnityEngine
         }
 
         public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID()
-        {
-            return m_InstanceID;
-        }
 
         internal static bool IsAlive(Object o)
         {
@@ -279,9 +273,7 @@ namespace UnityEngine
                 else if (t.IsGenericType) value = Activator.CreateInstance(t);
                 else
                 {
-                    value = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                        ? Activator.CreateInstance(t, true)
-                        : RuntimeHelpers.GetUninitializedObject(t);
+                    value = JsonUtility.NewInstance(t);
                     FillSerializedDefaults(value, depth + 1);
                 }
                 f.SetValue(target, value);
@@ -302,16 +294,22 @@ namespace UnityEngine
             }
         }
 
+        // Unity's rule for the type of a serialized field: primitives, enums, strings, engine objects, the engine's
+        // structs and [Serializable] types of the game, and arrays and lists of these, one level deep.
         internal static bool IsSerializableType(Type t)
         {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;
+            Type element = JsonUtility.ListElement(t);
+            if (element != null)
+            {
+                if (JsonUtility.ListElement(element) != null) return false;
+                t = element;
+            }
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return t != typeof(IntPtr) && t != typeof(UIntPtr);
             if (typeof(Object).IsAssignableFrom(t)) return true;
-            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t.IsPointer) return false;
-            if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType());
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0]);
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Nullable<>)) return false;
-            if (t.IsValueType) return true;
-            return t.IsSerializable && !t.IsGenericType;
+            if (t.IsArray || t.IsInterface || t.IsAbstract || t.IsPointer || typeof(Delegate).IsAssignableFrom(t) || Nullable.GetUnderlyingType(t) != null) return false;
+            if (t.Namespace == "UnityEngine" && t.IsValueType) return true;
+            if (t.Namespace == "System" || (t.Namespace ?? "").StartsWith("System.")) return false;
+            return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
         internal static void CopyFields(object source, object target, Dictionary<object, object> map)
@@ -347,9 +345,7 @@ namespace UnityEngine
             }
             var actual = value.GetType();
             if (actual.IsValueType && actual.Namespace == "UnityEngine") return value;
-            var copy = actual.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(actual, true)
-                : RuntimeHelpers.GetUninitializedObject(actual);
+            var copy = JsonUtility.NewInstance(actual);
             CopyFields(value, copy, map);
             return copy;
         }

@@ -67,7 +67,7 @@ namespace UnityEngine
             return RuntimeHelpers.GetUninitializedObject(type);
         }
 
-        private static Type ListElement(Type type)
+        internal static Type ListElement(Type type)
         {
             if (type.IsArray)
             {
@@ -78,38 +78,6 @@ namespace UnityEngine
                 return type.GetGenericArguments()[0];
             }
             return null;
-        }
-
-        private static bool IsSerializableValue(Type type)
-        {
-            if (type.IsPrimitive || type.IsEnum || type == typeof(string))
-            {
-                return type != typeof(IntPtr) && type != typeof(UIntPtr);
-            }
-            if (type.IsInterface || type.IsAbstract || type.IsPointer || typeof(Delegate).IsAssignableFrom(type)
-                || typeof(Object).IsAssignableFrom(type) || Nullable.GetUnderlyingType(type) != null)
-            {
-                return false;
-            }
-            if (type.Namespace == "UnityEngine" && type.IsValueType)
-            {
-                return true;
-            }
-            if (type.Namespace == "System" || (type.Namespace ?? "").StartsWith("System."))
-            {
-                return false;
-            }
-            return type.IsDefined(typeof(SerializableAttribute), false);
-        }
-
-        internal static bool IsSerializableField(Type type)
-        {
-            Type element = ListElement(type);
-            if (element != null)
-            {
-                return ListElement(element) == null && IsSerializableValue(element);
-            }
-            return IsSerializableValue(type);
         }
 
         private sealed class UnityFieldResolver : DefaultContractResolver
@@ -136,7 +104,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly
-                            && IsSerializableField(f.FieldType))
+                            && ObjectCloner.IsSerializableType(f.FieldType) && !typeof(Object).IsAssignableFrom(ListElement(f.FieldType) ?? f.FieldType))
                         {
                             members.Add(f);
                         }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (Resources): assets are registered by path by the host or a test; nothing is read from disk.
+// Stand-in for the Unity engine (Resources): assets are registered by path (Resources.Register); nothing is read from disk.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (TextAsset): a text file asset, served by Resources where the host or a test registers it.
+// Stand-in for the Unity engine (TextAsset): a text file asset, served by Resources where it is registered.
 using System.Text;
 
 namespace UnityEngine

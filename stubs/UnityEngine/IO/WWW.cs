@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (WWW): a download over files and the loopback; a coroutine waits on it until the transfer ends.
-using System.Collections.Generic;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -12,7 +10,7 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            _task = WebFetch.Start(url, "GET", null, new Dictionary<string, string>(), 0);
+            _task = WebFetch.Start(url);
         }
 
         public override bool keepWaiting

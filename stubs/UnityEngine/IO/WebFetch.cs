@@ -1,9 +1,7 @@
 // Stand-in for the Unity engine (the transport behind WWW): files and the loopback only; other hosts fail as when offline.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -18,7 +16,7 @@ namespace UnityEngine
     {
         private static readonly HttpClient Client = new HttpClient();
 
-        public static Task<WebResult> Start(string url, string method, byte[] body, Dictionary<string, string> headers, int timeoutSeconds)
+        public static Task<WebResult> Start(string url)
         {
             string file = FilePath(url);
             if (file != null)
@@ -27,7 +25,7 @@ namespace UnityEngine
             }
             if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (uri.Scheme == "http" || uri.Scheme == "https") && uri.IsLoopback)
             {
-                return Task.Run(() => Send(uri, method, body, headers, timeoutSeconds));
+                return Task.Run(() => Get(uri));
             }
             return Task.FromResult(new WebResult { error = "Cannot resolve destination host" });
         }
@@ -57,46 +55,26 @@ namespace UnityEngine
             }
         }
 
-        private static async Task<WebResult> Send(Uri uri, string method, byte[] body, Dictionary<string, string> headers, int timeoutSeconds)
+        private static async Task<WebResult> Get(Uri uri)
         {
-            var request = new HttpRequestMessage(new HttpMethod(method), uri);
-            if (body != null)
+            try
             {
-                request.Content = new ByteArrayContent(body);
-            }
-            foreach (KeyValuePair<string, string> h in headers)
-            {
-                if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
+                using (HttpResponseMessage response = await Client.GetAsync(uri))
                 {
-                    request.Content.Headers.Remove(h.Key);
-                    request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                }
-            }
-            using (var cts = timeoutSeconds > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeoutSeconds)) : new CancellationTokenSource())
-            {
-                try
-                {
-                    using (HttpResponseMessage response = await Client.SendAsync(request, cts.Token))
+                    var result = new WebResult
                     {
-                        var result = new WebResult
-                        {
-                            data = await response.Content.ReadAsByteArrayAsync()
-                        };
-                        if (!response.IsSuccessStatusCode)
-                        {
-                            result.error = (int)response.StatusCode + " " + response.ReasonPhrase;
-                        }
-                        return result;
+                        data = await response.Content.ReadAsByteArrayAsync()
+                    };
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        result.error = (int)response.StatusCode + " " + response.ReasonPhrase;
                     }
+                    return result;
                 }
-                catch (OperationCanceledException)
-                {
-                    return new WebResult { error = "Request timeout" };
-                }
-                catch (HttpRequestException)
-                {
-                    return new WebResult { error = "Cannot connect to destination host" };
-                }
+            }
+            catch (HttpRequestException)
+            {
+                return new WebResult { error = "Cannot connect to destination host" };
             }
         }
     }

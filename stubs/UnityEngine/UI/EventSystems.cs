@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.EventSystems): pointer events that a test or the host sends by hand; no input is read.
+// Stand-in for the Unity engine (UnityEngine.EventSystems): the pointer handler interfaces; no pointer event is read or sent.
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
@@ -30,9 +30,5 @@ namespace UnityEngine.EventSystems
     public interface IPointerExitHandler : IEventSystemHandler
     {
         void OnPointerExit(PointerEventData eventData);
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
     }
 }

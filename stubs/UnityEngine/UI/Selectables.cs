@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.UI): plain state holders, nothing is drawn; a click is sent by a test or the host.
+// Stand-in for the Unity engine (UnityEngine.UI): plain state holders; nothing is drawn and no pointer is read (a click is the button's onClick event).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -50,7 +50,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent

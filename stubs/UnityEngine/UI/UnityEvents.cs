@@ -27,7 +27,7 @@ namespace UnityEngine.Events
         [SerializeField]
         private List<PersistentCall> _persistentCalls = new List<PersistentCall>();
 
-        // What the host or a test does in place of the inspector.
+        // Joins a method by name, as the inspector does.
         public void AddPersistentListener(Object target, string methodName)
         {
             _persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
