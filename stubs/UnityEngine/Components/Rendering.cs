@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (renderers, sprites, meshes): plain state holders, nothing is drawn.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -70,8 +69,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        private static readonly List<string> s_SortingLayers = new List<string> { "Default" };
-
         [SerializeField] private bool m_Enabled = true;
         [SerializeField] private Material m_SharedMaterial;
         [SerializeField] private int m_SortingOrder;
@@ -112,21 +109,7 @@ namespace UnityEngine
             set { m_SortingOrder = value; }
         }
 
-        // Layers are made as they are named, since there is no project's layer list; "Default" is 0.
-        public string sortingLayerName
-        {
-            get { return m_SortingLayerID < s_SortingLayers.Count ? s_SortingLayers[m_SortingLayerID] : ""; }
-            set
-            {
-                int id = s_SortingLayers.IndexOf(value ?? "Default");
-                if (id < 0)
-                {
-                    id = s_SortingLayers.Count;
-                    s_SortingLayers.Add(value);
-                }
-                m_SortingLayerID = id;
-            }
-        }
+        public string sortingLayerName { get; set; }
 
         public int sortingLayerID
         {
