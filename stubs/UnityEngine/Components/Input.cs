@@ -57,7 +57,7 @@ namespace UnityEngine
     {
         public static Color color { get; set; } = Color.white;
         public static Color contentColor { get; set; } = Color.white;
-        public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+        public static Matrix4x4 matrix { get; set; }
 
         // Nobody clicks an IMGUI button here.
         public static bool Button(Rect position, string text)
@@ -70,23 +70,15 @@ namespace UnityEngine
         }
     }
 
+    // Nothing is drawn, so the GUI matrix is left as it is.
     public static class GUIUtility
     {
         public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
         {
-            AroundPivot(Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(scale.x, scale.y, 1f)), pivotPoint);
         }
 
         public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
         {
-            AroundPivot(Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, angle), Vector3.one), pivotPoint);
-        }
-
-        private static void AroundPivot(Matrix4x4 m, Vector2 pivot)
-        {
-            var to = Matrix4x4.TRS(new Vector3(pivot.x, pivot.y, 0f), Quaternion.identity, Vector3.one);
-            var back = Matrix4x4.TRS(new Vector3(-pivot.x, -pivot.y, 0f), Quaternion.identity, Vector3.one);
-            GUI.matrix = to * m * back * GUI.matrix;
         }
     }
 }
