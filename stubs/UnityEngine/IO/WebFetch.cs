@@ -72,6 +72,10 @@ namespace UnityEngine
                     return result;
                 }
             }
+            catch (OperationCanceledException)
+            {
+                return new WebResult { error = "Request timeout" };
+            }
             catch (HttpRequestException)
             {
                 return new WebResult { error = "Cannot connect to destination host" };
