@@ -4,7 +4,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.View.Screen;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
@@ -17,6 +22,7 @@ using Assets.Scripts.Objects.LuckyWheel;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Windows.Extensions;
 using Assets.Scripts.Screens;
+using Assets.Scripts.SoccerMatchManager;
 using Assets.Scripts.Timers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -64,6 +70,11 @@ namespace ExampleHost
 
             string screen = Game.ScreenMgr != null ? Game.ScreenMgr.CurrentScreenID : null;
             Console.WriteLine("host: {0} frames, {1:F2} s of game time", frame, Time.time);
+            if (SoccerCampaignsManager.Instance != null)
+            {
+                List<ASeason> seasons = SoccerCampaignsManager.Instance.Seasons;
+                Console.WriteLine("host: campaign seasons loaded: {0} ({1} matches)", seasons.FindAll(s => s.GetNumOfMatches() > 0).Count, seasons.ConvertAll(s => s.GetNumOfMatches()).Sum());
+            }
             Console.WriteLine("host: active screen: " + (screen ?? "(none)"));
             return screen == FirstScreen ? 0 : 1;
         }
@@ -141,7 +152,7 @@ namespace ExampleHost
         }
 
         // Game's managers: the screen and window managers, the window extensions and the daily rewards manager,
-        // handed to Game by RegisterScreenAndWindowManagers when the scene wakes.
+        // handed to Game by RegisterScreenAndWindowManagers when the scene wakes, and the campaign and league managers.
         private static void BuildManagersScene()
         {
             WindowManager windowManager = new GameObject("WindowManager").AddComponent<WindowManager>();
@@ -155,6 +166,19 @@ namespace ExampleHost
             register.WindowManager = windowManager;
             register.WindowExtensions = new GameObject("WindowExtensions").AddComponent<WindowExtensions>();
             register.DailyRewardsManager = dailyRewardsManager;
+
+            // The campaign's seasons, which the server's title data fills, and the multiplayer leagues with their matches.
+            SoccerCampaignsManager campaign = new GameObject("SoccerCampaignsManager").AddComponent<SoccerCampaignsManager>();
+            foreach (SeasonIDs.ID id in new[] { SeasonIDs.ID.Season1, SeasonIDs.ID.Season2 })
+            {
+                campaign.CampaignSeasons.Add(new SoccerSeason { UniqueID = new SeasonPresetID { PresetID = id } });
+            }
+            GameObject leagues = new GameObject("MultiplayerLeaguesManager");
+            leagues.SetActive(false);
+            MultiplayerLeague league = new MultiplayerLeague { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 } };
+            league.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch1 }, NoLock = true });
+            leagues.AddComponent<MultiplayerLeaguesManager>().Leagues.Add(league);
+            leagues.SetActive(true);
         }
     }
 }

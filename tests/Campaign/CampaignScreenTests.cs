@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
@@ -38,6 +39,9 @@ namespace GameTests.Campaign
             ViewHost.CopyTitleData();
             Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<LevelScreen>());
             Host.RegisterScene("Campaign", BuildCampaignScreen);
+            // The backend loads first, then the managers' scene, whose campaign takes the seasons of the title data when it starts.
+            Host.LoadScene("Services", () => new GameObject("PlayfabManager").AddComponent<PlayfabManager>());
+            ViewHost.FramesUntil(() => !PlayfabManager.Instance.IsLoading);
             Host.LoadScene("Managers", () =>
             {
                 ViewHost.BuildManagers();
@@ -50,21 +54,20 @@ namespace GameTests.Campaign
                     season.UniqueID.PresetID = id;
                     campaigns.CampaignSeasons.Add(season);
                 }
-                new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             });
-            ViewHost.FramesUntil(() => !PlayfabManager.Instance.IsLoading);
+            Host.Frame();
         }
 
         // The Level screen, keeping what it was opened with.
         internal class LevelScreen : BaseScreenController
         {
             public static object Argument;
-            public static CampaignLevelSettings Settings;
+            public static ICampaignLevelSettings Settings;
 
             public override void PrepareScreen(params object[] list)
             {
                 Argument = list[0];
-                Settings = Argument as CampaignLevelSettings;
+                Settings = Argument as ICampaignLevelSettings;
             }
         }
 

@@ -49,9 +49,6 @@ namespace GameTests.Campaign
             });
             Host.Frame();
             var campaigns = SoccerCampaignsManager.Instance;
-            // The season loader links the seasons once the title data is in and always frees the first match.
-            campaigns.InitializeLinks();
-            campaigns.GetSeason(0).GetSeasonMatch(0).NoLock = true;
 
             // A match holds at most three stars: three on the first and five on the second leave the season at six.
             campaigns.GetSoccerSeasonMatch("_ssn1", "_cmat1").SetNumberOfUnlockedStars(3);

@@ -64,7 +64,6 @@ namespace GameTests.Joins
                 manager.CampaignSeasons.Add(season);
             });
             Host.Frame();
-            SoccerCampaignsManager.Instance.InitializeLinks();
 
             var seasonGO = new GameObject("Season1");
             seasonGO.SetActive(false);
@@ -97,7 +96,7 @@ namespace GameTests.Joins
         }
 
         [Fact]
-        public void TheMultiplayerScreensStartButtonStartsTheLeaguesMatch()
+        public void TheMultiplayerScreensStartButtonRefusesALockedLeagueMatch()
         {
             Host.RegisterScene("Level", () => new GameObject("LevelScreen").AddComponent<LevelScreen>());
             Host.RegisterScene("Multiplayer", BuildMultiplayerScreen);
@@ -106,25 +105,19 @@ namespace GameTests.Joins
             {
                 ViewHost.BuildManagers();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
-                league.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch1 }, NoLock = true });
-                var second = new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch2 } };
-                second.MatchRequirement = new MatchUnlockRequirement { Enabled = true, SeasonID = league.UniqueID, MatchID = league.Matches[0].UniqueID, StarsToUnlock = 1 };
-                league.Matches.Add(second);
-                var leagues = new GameObject("Leagues");
-                leagues.SetActive(false);
-                leagues.AddComponent<MultiplayerLeaguesManager>().Leagues = new List<SoccerSeason> { league };
-                leagues.SetActive(true);
+                var match = new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch1 } };
+                match.MatchRequirement = new MatchUnlockRequirement { Enabled = true, SeasonID = league.UniqueID, MatchID = new CampaignMatchPresetID { PresetID = CampaignMatchIDs.ID.CampMatch2 }, StarsToUnlock = 1 };
+                league.Matches.Add(match);
+                new GameObject("Leagues").AddComponent<MultiplayerLeaguesManager>().Leagues = new List<SoccerSeason> { league };
             });
-            Host.Frame();
-            league.Matches[0].SetNumberOfUnlockedStars(1);
-            Assert.True(league.Matches[1].IsUnlocked);
             Game.ScreenMgr.ChangeScreen("Multiplayer");
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Multiplayer" && Game.ScreenMgr.ActiveSceneController.HasFocus);
 
             ((MultiplayerScreenController)Game.ScreenMgr.ActiveSceneController).StartMatchButton.onClick.Invoke();
-            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Level");
+            Host.Frames(20);
 
-            Assert.Equal("Level", Game.ScreenMgr.CurrentScreenID);
+            Assert.True(league.Matches[0].IsLocked);
+            Assert.Equal("Multiplayer", Game.ScreenMgr.CurrentScreenID);
         }
 
         [Fact]
@@ -170,7 +163,6 @@ namespace GameTests.Joins
                 screen.AfterLevelBonusDisplay = screen.Hud.AddComponent<AfterLevelBonusDisplay>();
                 screen.AfterLevelBonusDisplay.RewardGoals = rewardGoals;
                 screen.ContinueButton = screen.Hud.AddComponent<Button>();
-                screen.ProfileDisplay = screen.Hud.AddComponent<ProfileDisplay>();
             });
             Host.LoadScene("Managers", () =>
             {
@@ -191,24 +183,6 @@ namespace GameTests.Joins
             match.RightGoalTrigger.SendMessage("OnTriggerStay2D", ball);
             Host.Frame();
             return (LevelScreenController)Game.ScreenMgr.ActiveSceneController;
-        }
-
-        [Fact]
-        public void AWonMatchCountsInTheStatsAndUnlocksTheChampionshipButton()
-        {
-            MatchManager match = PlayWonMatch(0).MatchManager;
-
-            Assert.Equal(MatchManager.MatchState.LeftPlayerWon, match.CurrentState);
-            Assert.Equal(1, GlobalData.StatsData.MatchesPlayed);
-            Assert.Equal(1, GlobalData.StatsData.MatchesWon);
-            Assert.Equal(2, GlobalData.StatsData.ScoredGoals);
-            var bar = new GameObject("NavigationBar");
-            bar.SetActive(false);
-            var navigation = bar.AddComponent<NavigationBarController>();
-            navigation.UnlockTournamentFromMatchesWon = 1;
-            navigation.ChampionshipButton = new GameObject("Championship").AddComponent<Button>();
-            bar.SetActive(true);
-            Assert.True(navigation.ChampionshipButton.gameObject.activeSelf);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.IO;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.UnlockRequirement;
 using Assets.ExternalAssets.DorlaVia.CupSystem.League;
@@ -10,6 +11,7 @@ using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Core.Graphic;
 using Assets.Scripts.Data;
 using Assets.Scripts.Graphic;
+using Assets.Scripts.Graphic.Navigation;
 using Assets.Scripts.Graphic.Rewards;
 using Assets.Scripts.Graphic.UI;
 using Assets.Scripts.HUD;
@@ -18,8 +20,10 @@ using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Objects.Player;
 using Assets.Scripts.Playfab;
+using Assets.Scripts.Playfab.Data;
 using Assets.Scripts.Screens;
 using Assets.Scripts.Screens.LevelScreen;
+using Assets.Scripts.Screens.MultiplayerScreen;
 using Assets.Scripts.UI;
 using Assets.Scripts.SoccerMatchManager;
 using Assets.Scripts.Utils.I2Utils;
@@ -98,13 +102,6 @@ namespace GameTests.Match
             var results = Child(panel, "Results").AddComponent<MatchResultsDisplay>();
             results.CrownsLeft = Child(results.gameObject, "Left").AddComponent<Text>();
             results.CrownsRight = Child(results.gameObject, "Right").AddComponent<Text>();
-            var profile = Child(screen.gameObject, "Profile").AddComponent<ProfileDisplay>();
-            profile.LevelNumber = Child(profile.gameObject, "Level").AddComponent<Text>();
-            profile.LevelNumber.gameObject.AddComponent<RectTransform>();
-            profile.ProgressFill = Child(profile.gameObject, "Fill").AddComponent<Image>();
-            profile.XPFly = Host.Prefab("XPFly", go => go.AddComponent<XPFlyAnimation>());
-            screen.ProfileDisplay = profile;
-            screen.MatchXP = 25;
         }
 
         // The managers' scene with the backend link, the wallet and the card presets.
@@ -113,7 +110,24 @@ namespace GameTests.Match
             ViewHost.BuildManagers();
             CardScene.BuildPresets(Card(CardID.Punk), Card(CardID.Mason), Card(CardID.Welder));
             new GameObject("Currency").AddComponent<Wallet>();
-            new GameObject("PlayfabManager").AddComponent<PlayfabManager>().LevelsXP = new[] { 100, 300 };
+            new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+        }
+
+        // A season of two matches as the inspector holds it, for the campaign or a league: three stars for a win with three
+        // goals and none against; the second match opens at two stars in the season.
+        private static T Season<T>(T season) where T : SoccerSeason
+        {
+            season.UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 };
+            foreach (var id in new[] { CampaignMatchIDs.ID.CampMatch1, CampaignMatchIDs.ID.CampMatch2 })
+            {
+                season.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = id } });
+            }
+            season.Matches[0].NoLock = true;
+            season.MatchStarsPreset = ScriptableObject.CreateInstance<MatchStarsPreset>();
+            season.MatchStarsPreset.Requrement1 = new StarRequirement { RequirementType = Requirement.MinScoredGoals, RequirementValue = 3 };
+            season.MatchStarsPreset.Requrement2 = new StarRequirement { RequirementType = Requirement.MaxOpponentGoals, RequirementValue = 0 };
+            season.Matches[1].SeasonRequirement = new SeasonStarRequirement { Enabled = true, SeasonID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 }, StarsToUnlock = 2 };
+            return season;
         }
 
         private LevelScreenController OpenedLevelScreen()
@@ -136,21 +150,10 @@ namespace GameTests.Match
             Host.LoadScene("Managers", () =>
             {
                 BuildManagers();
-                var season = new SoccerSeason { UniqueID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 } };
-                foreach (var id in new[] { CampaignMatchIDs.ID.CampMatch1, CampaignMatchIDs.ID.CampMatch2 })
-                {
-                    season.Matches.Add(new SoccerMatch { UniqueID = new CampaignMatchPresetID { PresetID = id } });
-                }
-                season.Matches[0].NoLock = true;
-                season.MatchStarsPreset = ScriptableObject.CreateInstance<MatchStarsPreset>();
-                season.MatchStarsPreset.Requrement1 = new StarRequirement { RequirementType = Requirement.MinScoredGoals, RequirementValue = 3 };
-                season.MatchStarsPreset.Requrement2 = new StarRequirement { RequirementType = Requirement.MaxOpponentGoals, RequirementValue = 0 };
-                season.Matches[1].SeasonRequirement = new SeasonStarRequirement { Enabled = true, SeasonID = new SeasonPresetID { PresetID = SeasonIDs.ID.Season1 }, StarsToUnlock = 2 };
-                new GameObject("SoccerCampaignsManager").AddComponent<SoccerCampaignsManager>().CampaignSeasons.Add(season);
+                new GameObject("SoccerCampaignsManager").AddComponent<SoccerCampaignsManager>().CampaignSeasons.Add(Season(new SoccerSeason()));
             });
             Host.Frame();
             var campaign = SoccerCampaignsManager.Instance;
-            campaign.InitializeLinks();
             // The QA autoplay bot, which logs each match it sees on the Level screen.
             new GameObject("AIUIPlayer").AddComponent<AIUIPlayer>().AI = true;
             GlobalData.CampaignGlobalData.AttackerEnumID = CardID.Punk;
@@ -179,10 +182,16 @@ namespace GameTests.Match
             string seasonID, matchID;
             campaign.GetCurrentMatch(out seasonID, out matchID);
             Assert.Equal("_cmat2", matchID);
-            Assert.Equal(25, PlayfabManager.Instance.Player.XP);
-            // The server refuses the match report: no crowns result, the results display keeps its texts hidden.
-            Assert.Contains(Host.Errors, e => e.Contains("MatchEnded"));
-            Assert.Null(PlayfabManager.Instance.LastMatchResults);
+            Assert.Equal(new[] { 1, 1, 4 }, new[] { GlobalData.StatsData.MatchesPlayed, GlobalData.StatsData.MatchesWon, GlobalData.StatsData.ScoredGoals });
+            var bar = new GameObject("NavigationBar");
+            bar.SetActive(false);
+            var navigation = bar.AddComponent<NavigationBarController>();
+            navigation.UnlockTournamentFromMatchesWon = 1;
+            navigation.ChampionshipButton = new GameObject("Championship").AddComponent<Button>();
+            bar.SetActive(true);
+            Assert.True(navigation.ChampionshipButton.gameObject.activeSelf);
+            // A campaign match has no crowns: it is not reported, and the results display keeps its texts hidden.
+            Assert.Empty(Host.Errors);
             Assert.False(screen.MatchEndPanel.GetComponentInChildren<MatchResultsDisplay>().CrownsLeft.gameObject.activeSelf);
 
             string[] log = Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Log"));
@@ -239,7 +248,46 @@ namespace GameTests.Match
             Assert.Equal(1, cup.TableSO.GetMatchesWon(player));
             Assert.Equal(2, cup.TableSO.GetGoalsScored(player));
             Assert.Equal(200, Wallet.Instance.GetCurrency(CurrencyID.Coins));
-            Assert.All(Host.Errors, e => Assert.Contains("No function named MatchEnded", e));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void ALeagueMatchWonFromTheMultiplayerScreenGivesItsStarsToTheLeagueAndReturnsThere()
+        {
+            Host.RegisterScene("Multiplayer", GameTests.Joins.JoinTests.BuildMultiplayerScreen);
+            var league = Season(new MultiplayerLeague());
+            Host.LoadScene("Managers", () =>
+            {
+                BuildManagers();
+                new GameObject("SoccerCampaignsManager").AddComponent<SoccerCampaignsManager>().CampaignSeasons.Add(Season(new SoccerSeason()));
+                var leagues = new GameObject("Leagues");
+                leagues.SetActive(false);
+                leagues.AddComponent<MultiplayerLeaguesManager>().Leagues.Add(league);
+                leagues.SetActive(true);
+            });
+            // The opponent the server found for the next match.
+            MultiplayerData.NextOpponent = new OpponentData { Name = "Rex" };
+            GlobalData.CampaignGlobalData.AttackerEnumID = CardID.Punk;
+            GlobalData.CampaignGlobalData.DefenderEnumID = CardID.Mason;
+            Game.ScreenMgr.ChangeScreen("Multiplayer");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Multiplayer" && Game.ScreenMgr.ActiveSceneController.HasFocus);
+
+            ((MultiplayerScreenController)Game.ScreenMgr.ActiveSceneController).StartMatchButton.onClick.Invoke();
+            var screen = OpenedLevelScreen();
+            Assert.Equal("Rex", screen.Hud.GetComponentInChildren<NameDisplayOpponent>().NameText.text);
+            Goals(screen.MatchManager.RightGoalTrigger, 4);
+            Host.Frames(40);
+
+            Assert.Equal(3, league.Matches[0].GetNumberOfUnlockedStars());
+            Assert.True(league.Matches[1].IsUnlocked);
+            Assert.Equal(0, SoccerCampaignsManager.Instance.GetSoccerSeasonMatch("_ssn1", "_cmat1").GetNumberOfUnlockedStars());
+            Assert.True(SoccerCampaignsManager.Instance.GetSoccerSeasonMatch("_ssn1", "_cmat2").IsLocked);
+            // The league match is reported for its crowns (the stand-in's server refuses the cloud script).
+            Assert.Contains(Host.Errors, e => e.Contains("MatchEnded"));
+            screen.ContinueButton.onClick.Invoke();
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Multiplayer");
+            Assert.Equal("Multiplayer", Game.ScreenMgr.CurrentScreenID);
+            MultiplayerData.CurrentOpponent = MultiplayerData.NextOpponent = null;
         }
     }
 }

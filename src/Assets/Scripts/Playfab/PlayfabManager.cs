@@ -13,7 +13,6 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Mobile.PlayfabUtils;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Playfab.Data;
-using Assets.Scripts.SoccerMatchManager;
 using PlayFab;
 using PlayFab.ClientModels;
 using strange.extensions.signal.impl;
@@ -80,6 +79,9 @@ namespace Assets.Scripts.Playfab
         {
             get { return _playfabLogin ?? (_playfabLogin = new PlayfabLogin(this, OnLoginSuccess, OnApiError)); }
         }
+
+        // The server's configuration, as the login loaded it; the campaign takes its seasons from it when it starts.
+        public Dictionary<string, string> TitleData { get; private set; } = new Dictionary<string, string>();
 
         public bool IsLoading { get { return _isLoading; } }
         public float LoadingProgress { get { return _loadingProgress; } }
@@ -175,6 +177,7 @@ namespace Assets.Scripts.Playfab
 
         private void OnTitleDataLoaded(GetTitleDataResult result)
         {
+            TitleData = result.Data;
             ApplyTitleData(result.Data);
             _titleDataLoaded = true;
             UpdateLoadingProgress();
@@ -203,11 +206,6 @@ namespace Assets.Scripts.Playfab
             if (titleData.TryGetValue("PlayerLevels", out json))
             {
                 Player.SetLevelTables(JsonUtility.FromJson<PlayerLevels>(json));
-            }
-            // The campaign's seasons, each under its season id.
-            if (SoccerCampaignsManager.Instance != null)
-            {
-                ServerSeasonLoader.OverwriteSeasonDefinitionsFromTitleData(titleData);
             }
         }
 

@@ -3,6 +3,7 @@ using Assets.ExternalAssets.DorlaVia.CampaignSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.ChangeType;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.Season;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
+using Assets.Scripts.Playfab;
 
 namespace Assets.Scripts.SoccerMatchManager
 {
@@ -19,6 +20,12 @@ namespace Assets.Scripts.SoccerMatchManager
             _seasons.Clear();
             _seasons.AddRange(CampaignSeasons.ConvertAll<ASeason>(s => s));
             SignalOnMatchSelected.AddListener((seasonID, matchID) => StartMatch(seasonID, matchID));
+        }
+
+        //The seasons are ready once the server's definitions, which the backend loads before the managers start, are in
+        protected override void Start()
+        {
+            ServerSeasonLoader.OverwriteSeasonDefinitionsFromTitleData(PlayfabManager.Instance.TitleData);
         }
 
         private void OnDestroy()

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem;
+using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.SoccerSystem;
 using Assets.ExternalAssets.DorlaVia.CupSystem;
 using Assets.ExternalAssets.DorlaVia.CupSystem.League;
@@ -19,9 +21,9 @@ using UnityEngine.UI;
 namespace Assets.Scripts.Screens.LevelScreen
 {
     /// <summary>
-    /// The Level screen. It starts the match of the settings it is opened with (a campaign match or a cup match)
-    /// and, when the match ends, hands the result to the campaign (stars) or to the cup, pays the after-match
-    /// bonus, the cup reward and the match's XP, reports the match to the server and shows the match end panel.
+    /// The Level screen. It starts the match of the settings it is opened with (a campaign, league or cup match)
+    /// and, when the match ends, hands the result to the campaign or the league (stars) or to the cup, pays the
+    /// after-match bonus and the cup reward, reports a league match to the server and shows the match end panel.
     /// </summary>
     public class LevelScreenController : BaseScreenController
     {
@@ -31,8 +33,6 @@ namespace Assets.Scripts.Screens.LevelScreen
         public StarRequirementDisplay[] StarRequirementDisplays;
         public AfterLevelBonusDisplay AfterLevelBonusDisplay;
         public RewardsDisplay RewardsDisplay;
-        public ProfileDisplay ProfileDisplay;
-        public int MatchXP;
         public GameObject MatchEndPanel;
         public Button ContinueButton;
 
@@ -59,7 +59,7 @@ namespace Assets.Scripts.Screens.LevelScreen
             }
             else
             {
-                // A campaign match: the player's line-up, against the same cards on the other side.
+                // A campaign or league match: the player's line-up, against the same cards on the other side.
                 List<LevelCardSetup> lineUp = GetLineUp();
                 MatchManager.StartMatch(_settings, lineUp, lineUp);
             }
@@ -87,26 +87,28 @@ namespace Assets.Scripts.Screens.LevelScreen
             GlobalData.StatsData.MatchesWon += won ? 1 : 0;
             GlobalData.StatsData.ScoredGoals += MatchManager.LeftScore;
             GlobalData.StatsData.Save();
-            CampaignLevelSettings campaignSettings = _settings as CampaignLevelSettings;
+            ICampaignLevelSettings campaignSettings = _settings as ICampaignLevelSettings;
             LeagueLevelSetings cupSettings = _settings as LeagueLevelSetings;
             if (campaignSettings != null)
             {
-                CompleteCampaignMatch(campaignSettings, won);
+                CompleteCampaignMatch(campaignSettings is MultiplayerLevelSettings ? MultiplayerLeaguesManager.Instance : (BaseSoccerCampaignsManager)SoccerCampaignsManager.Instance, campaignSettings, won);
             }
             else if (cupSettings != null)
             {
                 CompleteCupMatch(cupSettings, state);
             }
             AfterLevelBonusDisplay.RewardAndDisplayBonus(MatchManager.LeftScore, 0, 0, 0, 0);
-            ProfileDisplay.AddXP(MatchXP, MatchEndPanel.transform.position);
-            Singleton<PlayfabManager>.Instance.OnMatchEnded(won);
+            if (campaignSettings is MultiplayerLevelSettings)
+            {
+                Singleton<PlayfabManager>.Instance.OnMatchEnded(won);
+            }
             MatchEndPanel.SetActive(true);
         }
 
-        private void CompleteCampaignMatch(CampaignLevelSettings settings, bool won)
+        private void CompleteCampaignMatch(BaseSoccerCampaignsManager manager, ICampaignLevelSettings settings, bool won)
         {
             // The first star is the win; the season's stars preset gives the others.
-            MatchStarsPreset starsPreset = SoccerCampaignsManager.Instance.GetSoccerSeason(settings.SeasonID).MatchStarsPreset;
+            MatchStarsPreset starsPreset = manager.GetSoccerSeason(settings.SeasonID).MatchStarsPreset;
             int stars = won ? 1 : 0;
             StarRequirementDisplays[0].Setup(StarRequirement.Requirement.Win, string.Empty, won);
             StarRequirement[] requirements = { starsPreset.Requrement1, starsPreset.Requrement2 };
@@ -119,7 +121,7 @@ namespace Assets.Scripts.Screens.LevelScreen
                 }
                 StarRequirementDisplays[i + 1].Setup(requirements[i].RequirementType, requirements[i].RequirementValue.ToString(), completed);
             }
-            SoccerMatch match = SoccerCampaignsManager.Instance.GetSoccerSeasonMatch(settings.SeasonID, settings.MatchID);
+            SoccerMatch match = manager.GetSoccerSeasonMatch(settings.SeasonID, settings.MatchID);
             match.SetNumberOfUnlockedStars(Mathf.Max(stars, match.GetNumberOfUnlockedStars()));
         }
 
@@ -153,8 +155,8 @@ namespace Assets.Scripts.Screens.LevelScreen
 
         private void OnContinueClicked()
         {
-            // Back to the cup's screen or to the campaign.
-            Game.ScreenMgr.ChangeScreen(_settings is LeagueLevelSetings ? ScreenIDs.TOURNAMENT_SCREEN : ScreenID.Campaign.ToString());
+            // Back to the cup's screen, the league's or the campaign.
+            Game.ScreenMgr.ChangeScreen(_settings is LeagueLevelSetings ? ScreenIDs.TOURNAMENT_SCREEN : _settings is MultiplayerLevelSettings ? ScreenIDs.MULTIPLAYER_SCREEN : ScreenID.Campaign.ToString());
         }
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Data;
-using Assets.Scripts.SoccerMatchManager;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.Screens.MultiplayerScreen
@@ -24,12 +23,7 @@ namespace Assets.Scripts.Screens.MultiplayerScreen
 
         public void OnStartMatchClicked()
         {
-            string leagueID;
-            string matchID;
-            if (MultiplayerLeaguesManager.Instance.GetCurrentMatch(out leagueID, out matchID))
-            {
-                MultiplayerLeaguesManager.Instance.StartMatch(new CampaignLevelSettings(leagueID, matchID));
-            }
+            MultiplayerLeaguesManager.Instance.StartCurrentMatch();
         }
 
         public void TutorialAlbumBtnWindowCallback(WindowDetail wd, object context)

@@ -24,6 +24,13 @@ namespace Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem
             InitializeLinks();
         }
 
+        //A league match is played against the opponent the server found last
+        public override ICampaignLevelSettings GetCampaignLevelSettings(string seasonID, string matchID)
+        {
+            MultiplayerData.UseNextOpponent();
+            return new MultiplayerLevelSettings { SeasonID = seasonID, MatchID = matchID };
+        }
+
         private void OnDestroy()
         {
             if (Instance == this)
