@@ -128,6 +128,7 @@ namespace GameTests.Cup
             Assert.Equal("Team03", cup.TableSO.PlayerTeam);
             Assert.Equal(2, _screen.HorizontalScrollSnap.MaxPages);
             Assert.True(_screen.TablePage.activeSelf);
+            Assert.Equal("0 : 0", _tableTop.ScoreText.text);
             Assert.True(_screen.TablePlayButtonGO.activeSelf);
 
             WinMatch(cup);

@@ -197,6 +197,7 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table
 
 			_initialized = true;
 
+			GetSortedTeamsByPoints(true);
 			OnChangeSignal.Dispatch(this);
 		}
 
