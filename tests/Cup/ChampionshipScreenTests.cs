@@ -164,7 +164,7 @@ namespace GameTests.Cup
         }
 
         [Fact]
-        public void TheBeforeMatchWindowShowsTheTeamsQualityAndPlayStartsTheCupMatch()
+        public void TheBeforeMatchWindowsPlayStartsTheCupMatch()
         {
             StartOnTournament(ViewHost.Window(WindowID.BeforeLevelChampionship, go =>
             {
@@ -172,7 +172,6 @@ namespace GameTests.Cup
                 window.PlayButton = Child<Button>(go, "Play");
                 window.Team = Child<BeforeLevelTeamControllerChampionship>(go, "Team");
                 window.Team.TeamStats = Child<TeamStatsDisplay>(go, "Stats");
-                window.Team.TeamStats.OverallText = Child<Text>(go, "Overall");
                 var positions = new[] { PlayerClassTag.Attack, PlayerClassTag.Assassin, PlayerClassTag.Tank, PlayerClassTag.Support };
                 var slots = new TeamSlot[4];
                 for (int i = 0; i < 4; i++)
@@ -198,10 +197,6 @@ namespace GameTests.Cup
             WindowDetail detail = Game.WindowMgr.GetTopWindow(null);
             var window = (BeforeLevelChampionshipWindowController)detail.WindowController;
 
-            int expected = (CardUpgradeConstants.GetLevelStats(CardID.Punk).Attack + CardUpgradeConstants.GetLevelStats(CardID.Skeleton).Speed
-                + CardUpgradeConstants.GetLevelStats(CardID.Biker).Defense + CardUpgradeConstants.GetLevelStats(CardID.Gasmask).Goal) / 4;
-            Assert.True(expected > 0);
-            Assert.Equal(expected.ToString(), window.Team.TeamStats.OverallText.text);
             Assert.Equal(WindowID.BeforeLevelChampionship, detail.WindowId);
 
             window.PlayButton.onClick.Invoke();

@@ -11,10 +11,7 @@ namespace Assets.Scripts.Graphic.Team
         public Text MidfieldText;
         public Text DefendText;
         public Text GoalKeepText;
-        public Text OverallText;
         public QualityAdditionController[] Additions;
-
-        private int _overallValue;
 
         public void UpdateValues(int attack, int midfield, int defend, int goalKeep)
         {
@@ -22,14 +19,15 @@ namespace Assets.Scripts.Graphic.Team
             SetText(MidfieldText, midfield);
             SetText(DefendText, defend);
             SetText(GoalKeepText, goalKeep);
-            _overallValue = (attack + midfield + defend + goalKeep) / 4;
-            SetText(OverallText, _overallValue);
         }
 
-        // Shows the overall value (the average of the four) with an addition on top.
+        // Shows the addition on each of the team's values.
         public void AdjustOverallValue(int addition)
         {
-            SetText(OverallText, _overallValue + addition);
+            foreach (var shown in Additions)
+            {
+                shown.SetAddition(addition);
+            }
         }
 
         public void HideAllAdditions()
