@@ -25,7 +25,7 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata;
         public string receipt;
 
-        public Product(string id)
+        internal Product(string id)
         {
             definition = new ProductDefinition(id, id);
             metadata = new ProductMetadata { localizedPrice = 0m, isoCurrencyCode = "USD" };

@@ -1,5 +1,5 @@
 /*
- * Prices of the store products in US dollars, as the store's product metadata gives them.
+ * Prices of the store products in US dollars, as the store's products give them (0 for a product the store does not know).
  */
 using UnityEngine.Purchasing;
 
@@ -9,7 +9,8 @@ namespace Assets.Scripts.Utils.Analytics
     {
         public static float GetPriceInUsdForGivenID(string productId)
         {
-            return (float)new Product(productId).metadata.localizedPrice;
+            Product product = CodelessIAPStoreListener.Instance.GetProduct(productId);
+            return product == null ? 0f : (float)product.metadata.localizedPrice;
         }
     }
 }
