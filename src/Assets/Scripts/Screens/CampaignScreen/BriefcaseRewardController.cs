@@ -33,10 +33,7 @@ namespace Assets.Scripts.Screens.CampaignScreen
 
         private void OnDisable()
         {
-            if (SoccerCampaignsManager.Instance != null)
-            {
-                SoccerCampaignsManager.Instance.OnDataChangeEvent -= OnCampaignDataChange;
-            }
+            SoccerCampaignsManager.Instance.OnDataChangeEvent -= OnCampaignDataChange;
         }
 
         private void OnCampaignDataChange(CampaignGlobalChangeType changeType)

@@ -46,10 +46,7 @@ namespace Assets.Scripts.Screens.CampaignScreen
         private void OnDisable()
         {
             View.Button.onClick.RemoveListener(OnButtonClick);
-            if (SoccerCampaignsManager.Instance != null)
-            {
-                SoccerCampaignsManager.Instance.OnDataChangeEvent -= OnCampaignDataChange;
-            }
+            SoccerCampaignsManager.Instance.OnDataChangeEvent -= OnCampaignDataChange;
         }
 
         private void OnButtonClick()

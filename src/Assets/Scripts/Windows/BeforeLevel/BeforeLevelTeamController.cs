@@ -12,10 +12,7 @@ namespace Assets.Scripts.Windows.BeforeLevel
         {
             foreach (var slot in new[] { AttackerSlot, MidfielderSlot, DefenderSlot, GoalKeeperSlot })
             {
-                if (slot != null)
-                {
-                    slot.InitializeSlot();
-                }
+                slot.InitializeSlot();
             }
 
             base.OnEnable();
