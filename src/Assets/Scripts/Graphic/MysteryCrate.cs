@@ -23,7 +23,7 @@ namespace Assets.Scripts.Graphic
             Show(ReadyForOpenObject);
         }
 
-        // Instant or not, the crate shows open: there is no opening animation to skip.
+        // Shows the crate open, instant or not.
         public void SetToOpen(bool instant)
         {
             Show(OpenObject);

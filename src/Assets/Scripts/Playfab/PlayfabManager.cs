@@ -131,8 +131,7 @@ namespace Assets.Scripts.Playfab
             CallCloudScript("PigClaim", new { balance = balance, free = free });
         }
 
-        // Called before an ad or a store purchase takes the player out of the game. The player's data is not
-        // reloaded from the server on unpause, so there is no resync to prevent.
+        // Called before an ad or a store purchase takes the player out of the game; it changes nothing.
         public void PreventNextResyncOnUnpause()
         {
         }

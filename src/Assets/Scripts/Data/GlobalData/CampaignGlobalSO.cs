@@ -22,10 +22,10 @@ namespace Assets.Scripts.Data
         public int PiggyBankBalance;
         public int PiggyBankFreeUsesRemaining;
 
-        public string AttackerID => AttackerEnumID.ToString();
-        public string DefenderID => DefenderEnumID.ToString();
-        public string MidfielderID => MidfielderEnumID.ToString();
-        public string GoalKeeperID => GoalKeeperEnumID.ToString();
+        public string AttackerID { get { return AttackerEnumID.ToString(); } }
+        public string DefenderID { get { return DefenderEnumID.ToString(); } }
+        public string MidfielderID { get { return MidfielderEnumID.ToString(); } }
+        public string GoalKeeperID { get { return GoalKeeperEnumID.ToString(); } }
 
         public override void WriteDefaults()
         {

@@ -66,8 +66,7 @@ namespace Assets.Scripts.Data.Offers
             return offer;
         }
 
-        // Called when an offer is bought: a card offer, or (false) a special offer. Nothing in the game reads the
-        // bought times, so none is kept.
+        // Called when an offer is bought: a card offer, or (false) a special offer; it changes nothing.
         public void AddLastBoughtTimestamp(bool cardOffer)
         {
         }
