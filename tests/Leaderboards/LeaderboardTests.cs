@@ -81,8 +81,8 @@ namespace GameTests.Leaderboards
             board.GlobalNonActive = Child<Text>(go, "GlobalNonActive").gameObject;
         }
 
-        [Fact]
-        public void WindowListsThePlayersNeighboursWhenOpenedTheGlobalTabListsAllAndTheBackKeyClosesIt()
+        // The seeded backend's player on the Menu screen with the leaderboard window opened and its first rows in.
+        private static LeaderboardDisplayController OpenWindow()
         {
             SeedBackend();
             var link = ViewHost.Window(WindowID.LeaderboardWindow, BuildWindow);
@@ -90,10 +90,15 @@ namespace GameTests.Leaderboards
             PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             Game.ScreenMgr.ChangeScreen("Menu");
             ViewHost.FramesUntil(() => !manager.IsLoading && Game.ScreenMgr.CurrentScreenID == "Menu");
-
-            var window = (LeaderboardWindowController)Game.WindowMgr.OpenWindow(WindowID.LeaderboardWindow).WindowController;
-            LeaderboardDisplayController board = window.Display;
+            LeaderboardDisplayController board = ((LeaderboardWindowController)Game.WindowMgr.OpenWindow(WindowID.LeaderboardWindow).WindowController).Display;
             ViewHost.FramesUntil(() => board._displayedEntries.Count == 3);
+            return board;
+        }
+
+        [Fact]
+        public void WindowListsThePlayersNeighboursWhenOpenedTheGlobalTabListsAllAndTheBackKeyClosesIt()
+        {
+            LeaderboardDisplayController board = OpenWindow();
             Assert.Equal(new[] { "Cal", "Ann", "Me" }, board._displayedEntries.Select(e => e.NameText.text).ToArray());
 
             board.GlobalButton.onClick.Invoke();
@@ -113,8 +118,26 @@ namespace GameTests.Leaderboards
             Input.PressKey(KeyCode.Escape);
             Host.Frame();
             Assert.Empty(Game.WindowMgr.OpenedWindows);
-            Assert.False(window.gameObject.activeSelf);
+            Assert.False(board.gameObject.activeSelf);
             Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void AReloadAfterChangedScoresListsTheRowsByScoreWithTheirPositions()
+        {
+            LeaderboardDisplayController board = OpenWindow();
+            // The others' points change on the server and the board reloads, as its reset timer asks it to.
+            ViewHost.SeedAccounts(
+                "{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Ann\",\"CustomId\":\"other1\",\"Statistics\":{\"MPPoints\":50}}",
+                "{" + ViewHost.OwnAccount + ",\"DisplayName\":\"Me\",\"Statistics\":{\"MPPoints\":75}}",
+                "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"CustomId\":\"other2\",\"Statistics\":{\"MPPoints\":70}}",
+                "{\"PlayFabId\":\"EEE\",\"DisplayName\":\"Eve\",\"CustomId\":\"other3\",\"Statistics\":{\"MPPoints\":60}}");
+            Leaderboard player = Assets.Scripts.Playfab.Leaderboards.Instance.Player;
+            player.UpdateFromServer();
+            ViewHost.FramesUntil(() => !player.IsLoading && board._displayedEntries.Count == 4);
+
+            Assert.Equal(new[] { "1 Me 75", "2 Cal 70", "3 Eve 60", "4 Ann 50" },
+                board._displayedEntries.Select(e => e.PositionNumber.text + " " + e.NameText.text + " " + e.CrownsNumber.text).ToArray());
         }
     }
 }

@@ -1,9 +1,9 @@
 /*
  * One of the backend's leaderboards, built from a player statistic. UpdateFromServer loads the
  * board (the top entries, or those around the player when aroundPlayer is set) and then the
- * player's own entry; each answer is announced by its signal. A board loaded less than
- * RecentSeconds ago counts as recent. The country board asks the same way as the others: the
- * backend's answer is what it lists.
+ * player's own entry; once both are in, each is announced by its signal, the load first. A board
+ * loaded less than RecentSeconds ago counts as recent. The country board asks the same way as
+ * the others: the backend's answer is what it lists.
  */
 using System;
 using System.Collections.Generic;
@@ -68,9 +68,6 @@ namespace Assets.Scripts.Playfab
         {
             Entries = entries;
             NextReset = nextReset;
-            _loadedAt = DateTime.UtcNow;
-            IsLoading = false;
-            SignalOnLoaded.Dispatch();
             RefreshOwnPosition();
         }
 
@@ -82,11 +79,14 @@ namespace Assets.Scripts.Playfab
             {
                 IsLoadingOwnPosition = false;
                 OwnEntry = r.Leaderboard.Count > 0 ? r.Leaderboard[0] : null;
+                _loadedAt = DateTime.UtcNow;
+                IsLoading = false;
+                SignalOnLoaded.Dispatch();
                 SignalOnOwnPositionRefreshed.Dispatch();
             }, error =>
             {
                 IsLoadingOwnPosition = false;
-                Singleton<PlayfabManager>.Instance.OnApiError(error);
+                OnError(error);
             });
         }
 
