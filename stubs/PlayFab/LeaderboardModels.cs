@@ -13,8 +13,8 @@ namespace PlayFab.ClientModels
         public PlayerProfileModel Profile;
     }
 
-    // A player's profile comes with an entry only when the request asks for it; the local store keeps the display name
-    // alone.
+    // A player's profile comes with an entry only when the request asks for it; the local store gives the location of
+    // the player's last login.
     public class PlayerProfileModel
     {
         public string DisplayName;
@@ -32,9 +32,20 @@ namespace PlayFab.ClientModels
         public string TagValue;
     }
 
-    // The service's ISO 3166-1 country codes; the local store records no location, so none is ever given.
-    public enum CountryCode
+    // A location's ISO 3166-1 country code (an enum of the codes in the SDK, whose ToString is the code).
+    public struct CountryCode
     {
+        private readonly string _code;
+
+        public CountryCode(string code)
+        {
+            _code = code;
+        }
+
+        public override string ToString()
+        {
+            return _code;
+        }
     }
 
     public class GetLeaderboardRequest
@@ -46,7 +57,7 @@ namespace PlayFab.ClientModels
         public PlayerProfileViewConstraints ProfileConstraints;
     }
 
-    // What of each player's profile an entry carries; the local store records no profile, so entries carry none.
+    // What of each player's profile an entry carries: the local store gives the locations where asked.
     public class PlayerProfileViewConstraints
     {
         public bool ShowDisplayName;
@@ -73,6 +84,7 @@ namespace PlayFab.ClientModels
         public string StatisticName;
         public string PlayFabId;
         public int? MaxResultsCount;
+        public PlayerProfileViewConstraints ProfileConstraints;
     }
 
     public class GetLeaderboardResult

@@ -2,6 +2,7 @@
 // Calls are answered on a later frame of the engine loop, as the SDK answers when the web request returns.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
@@ -18,6 +19,8 @@ namespace PlayFab
             public string AndroidDeviceId;
             public Dictionary<string, string> UserData = new Dictionary<string, string>();
             public string DisplayName;
+            // The country of the last login's location: the device's region, where the service locates the login's address.
+            public string CountryCode;
             public Dictionary<string, int> Statistics = new Dictionary<string, int>();
             // The values of the statistics' ended versions: statistic name, then version.
             public Dictionary<string, Dictionary<int, int>> PastStatistics = new Dictionary<string, Dictionary<int, int>>();
@@ -67,6 +70,7 @@ namespace PlayFab
                 var androidDevice = account.AndroidDeviceId == null ? null : new ClientModels.UserAndroidDeviceInfo { AndroidDeviceId = account.AndroidDeviceId };
                 result.InfoResultPayload = new ClientModels.GetPlayerCombinedInfoResultPayload { AccountInfo = new ClientModels.UserAccountInfo { AndroidDeviceInfo = androidDevice } };
             }
+            account.CountryCode = RegionInfo.CurrentRegion.TwoLetterISORegionName;
             SignIn(account);
             return result;
         }
@@ -145,6 +149,19 @@ namespace PlayFab
                 Position = i,
                 StatValue = a.Statistics[statisticName]
             }).ToList();
+        }
+
+        // The entries with their players' profiles where the request asks for them: the location of the last login.
+        internal static List<ClientModels.PlayerLeaderboardEntry> WithProfiles(List<Account> accounts, List<ClientModels.PlayerLeaderboardEntry> entries, ClientModels.PlayerProfileViewConstraints constraints)
+        {
+            if (constraints == null)
+                return entries;
+            foreach (var entry in entries)
+            {
+                var location = new ClientModels.LocationModel { CountryCode = new ClientModels.CountryCode(accounts.First(a => a.PlayFabId == entry.PlayFabId).CountryCode) };
+                entry.Profile = new ClientModels.PlayerProfileModel { Locations = constraints.ShowLocations ? new List<ClientModels.LocationModel> { location } : null };
+            }
+            return entries;
         }
 
         // A statistic's current version: the one after the last ended version any account holds a value of.

@@ -68,7 +68,7 @@ namespace PlayFab
                     throw LocalBackend.Fail(PlayFabErrorCode.InvalidParams, "Statistic version not found.");
                 var ranking = version == current ? LocalBackend.Ranking(accounts, request.StatisticName) : LocalBackend.PastRanking(accounts, request.StatisticName, version);
                 var entries = ranking.Skip(Math.Max(0, request.StartPosition)).Take(request.MaxResultsCount ?? 10).ToList();
-                return new GetLeaderboardResult { Leaderboard = entries };
+                return new GetLeaderboardResult { Leaderboard = LocalBackend.WithProfiles(accounts, entries, request.ProfileConstraints) };
             }, resultCallback, errorCallback);
         }
 
@@ -109,7 +109,7 @@ namespace PlayFab
                 }
                 int count = request.MaxResultsCount ?? 10;
                 int start = Math.Max(0, Math.Min(index - (count - 1) / 2, ranking.Count - count));
-                return new GetLeaderboardAroundPlayerResult { Leaderboard = ranking.Skip(start).Take(count).ToList() };
+                return new GetLeaderboardAroundPlayerResult { Leaderboard = LocalBackend.WithProfiles(accounts, ranking.Skip(start).Take(count).ToList(), request.ProfileConstraints) };
             }, resultCallback, errorCallback);
         }
 

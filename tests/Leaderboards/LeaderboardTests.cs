@@ -25,7 +25,7 @@ namespace GameTests.Leaderboards
             ViewHost.SeedAccounts(
                 "{\"PlayFabId\":\"AAA\",\"DisplayName\":\"Ann\",\"CustomId\":\"other1\",\"Statistics\":{\"MPPoints\":120}}",
                 "{" + ViewHost.OwnAccount + ",\"DisplayName\":\"Me\",\"Statistics\":{\"MPPoints\":75}}",
-                "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"CustomId\":\"other2\",\"Statistics\":{\"MPPoints\":300}}",
+                "{\"PlayFabId\":\"CCC\",\"DisplayName\":\"Cal\",\"CustomId\":\"other2\",\"CountryCode\":\"SK\",\"Statistics\":{\"MPPoints\":300}}",
                 "{\"PlayFabId\":\"DDD\",\"CustomId\":\"other3\",\"Statistics\":{}}");
         }
 
@@ -81,12 +81,13 @@ namespace GameTests.Leaderboards
             board.GlobalNonActive = Child<Text>(go, "GlobalNonActive").gameObject;
         }
 
-        // The seeded backend's player on the Menu screen with the leaderboard window opened and its first rows in.
-        private static LeaderboardDisplayController OpenWindow()
+        // The seeded backend's player on the Menu screen with the leaderboard window (beside these windows) opened and its
+        // first rows in.
+        internal static LeaderboardDisplayController OpenWindow(params WindowPrefabLink[] windows)
         {
             SeedBackend();
             var link = ViewHost.Window(WindowID.LeaderboardWindow, BuildWindow);
-            Host.LoadScene("Managers", () => ViewHost.BuildManagers(link));
+            Host.LoadScene("Managers", () => ViewHost.BuildManagers(windows.Append(link).ToArray()));
             PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
             Game.ScreenMgr.ChangeScreen("Menu");
             ViewHost.FramesUntil(() => !manager.IsLoading && Game.ScreenMgr.CurrentScreenID == "Menu");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.IDs;
 using Assets.ExternalAssets.DorlaVia.CampaignSystem.MultiplayerSystem;
@@ -10,6 +11,7 @@ using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Windows;
 using Assets.Scripts.Windows.Leaderboard;
+using GameTests.Leaderboards;
 using GameTests.View;
 using PlayFab.ClientModels;
 using PlayFab.Json;
@@ -31,12 +33,9 @@ namespace GameTests.Profile
             return new MultiplayerLeague { UniqueID = new SeasonPresetID { Value = id }, CrownsToUnlock = crowns, LeagueIcon = new Sprite() };
         }
 
-        [Fact]
-        public void ALeaderboardRowOpensTheProfileWithTheLeagueOfItsCrownsAndTheChangeNameButtonOpensTheRename()
+        private static WindowPrefabLink RegisterProfileWindow()
         {
-            ViewHost.FreshEngine();
-            var changeName = ChangeNameTests.RegisterChangeNameWindow();
-            var profileWindow = ViewHost.Window(WindowID.ProfileWindow, go =>
+            return ViewHost.Window(WindowID.ProfileWindow, go =>
             {
                 var window = go.AddComponent<PlayerProfileWindowController>();
                 window.CloseButton = ChangeNameTests.Child(go, "Close").AddComponent<Button>();
@@ -52,6 +51,24 @@ namespace GameTests.Profile
                 window.Stats = ChangeNameTests.Child(go, "Stats");
                 window.Player = ChangeNameTests.Child(go, "Player");
             });
+        }
+
+        // The stats the server's GetPlayerROStats function answers for a player with these crowns.
+        private static ExecuteCloudScriptResult Stats(int crowns)
+        {
+            return new ExecuteCloudScriptResult { FunctionResult = new JsonObject
+            {
+                { "XP", 0 }, { "MatchesWon", 3 }, { "MatchesPlayed", 5 }, { "CardsUnlocked", 0 }, { "PlayerPoints", crowns },
+                { "team", new JsonArray() }, { "lvls", new JsonArray() }
+            } };
+        }
+
+        [Fact]
+        public void ALeaderboardRowOpensTheProfileWithTheLeagueOfItsCrownsAndTheChangeNameButtonOpensTheRename()
+        {
+            ViewHost.FreshEngine();
+            var changeName = ChangeNameTests.RegisterChangeNameWindow();
+            var profileWindow = RegisterProfileWindow();
             MultiplayerLeague silver = League("silver", 100);
             Host.LoadScene("Managers", () =>
             {
@@ -75,12 +92,7 @@ namespace GameTests.Profile
             Host.Frames(5);
             var profile = (PlayerProfileWindowController)Game.WindowMgr.GetTopWindow(null).WindowController;
 
-            // The stats the server's GetPlayerROStats function answers for this player.
-            profile.SetPlayerROStats(new ExecuteCloudScriptResult { FunctionResult = new JsonObject
-            {
-                { "XP", 0 }, { "MatchesWon", 3 }, { "MatchesPlayed", 5 }, { "CardsUnlocked", 0 }, { "PlayerPoints", 150 },
-                { "team", new JsonArray() }, { "lvls", new JsonArray() }
-            } });
+            profile.SetPlayerROStats(Stats(150));
 
             Assert.Equal("League 2", profile.League.text);
             Assert.Same(silver.LeagueIcon, profile.LeagueImage.sprite);
@@ -92,6 +104,27 @@ namespace GameTests.Profile
             Host.Frames(5);
 
             Assert.IsType<ChangeNameWindowController>(Game.WindowMgr.GetTopWindow(null).WindowController);
+        }
+
+        [Fact]
+        public void AnotherPlayersRowInTheLeaderboardWindowOpensTheirProfileWithTheirNameAndLeague()
+        {
+            ViewHost.FreshEngine();
+            LeaderboardDisplayController board = LeaderboardTests.OpenWindow(RegisterProfileWindow());
+            // The leagues as the scene holds them: their list is set before they wake.
+            var leagues = new GameObject("Leagues");
+            leagues.SetActive(false);
+            leagues.AddComponent<MultiplayerLeaguesManager>().Leagues = new List<SoccerSeason> { League("bronze", 0), League("silver", 100), League("gold", 300) };
+            leagues.SetActive(true);
+            GameTests.Cards.CardScene.BuildPresets();
+
+            board._displayedEntries.Single(e => e.NameText.text == "Cal").ClickButton.onClick.Invoke();
+            Host.Frames(5);
+            var profile = (PlayerProfileWindowController)Game.WindowMgr.GetTopWindow(null).WindowController;
+            profile.SetPlayerROStats(Stats(300));
+
+            Assert.Equal("Cal", profile.PlayerName.text);
+            Assert.Equal("League 3", profile.League.text);
         }
     }
 }

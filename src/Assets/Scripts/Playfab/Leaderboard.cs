@@ -18,6 +18,9 @@ namespace Assets.Scripts.Playfab
     {
         private const double RecentSeconds = 60.0;
 
+        // Each entry comes with its player's profile, whose location gives the row its country and lets it open the profile.
+        private static readonly PlayerProfileViewConstraints Profiles = new PlayerProfileViewConstraints { ShowLocations = true, ShowDisplayName = true };
+
         public Signal SignalOnLoaded = new Signal();
         public Signal SignalOnOwnPositionRefreshed = new Signal();
 
@@ -54,12 +57,12 @@ namespace Assets.Scripts.Playfab
             IsLoading = true;
             if (_aroundPlayer)
             {
-                var request = new GetLeaderboardAroundPlayerRequest { StatisticName = StatisticName, MaxResultsCount = _maxCount };
+                var request = new GetLeaderboardAroundPlayerRequest { StatisticName = StatisticName, MaxResultsCount = _maxCount, ProfileConstraints = Profiles };
                 PlayFabClientAPI.GetLeaderboardAroundPlayer(request, r => OnLoaded(r.Leaderboard, r.NextReset), OnError);
             }
             else
             {
-                var request = new GetLeaderboardRequest { StatisticName = StatisticName, StartPosition = 0, MaxResultsCount = _maxCount };
+                var request = new GetLeaderboardRequest { StatisticName = StatisticName, StartPosition = 0, MaxResultsCount = _maxCount, ProfileConstraints = Profiles };
                 PlayFabClientAPI.GetLeaderboard(request, r => OnLoaded(r.Leaderboard, r.NextReset), OnError);
             }
         }
@@ -74,7 +77,7 @@ namespace Assets.Scripts.Playfab
         private void RefreshOwnPosition()
         {
             IsLoadingOwnPosition = true;
-            var request = new GetLeaderboardAroundPlayerRequest { StatisticName = StatisticName, MaxResultsCount = 1 };
+            var request = new GetLeaderboardAroundPlayerRequest { StatisticName = StatisticName, MaxResultsCount = 1, ProfileConstraints = Profiles };
             PlayFabClientAPI.GetLeaderboardAroundPlayer(request, r =>
             {
                 IsLoadingOwnPosition = false;
