@@ -1,9 +1,9 @@
 /*
  * One of the backend's leaderboards, built from a player statistic. UpdateFromServer loads the
  * board (the top entries, or those around the player when aroundPlayer is set) and then the
- * player's own entry; each answer is announced by its signal. A board loaded less than
- * RecentSeconds ago counts as recent. The country board asks the same way as the others: the
- * backend's answer is what it lists.
+ * player's own entry; once both are in, each is announced by its signal, the load first. A board
+ * loaded less than RecentSeconds ago counts as recent. The country board asks the same way as
+ * the others: the backend's answer is what it lists.
  */
 using System;
 using System.Collections.Generic;
@@ -17,6 +17,9 @@ namespace Assets.Scripts.Playfab
     public class Leaderboard
     {
         private const double RecentSeconds = 60.0;
+
+        // Each entry comes with its player's profile, whose location gives the row its country and lets it open the profile.
+        private static readonly PlayerProfileViewConstraints Profiles = new PlayerProfileViewConstraints { ShowLocations = true, ShowDisplayName = true };
 
         public Signal SignalOnLoaded = new Signal();
         public Signal SignalOnOwnPositionRefreshed = new Signal();
@@ -54,12 +57,12 @@ namespace Assets.Scripts.Playfab
             IsLoading = true;
             if (_aroundPlayer)
             {
-                var request = new GetLeaderboardAroundPlayerRequest { StatisticName = StatisticName, MaxResultsCount = _maxCount };
+                var request = new GetLeaderboardAroundPlayerRequest { StatisticName = StatisticName, MaxResultsCount = _maxCount, ProfileConstraints = Profiles };
                 PlayFabClientAPI.GetLeaderboardAroundPlayer(request, r => OnLoaded(r.Leaderboard, r.NextReset), OnError);
             }
             else
             {
-                var request = new GetLeaderboardRequest { StatisticName = StatisticName, StartPosition = 0, MaxResultsCount = _maxCount };
+                var request = new GetLeaderboardRequest { StatisticName = StatisticName, StartPosition = 0, MaxResultsCount = _maxCount, ProfileConstraints = Profiles };
                 PlayFabClientAPI.GetLeaderboard(request, r => OnLoaded(r.Leaderboard, r.NextReset), OnError);
             }
         }
@@ -68,25 +71,25 @@ namespace Assets.Scripts.Playfab
         {
             Entries = entries;
             NextReset = nextReset;
-            _loadedAt = DateTime.UtcNow;
-            IsLoading = false;
-            SignalOnLoaded.Dispatch();
             RefreshOwnPosition();
         }
 
         private void RefreshOwnPosition()
         {
             IsLoadingOwnPosition = true;
-            var request = new GetLeaderboardAroundPlayerRequest { StatisticName = StatisticName, MaxResultsCount = 1 };
+            var request = new GetLeaderboardAroundPlayerRequest { StatisticName = StatisticName, MaxResultsCount = 1, ProfileConstraints = Profiles };
             PlayFabClientAPI.GetLeaderboardAroundPlayer(request, r =>
             {
                 IsLoadingOwnPosition = false;
                 OwnEntry = r.Leaderboard.Count > 0 ? r.Leaderboard[0] : null;
+                _loadedAt = DateTime.UtcNow;
+                IsLoading = false;
+                SignalOnLoaded.Dispatch();
                 SignalOnOwnPositionRefreshed.Dispatch();
             }, error =>
             {
                 IsLoadingOwnPosition = false;
-                Singleton<PlayfabManager>.Instance.OnApiError(error);
+                OnError(error);
             });
         }
 
