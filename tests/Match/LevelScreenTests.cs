@@ -224,7 +224,7 @@ namespace GameTests.Match
         }
 
         [Fact]
-        public void ACupMatchStartedByTheCupEndsWithItsResultInTheTableAndTheCupReward()
+        public void ACupMatchStartedByTheCupEndsWithItsResultInTheTableAndWhatItPaysIsKeptOverARestart()
         {
             LeagueCup cup = null;
             Host.LoadScene("Managers", () =>
@@ -239,7 +239,8 @@ namespace GameTests.Match
             cup.CreateCup(new[] { CupGroupID.GroupA }, CupGroupID.GroupA, TeamID.Team01);
 
             Assert.True(cup.StartCurrentMatch());
-            var match = OpenedLevelScreen().MatchManager;
+            var screen = OpenedLevelScreen();
+            var match = screen.MatchManager;
             Assert.Equal(CardID.Welder, match.PlayerRightController.CurrentPlayer.CardID);
             Goals(match.RightGoalTrigger, 2);
             Host.Frames(40);
@@ -249,6 +250,10 @@ namespace GameTests.Match
             Assert.Equal(2, cup.TableSO.GetGoalsScored(player));
             Assert.Equal(200, Wallet.Instance.GetCurrency(CurrencyID.Coins));
             Assert.Empty(Host.Errors);
+
+            // The cup's reward and the after-match bonus (two goals of ten coins) are in the wallet after the next start.
+            screen.AfterLevelBonusDisplay.SendMessage("OnAnimationFinished");
+            Assert.Equal(220, GameTests.Currency.WalletTests.StartGame().GetCurrency(CurrencyID.Coins));
         }
 
         [Fact]

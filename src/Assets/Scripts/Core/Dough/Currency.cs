@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Assets.Scripts.Core.Dough
 {
     // The wallet: balances per currency, saved through a JSDataStorage under GetDataStorageSaveName.
-    // The Local variants only change the balance here; callers Save when they need it kept.
+    // The Local variants only change the balance here (callers Save when they need it kept); the others also save it.
     public class Currency : Singleton<Currency>
     {
         public CurrencyDefinitions Definitions = new CurrencyDefinitions();
@@ -91,7 +91,7 @@ namespace Assets.Scripts.Core.Dough
 
         public void AddCurrency(CurrencyAmount currencyAmount, bool save)
         {
-            AddCurrency(currencyAmount, Vector3.zero);
+            AddCurrencyLocal(currencyAmount);
             if (save)
             {
                 Save();
@@ -103,17 +103,20 @@ namespace Assets.Scripts.Core.Dough
             if (currencyAmount != null)
             {
                 ChangeCurrency(currencyAmount.ID, currencyAmount.Value, position);
+                Save();
             }
         }
 
         public void AddCurrency(CurrencyID currencyID, long amount)
         {
             ChangeCurrency(currencyID, amount, Vector3.zero);
+            Save();
         }
 
         public void AddCoins(int amount, Vector3 position)
         {
             ChangeCurrency(CurrencyID.Coins, amount, position);
+            Save();
         }
 
         public void AddCurrencyLocal(CurrencyAmount currencyAmount)
@@ -131,7 +134,12 @@ namespace Assets.Scripts.Core.Dough
 
         public bool SpendCurrency(CurrencyID currencyID, int amount)
         {
-            return SpendCurrencyLocal(currencyID, amount);
+            if (!SpendCurrencyLocal(currencyID, amount))
+            {
+                return false;
+            }
+            Save();
+            return true;
         }
 
         public bool SpendCurrencyLocal(CurrencyAmount currencyAmount)
