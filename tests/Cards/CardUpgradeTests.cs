@@ -4,6 +4,7 @@ using Assets.Scripts.Core;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Data;
 using Assets.Scripts.Data.Cards;
+using Assets.Scripts.Graphic.Hints;
 using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
@@ -35,6 +36,7 @@ namespace GameTests.Cards
                 window.CardController = CardScene.BuildCard(go.transform, "Card");
                 window.CardController.InAlbum = false;
                 window.Upgradebutton = CardScene.Child<Button>(go, "Upgrade");
+                CardScene.Child<Animator>(window.Upgradebutton.gameObject, "Hint").gameObject.AddComponent<UpgradePlayerHintController>();
                 window.PriceText = CardScene.Child<Text>(go, "Price");
                 window.CardsNeededText = CardScene.Child<Text>(go, "Cards");
             });
@@ -76,6 +78,8 @@ namespace GameTests.Cards
             Assert.Equal(CardID.Welder, window.CardController.LinkedCardID);
             Assert.Equal("100", window.PriceText.text);
             Assert.Equal("2/2", window.CardsNeededText.text);
+            var hint = window.Upgradebutton.GetComponentInChildren<Animator>();
+            Assert.True(hint.GetBool("Created"));
 
             window.Upgradebutton.onClick.Invoke();
 
@@ -86,6 +90,8 @@ namespace GameTests.Cards
             Assert.Equal(50, Wallet.Instance.GetCurrency(CurrencyID.Coins));
             Assert.Equal("2", _albumCard.View.LevelNumText.text);
             Assert.False(window.Upgradebutton.interactable);
+            Assert.False(hint.GetBool("Created"));
+            Assert.True(hint.GetBool("Destroy"));
 
             var saved = new JSDataStorage<CardsSO>("crdt", "karty").Data;
             saved.InitializeAfterLoad();

@@ -6,7 +6,6 @@ using Assets.ExternalAssets.DorlaVia.CupSystem.Table;
 using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Data;
-using Assets.Scripts.Graphic.Hints;
 using UnityEngine;
 using Xunit;
 using GameTests.View;
@@ -99,24 +98,6 @@ namespace GameTests.Saving
             };
             go.SetActive(true);
             return cup;
-        }
-
-        [Fact]
-        public void UpgradeHintShowsOnFirstLaunchAndLeavesOnTheDisappearSignal()
-        {
-            var go = new GameObject("UpgradeHint");
-            go.SetActive(false);
-            var animator = go.AddComponent<Animator>();
-            go.AddComponent<UpgradePlayerHintController>();
-            go.SetActive(true);
-            Host.Frame();
-
-            Assert.True(go.activeSelf);
-            Assert.True(animator.GetBool("Created"));
-
-            GlobalData.HintsData.OnHintDissapearSignal.Dispatch();
-
-            Assert.False(animator.GetBool("Created"));
         }
     }
 }

@@ -124,6 +124,7 @@ namespace Assets.Scripts.Windows
             GlobalData.StatsData.Save();
 
             GlobalData.HintsData.CardUpgradeBought = true;
+            GlobalData.HintsData.OnHintDissapearSignal.Dispatch();
             GlobalData.HintsDS.Save();
 
             CardData.SignalNotifyChange.Dispatch();
