@@ -126,6 +126,12 @@ public class MatchPlayer
         Health = health;
     }
 
+    public void DamagedByHit(Vector2 reflectNormal, Vector2 ballVelocity, Vector2 contactPoint)
+    {
+        if (OnDamagedByHit != null)
+            OnDamagedByHit(reflectNormal, ballVelocity, contactPoint);
+    }
+
     public void SetSelected(bool selected)
     {
         if (selected)

@@ -29,6 +29,17 @@ namespace GameTests.Match
             return definition;
         }
 
+        // The card's own special ability from level 1.
+        static CardDefinition Ability(CardDefinition card, SpecialAbilityTrigger trigger, SpecialAbilityAction action, float param)
+        {
+            card.SpecialAbilityFromLevel = 1;
+            card.SpecialAbilityTrigger = trigger;
+            card.SpecialAbilityTarget = SpecialAbilityTarget.Self;
+            card.SpecialAbilityAction = action;
+            card.SpecialAbilityParamBase = param;
+            return card;
+        }
+
         static PlayerController Team(string name)
         {
             var team = new GameObject(name).AddComponent<PlayerController>();
@@ -43,28 +54,23 @@ namespace GameTests.Match
             return go.AddComponent<ScoreTrigger>();
         }
 
-        [Fact]
-        public void GoalsHurtTheKeeperTriggerAbilitiesAndDecideTheMatch()
+        // The Level scene (match manager, both teams, goals and the ball), the match started with Punk and Mason
+        // on the left against Welder and Biker.
+        static MatchManager StartMatch(CardDefinition punk, CardDefinition welder)
         {
-            var punk = Card(CardID.Punk, 60f, 100f);
-            punk.SpecialAbilityFromLevel = 1;
-            punk.SpecialAbilityTrigger = SpecialAbilityTrigger.OnGoalScored;
-            punk.SpecialAbilityTarget = SpecialAbilityTarget.Self;
-            punk.SpecialAbilityAction = SpecialAbilityAction.Aid;
-            punk.SpecialAbilityParamBase = 10f;
             MatchManager manager = null;
-            Collider2D ballCollider = null;
             Host.LoadScene("Level", () =>
             {
-                CardScene.BuildPresets(punk, Card(CardID.Mason, 60f, 100f), Card(CardID.Welder, 50f, 100f), Card(CardID.Biker, 50f, 100f));
+                CardScene.BuildPresets(punk, Card(CardID.Mason, 60f, 100f), welder, Card(CardID.Biker, 50f, 100f));
                 manager = new GameObject("MatchManager").AddComponent<MatchManager>();
                 manager.PlayerLeftController = Team("Left");
                 manager.PlayerRightController = Team("Right");
                 manager.LeftGoalTrigger = Goal("BrankaLeft");
                 manager.RightGoalTrigger = Goal("BrankaRight");
                 var ballGo = new GameObject("Ball");
+                ballGo.tag = "Ball";
                 ballGo.AddComponent<Rigidbody2D>();
-                ballCollider = ballGo.AddComponent<BoxCollider2D>();
+                ballGo.AddComponent<BoxCollider2D>();
                 manager.BallController = ballGo.AddComponent<BallController>();
             });
             Host.Frames(3);
@@ -72,6 +78,15 @@ namespace GameTests.Match
             manager.StartMatch(new CampaignLevelSettings("S1", "M1"),
                 new[] { new LevelCardSetup { CardID = CardID.Punk, Level = 1 }, new LevelCardSetup { CardID = CardID.Mason, Level = 1 } },
                 new[] { new LevelCardSetup { CardID = CardID.Welder, Level = 1 }, new LevelCardSetup { CardID = CardID.Biker, Level = 1 } });
+            return manager;
+        }
+
+        [Fact]
+        public void GoalsHurtTheKeeperTriggerAbilitiesAndDecideTheMatch()
+        {
+            var punk = Ability(Card(CardID.Punk, 60f, 100f), SpecialAbilityTrigger.OnGoalScored, SpecialAbilityAction.Aid, 10f);
+            MatchManager manager = StartMatch(punk, Card(CardID.Welder, 50f, 100f));
+            var ballCollider = manager.BallController.GetComponent<Collider2D>();
             MatchPlayer left = manager.PlayerLeftController.CurrentPlayer;
             MatchPlayer welder = manager.PlayerRightController.CurrentPlayer;
 
@@ -91,6 +106,24 @@ namespace GameTests.Match
             Host.Frames(70);
             Assert.Equal(MatchManager.MatchState.LeftPlayerWon, manager.CurrentState);
             Assert.False(manager.PlayerLeftController.ControlsEnabled);
+        }
+
+        [Fact]
+        public void TheBallHittingTheCurrentPlayerFiresTheOnHitAbilitiesOfBothTeams()
+        {
+            var punk = Ability(Card(CardID.Punk, 60f, 100f), SpecialAbilityTrigger.OnHitReceived, SpecialAbilityAction.Tamper, 0.5f);
+            var welder = Ability(Card(CardID.Welder, 50f, 100f), SpecialAbilityTrigger.OnHitOpponent, SpecialAbilityAction.Tamper, 0.5f);
+            MatchManager manager = StartMatch(punk, welder);
+            MatchPlayer left = manager.PlayerLeftController.CurrentPlayer;
+            MatchPlayer right = manager.PlayerRightController.CurrentPlayer;
+
+            var contact = new ContactPoint2D { point = new Vector2(-2f, 0.5f), normal = Vector2.right };
+            manager.PlayerLeftController.SendMessage("OnCollisionEnter2D", new Collision2D(manager.BallController.GetComponent<Collider2D>(), new[] { contact }, new Vector2(-6f, 1f)));
+
+            Assert.Equal(1.5f, left.GoalMultiplierOutgoing);
+            Assert.Equal(1.5f, right.GoalMultiplierOutgoing);
+            Assert.Equal(100f, left.Health);
+            Assert.Empty(Host.Errors);
         }
     }
 }

@@ -97,10 +97,25 @@ namespace UnityEngine
         }
     }
 
-    // What OnCollisionEnter2D receives: collider is the other object's.
+    public struct ContactPoint2D
+    {
+        public Vector2 point { get; internal set; }
+        public Vector2 normal { get; internal set; }
+    }
+
+    // What OnCollisionEnter2D receives: collider is the other object's. Only the engine builds one (here the tests).
     public class Collision2D
     {
+        internal Collision2D(Collider2D collider, ContactPoint2D[] contacts, Vector2 relativeVelocity)
+        {
+            this.collider = collider;
+            this.contacts = contacts;
+            this.relativeVelocity = relativeVelocity;
+        }
+
         public Collider2D collider { get; private set; }
+        public ContactPoint2D[] contacts { get; private set; }
+        public Vector2 relativeVelocity { get; private set; }
 
         public GameObject gameObject
         {

@@ -133,6 +133,12 @@ namespace Assets.Scripts.Objects.Player
             CurrentPlayer.Health -= ability.BaseEffectStrength * (1f - CurrentPlayer.Armor);
         }
 
+        private void OnCollisionEnter2D(Collision2D other)
+        {
+            if (other.gameObject.CompareTag("Ball"))
+                CurrentPlayer.DamagedByHit(other.contacts[0].normal, other.relativeVelocity, other.contacts[0].point);
+        }
+
         private void CurrentPlayerHealthChanged(float newHealth, float maxHealth, float difference)
         {
             if (OnHealthChanged != null)
