@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using Assets.Scripts.Core.Saving;
 using Assets.Scripts.Data;
 using Assets.Scripts.Data.Cards;
@@ -9,6 +8,8 @@ using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Screens.AlbumScreen;
+using PlayFab;
+using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -105,10 +106,11 @@ namespace GameTests.Cards
             Assert.Equal(CardID.Robot, saved.CurrentLeveledCardID);
             Assert.Equal(CardID.Biker, saved.AltGoalKeeperEnumID);
             // The backend keeps the team and the selected card in the player's user data.
-            Host.Frame();
-            var backend = File.ReadAllText(GameTests.View.ViewHost.BackendFile("accounts.json"));
-            Assert.Contains("\"Attacker\": \"Robot\"", backend);
-            Assert.Contains("\"SelectedCard\": \"Robot\"", backend);
+            Dictionary<string, UserDataRecord> backend = null;
+            PlayFabClientAPI.GetUserData(new GetUserDataRequest(), result => backend = result.Data, null);
+            GameTests.View.ViewHost.FramesUntil(() => backend != null);
+            Assert.Equal("Robot", backend["Attacker"].Value);
+            Assert.Equal("Robot", backend["SelectedCard"].Value);
 
             // An upgrade shows on the team member's album card.
             CardData.GetCachedCardData(CardID.Robot).Level = 2;

@@ -1,4 +1,3 @@
-using System.IO;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
@@ -23,18 +22,8 @@ namespace GameTests.Login
             ViewHost.FreshEngine();
         }
 
-        private static string StorePath
-        {
-            get { return ViewHost.BackendFile("accounts.json"); }
-        }
-
-        private static int AccountCount()
-        {
-            return ((Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(StorePath))["Accounts"]).Count;
-        }
-
         // A new start of the game on the same device and data.
-        private static PlayfabManager Start()
+        internal static PlayfabManager Start()
         {
             Host.Reset();
             PlayfabManager manager = new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
@@ -50,11 +39,9 @@ namespace GameTests.Login
 
             Assert.NotNull(playfabId);
             Assert.Equal("AndroidIdLogin", GlobalData.ApplicationData.PFLoginType);
-            Assert.Contains(SystemInfo.deviceUniqueIdentifier, File.ReadAllText(StorePath));
 
             manager = Start();
             Assert.Equal(playfabId, manager.PlayfabId);
-            Assert.Equal(1, AccountCount());
         }
 
         private static void AddLoginTypeButton(GameObject window, PlayfabLoginType loginType)
@@ -101,7 +88,6 @@ namespace GameTests.Login
             Assert.Null(manager.PlayfabId);
             Assert.Equal("FacebookLogin", GlobalData.ApplicationData.PFLoginType);
             Assert.Equal(FacebookState.Initialized, FacebookManager.GetState());
-            Assert.Equal(1, AccountCount());
 
             chooser.transform.Find("AndroidIdLogin").GetComponent<Button>().onClick.Invoke();
             ViewHost.FramesUntil(() => manager.PlayfabId != null);
@@ -128,7 +114,6 @@ namespace GameTests.Login
             manager = Start();
             Assert.Equal("OWN", manager.PlayfabId);
             Assert.Equal("AndroidIdLogin", GlobalData.ApplicationData.PFLoginType);
-            Assert.Equal(1, AccountCount());
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System.IO;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
 using Assets.Scripts.Data;
@@ -77,7 +76,8 @@ namespace GameTests.Profile
             Assert.Equal("Striker", PlayfabManager.Instance.PlayerName);
             Assert.Equal("Striker", badgeName.text);
             Assert.False(window.gameObject.activeInHierarchy);
-            Assert.Matches("\"DisplayName\":\\s*\"Striker\"", File.ReadAllText(ViewHost.BackendFile("accounts.json")));
+            // The next start reads the name back from the backend.
+            Assert.Equal("Striker", GameTests.Login.LoginTests.Start().PlayerName);
         }
 
         [Fact]
