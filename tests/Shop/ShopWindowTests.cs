@@ -28,11 +28,11 @@ namespace GameTests.Shop
             return rect;
         }
 
-        private static CustomButtonEnabler Tab(string name, Transform parent)
+        private static T Tab<T>(string name, Transform parent) where T : CustomButtonEnabler
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent, false);
-            var tab = go.AddComponent<CustomButtonEnabler>();
+            var tab = go.AddComponent<T>();
             tab.Button = go.AddComponent<Button>();
             tab.Highlight = new GameObject(name + "Highlight");
             tab.Highlight.transform.SetParent(go.transform, false);
@@ -55,11 +55,11 @@ namespace GameTests.Shop
             shop.DiamondsRootObject = Rect("Diamonds", shop.ContentPanel, 0f, 200f);
             shop.CoinsRootObject = Rect("Coins", shop.ContentPanel, -200f, 200f);
             shop.ShieldsRootObject = Rect("Shields", shop.ContentPanel, -400f, 200f);
-            shop.ChestTabButton = Tab("ChestTab", go.transform);
-            shop.OfferTabButton = Tab("OfferTab", go.transform);
-            shop.DiamondTabButton = Tab("DiamondTab", go.transform);
-            shop.CoinTabButton = Tab("CoinTab", go.transform);
-            shop.ShieldTabButton = Tab("ShieldTab", go.transform);
+            shop.ChestTabButton = Tab<CustomButtonEnabler>("ChestTab", go.transform);
+            shop.OfferTabButton = Tab<CustomButtonEnabler>("OfferTab", go.transform);
+            shop.DiamondTabButton = Tab<CustomButtonEnabler>("DiamondTab", go.transform);
+            shop.CoinTabButton = Tab<CustomButtonEnabler>("CoinTab", go.transform);
+            shop.ShieldTabButton = Tab<CustomButtonEnabler>("ShieldTab", go.transform);
         }
 
         // The managers' scene with the offer manager.
@@ -102,6 +102,38 @@ namespace GameTests.Shop
 
             Assert.True(shop.DiamondTabButton.Highlight.activeSelf);
             Assert.False(shop.CoinTabButton.Highlight.activeSelf);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void TheThreeTabShopOpensAtItsTabAndATabButtonShowsItsSection()
+        {
+            var link = ViewHost.Window(WindowID.ShopWindow, go =>
+            {
+                var shop = go.AddComponent<ShopWindowController>();
+                shop.DiamondTabButton = Tab<ShopTabButton>("DiamondTab", go.transform);
+                shop.CoinTabButton = Tab<ShopTabButton>("CoinTab", go.transform);
+                shop.ShieldTabButton = Tab<ShopTabButton>("ShieldTab", go.transform);
+                shop.DiamondsRootObject = Rect("Diamonds", go.transform, 0f, 200f).gameObject;
+                shop.CoinsRootObject = Rect("Coins", go.transform, 0f, 200f).gameObject;
+                shop.ShieldsRootObject = Rect("Shields", go.transform, 0f, 200f).gameObject;
+            });
+            Host.LoadScene("Managers", () => ViewHost.BuildManagers(link));
+            Game.ScreenMgr.ChangeScreen("Menu");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu");
+
+            var window = (ShopWindowController)Game.WindowMgr.OpenWindow(WindowID.ShopWindow, null, ShopWindowController.Tab.Coins).WindowController;
+            Assert.True(window.CoinsRootObject.activeSelf);
+            Assert.True(window.CoinTabButton.Highlight.activeSelf);
+            Assert.False(window.DiamondsRootObject.activeSelf);
+            Assert.False(window.ShieldsRootObject.activeSelf);
+
+            window.ShieldTabButton.Button.onClick.Invoke();
+
+            Assert.True(window.ShieldsRootObject.activeSelf);
+            Assert.True(window.ShieldTabButton.Highlight.activeSelf);
+            Assert.False(window.CoinsRootObject.activeSelf);
+            Assert.False(window.CoinTabButton.Highlight.activeSelf);
             Assert.Empty(Host.Errors);
         }
     }
