@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Core;
+using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Playfab;
 using Assets.Scripts.Windows;
 using Assets.Scripts.Windows.Leaderboard;
@@ -57,6 +58,31 @@ namespace GameTests.Leaderboards
             Assert.Equal(new[] { "Cal", "Ann", "" }, window.WeeklyLeaderboards.Select(r => r.NameText.text ?? "").ToArray());
             Assert.Equal(new[] { "70", "40" }, window.WeeklyLeaderboards.Take(2).Select(r => r.CrownsNumber.text).ToArray());
             Assert.False(window.MonthlyLeaderboardsGO.activeSelf);
+        }
+
+        // The result window as the window manager prepares it with its context.
+        private class ResultWindow : TournamentResultWindow
+        {
+            public void Prepare(object context)
+            {
+                PrepareToOpenWindow(context);
+            }
+        }
+
+        [Fact]
+        public void TheResultWindowShowsAFinishedTournamentsRankAndDiamondReward()
+        {
+            ViewHost.FreshEngine();
+            var window = new GameObject("TournamentResult").AddComponent<ResultWindow>();
+            window.PositionText = new GameObject("Position").AddComponent<Text>();
+            window.RewardDisplay = new GameObject("Reward").AddComponent<CurrencyDisplay>();
+            window.RewardDisplay.TextField = window.RewardDisplay.gameObject.AddComponent<Text>();
+
+            window.Prepare(new PlayfabManager.TournamentHistory { type = PlayfabManager.TournamentHistory.TournamentType.weekly, reward = 50, rank = 3 });
+
+            Assert.Equal("#3", window.PositionText.text);
+            Assert.Equal("50", window.RewardDisplay.TextField.text);
+            Assert.Empty(Host.Errors);
         }
     }
 }
