@@ -11,7 +11,8 @@ using UnityEngine.UI;
 namespace Assets.Scripts.Windows
 {
     // The upgrade window: shows the card it is opened with (a CardID or an UpgradeCardInfoWrapper),
-    // the coins and copies the next level costs, and upgrades the card when paid.
+    // the coins and copies the next level costs, and upgrades the card when paid, crediting the
+    // upgrade's XP through the profile badge.
     public class UpgradeCardController : DefaultWindowController
     {
         public class UpgradeCardInfoWrapper
@@ -30,6 +31,7 @@ namespace Assets.Scripts.Windows
         public Text NameText;
         public Text PriceText;
         public Text CardsNeededText;
+        public ProfileDisplay ProfileDisplay;
 
         private Card _card;
 
@@ -122,6 +124,10 @@ namespace Assets.Scripts.Windows
             GlobalData.LeveledCardsDS.Save();
             GlobalData.StatsData.CardUpgraded++;
             GlobalData.StatsData.Save();
+            if (ProfileDisplay != null)
+            {
+                ProfileDisplay.AddXP(CardUpgradeConstants.GetXPFromUpgrade(_card.Definition.RarityTag, nextLevel), Upgradebutton.transform.position);
+            }
 
             GlobalData.HintsData.CardUpgradeBought = true;
             GlobalData.HintsData.OnHintDissapearSignal.Dispatch();
