@@ -4,6 +4,7 @@ using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Core.Timer;
 using Assets.Scripts.Data;
+using Assets.Scripts.Graphic.Navigation;
 using Assets.Scripts.Graphic.Upgrades;
 using Assets.Scripts.Screens.StadiumScreen;
 using Assets.Scripts.Timers;
@@ -12,6 +13,7 @@ using Assets.Scripts.Windows;
 using Assets.Scripts.Windows.Extensions;
 using GameTests.View;
 using I2.Loc;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -22,6 +24,7 @@ namespace GameTests.Stadium
     public class BuildingPopupTests
     {
         private readonly StadiumController _stadium;
+        private readonly NavigationBarController _navigation;
 
         public BuildingPopupTests()
         {
@@ -49,17 +52,32 @@ namespace GameTests.Stadium
                 Child<CurrencyDisplay>(window.UpgradeButton.gameObject).TextField = Child<Text>(window.UpgradeButton.gameObject);
             });
             StadiumController stadium = null;
+            NavigationBarController navigation = null;
             Host.LoadScene("Managers", () =>
             {
                 ViewHost.BuildManagers(popup);
+                new GameObject("SoundModel").AddComponent<SoundModel>();
                 new GameObject("Currency").AddComponent<Wallet>();
                 new GameObject("ConsumedTimers").AddComponent<ConsumedTimersChecker>();
                 var town = new GameObject("Town").AddComponent<TownManager>();
                 town.HospitalBuilding = new Building { Name = new I2TermSelector { Term = "Hospital" }, Info = new I2TermSelector { Term = "HospitalInfo" } };
-                stadium = new GameObject("Stadium").AddComponent<StadiumController>();
+                navigation = new GameObject("NavigationBar").AddComponent<NavigationBarController>();
+                navigation.StadiumButton = Child<Button>(navigation.gameObject);
+                navigation.SelectedColors = new ColorBlock { normalColor = Color.yellow };
+                typeof(WindowExtensions).GetField("_navigation", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(Object.FindObjectOfType<WindowExtensions>(), navigation.gameObject);
             });
+            Host.RegisterScene("Stadium", () =>
+            {
+                stadium = new GameObject("Stadium").AddComponent<StadiumController>();
+                stadium.ShowNavigation = true;
+            });
+            Host.Frame();
+            navigation.StadiumButton.onClick.Invoke();
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Stadium");
             Host.Frames(3);
             _stadium = stadium;
+            _navigation = navigation;
         }
 
         internal static T Child<T>(GameObject parent) where T : Component
@@ -81,6 +99,9 @@ namespace GameTests.Stadium
         [Fact]
         public void BuildingFromThePopupPaysThePriceStartsTheTimerAndRaisesTheLevelWhenItEnds()
         {
+            // Opened from the navigation bar, the Stadium screen keeps it, its button selected.
+            Assert.True(_navigation.gameObject.activeSelf);
+            Assert.Equal(Color.yellow, _navigation.StadiumButton.colors.normalColor);
             int price = BuildingUpgradeConstant.GetUpgradePrice(BuildingID.Hospital, 1);
             var popup = OpenHospital(price);
             Assert.Equal("0", popup.CurrentLevelText.text);

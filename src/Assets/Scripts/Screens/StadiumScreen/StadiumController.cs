@@ -12,7 +12,7 @@ using strange.extensions.signal.impl;
 
 namespace Assets.Scripts.Screens.StadiumScreen
 {
-    public class StadiumController : BaseScreenController
+    public class StadiumController : PuppetBaseScreenController
     {
         public static string StadiumTimerID = "StadiumBuilding";
 
