@@ -56,7 +56,7 @@ namespace GameTests.Leaderboards
         }
 
         // The leaderboard window's prefab: its display with the rows' prefab and the global tab.
-        private static void BuildWindow(GameObject go)
+        internal static void BuildWindow(GameObject go)
         {
             LeaderboardWindowController window = go.AddComponent<LeaderboardWindowController>();
             window.CloseWindowOnBackPress = true;

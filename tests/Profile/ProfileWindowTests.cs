@@ -63,16 +63,15 @@ namespace GameTests.Profile
             } };
         }
 
-        [Fact]
-        public void ALeaderboardRowOpensTheProfileWithTheLeagueOfItsCrownsAndTheChangeNameButtonOpensTheRename()
+        // A new account on the Menu screen with the leaderboard window opened; its own row, as the game fills it, is
+        // returned once the window lists it.
+        private static LeaderboardEntryDisplay OwnRowOfANewAccount(MultiplayerLeague silver)
         {
             ViewHost.FreshEngine();
-            var changeName = ChangeNameTests.RegisterChangeNameWindow();
-            var profileWindow = RegisterProfileWindow();
-            MultiplayerLeague silver = League("silver", 100);
+            var windows = new[] { RegisterProfileWindow(), ChangeNameTests.RegisterChangeNameWindow(), ViewHost.Window(WindowID.LeaderboardWindow, LeaderboardTests.BuildWindow) };
             Host.LoadScene("Managers", () =>
             {
-                ViewHost.BuildManagers(profileWindow, changeName);
+                ViewHost.BuildManagers(windows);
                 new GameObject("SoundModel").AddComponent<SoundModel>();
                 new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
                 new GameObject("Leagues").AddComponent<MultiplayerLeaguesManager>().Leagues = new List<SoccerSeason> { League("bronze", 0), silver, League("gold", 300) };
@@ -80,18 +79,21 @@ namespace GameTests.Profile
             });
             Game.ScreenMgr.ChangeScreen("Menu");
             ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu" && !PlayfabManager.Instance.IsLoading);
+            LeaderboardDisplayController board = ((LeaderboardWindowController)Game.WindowMgr.OpenWindow(WindowID.LeaderboardWindow).WindowController).Display;
+            ViewHost.FramesUntil(() => board._displayedEntries.Count == 1);
+            return board._displayedEntries.Single();
+        }
 
-            var rowObject = new GameObject("Row");
-            rowObject.SetActive(false);
-            var row = rowObject.AddComponent<LeaderboardEntryDisplay>();
-            row.ClickButton = row.gameObject.AddComponent<Button>();
-            row.PositionNumber = Text(row.gameObject); row.NameText = Text(row.gameObject); row.CrownsNumber = Text(row.gameObject);
-            rowObject.SetActive(true);
-            row.Initialize(1, "Me", 150, PlayfabManager.Instance.PlayfabId, "SK");
+        [Fact]
+        public void ANewAccountsOwnRowOpensItsProfileWithTheLeagueOfItsCrownsAndTheRenameHidesTheChangeNameButton()
+        {
+            MultiplayerLeague silver = League("silver", 100);
+            LeaderboardEntryDisplay row = OwnRowOfANewAccount(silver);
+            Assert.Equal(PlayfabManager.Instance.PlayfabId, row.NameText.text);
+
             row.ClickButton.onClick.Invoke();
             Host.Frames(5);
             var profile = (PlayerProfileWindowController)Game.WindowMgr.GetTopWindow(null).WindowController;
-
             profile.SetPlayerROStats(Stats(150));
 
             Assert.Equal("League 2", profile.League.text);
@@ -101,6 +103,24 @@ namespace GameTests.Profile
             Assert.True(profile.ChangeNameButton.gameObject.activeSelf);
 
             profile.ChangeNameButton.onClick.Invoke();
+            Host.Frames(5);
+            var rename = Assert.IsType<ChangeNameWindowController>(Game.WindowMgr.GetTopWindow(null).WindowController);
+            rename.nameText.text = "Striker";
+            rename.ButtonSubmit.onClick.Invoke();
+            ViewHost.FramesUntil(() => Game.WindowMgr.GetTopWindow(null).WindowController == profile);
+            Host.Frames(2);
+
+            Assert.Equal("Striker", profile.PlayerName.text);
+            Assert.False(profile.ChangeNameButton.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ANewAccountWithMoreThanThreeWinsIsAskedForANameWhenItOpensItsOwnProfile()
+        {
+            LeaderboardEntryDisplay row = OwnRowOfANewAccount(League("silver", 100));
+            GlobalData.StatsData.MatchesWon = 4;
+
+            row.ClickButton.onClick.Invoke();
             Host.Frames(5);
 
             Assert.IsType<ChangeNameWindowController>(Game.WindowMgr.GetTopWindow(null).WindowController);

@@ -58,7 +58,7 @@ namespace GameTests.Start
             Assert.Equal(1f, _display.ProgressBar.fillAmount);
             Assert.Equal("100%", _display.PercentageText.text);
             Assert.False(SceneManager.GetSceneByName("Managers").IsValid());
-            Assert.False(PlayfabManager.Instance.IsLoading);
+            ViewHost.FramesUntil(() => !PlayfabManager.Instance.IsLoading);
             Assert.Equal(1f, PlayfabManager.Instance.LoadingProgress);
             Host.Frames(10);
             Assert.False(SceneManager.GetSceneByName("Managers").IsValid());

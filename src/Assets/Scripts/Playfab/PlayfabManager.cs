@@ -170,7 +170,6 @@ namespace Assets.Scripts.Playfab
             _titleDataLoaded = false;
             UpdateLoadingProgress();
             PlayFabClientAPI.GetTitleData(new GetTitleDataRequest(), OnTitleDataLoaded, OnApiError);
-            Leaderboards.Player.UpdateFromServer();
             PlayFabClientAPI.GetPlayerProfile(new GetPlayerProfileRequest(), OnProfileLoaded, OnApiError);
         }
 
@@ -319,27 +318,39 @@ namespace Assets.Scripts.Playfab
             }
         }
 
-        // The player's display name, from the profile loaded after the login.
+        // The player's display name, from the profile loaded after the login. An account without one is given its
+        // PlayFab id, so its leaderboard row carries a name before the player enters one of their own.
         private void OnProfileLoaded(GetPlayerProfileResult result)
         {
-            PlayerName = result.PlayerProfile.DisplayName;
-            bNameEntered = !string.IsNullOrEmpty(PlayerName);
-            SignalOnPlayerInfoLoaded.Dispatch();
+            if (string.IsNullOrEmpty(result.PlayerProfile.DisplayName))
+            {
+                SetUserName(PlayfabId);
+                return;
+            }
+            OnPlayerNameLoaded(result.PlayerProfile.DisplayName);
         }
 
         public void SetUserName(string name)
         {
             var request = new UpdateUserTitleDisplayNameRequest { DisplayName = name };
-            PlayFabClientAPI.UpdateUserTitleDisplayName(request, result =>
-            {
-                PlayerName = result.DisplayName;
-                bNameEntered = true;
-                SignalOnPlayerInfoLoaded.Dispatch();
-            }, error =>
+            PlayFabClientAPI.UpdateUserTitleDisplayName(request, result => OnPlayerNameLoaded(result.DisplayName), error =>
             {
                 OnApiError(error);
                 SignalOnPlayerNameChangeFailed.Dispatch();
             });
+        }
+
+        // A name of the player's own is any display name but the PlayFab id. At start-up the player's leaderboard
+        // loads once the account has its name.
+        private void OnPlayerNameLoaded(string name)
+        {
+            PlayerName = name;
+            bNameEntered = name != PlayfabId;
+            SignalOnPlayerInfoLoaded.Dispatch();
+            if (!bPlayerLeaderboardLoaded)
+            {
+                Leaderboards.Player.UpdateFromServer();
+            }
         }
 
         // A player's read-only statistics come from the server's cloud script function GetPlayerROStats.
