@@ -81,6 +81,12 @@ public class AlphaMaskBasic : UpdateInEditor
             m_RendererWrapper.SetMaterial(SharedMST.Instance.MATERIAL_DEFAULT_NORMAL);
             m_RendererWrapper = null;
         }
+
+        if (m_Material != null)
+        {
+            if (Application.isPlaying) Destroy(m_Material); else DestroyImmediate(m_Material);
+            m_Material = null;
+        }
     }
 
     protected override void OnDisable()
