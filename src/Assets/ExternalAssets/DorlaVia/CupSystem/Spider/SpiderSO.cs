@@ -364,9 +364,11 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Spider {
                 CompleteCurrentSeriesBySurrender(maxScore, matchResult);
             }
 
-            while (!SpiderEnded) {
+            while (!SpiderEnded && GetCurrentSeriesMatchForTeam(PlayerTeam) != null) {
                 CompleteCurrentSeriesBySurrender(maxScore);
             }
+
+            CompleteSpider(maxScore);
         }
 
         /// <summary>
@@ -379,9 +381,11 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Spider {
                 CompleteCurrentSeriesByWinning(maxScore, matchResult);
             }
 
-            while (!SpiderEnded) {
+            while (!SpiderEnded && GetCurrentSeriesMatchForTeam(PlayerTeam) != null) {
                 CompleteCurrentSeriesByWinning(maxScore, null);
             }
+
+            CompleteSpider(maxScore);
         }
 
         /// <summary>
