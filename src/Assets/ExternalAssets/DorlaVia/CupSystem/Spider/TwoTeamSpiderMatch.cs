@@ -87,17 +87,17 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Spider {
             }
             string str = indent + "Match (ID:" + MatchID + ")\n";
             str += indent + "\tTeam 1: ";
-            if (Team1PrevMatch.GetWinner() != null) {
-                str += Team1PrevMatch.GetWinner() + " ";
+            if (Team1ID != null) {
+                str += Team1ID + " ";
             }
 
-            str += "[winner of \"" + Team1PrevMatch.MatchID + "\" match]\n";
+            str += "[" + Team1Place.ToString().ToLower() + " of \"" + Team1PrevMatch.MatchID + "\" match]\n";
             str += indent + "\tTeam 2: ";
-            if (Team2PrevMatch.GetWinner() != null) {
-                str += Team2PrevMatch.GetWinner() + " ";
+            if (Team2ID != null) {
+                str += Team2ID + " ";
             }
 
-            str += "[winner of \"" + Team2PrevMatch.MatchID + "\" match]\n";
+            str += "[" + Team2Place.ToString().ToLower() + " of \"" + Team2PrevMatch.MatchID + "\" match]\n";
             if (GetWinner() != null) {
                 str += indent + "\tScore " + Team1Score + ":" + Team2Score + "\n";
                 str += indent + "\tWinner: " + GetWinner() + "\n";
