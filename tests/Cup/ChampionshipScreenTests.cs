@@ -4,6 +4,8 @@ using Assets.ExternalAssets.DorlaVia.CupSystem.League.Display;
 using Assets.ExternalAssets.DorlaVia.CupSystem.Teams;
 using Assets.ExternalAssets.DorlaVia.View.Window;
 using Assets.Scripts.Core;
+using Assets.Scripts.Core.Dough;
+using Assets.Scripts.Core.Dough.View;
 using Assets.Scripts.Core.View.Screen;
 using Assets.Scripts.Data;
 using Assets.Scripts.Graphic.Team;
@@ -206,6 +208,27 @@ namespace GameTests.Cup
             var settings = (LeagueLevelSetings)GameTests.Campaign.CampaignScreenTests.LevelScreen.Argument;
             Assert.Equal("Team01", settings.MatchSetup.Team2);
             Assert.Equal(CardUpgradeConstants.GetLevelStats(CardID.Punk).Quality, settings.GetPlayerCard(0).Quality);
+        }
+
+        [Fact]
+        public void TheLastMatchsRewardHidesAfterALostRoundThatPaysNothing()
+        {
+            StartOnTournament();
+            LeagueCup cup = LeagueCup.Instance;
+            cup.TableWinMatchReward = new CurrencyAmount(CurrencyID.Coins, 200);
+            cup.CreateCup(new[] { CupGroupID.GroupA }, CupGroupID.GroupA, TeamID.Team01);
+            var display = Child<LeagueTableMatchPlayerDisplay>(_screen.TablePage, "LastMatch");
+            display.RewardRootGO = Child<Text>(display.gameObject, "Reward").gameObject;
+            display.RewardCurrencyDisplay = display.RewardRootGO.AddComponent<CurrencyDisplay>();
+            display.RewardCurrencyDisplay.TextField = display.RewardRootGO.GetComponent<Text>();
+
+            WinMatch(cup);
+            Assert.True(display.RewardRootGO.activeSelf);
+
+            BasicMatch lost = cup.GetCurrentMatch();
+            lost.Score1 = 8;
+            cup.CompleteCurrentMatch(lost);
+            Assert.False(display.RewardRootGO.activeSelf);
         }
     }
 }

@@ -188,6 +188,10 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table.Display {
                         RewardRootGO.SetActive(true);
                         RewardCurrencyDisplay.SetCurrency(reward);
                     }
+                    else if (RewardRootGO != null)
+                    {
+                        RewardRootGO.SetActive(false);
+                    }
 
                     break;
                 case MatchResult.Tie:
@@ -201,6 +205,10 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table.Display {
                         RewardRootGO.SetActive(true);
                         RewardCurrencyDisplay.SetCurrency(reward);
                     }
+                    else if (RewardRootGO != null)
+                    {
+                        RewardRootGO.SetActive(false);
+                    }
 
                     break;
                 case MatchResult.Defeat:
@@ -212,6 +220,8 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table.Display {
                     if (RewardRootGO != null && reward != null && reward.Value > 0) {
                         RewardRootGO.SetActive(true);
                         RewardCurrencyDisplay.SetCurrency(reward);
+                    } else if (RewardRootGO != null) {
+                        RewardRootGO.SetActive(false);
                     }
 
                     break;
