@@ -28,7 +28,7 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table
 			int lastIdx = nOfPlayers - 1;
 			int lastTeamIdx = lastIdx;
 
-			if (round > lastIdx)
+			if (round >= lastIdx)
 			{
 				return null;
 			}
