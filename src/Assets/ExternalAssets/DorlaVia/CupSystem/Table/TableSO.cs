@@ -811,6 +811,9 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table
 			{
 				CompleteCurrentMatchBySurrender(maxScore, null);
 			}
+
+			GetSortedTeamsByPoints(true);
+			OnChangeSignal.Dispatch(this);
 		}
 
 		public void CompleteLeagueByWinning(int maxScore, TwoTeamTableMatch currentMatch)
@@ -838,6 +841,9 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table
 			{
 				CompleteCurrentMatchByWinning(maxScore, null);
 			}
+
+			GetSortedTeamsByPoints(true);
+			OnChangeSignal.Dispatch(this);
 		}
 
 		public void CompleteCurrentMatchBySurrender(int maxScore, TwoTeamTableMatch currentMatch)
