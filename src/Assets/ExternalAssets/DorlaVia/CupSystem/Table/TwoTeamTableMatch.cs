@@ -3,7 +3,7 @@
  * out the winner and loser from those scores on demand. The result is cached in two non-serialized
  * fields. Every score setter and ResetScore clears that cache, so the next GetWinner or GetLooser
  * call compares the scores again. A tie leaves both sides Undefined. CompleteBySurrender raises
- * one player's score through the setter until a loser can be read back.
+ * one player's score through the setter until the surrendering player reads back as the loser.
  */
 using System;
 using UnityEngine;
@@ -124,9 +124,9 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table
 		{
 			if (loosingTablePlayerIndex == TablePlayerIndex.Player1)
 			{
-				// Adds one point at a time and stops once any loser is decided; for example, 3-3
-				// becomes 3-4 after one pass.
-				while (GetLooser() == TablePlayerIndex.Undefined)
+				// Adds one point at a time and stops once the surrendering player is the loser; for
+				// example, 3-3 becomes 3-4 after one pass.
+				while (GetLooser() != TablePlayerIndex.Player1)
 				{
 					Player2Score++;
 					Played = true;
@@ -134,7 +134,7 @@ namespace Assets.ExternalAssets.DorlaVia.CupSystem.Table
 			}
 			else if (loosingTablePlayerIndex == TablePlayerIndex.Player2)
 			{
-				while (GetLooser() == TablePlayerIndex.Undefined)
+				while (GetLooser() != TablePlayerIndex.Player2)
 				{
 					Player1Score++;
 					Played = true;
