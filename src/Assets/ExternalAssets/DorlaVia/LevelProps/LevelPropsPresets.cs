@@ -35,9 +35,11 @@ namespace Assets.ExternalAssets.DorlaVia.LevelProps
                     if (levelObjectLink.Type == levelObjectID)
                     {
                         // Resources.Load returns null when no asset lives at the combined path,
-                        // for example "LevelObjects/" plus the link path. Instantiate then throws
-                        // instead of reaching the error log below.
-                        var levelObject = (GameObject)Instantiate(Resources.Load(this.PathToPrefabsPrefix + levelObjectLink.PathToPrefab));
+                        // for example "LevelObjects/" plus the link path. That case falls through
+                        // to the error log below.
+                        var prefab = Resources.Load(this.PathToPrefabsPrefix + levelObjectLink.PathToPrefab);
+                        if (prefab == null) break;
+                        var levelObject = (GameObject)Instantiate(prefab);
                         return levelObject;
                     }
                 }
