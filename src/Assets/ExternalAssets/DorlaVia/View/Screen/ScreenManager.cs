@@ -402,6 +402,11 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen
                 {
                     Debug.LogErrorFormat("ScreenManager: Couldn't load screen [{0}] - screen changing aborted!",
                         _newScreen.ScreenName);
+                    if (UseTransitionManager && TransitionManager != null)
+                    {
+                        yield return TransitionManager.OnNewScreenLoaded(GetSceneCamera());
+                        yield return TransitionManager.Animate(true);
+                    }
                     _nextScreenName = null;
                     _changingState = false;
                     yield break;
