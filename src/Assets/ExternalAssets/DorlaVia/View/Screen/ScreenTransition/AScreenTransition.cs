@@ -72,6 +72,11 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen.ScreenTransition
 			{
 				_texture1 = value;
 
+				if (_sprite1 != null)
+				{
+					Destroy(_sprite1);
+				}
+
 				if (_texture1 != null)
 				{
 					_sprite1 = Sprite.Create(_texture1, new Rect(0, 0, _texture1.width, _texture1.height), new Vector2(0.5f, 0.5f), 100);
@@ -101,6 +106,11 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen.ScreenTransition
 			set
 			{
 				_texture2 = value;
+
+				if (_sprite2 != null)
+				{
+					Destroy(_sprite2);
+				}
 
 				if (_texture2 != null)
 				{
