@@ -255,11 +255,15 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen.ScreenTransition
 		IEnumerator GetTexture1(Camera screenCamera)
 		{
 			yield return new WaitForEndOfFrame();
+			if (Texture1 != null)
+				Destroy(Texture1);
 			Texture1 = getScreenshotTexture(screenCamera);            
 		}
 		IEnumerator GetTexture2(Camera screenCamera)
 		{
 			yield return new WaitForEndOfFrame();
+			if (Texture2 != null)
+				Destroy(Texture2);
 			Texture2 = getScreenshotTexture(screenCamera);            
 		}
 		
