@@ -58,7 +58,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen.ScreenTransition.transition
         public IEnumerator StartTransition(TransitionParams transitionParams = null)
         {
             yield return _manager.StartCoroutine(tickProgressPropertyInMaterial(duration / 2, false));
-            _meshRenderer.material.SetTexture("mainTexture", tex2);
+            _meshRenderer.material.mainTexture = tex2;
             yield return _manager.StartCoroutine(tickProgressPropertyInMaterial(duration / 2, true));
         }
 
