@@ -43,6 +43,8 @@ namespace Assets.ExternalAssets.DorlaVia.View
         /// </summary>
         protected virtual void OnDestroy()
         {
+            if (ParentViewEventBehaviour != null && ParentViewEventBehaviour.ChildViews != null)
+                ParentViewEventBehaviour.ChildViews.Remove(this);
             ParentViewEventBehaviour = null;
             ChildViews = null;
         }
@@ -65,6 +67,9 @@ namespace Assets.ExternalAssets.DorlaVia.View
 
             if (behaviour == null)
                 return false;
+
+            if (behaviour.ParentViewEventBehaviour != null && behaviour.ParentViewEventBehaviour != this)
+                behaviour.RemoveFromParent();
 
             behaviour.ParentViewEventBehaviour = this;
 
