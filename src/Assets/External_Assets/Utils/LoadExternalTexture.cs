@@ -66,16 +66,21 @@ namespace Assets.External_Assets.Utils
 
         IEnumerator LoadTextureAsynch()
         {
-            WWW www = new WWW(URL);
+            string url = URL;
+            WWW www = new WWW(url);
             yield return www;
 
-            if (string.IsNullOrEmpty(www.error) && (www.texture != null)) 
+            Texture2D texture = string.IsNullOrEmpty(www.error) ? www.texture : null;
+            if (texture != null) 
             {
                 // Uses the whole texture, a centred pivot and pixelToUnits pixels per world unit.
-                Sprite sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), pixelToUnits);
-                _CachedSprites[URL] = sprite;
-                m_Loaded = true;
-                SetSprite(sprite);
+                Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), pixelToUnits);
+                _CachedSprites[url] = sprite;
+                if (url == URL)
+                {
+                    m_Loaded = true;
+                    SetSprite(sprite);
+                }
             }
             else if (!string.IsNullOrEmpty(www.error) && !InternetChecker.Instance.IsInternetAvailable)
             {
