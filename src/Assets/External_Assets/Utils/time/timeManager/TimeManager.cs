@@ -350,7 +350,11 @@ namespace Assets.External_Assets.Utils.time.timeManager
                 for (int i = 0; i < m_MoveToExpired.Count; i++)
                 {
                     string id = m_MoveToExpired[i];
-                    TimerInfoVO timer = m_TimeManagerVO._RunningTimer[id];
+                    TimerInfoVO timer;
+                    if (!m_TimeManagerVO._RunningTimer.TryGetValue(id, out timer))
+                    {
+                        continue;
+                    }
                     m_TimeManagerVO._RunningTimer.Remove(id);
                     SignalExpiredTimer.Dispatch(timer);
 
