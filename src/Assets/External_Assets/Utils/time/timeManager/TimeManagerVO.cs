@@ -49,6 +49,11 @@ namespace Assets.External_Assets.Utils.time.timeManager
             RefreshView();
         }
 
+        private void OnDestroy()
+        {
+            TimeManager.Instance.SignalRefresh.RemoveListener(RefreshView);
+        }
+
         void RefreshView()
         {
             ExpiredItems = TimeManager.Instance.GetExpiredIds();
