@@ -1,8 +1,8 @@
 /*
  * Schedules callbacks against Unity's Time.time, keeping pooled TimeoutElement records in a list
  * sorted by execution time so Update can stop at the first one not yet due. Repeating callbacks
- * are not rescheduled in place. Instead, Update queues a TimeoutInit copy and, after the due
- * elements are removed, adds it again as a new element with a fresh pooled record. Update must be
+ * are not rescheduled during the scan. Instead, Update queues a TimeoutInit and, after the due
+ * elements are removed, inserts the same element again with a new time. Update must be
  * called every frame for anything to run.
  */
 using System;
@@ -39,8 +39,10 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
 
         public void Remove(TimeoutElement timeoutElement)
         {
-            m_sortedList.Remove(timeoutElement);
-            m_PoolTimeElement.SetToPool(timeoutElement);
+            if (m_sortedList.Remove(timeoutElement))
+            {
+                m_PoolTimeElement.SetToPool(timeoutElement);
+            }
         }
 
         /// <summary>
@@ -86,7 +88,8 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
                 {
                     // With repeatTimes 2 a callback runs three times: the count drops to 1 and
                     // then 0 with a re-add each time, and at 0 no copy is queued.
-                    if (timeoutElemenet._RepeatTimes > 0)
+                    bool repeat = timeoutElemenet._RepeatTimes > 0;
+                    if (repeat)
                     {
                         timeoutElemenet._RepeatTimes--;
                         
@@ -95,6 +98,7 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
                         timeoutInit._RepeatTimes = timeoutElemenet._RepeatTimes;
                         timeoutInit._Delay = timeoutElemenet._Delay;
                         timeoutInit._CallBack = timeoutElemenet._CallBack;
+                        timeoutInit._Element = timeoutElemenet;
                         m_WaitForInit.Add(timeoutInit);
                     }
 
@@ -102,7 +106,10 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
                     // RemoveRange after the loop.
                     indexCall = i;
                     timeoutElemenet._CallBack();
-                    m_PoolTimeElement.SetToPool(timeoutElemenet);
+                    if (!repeat)
+                    {
+                        m_PoolTimeElement.SetToPool(timeoutElemenet);
+                    }
                 }
                 else
                 {
@@ -122,7 +129,9 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
             {
                 for (int i = 0; i < m_WaitForInit.Count; i++)
                 {
-                    Add(m_WaitForInit[i]._Delay, m_WaitForInit[i]._CallBack, m_WaitForInit[i]._RepeatTimes);
+                    TimeoutElement element = m_WaitForInit[i]._Element;
+                    element._ExecuteTime = m_WaitForInit[i]._Delay + Time.time;
+                    AddSortedLinked(element);
                 }
                 m_WaitForInit.Clear();
             }
@@ -152,13 +161,14 @@ namespace Assets.External_Assets.Utils.time.timeoutManager
     }
 
     /// <summary>
-    /// Copy of a repeating element's settings, needed because the element itself goes back to the
-    /// pool in the same Update.
+    /// Record of a repeating element queued for re-insertion after the due elements are removed
+    /// in the same Update.
     /// </summary>
     class TimeoutInit
     {
         public Action _CallBack;
         public float _Delay;
         public int _RepeatTimes;
+        public TimeoutElement _Element;
     }
 }
