@@ -108,10 +108,14 @@ namespace Assets.Scripts.Core.Dough
                 int[] indexes =
                     Enum.GetValues(typeof(CurrencyID)).Cast<int>().ToArray();
                 
-                // Every enum value is added with its table entry as the key; Dictionary.Add throws
-                // on a null or repeated key, so each value needs its own distinct key.
+                // Every enum value with a table entry is added with that entry as the key; values
+                // without one are skipped. Dictionary.Add throws on a repeated key, so keys must be distinct.
                 for (int i = 0; i < indexes.Length; i++)
                 {
+                    if (enumToStringArray[indexes[i]] == null)
+                    {
+                        continue;
+                    }
                     _stringToEnumDictionary.Add(enumToStringArray[indexes[i]], (CurrencyID) indexes[i]);
                 }
             }
