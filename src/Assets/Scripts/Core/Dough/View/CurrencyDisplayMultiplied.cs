@@ -1,7 +1,7 @@
 /*
  * Extends the currency display to show amounts scaled by the global coin multiplier, with the
  * unscaled amount in a second text field and an "Nx" badge. Each SetCurrency override scales the
- * amount before handing it to the base display. UpdateGraphic refreshes the badge after the base
+ * coin amount before handing it to the base display. UpdateGraphic refreshes the badge after the base
  * has stored the new currency, and a purchase event refreshes it again while the component is
  * enabled.
  */
@@ -33,7 +33,7 @@ namespace Assets.Scripts.Core.Dough.View
 
         public override void SetCurrency(CurrencyID currencyID, long amount)
         {
-            if (ApplicationData.CoinsMultiplier == 1)
+            if (ApplicationData.CoinsMultiplier == 1 || currencyID != CurrencyID.Coins)
             {
                 base.SetCurrency(currencyID, amount);
             }
@@ -41,7 +41,7 @@ namespace Assets.Scripts.Core.Dough.View
             {
                 // With a multiplier of 3 and an amount of 20, the main text shows 60, Amount
                 // becomes 60, and the original field shows 20 with the same prefix and suffix; the
-                // scaling is applied whatever the currency is.
+                // scaling is applied only to coins.
                 base.SetCurrency(currencyID, ApplicationData.CoinsMultiplier * amount);
                 if (OriginalTextField)
                 {
@@ -72,7 +72,7 @@ namespace Assets.Scripts.Core.Dough.View
 
         public override void SetCurrency(CurrencyID currencyID, long amount, Color overrideTextColor)
         {
-            if (ApplicationData.CoinsMultiplier == 1)
+            if (ApplicationData.CoinsMultiplier == 1 || currencyID != CurrencyID.Coins)
             {
                 base.SetCurrency(currencyID, amount, overrideTextColor);
             }
