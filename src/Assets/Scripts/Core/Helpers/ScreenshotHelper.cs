@@ -26,6 +26,7 @@ namespace Assets.Scripts.Core.Helpers {
                 // the bottom-left width by height pixels at their own size, so a width below the
                 // screen width crops the image rather than scaling it.
                 textureTest.ReadPixels( new Rect( 0f, 0f, width, height ), 0, 0 );
+                textureTest.Apply();
                 return textureTest;
             }
             if( captureMethod == CaptureMethod.RenderToTex ) {
