@@ -77,6 +77,25 @@ namespace GameTests.Start
         }
 
         [Fact]
+        public void BootLoaderWithoutALoaderSceneGoesOnToTheFirstScreen()
+        {
+            RegisterBootScenes();
+            Host.LoadScene("Boot", () =>
+            {
+                DelayedGameLoader loader = new GameObject("GameLoader").AddComponent<DelayedGameLoader>();
+                loader.FirstScreen = "Menu";
+                loader.SceneLoadList = new List<SceneSetup> { new SceneSetup { SceneName = "Services" } };
+                loader.LastSceneSetup = new SceneSetup { SceneName = "Managers" };
+            });
+
+            ViewHost.FramesUntil(() => Game.ScreenMgr != null && Game.ScreenMgr.CurrentScreenID == "Menu");
+
+            Assert.True(SceneManager.GetSceneByName("Managers").IsValid());
+            Assert.False(SceneManager.GetSceneByName("Boot").IsValid());
+            Assert.Equal("Menu", Game.ScreenMgr.CurrentScreenID);
+        }
+
+        [Fact]
         public void AfterLoginTheServersTitleDataSetsTheCardUpgradePrices()
         {
             ViewHost.CopyTitleData();

@@ -2,8 +2,8 @@
  * Loads a chain of scenes additively at startup while a loader scene shows weighted progress, then
  * holds the final scene back until the player presses continue. Start begins Load, which runs
  * LoadScenes, LoadLastScene, a wait on _continueLoading and FinishLoading in that order. Every
- * load and unload goes through the single _operation field, so each new operation replaces the one
- * being tracked. Each scene's share of the bar is its LoadPercentageWeight divided by the sum of
+ * load goes through the single _operation field, so each new load replaces the one being tracked;
+ * unloads are tracked on their own. Each scene's share of the bar is its LoadPercentageWeight divided by the sum of
  * all weights. At the end the loader restores runInBackground, opens FirstScreen and unloads the
  * loader scene and its own scene.
  */
@@ -40,10 +40,13 @@ namespace Assets.Scripts.Core.Loader {
         public bool UnloadSelf = true;
 
         private AsyncOperation _operation;
+        private AsyncOperation _unloadOperation;
+        private int _sleepTimeout;
         private DelayedLoaderDisplay _loaderDisplay;
 
         /// <summary>
-        /// Set only by OnClick; Load polls it every frame before FinishLoading runs.
+        /// Set by OnClick, or by LoadLastScene when there is no loader display; Load polls it every
+        /// frame before FinishLoading runs.
         /// </summary>
         private bool _continueLoading;
 
@@ -60,6 +63,7 @@ namespace Assets.Scripts.Core.Loader {
             Application.runInBackground = true;
 
             // Keeps the device from sleeping during a long load.
+            _sleepTimeout = Screen.sleepTimeout;
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
             StartCoroutine( Load() );
@@ -179,10 +183,12 @@ namespace Assets.Scripts.Core.Loader {
             OnProgressChange( 1f, this._operation.isDone );
             if( this._loaderDisplay != null ) {
                 this._loaderDisplay.ContinueButtonGO.SetActive( true );
-                // OnClick is the only path that sets _continueLoading, so Load waits here until
-                // the player presses this button.
+                // Load waits here until the player presses this button, which runs OnClick.
                 this._loaderDisplay.ContinueButton.onClick.AddListener( this.OnClick );
                 this._loaderDisplay.LoadPercentageGO.SetActive( false );
+            } else {
+                this._operation.allowSceneActivation = true;
+                this._continueLoading = true;
             }
 
             this._currentPercentage += this.LastSceneSetup.LoadPercentageWeight / this._totalWeight;
@@ -222,6 +228,7 @@ namespace Assets.Scripts.Core.Loader {
 
             // Give back the flag state to the game
             Application.runInBackground = this.ApplicationRunInBackground;
+            Screen.sleepTimeout = this._sleepTimeout;
 
             // Unload the loader scene and ourselves
             if( !string.IsNullOrEmpty( this.LoaderScreenName ) ) {
@@ -267,11 +274,12 @@ namespace Assets.Scripts.Core.Loader {
             yield return null;
 
             StartUnloadOperation( sceneName );
+            AsyncOperation operation = this._unloadOperation;
             float lastProgress = 0f;
-            while( !this._operation.isDone ) {
+            while( !operation.isDone ) {
                 yield return null;
-                if( !Mathf.Approximately( this._operation.progress, lastProgress ) ) {
-                    lastProgress = this._operation.progress;
+                if( !Mathf.Approximately( operation.progress, lastProgress ) ) {
+                    lastProgress = operation.progress;
                 }
             }
 
@@ -302,7 +310,7 @@ namespace Assets.Scripts.Core.Loader {
 
         void StartUnloadOperation( string sceneName ) {
             Application.backgroundLoadingPriority = this.UnloadThreadPriority;
-            this._operation = SceneManager.UnloadSceneAsync( sceneName );
+            this._unloadOperation = SceneManager.UnloadSceneAsync( sceneName );
         }
 
         void OnProgressChange( float progress, bool isDone ) {
