@@ -55,8 +55,8 @@ namespace Assets.Scripts.Core.Loader
         public bool DelayLoad;
 
         /// <summary>
-        /// The most recently started load or unload, which LoadAsync and UnloadAsync poll until it
-        /// is done.
+        /// The most recently started load or unload; LoadAsync and UnloadAsync each keep their own
+        /// copy and poll it until it is done.
         /// </summary>
         private AsyncOperation _operation;
         private LoaderDisplay _loaderDisplay;
@@ -143,11 +143,11 @@ namespace Assets.Scripts.Core.Loader
                             // ends the per-frame wait below.
                             delayedLoaderDisplay.ContinueButton.onClick.AddListener(OnClickPlay);
                             delayedLoaderDisplay.LoadPercentageGO.SetActive(false);
-                        }
 
-                        while (_continueLoading == false)
-                        {
-                            yield return null;
+                            while (_continueLoading == false)
+                            {
+                                yield return null;
+                            }
                         }
                     }
 
@@ -223,18 +223,19 @@ namespace Assets.Scripts.Core.Loader
         {
             yield return null;
             StartLoadOperationAdditive(sceneName);
+            AsyncOperation operation = _operation;
             float lastProgress = 0f;
-            while (!_operation.isDone)
+            while (!operation.isDone)
             {
                 yield return null;
                 // Example: completed 0.29, scene weight 2 and operation progress 0.5 give 0.29 +
                 // 0.5 × 2 / 3.5 ≈ 0.57.
-                float weightedProgress = _currentPercentage + (_operation.progress * (_currentWeight / _totalWeight));
+                float weightedProgress = _currentPercentage + (operation.progress * (_currentWeight / _totalWeight));
 
                 // Only changed values reach the display.
                 if (!Mathf.Approximately(weightedProgress, lastProgress))
                 {
-                    OnProgressChange(weightedProgress, _operation.isDone);
+                    OnProgressChange(weightedProgress, operation.isDone);
                     lastProgress = weightedProgress;
                 }
             }
@@ -252,14 +253,15 @@ namespace Assets.Scripts.Core.Loader
         {
             yield return null;
             StartUnloadOperation(sceneName);
+            AsyncOperation operation = _operation;
             float lastProgress = 0f;
-            while (!_operation.isDone)
+            while (!operation.isDone)
             {
                 yield return null;
 
-                if (!Mathf.Approximately(_operation.progress, lastProgress))
+                if (!Mathf.Approximately(operation.progress, lastProgress))
                 {
-                    lastProgress = _operation.progress;
+                    lastProgress = operation.progress;
                 }
             }
 
