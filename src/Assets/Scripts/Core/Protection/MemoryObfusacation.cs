@@ -13,11 +13,19 @@ namespace Assets.Scripts.Core.Protection
 
         public SFloat(float value = 0)
         {
-            this.offset = Random.Range(-1000f, 1000f);
+            this.offset = NewOffset(value);
             this.value = value + this.offset;
         }
 
-        public float Value { get { return this.value - this.offset; } set { this.value = value + this.offset; } }
+        public float Value { get { return this.value - this.offset; } set { this.offset = NewOffset(value); this.value = value + this.offset; } }
+
+        /// <summary>
+        /// Offset of opposite sign within half to full magnitude, so both the sum and its reversal are exact
+        /// </summary>
+        private static float NewOffset(float value)
+        {
+            return float.IsInfinity(value) ? 0f : -value * Random.Range(0.5f, 1f);
+        }
 
         public void Dispose()
         {
