@@ -29,7 +29,10 @@ namespace Assets.Scripts.Core.Saving.test
 
         public void DeleteTestObject()
         {
-            TestObj.DeleteData();
+            if (TestObj != null)
+            {
+                TestObj.DeleteData();
+            }
             TestObj = null;
             data = null;
             DataLoaded = false;
