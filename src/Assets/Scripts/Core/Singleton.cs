@@ -79,7 +79,10 @@ namespace Assets.Scripts.Core
         /// </summary>
         public void OnDestroy()
         {
-            _applicationIsQuitting = true;
+            if (_instance == this)
+            {
+                _applicationIsQuitting = true;
+            }
         }
     }
 }
