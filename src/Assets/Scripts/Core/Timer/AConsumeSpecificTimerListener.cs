@@ -35,6 +35,11 @@ namespace Assets.Scripts.Core.Timer
                 return;
             }
 
+            if (timerID != _timerID)
+            {
+                _currentTimerInfo = null;
+            }
+
             _timerID = timerID;
             LinkRefreshSignalIfNeeded();
             CheckState();
