@@ -45,6 +45,26 @@ namespace GameTests.Timers
         }
 
         [Fact]
+        public void ATimerSetWhileHiddenCountsDownOnceShown()
+        {
+            Host.LoadScene("Start", () => TimerScene.BuildTimerManager<TimerManager>());
+            Host.Frame();
+            TimerManager.Instance.tm.CreateTimer("offer", 60f);
+            var go = new GameObject("OfferTimer");
+            go.SetActive(false);
+            var timer = go.AddComponent<TimerController>();
+            timer.TimerID = "offer";
+            var remaining = new List<double>();
+            timer.SignalOnTimeChange.AddListener(remaining.Add);
+
+            go.SetActive(true);
+            Host.Frames(30);
+
+            Assert.NotEmpty(remaining);
+            Assert.InRange(remaining[remaining.Count - 1], 55, 60);
+        }
+
+        [Fact]
         public void FreeChestTimerStartsItselfAndTheShopHintShowsWhenTheChestIsFree()
         {
             FreeChestTimer chestTimer = null;

@@ -308,7 +308,10 @@ namespace Assets.Scripts.Core.Timer
             {
                 if (newState == TimerState.Running)
                 {
-                    _runningCoroutine = StartCoroutine(UpdateCoroutine(UpdateFrequency));
+                    if (gameObject.activeInHierarchy)
+                    {
+                        _runningCoroutine = StartCoroutine(UpdateCoroutine(UpdateFrequency));
+                    }
                 }
                 else if (State == TimerState.Running)
                 {
@@ -336,6 +339,10 @@ namespace Assets.Scripts.Core.Timer
             }
             else if (forceUpdateState)
             {
+                if (newState == TimerState.Running && _runningCoroutine == null && gameObject.activeInHierarchy)
+                {
+                    _runningCoroutine = StartCoroutine(UpdateCoroutine(UpdateFrequency));
+                }
                 DispatchStateChange();
             }
         }
