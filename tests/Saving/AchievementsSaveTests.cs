@@ -58,5 +58,18 @@ namespace GameTests.Saving
             Assert.False(restored.GetAchievement("goals10").Unlocked);
             Assert.False(restored.IsAchievementUnclaimed());
         }
+
+        [Fact]
+        public void AnAchievementUnlockedTwiceIsListedAndSavedOnce()
+        {
+            var manager = BuildManager();
+            manager.UnlockAchievement("goals3");
+            manager.UnlockAchievement("goals3");
+            UnityEngine.Object.Destroy(manager.gameObject);
+            Host.Frame();
+
+            Assert.Single(manager.UnlockedAchievements);
+            Assert.Single(BuildManager().UnlockedAchievements);
+        }
     }
 }

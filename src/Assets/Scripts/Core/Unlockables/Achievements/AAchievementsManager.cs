@@ -133,8 +133,8 @@ namespace Assets.Scripts.Core.Unlockables.Achievements
 
         #region UNLOCK ACHIEVEMENT
         /// <summary>
-        /// Forces an unlock by ID without testing requirements, and an unknown ID does nothing. The
-        /// signal goes out only when asked for, but the save always happens.
+        /// Forces an unlock by ID without testing requirements, and an unknown or already unlocked
+        /// ID does nothing. The signal goes out only when asked for, but the save always happens.
         /// </summary>
         public void UnlockAchievement(string achievementID, bool dispatchSignal = false)
         {
@@ -150,7 +150,7 @@ namespace Assets.Scripts.Core.Unlockables.Achievements
                 // last achievement in the array.
                 toUnlock = null;
             }
-            if (toUnlock != null)
+            if (toUnlock != null && !_unlockedAchievements.Contains(toUnlock))
             {
                 toUnlock.Unlock();
                 _justUnlocked.Add(toUnlock);
