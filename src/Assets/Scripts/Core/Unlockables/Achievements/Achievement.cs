@@ -88,6 +88,10 @@ namespace Assets.Scripts.Core.Unlockables.Achievements
         /// </summary>
         public float GetUnlockedRatio()
         {
+            if (_requirements.Length == 0)
+            {
+                return 1f;
+            }
             var retVal = 0f;
             for (var i = 0; i < _requirements.Length; i++)
             {
