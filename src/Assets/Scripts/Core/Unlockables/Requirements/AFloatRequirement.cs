@@ -52,7 +52,7 @@ namespace Assets.Scripts.Core.Unlockables.Requirements
             {
                 return 1f;
             }
-            var ret = CurrentValue/ActivationVal;
+            var ret = ActivationVal == 0f ? 0f : CurrentValue/ActivationVal;
             if (ret > 1f)
             {
                 ret = 1f;
