@@ -44,7 +44,7 @@ namespace Assets.Scripts.Core.Unlockables.Requirements
             }
             // The cast to float comes first so this is not integer division: progress 3 of 4 gives
             // 0.75, where 3 / 4 in ints would give 0. The result is then clamped to 0..1.
-            var ret = (float)CurrentValue / ActivationVal;
+            var ret = ActivationVal == 0 ? 0f : (float)CurrentValue / ActivationVal;
             if (ret > 1f)
             {
                 ret = 1f;
