@@ -47,6 +47,11 @@ namespace Assets.Scripts.Graphic.Buttons
 
 		private void UpdateVisual()
 		{
+			if (!PlayfabManager.Instance)
+			{
+				return;
+			}
+
 			if (Position)
 			{
 				Position.UpdateValue(PlayfabManager.Instance.PlayerPosition);
