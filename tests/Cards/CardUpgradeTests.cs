@@ -126,5 +126,25 @@ namespace GameTests.Cards
             Assert.Equal(1, CardData.GetCachedCardData(CardID.Welder).Level);
             Assert.Equal(1099, Wallet.Instance.GetCurrency(CurrencyID.Coins));
         }
+
+        [Fact]
+        public void TheUpgradeHintGoesAfterAnotherHintWasHidden()
+        {
+            StartOnAlbum();
+            var briefcaseHint = new GameObject("BriefcaseHint");
+            briefcaseHint.AddComponent<Animator>();
+            briefcaseHint.AddComponent<OpenBriefcaseHintController>();
+            CardUtils.UnlockAndAddCards(new List<CardAmount> { new CardAmount(CardID.Welder, 2) }, true);
+            Wallet.Instance.AddCurrencyLocal(CurrencyID.Coins, 100);
+            _albumCard.View.UpgradeButton.onClick.Invoke();
+            Host.Frame();
+            var window = OpenedWindow();
+            briefcaseHint.SetActive(false);
+
+            window.Upgradebutton.onClick.Invoke();
+
+            Assert.Equal(2, CardData.GetCachedCardData(CardID.Welder).Level);
+            Assert.False(window.Upgradebutton.GetComponentInChildren<Animator>().GetBool("Created"));
+        }
     }
 }

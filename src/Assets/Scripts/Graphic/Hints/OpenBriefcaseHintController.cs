@@ -17,7 +17,7 @@ namespace Assets.Scripts.Graphic.Hints
 				{
 					ActivateHint();
 				}
-				else
+				else if (null != Currency.Instance)
 				{
 					Currency.Instance.SignalOnCurrencyChange.AddListener(OnCurrencyChange);
 				}
@@ -31,7 +31,7 @@ namespace Assets.Scripts.Graphic.Hints
 
 		private void OnDisable()
 		{
-			HintsData.OnHintDissapearSignal.RemoveListenerAll();
+			HintsData.OnHintDissapearSignal.RemoveListener(DeactivateHint);
 			if (null != Currency.Instance)
 				Currency.Instance.SignalOnCurrencyChange.RemoveListener(OnCurrencyChange);
 		}
