@@ -20,7 +20,7 @@ namespace Assets.Scripts.Graphic.Hints
 
         private void OnDisable()
         {
-            HintsData.OnHintDissapearSignal.RemoveListenerAll();
+            HintsData.OnHintDissapearSignal.RemoveListener(DeactivateHint);
         }
 
         private void DeactivateHint()
