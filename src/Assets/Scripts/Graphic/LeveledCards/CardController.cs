@@ -491,6 +491,10 @@ namespace Assets.Scripts.Graphic.LeveledCards
                 {
                     View.LockGO.gameObject.SetActive(false);
                 }
+                if (View.InTeamImage != null)
+                {
+                    View.InTeamImage.gameObject.SetActive(false);
+                }
             }
             else if (State == CardState.NonActive)
             {
