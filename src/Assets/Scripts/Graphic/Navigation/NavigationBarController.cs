@@ -131,6 +131,8 @@ namespace Assets.Scripts.Graphic.Navigation
                     return ChampionshipButton != null ? ChampionshipButton.gameObject : null;
                 case NavigationButtons.Stadium:
                     return StadiumButton != null ? StadiumButton.gameObject : null;
+                case NavigationButtons.Campaign:
+                    return CampaignButton != null ? CampaignButton.gameObject : null;
                 default:
                     return null;
             }
