@@ -176,7 +176,8 @@ namespace Assets.Scripts.Graphic.Navigation
         void CheckData()
         {
             _buildSlotReady = !IsRunningTimer();
-            readyToClaim     = QUAROVIOTimerManager.StadiumDailyRewardTimerRef.GetBuildingReadyToClaim();
+            if (QUAROVIOTimerManager.StadiumDailyRewardTimerRef != null)
+                readyToClaim     = QUAROVIOTimerManager.StadiumDailyRewardTimerRef.GetBuildingReadyToClaim();
             _buildingReady  = _buildSlotReady && GlobalData.BuildingsData.BuildingInProgress;
             ActualizeTargetObject();
         }
