@@ -28,7 +28,7 @@ namespace Assets.Scripts.Graphic
             if (Follow && Target != null)
             {
                 // Update following transform position
-                Vector3 followerTransformPosition = new Vector3();
+                Vector3 followerTransformPosition = _transform.position;
                 Vector3 currentTransformPosition = _transform.position;
 
                 if (UpdateX)
