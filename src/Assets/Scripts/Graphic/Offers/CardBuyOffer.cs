@@ -78,6 +78,7 @@ namespace Assets.Scripts.Graphic.Offers
                 {
                     if (FreeSign)
                         FreeSign.SetActive(true);
+                    BuyButton.gameObject.SetActive(true);
                     if (BuyText)
                         BuyText.gameObject.SetActive(false);
                     PriceDisplay.gameObject.SetActive(false);
