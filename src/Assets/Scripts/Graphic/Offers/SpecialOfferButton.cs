@@ -29,6 +29,7 @@ namespace Assets.Scripts.Graphic.Offers
             if (OfferManager.SpecialOfferTimerRef.State != TimerController.TimerState.Running)
             {
                 gameObject.SetActive(false);
+                return;
             }
 
             _buttonClicked = false;
