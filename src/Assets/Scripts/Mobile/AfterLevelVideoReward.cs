@@ -73,8 +73,9 @@ namespace Assets.Scripts.Mobile
                 CurrencyDisplay.SetCurrency(2L * CurrencyDisplay.Amount);
             }
 			PlayfabManager.Instance.UseVideoAdDouble();
-			GlobalAnalytics.LogVideoAdWatch(
-				Game.ScreenMgr.CurrentScreenID == ScreenIDs.LEVEL_SCREEN ? VideoAdWatchContext.PostMatchReward : VideoAdWatchContext.PostFriendlyMatchReward, 0, 1, CurrencyUtils.IDToSaveID(CurrencyDisplay.CurrentCurrencyID), (int)CurrencyDisplay.Amount);
+			if (CurrencyDisplay)
+				GlobalAnalytics.LogVideoAdWatch(
+					Game.ScreenMgr.CurrentScreenID == ScreenIDs.LEVEL_SCREEN ? VideoAdWatchContext.PostMatchReward : VideoAdWatchContext.PostFriendlyMatchReward, 0, 1, CurrencyUtils.IDToSaveID(CurrencyDisplay.CurrentCurrencyID), (int)CurrencyDisplay.Amount);
 		}
 	}
 }
