@@ -225,12 +225,12 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 		/// <param name="parentWindowDetail">Parent window</param>
 		public void Login(bool createAccount, GetPlayerCombinedInfoRequestParams infoRequestParam, UnityAction<bool, LoginResult, PlayFabError> loginResultCallback, Assets.ExternalAssets.DorlaVia.View.Window.WindowDetail parentWindowDetail)
 		{
+			InfoRequestParam = infoRequestParam;
+			_loginCallback = loginResultCallback;
 			if (Application.internetReachability == NetworkReachability.NotReachable) {
 				StartCoroutine(ShowErrorDelay());
 				return;
 			}
-			InfoRequestParam = infoRequestParam;
-			_loginCallback = loginResultCallback;
 			InternalLogin(createAccount, parentWindowDetail);
 		}
 
@@ -339,6 +339,7 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 		protected void OnLinkResult()
 		{
 			_isLinking = false;
+			SetLinkResult(PlayfabLinkResult.SuccessfullyLinked);
 			if (_linkCallback != null)
 			{
 				_linkCallback(PlayfabLinkResult.SuccessfullyLinked);
@@ -357,6 +358,7 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 			{
 				if (error == null)
 				{
+					SetLinkResult(PlayfabLinkResult.Error);
 					_linkCallback(PlayfabLinkResult.Error);
 					_linkCallback = null;
 					return;
@@ -364,12 +366,14 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 				switch (error.Error)
 				{
 				case PlayFabErrorCode.AccountAlreadyLinked:
+					SetLinkResult(PlayfabLinkResult.PlayfabAccountAlreadyLinked);
 					if (_linkCallback != null)
 					{
 						_linkCallback(PlayfabLinkResult.PlayfabAccountAlreadyLinked);
 					}
 					break;
 				case PlayFabErrorCode.LinkedAccountAlreadyClaimed:
+					SetLinkResult(PlayfabLinkResult.LinkAccountAlreadyLinked);
 					if (_linkCallback != null)
 					{
 						_linkCallback(PlayfabLinkResult.LinkAccountAlreadyLinked);
@@ -378,13 +382,13 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 				case PlayFabErrorCode.InvalidFacebookToken:
 				case PlayFabErrorCode.InvalidParams:
 				case PlayFabErrorCode.NotAuthenticated:
+				default:
+					SetLinkResult(PlayfabLinkResult.Error);
 					if (_linkCallback != null)
 					{
 						_linkCallback(PlayfabLinkResult.Error);
 					}
 					break;
-				default:
-					throw new ArgumentOutOfRangeException();
 				}
 				_linkCallback = null;
 			}
@@ -422,13 +426,12 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 					break;
 				case PlayFabErrorCode.InvalidParams:
 				case PlayFabErrorCode.NotAuthenticated:
+				default:
 					if (_unlinkCallback != null)
 					{
 						_unlinkCallback(PlayfabUnlinkResult.Error);
 					}
 					break;
-				default:
-					throw new ArgumentOutOfRangeException();
 				}
 				_unlinkCallback = null;
 			}
@@ -449,6 +452,12 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 
 			_loginState = newState;
 			_onLoginStateChangeSignal.Dispatch(_loginState);
+		}
+
+		private void SetLinkResult(PlayfabLinkResult result)
+		{
+			_linkResult = result;
+			_onLinkStateChangeSignal.Dispatch(result);
 		}
 
 		/// <summary>
