@@ -199,6 +199,11 @@ namespace Assets.Scripts.Mobile.PlayfabUtils
 				LinkFacebookAccountRequest request = new LinkFacebookAccountRequest() { AccessToken = accessToken, ForceLink = forceLink };
 				PlayFabClientAPI.LinkFacebookAccount(request, OnFacebookLinkResult, OnFacebookLinkFailed);
 			}
+			else
+			{
+				OnLinkStatusMessageSignal.Dispatch(FacebookPlayfabLinkEvent.LinkFailed);
+				OnLinkFailed(null);
+			}
 		}
 
 		/// <summary>
