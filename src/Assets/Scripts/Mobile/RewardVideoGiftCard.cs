@@ -91,7 +91,10 @@ namespace Assets.Scripts.Mobile
                 Debug.LogError("No CurrencyDisplay");
             }
 
-	        GlobalAnalytics.LogVideoAdWatch(VideoAdWatchContext.RewardedChestGift, 0, 1, CurrencyUtils.IDToSaveID(CurrencyDisplay.CurrentCurrencyID), (int)CurrencyDisplay.Amount);
+	        if (CurrencyDisplay)
+	        {
+		        GlobalAnalytics.LogVideoAdWatch(VideoAdWatchContext.RewardedChestGift, 0, 1, CurrencyUtils.IDToSaveID(CurrencyDisplay.CurrentCurrencyID), (int)CurrencyDisplay.Amount);
+	        }
             
             if (!_rewardPending)
             {
