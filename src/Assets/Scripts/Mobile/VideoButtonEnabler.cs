@@ -48,15 +48,19 @@ namespace Assets.Scripts.Mobile {
             } else {
                 _button = GetComponent<Button>();
             }
+            Singleton<AAdsManager>.Instance.OnVideoLoadedChangeSignal.AddListener(Refresh);
         }
 
         private void OnEnable() {
-            Singleton<AAdsManager>.Instance.OnVideoLoadedChangeSignal.AddListener(Refresh);
             _button.onClick.AddListener(OnBtnClicked);
             Refresh(Singleton<AAdsManager>.Instance.IsRewardedVideoReady);
         }
 
         private void OnDisable() {
+            _button.onClick.RemoveListener(OnBtnClicked);
+        }
+
+        private void OnDestroy() {
             if (Singleton<AAdsManager>.Instance != null) {
                 Singleton<AAdsManager>.Instance.OnVideoLoadedChangeSignal.RemoveListener(Refresh);
             }
