@@ -42,8 +42,16 @@ namespace Assets.Scripts.Mobile {
                 VideoButton.onClick.RemoveListener(OnVideoClickedPure);
             }
 
-            Singleton<AAdsManager>.Instance.OnVideoLoadedChangeSignal.RemoveListener(OnVideoLoaded);
+            if (!AutoActivateSelfAllowed) {
+                Singleton<AAdsManager>.Instance.OnVideoLoadedChangeSignal.RemoveListener(OnVideoLoaded);
+            }
             Singleton<AAdsManager>.Instance.OnRewardedVideoCompletedSignal.RemoveListener(OnVideoCompleted);
+        }
+
+        private void OnDestroy() {
+            if (Singleton<AAdsManager>.Instance != null) {
+                Singleton<AAdsManager>.Instance.OnVideoLoadedChangeSignal.RemoveListener(OnVideoLoaded);
+            }
         }
         
         /// <summary>
