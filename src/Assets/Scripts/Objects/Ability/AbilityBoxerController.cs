@@ -24,6 +24,7 @@ namespace Assets.Scripts.Objects.Ability {
                 if (Vector3.Distance(transform.position, MatchManager.BallController.transform.position) < 0.4f) {
                     MatchManager.BallController.RemoveVelocity();
                     MatchManager.BallController.GetComponent<Rigidbody2D>().AddForce((RightPlayer? -transform.right : transform.right)* BoxerEnergy);
+                    MatchManager.LastPlayerKicked = Origin;
                     gameObject.SetActive(false);
                 } else {
                     GetComponent<Rigidbody2D>().AddForce((RightPlayer? -transform.right : transform.right) * (5 * BoxerEnergy));
