@@ -1,5 +1,6 @@
 using Assets.Scripts.HUD;
 using Assets.Scripts.Objects;
+using Assets.Scripts.Objects.Ability;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
 using Assets.Scripts.Objects.Player;
@@ -124,6 +125,23 @@ namespace GameTests.Match
             Assert.Equal(1.5f, right.GoalMultiplierOutgoing);
             Assert.Equal(100f, left.Health);
             Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void AGrenadeHittingTheOpponentsBodyHurtsTheOpponent()
+        {
+            MatchManager manager = StartMatch(Card(CardID.Punk, 60f, 100f), Card(CardID.Welder, 50f, 100f));
+            var body = new GameObject("Body");
+            body.tag = "Player";
+            body.transform.SetParent(manager.PlayerRightController.transform, false);
+            var grenade = new GameObject("Granade").AddComponent<AbilityGranadeController>();
+            grenade.Effects = new AbilityEffectsPrefabs[0];
+            grenade.Initialize(new Ability(), manager, manager.PlayerLeftController);
+
+            grenade.SendMessage("OnCollisionEnter2D", new Collision2D(body.AddComponent<BoxCollider2D>(), new ContactPoint2D[0], Vector2.zero));
+
+            Assert.Equal(40f, manager.PlayerRightController.CurrentPlayer.Health);
+            Assert.False(grenade.gameObject.activeSelf);
         }
     }
 }

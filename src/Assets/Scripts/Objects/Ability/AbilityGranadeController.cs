@@ -199,7 +199,7 @@ namespace Assets.Scripts.Objects.Ability
 
                         if (rigi)
                         {
-                            rigi.AddForce((Vector2) ((transform.position - rigi.transform.position).normalized *
+                            rigi.AddForce((Vector2) ((rigi.transform.position - transform.position).normalized *
                                           120));
                         }
                     }
@@ -222,8 +222,8 @@ namespace Assets.Scripts.Objects.Ability
                 {
                     throwed = false;
                     
-                    PlayerController pc = other.gameObject.GetComponent<PlayerController>();
-                    if (pc != Origin)
+                    PlayerController pc = other.gameObject.GetComponentInParent<PlayerController>();
+                    if (pc != Origin && pc != null)
                     {
                         pc.ApplyAbility(AbilitySetup);
 
