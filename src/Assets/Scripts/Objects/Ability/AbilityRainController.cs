@@ -76,7 +76,7 @@ namespace Assets.Scripts.Objects.Ability
 
         IEnumerator Raining()
         {
-            float time = AbilitySetup.Duration / 15f;
+            float time = AbilitySetup.Duration / numberOfSpawns;
             int count = 0;
                     
             while (count < numberOfSpawns)
