@@ -27,6 +27,7 @@ namespace Assets.Scripts.Objects.Ability
 
         protected override void OnEnable()
         {
+            _originalRotation = transform.rotation;
             if (AbilitySetup != null && Origin != null)
             {
                 SetupPosition();
