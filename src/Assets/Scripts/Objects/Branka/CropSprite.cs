@@ -59,6 +59,7 @@ namespace Assets.Scripts.Objects.Branka
 
         private void Awake()
         {
+            UpdatePivot();
             var texture = _sprite.texture;
             Sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height * VerticalCrop), _pivot);
         }
@@ -102,7 +103,7 @@ namespace Assets.Scripts.Objects.Branka
             if (Sprite != null)
             {
                 var rect = Sprite.rect;
-                _vertices[2].y = _vertices[3].y = rect.width * VerticalCrop;
+                _vertices[2].y = _vertices[3].y = rect.height * VerticalCrop;
                 Sprite.OverrideGeometry(_vertices, _indices);
 
                 if (SpriteRenderer != null && SpriteRenderer.sprite != Sprite)
