@@ -75,7 +75,7 @@ namespace Assets.Scripts.Objects
             Vector3 startPosition = MainCamera.transform.position;
             Vector3 target = new Vector3(
                 player.transform.position.x + WinAnimXOffset,
-                player.transform.position.y + WinAnimYOffset, 0);
+                player.transform.position.y + WinAnimYOffset, startPosition.z);
 
             while (elapsedTime < WinAnimLen)
             {
