@@ -18,11 +18,16 @@ namespace Assets.Scripts.Objects
                 NumOfFireworks += AddedFireworks;
             }
             StartCoroutine(StartExplosions(slowExplosions));
+            if (slowExplosions)
+            {
+                NumOfFireworks -= AddedFireworks;
+            }
         }
 
         IEnumerator StartExplosions(bool slowExplosions)
         {
-            for (int i = 0; i < NumOfFireworks; i++)
+            int count = NumOfFireworks;
+            for (int i = 0; i < count; i++)
             {
                 Vector3 pos = new Vector3(Random.value, Random.value, 0);
                 pos = Camera.main.ViewportToWorldPoint(pos);
