@@ -20,7 +20,7 @@ namespace Assets.Scripts.Objects.SpecialAbility.Actions
             if (target.IsCurrentPlayer)
             {
                 SoundManager.PlaySFX(SoundModel.Instance.EffectPoison, false);
-                parentAbility.Player.PlayerController.AbilityEffectPopUp.EffectType = AbilityEffectPopUp.AbilityEffectType.Poison;
+                target.PlayerController.AbilityEffectPopUp.EffectType = AbilityEffectPopUp.AbilityEffectType.Poison;
             }
 
             target.Health = health;
