@@ -251,7 +251,8 @@ namespace Assets.Scripts.Objects.SpecialAbility
 		/// </summary>
 		void OnPlayerDeselected()
 		{
-			Remove();
+			if (!_bWorksOffTheBench)
+				Remove();
 		}
 
 		/// <summary>
@@ -299,7 +300,8 @@ namespace Assets.Scripts.Objects.SpecialAbility
 			RegisterListeners();
 			_player.OnEliminated += OnPlayerEliminated;
 			_player.OnRevived -= OnPlayerRevived;
-            Apply();
+            if (_trigger == SpecialAbilityTrigger.Passive)
+                Apply();
 		}
 
 		/// <summary>
