@@ -157,7 +157,7 @@ namespace Assets.Scripts.Objects.Trajectory
                 _lineRenderer.SetPositions(positions);
                 return;
             }
-            var angle = Mathf.Acos(velocity.x/magnitude);
+            var angle = Mathf.Atan2(velocity.y, velocity.x);
             var distance = magnitude * magnitude * Mathf.Sin(angle * 2) / _g;
             var cos = Mathf.Cos(angle);
             var t = Mathf.Tan(angle);
@@ -193,7 +193,7 @@ namespace Assets.Scripts.Objects.Trajectory
                 _lineRenderer.SetPositions(positions);
                 return;
             }
-            var angle = Mathf.Acos(velocity.x / magnitude);
+            var angle = Mathf.Atan2(velocity.y, velocity.x);
             var cos = Mathf.Cos(angle);
             var t = Mathf.Tan(angle);
 
