@@ -43,7 +43,7 @@ namespace Assets.Scripts.Objects
         [ShowAsButton]
         public void SetArrow()
         {
-            if (TargetObject != null && transform.parent != TargetObject)
+            if (TargetObject != null && transform.parent != TargetObject.transform)
             {
                 transform.SetParent(TargetObject.transform);
                 transform.SetAsLastSibling();
