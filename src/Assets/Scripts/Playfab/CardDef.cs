@@ -61,6 +61,7 @@ namespace Assets.Scripts.Playfab
 			cardDefinition.SpecialAbilityFromLevel = aLvl;
 			cardDefinition.SpecialAbilityTarget = (SpecialAbilityTarget)Trgt;
 			cardDefinition.SpecialAbilityTrigger = (SpecialAbilityTrigger)Trgr;
+			cardDefinition.SpecialAbilityAction = (SpecialAbilityAction)Actn;
 			cardDefinition.SpecialAbilityParamBase = aParam;
 			cardDefinition.SpecialAbilityLimit = aLimit;
 			cardDefinition.SpecialAbilityLevelIncrement = aLvlInc;
