@@ -219,5 +219,15 @@ namespace GameTests.Campaign
             _scroll.SeasonControllers[0].MatchControllers[0].View.Button.onClick.Invoke();
             Assert.Equal(new[] { "_ssn1_cmat1" }, selected);
         }
+
+        [Fact]
+        public void AMatchLeftOutOfTheServersProgressShowsNoStars()
+        {
+            ServerSeasonLoader.OverwriteUserProgress("{\"s\":[{\"m\":[3,1]}]}");
+            OpenCampaign();
+            ServerSeasonLoader.OverwriteUserProgress("{\"s\":[{\"m\":[3]}]}");
+            Assert.Equal(0, Match(0, 1).Stars);
+            Assert.Equal("3", Briefcase(0).OwnedStarsText.text);
+        }
     }
 }

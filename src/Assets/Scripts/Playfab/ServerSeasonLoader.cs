@@ -68,7 +68,7 @@ namespace Assets.Scripts.Playfab {
                     break;
                 }
 
-                for (int j = 0; j < seasonData.m.Count; j++) {
+                for (int j = 0; j < season.GetNumOfMatches(); j++) {
                     SoccerMatch match = (SoccerMatch)season.GetSeasonMatch(j);
                     int mStars = j < seasonData.m.Count ? seasonData.m[j] : 0; //number of stars obtained in a match
 
