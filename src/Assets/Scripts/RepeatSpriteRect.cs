@@ -94,7 +94,11 @@ namespace Assets.Scripts {
             }
 
             template.SetActive(false);
-            Destroy(template);
+            if (Application.isPlaying) {
+                Destroy(template);
+            } else {
+                DestroyImmediate(template);
+            }
 
             _spriteRenderer.enabled = false;
         }
@@ -103,7 +107,11 @@ namespace Assets.Scripts {
         public void Clear() {
             if (_tiles != null) {
                 for (int i = 0; i < _tiles.Length; i++) {
-                    Destroy(_tiles[i]);
+                    if (Application.isPlaying) {
+                        Destroy(_tiles[i]);
+                    } else {
+                        DestroyImmediate(_tiles[i]);
+                    }
                 }
             }
             _tiles = null;
