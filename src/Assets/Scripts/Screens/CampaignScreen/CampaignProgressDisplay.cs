@@ -33,6 +33,10 @@ namespace Assets.Scripts.Screens.CampaignScreen
         private void Start() { }
 
         private void Update() { }
+
+        private void OnDestroy() {
+            Unlink();
+        }
         #endregion Unity UI responses
 
         public void SetProgressDisplay(ASeason season) {
