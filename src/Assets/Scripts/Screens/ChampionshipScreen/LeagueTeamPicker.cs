@@ -74,7 +74,7 @@ namespace Assets.Scripts.Screens.ChampionshipScreen
 
             base.UpdateGraphic();
 
-            if (TeamID != TeamID.Undefined && LeagueCup.Instance.SelectedTeamID == TeamID)
+            if (_teamSelectorController != null && TeamID != TeamID.Undefined && LeagueCup.Instance.SelectedTeamID == TeamID)
             {
                 _teamSelectorController.SetSelectedTeamTransform(GetComponent<RectTransform>());
             }
@@ -85,6 +85,11 @@ namespace Assets.Scripts.Screens.ChampionshipScreen
             if (GetTeamIDFromGroup && GroupPicker != null)
             {
                 CupGroupDefinition def = LeagueCup.Instance.GetGroupDefinition(GroupPicker.GroupID);
+
+                if (def == null)
+                {
+                    return;
+                }
 
                 // Writes the field rather than the TeamID property, because the setter calls
                 // UpdateGraphic, which would call back into this method without end.
