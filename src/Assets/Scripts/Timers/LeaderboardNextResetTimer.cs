@@ -63,6 +63,10 @@ namespace Assets.Scripts.Timers
         {
             Timer.SignalOnTimerStateChange.RemoveListener(OnTimerChanged);
             Timer.SignalOnTimerStateChange.AddListener(OnTimerChanged);
+            if (Timer.State == TimerController.TimerState.Running)
+            {
+                Timer.SignalOnTimeChange.AddListener(UpdateTime);
+            }
             Leaderboard.SignalOnLoaded.AddListener(RefreshTimer);
             RefreshTimer();
         }
@@ -70,6 +74,7 @@ namespace Assets.Scripts.Timers
         private void OnDisable()
         {
             Timer.SignalOnTimerStateChange.RemoveListener(OnTimerChanged);
+            Timer.SignalOnTimeChange.RemoveListener(UpdateTime);
             Leaderboard.SignalOnLoaded.RemoveListener(RefreshTimer);
         }
 
