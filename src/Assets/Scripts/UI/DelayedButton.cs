@@ -56,6 +56,7 @@ namespace Assets.Scripts.UI
 
 		private void OnDisable()
 		{
+			StopAllCoroutines();
 			_button = null;
 			ReenableLocalize();
 		}
