@@ -30,5 +30,23 @@ namespace GameTests.UI
             Host.Frames(40, 1f / 60f);
             Assert.True(target.activeSelf);
         }
+
+        [Fact]
+        public void ASecondGoalKeepsTheGoalBannerItsFullTime()
+        {
+            TableActivator tables = null;
+            Host.LoadScene("Test", () =>
+            {
+                tables = new GameObject("Tables").AddComponent<TableActivator>();
+                tables.GoalTable = new GameObject("Goal");
+            });
+            tables.ActivateGoalTable();
+            Host.Frames(120, 1f / 60f);
+            tables.ActivateGoalTable();
+            Host.Frames(60, 1f / 60f);
+            Assert.True(tables.GoalTable.activeSelf);
+            Host.Frames(100, 1f / 60f);
+            Assert.False(tables.GoalTable.activeSelf);
+        }
     }
 }

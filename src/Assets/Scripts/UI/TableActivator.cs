@@ -41,6 +41,8 @@ namespace Assets.Scripts.UI {
 				BlueTable.SetActive(false);
 			if (GoalTable)
 				GoalTable.SetActive(true);
+			if (_activeCoroutine != null)
+				StopCoroutine(_activeCoroutine);
 			_activeCoroutine = StartCoroutine(WaitAndDeactivate(GoalTable, 2.5f));
 		}
 
