@@ -48,15 +48,16 @@ namespace Assets.Scripts.Utils
 
         IEnumerator LateSetActive(float len)
         {
+            var anim = _anim;
             yield return new WaitForSecondsRealtime(len);
             
             if (DestroyAfterAnim)
             {
-                GameObject.Destroy(_anim);
+                GameObject.Destroy(anim);
             }
             else
             {
-                _anim.SetActive(false);
+                anim.SetActive(false);
             }
         }
     }
