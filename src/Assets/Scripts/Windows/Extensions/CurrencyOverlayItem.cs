@@ -93,8 +93,9 @@ namespace Assets.Scripts.Windows.Extensions
         {
             _clickable = value;
 
-            if (_clickable)
+            if (_clickable && isActiveAndEnabled)
             {
+                Button.onClick.RemoveListener(OnClick);
                 Button.onClick.AddListener(OnClick);
             }
             else
