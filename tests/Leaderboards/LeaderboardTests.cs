@@ -124,6 +124,22 @@ namespace GameTests.Leaderboards
         }
 
         [Fact]
+        public void ATabClickedMidFillShowsNoOldRowsWhileItsBoardLoads()
+        {
+            LeaderboardDisplayController board = OpenWindow();
+            Leaderboard player = Assets.Scripts.Playfab.Leaderboards.Instance.Player;
+            player.UpdateFromServer();
+            ViewHost.FramesUntil(() => !player.IsLoading);
+
+            // The player's board refills and the global tab is clicked before its rows are all in.
+            board.GlobalButton.onClick.Invoke();
+            Host.Frame();
+
+            Assert.True(board.LoadingPopUp.activeSelf);
+            Assert.Empty(board._displayedEntries);
+        }
+
+        [Fact]
         public void AReloadAfterChangedScoresListsTheRowsByScoreWithTheirPositions()
         {
             LeaderboardDisplayController board = OpenWindow();

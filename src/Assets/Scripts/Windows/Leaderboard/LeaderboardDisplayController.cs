@@ -333,11 +333,8 @@ namespace Assets.Scripts.Windows.Leaderboard
 				this.MonthlyInactiveShadow.SetActive(this.ShownLeaderboard != LeaderboardType.TournamentMonthly);
 			}
 			this.InitializeFromLeaderboard(Leaderboards.Instance.GetLeaderboard(this._shownLeaderboard));
-			if (this.ShownLeaderboard == LeaderboardType.YourPos)
-			{
-				StartCoroutine(this.setScrollPosition(this._posInScrollInLeaderboard));
-			}
-			else
+			// The nearby board scrolls from setData once its rows, and the player's position, exist.
+			if (this.ShownLeaderboard != LeaderboardType.YourPos)
 			{
 				StartCoroutine(this.setScrollPosition(1f));
 			}
@@ -445,6 +442,11 @@ namespace Assets.Scripts.Windows.Leaderboard
 				return;
 			}
 			this.ClearDisplayedEntries();
+			if (this.handler != null)
+			{
+				StopCoroutine(this.handler);
+				this.handler = null;
+			}
 			if (this.LoadingPopUp != null)
 			{
 				this.LoadingPopUp.SetActive(!leaderboard.IsLoadedAndRecent);
@@ -465,10 +467,6 @@ namespace Assets.Scripts.Windows.Leaderboard
 				{
 					this.LeaderboardTitle.Term = ((this.CurrentCustomization != null && this.CurrentCustomization.Title != null) ? this.CurrentCustomization.Title.Term : string.Empty);
 				}
-			}
-			if (this.handler != null)
-			{
-				StopCoroutine(this.handler);
 			}
 			this.handler = StartCoroutine(this.setData(leaderboard));
 		}
@@ -527,6 +525,10 @@ namespace Assets.Scripts.Windows.Leaderboard
 				{
 					yield return null;
 				}
+			}
+			if (this._shownLeaderboard == LeaderboardType.YourPos)
+			{
+				StartCoroutine(this.setScrollPosition(this._posInScrollInLeaderboard));
 			}
 		}
 
@@ -591,6 +593,7 @@ namespace Assets.Scripts.Windows.Leaderboard
 				{
 					UnityEngine.Object.Destroy(this._displayedEntries[i].gameObject);
 				}
+				this._displayedEntries.Clear();
 			}
 			for (int j = 0; j < 100; j++)
 			{
