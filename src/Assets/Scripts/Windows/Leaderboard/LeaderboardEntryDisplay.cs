@@ -83,7 +83,10 @@ namespace Assets.Scripts.Windows.Leaderboard
 			}
 			else
 			{
-				text = entry.Profile.Locations[0].CountryCode.Value.ToString();
+				if (entry.Profile.Locations != null && entry.Profile.Locations.Count > 0 && entry.Profile.Locations[0] != null && entry.Profile.Locations[0].CountryCode.HasValue)
+				{
+					text = entry.Profile.Locations[0].CountryCode.Value.ToString();
+				}
 				playerName = entry.DisplayName;
 			}
 			if (entry != null)
