@@ -36,7 +36,7 @@ namespace Assets.Scripts.Windows.Leaderboard
         protected internal override void OnWindowOpened()
         {
             Scroller.enabled = true;
-            GlobalAnalytics.LogNewScreen(WindowID.MatchHistoryWindow.ToString(), PuppetScreenClass.Menu);
+            GlobalAnalytics.LogNewScreen(WindowID.LeaderboardWindow.ToString(), PuppetScreenClass.Menu);
         }
 
         protected internal override void OnWindowClosed()
