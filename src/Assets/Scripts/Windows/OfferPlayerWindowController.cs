@@ -152,7 +152,11 @@ namespace Assets.Scripts.Windows
         /// </summary>
         private void CompletedVideo(string ID, bool complete)
         {
-            if (complete  && ID == VideoRewardID)
+            if (!complete && ID == VideoRewardID)
+            {
+                VideoButton.interactable = true;
+            }
+            else if (complete  && ID == VideoRewardID)
             {
                 // For slot 0 the use is counted and saved before the grant. The button comes back
                 // only while uses stay under the cap; with a cap of 3, the third use leaves it
@@ -211,6 +215,10 @@ namespace Assets.Scripts.Windows
                         1
                     );
                 }
+            }
+            else
+            {
+                VideoButton.interactable = true;
             }
         }
 
@@ -275,7 +283,7 @@ namespace Assets.Scripts.Windows
             }
             // The free gift takes priority: while it is unclaimed on slot 0, the free button shows
             // and the video button hides.
-            if (!GlobalData.ApplicationData.FreeCardGot && _index == 0)
+            if (!GlobalData.ApplicationData.FreeCardGot && _index == 0 && _cardLeft > 0)
             {
                 if (ButtonFree)
                 {
@@ -534,6 +542,7 @@ namespace Assets.Scripts.Windows
         {
             _index = System.Convert.ToInt32(content);
             _nowBought = 0;
+            indexVideobought.Clear();
             UpdateDisplay();
         }
     }
