@@ -34,6 +34,7 @@ namespace GameTests.Shop
                 var window = go.AddComponent<PiggyBankWindowController>();
                 window.BreakButtonFree = Child<Button>(go, "BreakFree");
                 window.ClaimButton = Child<Button>(go, "Claim");
+                window.VideoButton = Child<Button>(go, "Video");
                 window.PiggyBroken = new GameObject("PiggyBroken");
                 window.PiggyBroken.transform.SetParent(go.transform, false);
                 window.PiggyBroken.SetActive(false);
@@ -82,6 +83,19 @@ namespace GameTests.Shop
             Assert.Equal(_piggy.InitialDeposit, _piggy.Balance);
             Assert.Equal(0, _piggy.FreeUsesRemaining);
             Assert.True(GlobalData.HintsData.Tutorial14Played);
+        }
+
+        [Fact]
+        public void TheFeedVideoButtonStaysWhenNoVideoIsReady()
+        {
+            StartOnMenu(null);
+            var window = (PiggyBankWindowController)Game.WindowMgr.OpenWindow(WindowID.PiggyBankWindow, null).WindowController;
+            Host.Frame();
+
+            window.VideoButton.onClick.Invoke();
+            Host.Frame();
+
+            Assert.True(window.VideoButton.gameObject.activeSelf);
         }
 
         [Fact]

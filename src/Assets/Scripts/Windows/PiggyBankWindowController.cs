@@ -125,13 +125,20 @@ namespace Assets.Scripts.Windows
                 Singleton<AAdsManager>.Instance.ShowRewardedVideoIfReady(PiggyFeedVideoID);
                 GlobalAnalytics.LogVideoAdClicked(VideoAdWatchContext.PiggyFeed, 0, 1, string.Empty, 0);
             }
+            else
+            {
+                ShowVideoButton(true);
+            }
 		}
 
 		private void OnVideoCompleted(string locationID, bool completed)
 		{
-			if (locationID == PiggyFeedVideoID && completed)
+			if (locationID == PiggyFeedVideoID)
 			{
-				Singleton<PiggyBankManager>.Instance.FeedWithVideo();
+				if (completed)
+				{
+					Singleton<PiggyBankManager>.Instance.FeedWithVideo();
+				}
 				ShowVideoButton(true);
 			}
 		}
