@@ -4,7 +4,7 @@
  * profile, then asks PlayfabManager for the read-only stats. SetPlayerROStats fills the UI from
  * the returned JSON using those same fields, and only then hides the loading popup and shows the
  * stats and player panels. The player-info listener is added only for the own profile and is
- * removed only by the close button.
+ * removed by the close button, when the window is disabled, and before each new open.
  */
 using System.Collections.Generic;
 using Assets.Scripts.Core;
@@ -263,6 +263,7 @@ namespace Assets.Scripts.Windows
         string _playerCountry;
 
         bool _bIsOwnProfile;
+        int _statsRequest;
 
 		/// <summary>
 		/// Listeners added here are removed in OnDisable, so enabling the window again does not
@@ -281,6 +282,11 @@ namespace Assets.Scripts.Windows
             }
 
             LoadingPopUp.SetActive(true);
+
+            if (_bIsOwnProfile)
+            {
+                PlayfabManager.Instance.SignalOnPlayerInfoLoaded.AddListener(OnPlayerNameChanged);
+            }
         }
 
         void OnDisable()
@@ -294,6 +300,11 @@ namespace Assets.Scripts.Windows
             {
                 ChangeNameButton.onClick.RemoveListener(OnChangeNameClicked);
             }
+
+            if (PlayfabManager.Instance != null)
+            {
+                PlayfabManager.Instance.SignalOnPlayerInfoLoaded.RemoveListener(OnPlayerNameChanged);
+            }
         }
 
         protected internal override void PrepareToOpenWindow(object content)
@@ -304,6 +315,7 @@ namespace Assets.Scripts.Windows
             Dictionary<string, string> res = (Dictionary<string, string>)content;
             _playfabID = res["ID"];
             _bIsOwnProfile = _playfabID == PlayfabManager.Instance.PlayfabId;
+            PlayfabManager.Instance.SignalOnPlayerInfoLoaded.RemoveListener(OnPlayerNameChanged);
             _playerN = res["Name"];
             _playerCountry = res["Country"];
 
@@ -383,7 +395,14 @@ namespace Assets.Scripts.Windows
 
 			// The request is asynchronous. SetPlayerROStats runs when the result arrives and reads
 			// the fields set in PrepareToOpenWindow.
-			PlayfabManager.Instance.LoadPlayerROStats(_playfabID, SetPlayerROStats);
+			int request = ++_statsRequest;
+			PlayfabManager.Instance.LoadPlayerROStats(_playfabID, r =>
+			{
+				if (this != null && isActiveAndEnabled && request == _statsRequest)
+				{
+					SetPlayerROStats(r);
+				}
+			});
 		}
 
         private void OnPlayerNameChanged()
