@@ -26,6 +26,7 @@ namespace Assets.Scripts.Windows
 
         private int _latestMonthlyVersion = -1;
         private int _latestWeeklyVersion = -1;
+        private bool _weeklyLoaded;
 
         protected internal override void PrepareToOpenWindow(object context)
         {
@@ -135,6 +136,7 @@ namespace Assets.Scripts.Windows
         private void OnGetWLeaderBoardSuccess(GetLeaderboardResult result)
         {
             SetLeaderboardEntries(WeeklyLeaderboards, result);
+            _weeklyLoaded = true;
 
             WeeklyLeaderboardsGO.SetActive(true);
             MonthlyLeaderboardsGO.SetActive(false);
@@ -143,6 +145,11 @@ namespace Assets.Scripts.Windows
         private void OnGetMLeaderBoardSuccess(GetLeaderboardResult result)
         {
             SetLeaderboardEntries(MonthlyLeaderboards, result);
+
+            if (_weeklyLoaded)
+            {
+                return;
+            }
 
             WeeklyLeaderboardsGO.SetActive(false);
             MonthlyLeaderboardsGO.SetActive(true);
