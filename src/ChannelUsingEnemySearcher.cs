@@ -100,6 +100,11 @@ public class ChannelUsingEnemySearcher : MonoBehaviour
         ExitChannel();
     }
 
+    void OnDestroy()
+    {
+        EventManagerRepository.Instance.GetSingleInstanceEventManager<OpenChannelEvent>().RemoveListener<OpenChannelEventArgs>(OpenChannelEvent.OpenChannel, OnChannelOpened, false);
+    }
+
     void ExitChannel()
     {
         if (channelManager != null)
