@@ -52,6 +52,11 @@ public class ChannelUsingPlayer : MonoBehaviour
     /// Remember to unsubscribe in OnDisable
     /// </summary>
     //---tidying up------
+    void OnDestroy()
+    {
+        EventManagerRepository.Instance.GetSingleInstanceEventManager<OpenChannelEvent>().RemoveListener<OpenChannelEventArgs>(OpenChannelEvent.OpenChannel, OnChannelOpened, false);
+    }
+
     void OnDisable()
     {
         if (channelManager != null)
