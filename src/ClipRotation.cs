@@ -43,6 +43,18 @@ public class ClipRotation : UpdateInEditor
 			m_RendererWrapper.SetMaterial(Assets.External_Assets.TSFX.core.SharedMST.Instance.MATERIAL_DEFAULT_NORMAL);
 			m_RendererWrapper = null;
 		}
+		if (m_Material != null)
+		{
+			if (Application.isPlaying)
+			{
+				Object.Destroy(m_Material);
+			}
+			else
+			{
+				Object.DestroyImmediate(m_Material);
+			}
+			m_Material = null;
+		}
 	}
 
 	protected override void OnDisable()
