@@ -13,14 +13,14 @@ namespace DorlaVia.WebGL
             {
                 for (int i = 0; i < DisabledObjectsOnExternal.Length; i++)
                 {
-                    DisabledObjectsOnExternal[i].SetActive(true);
+                    DisabledObjectsOnExternal[i].SetActive(false);
                 }
             }
             if (EnabledObjectsOnExternal != null)
             {
                 for (int i = 0; i < EnabledObjectsOnExternal.Length; i++)
                 {
-                    EnabledObjectsOnExternal[i].SetActive(false);
+                    EnabledObjectsOnExternal[i].SetActive(true);
                 }
             }
         }
