@@ -453,6 +453,7 @@ public class DynamicMaterialMulti : MonoBehaviour {
     {
 
         m_GreyText = false;
+        m_GreyTextValue = 0;
         m_currentMaskGuiMode = false;
 
         Material defaultMat = SharedMST.Instance.MATERIAL_DEFAULT_SPRITE;
@@ -478,6 +479,17 @@ public class DynamicMaterialMulti : MonoBehaviour {
             text.material = null;
         }
 
+        if (m_TextMaterial != null)
+        {
+            if (Application.isPlaying)
+            {
+                Destroy(m_TextMaterial);
+            }
+            else
+            {
+                DestroyImmediate(m_TextMaterial);
+            }
+        }
         m_TextMaterial = null;
 
         Image[] childImages = GetComponentsInChildren<Image>(true);
