@@ -18,6 +18,13 @@ public class Enemy : MonoBehaviour
         channel.enemyAIManager.AddListener<int>(EnemyAIEvent.ProvideHeal, GetHealed);
 	}
 
+    void OnDestroy ()
+    {
+        //unsubscribe from the assigned channel
+        if (channel != null)
+            channel.enemyAIManager.RemoveListener<int>(EnemyAIEvent.ProvideHeal, GetHealed, false);
+    }
+
     void GetHealed(int healAmount)
     {
         int healValue = currentHealth + healAmount;
