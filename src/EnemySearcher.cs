@@ -1,6 +1,6 @@
 /*
  * Plays a searching animation driven by game state events and reports contact with the player.
- * Awake subscribes four handlers to the GameStateEvent manager from the repository, and OnDisable
+ * OnEnable subscribes four handlers to the GameStateEvent manager from the repository, and OnDisable
  * removes the same four. Touching a trigger broadcasts PlayerFound on that manager, and the
  * GameOver that follows comes back to OnGameEnd, which destroys this object.
  */
@@ -10,7 +10,7 @@ public class EnemySearcher : MonoBehaviour
 {
 	public Animation searchAnimation;
 
-	void Awake()
+	void OnEnable()
 	{
         AddListeners();
 	}
