@@ -22,17 +22,23 @@ public class FPSDisplay : MonoBehaviour
     {
         m_fpsCounter = GetComponent<FPSCounter>();
         m_textMesh = GetComponent<TextMesh>();
-        // LayerRefresh uses both public renderer fields, so they must be assigned before Awake or
-        // OnValidate runs.
+        // LayerRefresh uses both public renderer fields and skips any that are not yet assigned
+        // when Awake or OnValidate runs.
         LayerRefresh();
     }
 
     private void LayerRefresh()
     {
-        _spriteRenderer.sortingLayerName = SortingLayerName;
-        _spriteRenderer.sortingOrder = SortingOrder;
-        _meshRenderer.sortingLayerName = SortingLayerName;
-        _meshRenderer.sortingOrder = SortingOrder + 1;
+        if (_spriteRenderer != null)
+        {
+            _spriteRenderer.sortingLayerName = SortingLayerName;
+            _spriteRenderer.sortingOrder = SortingOrder;
+        }
+        if (_meshRenderer != null)
+        {
+            _meshRenderer.sortingLayerName = SortingLayerName;
+            _meshRenderer.sortingOrder = SortingOrder + 1;
+        }
 
     }
 
