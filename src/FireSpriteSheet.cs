@@ -175,6 +175,7 @@ public class FireSpriteSheet : MonoBehaviour
             }
             tempMaterial = new Material(Shader.Find(shader));
             tempMaterial.hideFlags = HideFlags.None;
+            tempMaterial.SetTexture("_MainTex2", __MainTex2);
             if (base.gameObject.GetComponent<SpriteRenderer>() != null)
             {
                 base.GetComponent<Renderer>().sharedMaterial = tempMaterial;
@@ -183,6 +184,7 @@ public class FireSpriteSheet : MonoBehaviour
             {
                 CanvasImage.material = tempMaterial;
             }
+            _setAtlases = false;
             ShaderChange = 0;
         }
         if (ActiveChange)
@@ -295,6 +297,10 @@ public class FireSpriteSheet : MonoBehaviour
         if (ForceMaterial == null)
         {
             ActiveChange = true;
+            if (tempMaterial != null)
+            {
+                DestroyImmediate(tempMaterial);
+            }
             tempMaterial = new Material(Shader.Find(shader));
             tempMaterial.hideFlags = HideFlags.None;
             if (base.gameObject.GetComponent<SpriteRenderer>() != null)
