@@ -1,5 +1,5 @@
 /*
- * Subscribes to the game-over event on wake and destroys its own game object when that event
+ * Subscribes to the game-over event on enable and destroys its own game object when that event
  * fires.
  */
 using Events;
@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class Player : MonoBehaviour
 {
-    void Awake()
+    void OnEnable()
     {
         EventManagerRepository.Instance.GetSingleInstanceEventManager<GameStateEvent>().AddListener(GameStateEvent.GameOver, OnGameEnd);
 
