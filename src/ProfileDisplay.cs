@@ -39,6 +39,7 @@ public class ProfileDisplay : MonoBehaviour {
 	}
 
 	void OnDisable() {
+		_xpAnimationRunning = false;
 		Unsubscribe();
 	}
 
@@ -137,9 +138,15 @@ public class ProfileDisplay : MonoBehaviour {
 				_progressBeforeAnim = ProgressFill.fillAmount;
 			} else {
 				Destroy(animXP.gameObject);
+				_xpAnimationRunning = true;
+				_levelBeforeAnim = Singleton<PlayfabManager>.Instance.Player.Level;
+				Singleton<PlayfabManager>.Instance.Player.XP += amount;
 				FinishedAnimationXP();
 			}
 		} else {
+			_xpAnimationRunning = true;
+			_levelBeforeAnim = Singleton<PlayfabManager>.Instance.Player.Level;
+			Singleton<PlayfabManager>.Instance.Player.XP += amount;
 			FinishedAnimationXP();
 		}
 	}

@@ -97,5 +97,31 @@ namespace GameTests.Profile
             Assert.Equal(coins + 200, Wallet.Instance.GetCurrency(CurrencyID.Coins));
             Assert.Equal(-1, PlayfabManager.Instance.Player.FirstUnsubscribeLevel());
         }
+
+        [Fact]
+        public void XPGivenWithoutTheFlyEffectIsCreditedAndTheBadgeHiddenMidAnimationShowsItWhenShownAgain()
+        {
+            ViewHost.FreshEngine();
+            ViewHost.CopyTitleData();
+            ProfileDisplay badge = null;
+            Host.LoadScene("Managers", () =>
+            {
+                ViewHost.BuildManagers();
+                new GameObject("PlayfabManager").AddComponent<PlayfabManager>();
+                badge = new GameObject("Profile").AddComponent<ProfileDisplay>();
+                badge.LevelNumber = ChangeNameTests.Child(badge.gameObject, "Level").AddComponent<Text>();
+                badge.ProgressFill = ChangeNameTests.Child(badge.gameObject, "Fill").AddComponent<Image>();
+            });
+            Game.ScreenMgr.ChangeScreen("Menu");
+            ViewHost.FramesUntil(() => Game.ScreenMgr.CurrentScreenID == "Menu" && !PlayfabManager.Instance.IsLoading);
+            int xp = PlayfabManager.Instance.Player.XP;
+
+            badge.AddXP(50, Vector3.zero);
+            Assert.Equal(xp + 50, PlayfabManager.Instance.Player.XP);
+            Host.Frames(10);
+            badge.gameObject.SetActive(false);
+            badge.gameObject.SetActive(true);
+            Assert.Equal(PlayfabManager.Instance.Player.GetProgressInLevel(), badge.ProgressFill.fillAmount);
+        }
     }
 }
