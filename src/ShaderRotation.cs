@@ -81,6 +81,18 @@ public class ShaderRotation : UpdateInEditor
     private void OnDestroy()
     {
         m_Inicialized = false;
+        if (m_Material != null)
+        {
+            if (Application.isPlaying)
+            {
+                Destroy(m_Material);
+            }
+            else
+            {
+                DestroyImmediate(m_Material);
+            }
+            m_Material = null;
+        }
     }
 
     protected override void OnDisable()
