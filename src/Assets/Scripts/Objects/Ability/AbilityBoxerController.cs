@@ -56,8 +56,8 @@ namespace Assets.Scripts.Objects.Ability {
 
         private void OnCollisionEnter2D(Collision2D other) {
             if (other.gameObject.CompareTag("Player")) {
-                Player.PlayerController otherPlayer = other.gameObject.GetComponent<Player.PlayerController>();
-                if (otherPlayer != Origin) {
+                Player.PlayerController otherPlayer = other.gameObject.GetComponentInParent<Player.PlayerController>();
+                if (otherPlayer != Origin && otherPlayer != null) {
                     otherPlayer.ApplyAbility(AbilitySetup);
                 }
             } else if (other.gameObject.CompareTag("Ball")) {

@@ -154,9 +154,9 @@ namespace Assets.Scripts.Objects.Ability
             
             if (coll.collider.CompareTag("Player"))
             {
-                PlayerController pc = coll.gameObject.GetComponent<PlayerController>();
+                PlayerController pc = coll.gameObject.GetComponentInParent<PlayerController>();
                 
-                if (pc != Origin)
+                if (pc != Origin && pc != null)
                 {
                     pc.ApplyAbility(AbilitySetup);
                 }

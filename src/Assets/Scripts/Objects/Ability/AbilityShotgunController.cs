@@ -67,8 +67,8 @@ namespace Assets.Scripts.Objects.Ability
             
             if (coll.collider.CompareTag("Player"))
             {
-                PlayerController pc = coll.gameObject.GetComponent<PlayerController>();
-                if (pc != Origin)
+                PlayerController pc = coll.gameObject.GetComponentInParent<PlayerController>();
+                if (pc != Origin && pc != null)
                 {
                     pc.PlayHitAnimation();
                     pc.ApplyAbility(AbilitySetup);
