@@ -35,7 +35,7 @@ namespace Assets.Scripts.Mobile
 		{
 			bool videoClicked = base.OnVideoClicked();
 
-			if (videoClicked)
+			if (videoClicked && CurrencyDisplay)
 			{
 				GlobalAnalytics.LogVideoAdClicked(
 					Game.ScreenMgr.CurrentScreenID == ScreenIDs.LEVEL_SCREEN ? VideoAdWatchContext.PostMatchReward : VideoAdWatchContext.PostFriendlyMatchReward, 

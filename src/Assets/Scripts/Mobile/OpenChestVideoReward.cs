@@ -68,7 +68,8 @@ namespace Assets.Scripts.Mobile
                     Currency.Instance.AddCurrency(currency[0]);
                     Currency.Instance.Save();
 
-                    CurrencyDisplay.SetCurrency(currency[0]);
+                    if (CurrencyDisplay != null)
+                        CurrencyDisplay.SetCurrency(currency[0]);
 				}
 			}
 		}

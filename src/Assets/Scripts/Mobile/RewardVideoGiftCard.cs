@@ -36,7 +36,7 @@ namespace Assets.Scripts.Mobile
         {
 	        bool okay = base.OnVideoClicked();
 	        
-	        if (okay)
+	        if (okay && CurrencyDisplay)
 	        {
 		        GlobalAnalytics.LogVideoAdClicked(VideoAdWatchContext.RewardedChestGift, 0, 1, CurrencyUtils.IDToSaveID(CurrencyDisplay.CurrentCurrencyID), (int)CurrencyDisplay.Amount);
 	        }
