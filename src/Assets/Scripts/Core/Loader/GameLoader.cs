@@ -61,6 +61,7 @@ namespace Assets.Scripts.Core.Loader
         private AsyncOperation _operation;
         private LoaderDisplay _loaderDisplay;
         private bool _continueLoading;
+        private int _sleepTimeout;
         /// <summary>
         /// Sum of all entry weights plus MultiplayerLoadPercentageWeight, used as the denominator
         /// for every progress fraction.
@@ -84,6 +85,7 @@ namespace Assets.Scripts.Core.Loader
         {
             // The screen is kept awake for the whole load.
             Application.runInBackground = true;
+            _sleepTimeout = Screen.sleepTimeout;
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
             
             _loadScenesCoroutine = StartCoroutine(LoadScenes());
@@ -199,6 +201,7 @@ namespace Assets.Scripts.Core.Loader
             }
 
             Application.runInBackground = ApplicationRunInBackground;
+            Screen.sleepTimeout = _sleepTimeout;
 
             if (!string.IsNullOrEmpty(LoaderScreenName))
             {
