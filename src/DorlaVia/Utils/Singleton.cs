@@ -71,7 +71,10 @@ namespace DorlaVia.Utils
 
         public void OnDestroy()
         {
-            _applicationIsQuitting = true;
+            if (_instance == this)
+            {
+                _applicationIsQuitting = true;
+            }
         }
     }
 }

@@ -103,7 +103,10 @@ namespace Assets.Scripts.Data
 
         public void OnDestroy()
         {
-            _applicationIsQuitting = true;
+            if (_instance == this)
+            {
+                _applicationIsQuitting = true;
+            }
         }
     }
 }
