@@ -27,7 +27,7 @@ namespace DorlaVia.Unlockables.Requirements
             if (_unlocked)
                 return 1;
             
-            var ratio = CurrentValue / ActivationVal;
+            var ratio = ActivationVal == 0 ? 0 : CurrentValue / ActivationVal;
             if (ratio > 1)
                 ratio = 1;
             if (ratio < 0)

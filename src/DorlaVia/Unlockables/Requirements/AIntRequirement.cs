@@ -29,7 +29,7 @@ namespace DorlaVia.Unlockables.Requirements
             if (_unlocked)
                 return 1;
 
-            var ratio = (float) CurrentValue / ActivationVal;
+            var ratio = ActivationVal == 0 ? 0f : (float) CurrentValue / ActivationVal;
             if (ratio > 1)
                 ratio = 1;
             if (ratio < 0)
