@@ -108,6 +108,12 @@ public class InfiniteMove : UpdateInEditor
             m_RendererWrapper.SetMaterial(Assets.External_Assets.TSFX.core.SharedMST.Instance.MATERIAL_DEFAULT_NORMAL);
             m_RendererWrapper = null;
         }
+
+        if (m_Material != null)
+        {
+            if (Application.isPlaying) Destroy(m_Material); else DestroyImmediate(m_Material);
+            m_Material = null;
+        }
     }
 
     protected override void OnDisable()
