@@ -23,6 +23,10 @@ public class GameStateManager : MonoBehaviour, IGameStateManager
 	void Awake()
 	{
         gameStateManager = EventManagerRepository.Instance.GetSingleInstanceEventManager<GameStateEvent>();
+    }
+
+    void OnEnable()
+    {
         gameStateManager.AddListener(GameStateEvent.PlayerFound, OnPlayerWasFound);
     }
 	
