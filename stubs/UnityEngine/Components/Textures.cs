@@ -115,7 +115,7 @@ namespace UnityEngine
         // texture at (destX, destY); Apply is not needed for GetPixel to see the result.
         public void ReadPixels(Rect source, int destX, int destY)
         {
-            Texture from = RenderTexture.active != null ? (Texture)RenderTexture.active : RenderTexture.Screen;
+            Texture from = RenderTexture.active != null ? RenderTexture.active : RenderTexture.Screen;
             int sx0 = (int)source.x, sy0 = (int)source.y, w = (int)source.width, h = (int)source.height;
             if (from.IsUniform && destX <= 0 && destY <= 0 && destX + w >= width && destY + h >= height
                 && sx0 >= 0 && sy0 >= 0 && sx0 + w <= from.width && sy0 + h <= from.height)

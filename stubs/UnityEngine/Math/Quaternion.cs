@@ -39,7 +39,7 @@ namespace UnityEngine
                 else
                 {
                     float m00 = 1f - 2f * (y * y + z * z), m20 = 2f * (x * z - w * y);
-                    ex = m12 < 0f ? (float)Math.PI / 2f : -(float)Math.PI / 2f;
+                    ex = m12 < 0f ? Mathf.PI / 2f : -Mathf.PI / 2f;
                     ey = (float)Math.Atan2(-m20, m00);
                     ez = 0f;
                 }

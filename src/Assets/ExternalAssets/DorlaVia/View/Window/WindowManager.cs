@@ -93,7 +93,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Window
             controller.OnCloseRequestSignal.AddListener(windowDetail.CloseRequestHandler);
 
             ViewEventBehaviour parentView = parent != null && parent.WindowController != null
-                ? (ViewEventBehaviour)parent.WindowController
+                ? parent.WindowController
                 : (ViewEventBehaviour)RootViewEventBehaviour;
             parentView.AddChildView(controller);
 
