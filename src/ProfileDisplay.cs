@@ -122,31 +122,25 @@ public class ProfileDisplay : MonoBehaviour {
 	}
 
 	public void AddXP(int amount, Vector3 startPosition) {
+		_xpAnimationRunning = true;
+		// The level is captured before the XP is added, so the coroutine can count the
+		// levels gained. For example, if level 4 becomes 6, two passes follow.
+		_levelBeforeAnim = Singleton<PlayfabManager>.Instance.Player.Level;
+		Singleton<PlayfabManager>.Instance.Player.XP += amount;
 		if (XPFly) {
 			var animXP = Instantiate(XPFly, transform.parent);
 			var xpFly = animXP.GetComponent<XPFlyAnimation>();
 			if (xpFly) {
-				_xpAnimationRunning = true;
 				xpFly.Initialize(amount, startPosition, LevelNumber.GetComponent<RectTransform>().position,
 					FinishedAnimationXP);
-				// The level is captured before the XP is added, so the coroutine can count the
-				// levels gained. For example, if level 4 becomes 6, two passes follow.
-				_levelBeforeAnim = Singleton<PlayfabManager>.Instance.Player.Level;
-				Singleton<PlayfabManager>.Instance.Player.XP += amount;
 				xpFly.transform.SetAsLastSibling();
 				xpFly.transform.localPosition = Vector3.zero;
 				_progressBeforeAnim = ProgressFill.fillAmount;
 			} else {
 				Destroy(animXP.gameObject);
-				_xpAnimationRunning = true;
-				_levelBeforeAnim = Singleton<PlayfabManager>.Instance.Player.Level;
-				Singleton<PlayfabManager>.Instance.Player.XP += amount;
 				FinishedAnimationXP();
 			}
 		} else {
-			_xpAnimationRunning = true;
-			_levelBeforeAnim = Singleton<PlayfabManager>.Instance.Player.Level;
-			Singleton<PlayfabManager>.Instance.Player.XP += amount;
 			FinishedAnimationXP();
 		}
 	}
