@@ -143,5 +143,21 @@ namespace GameTests.Match
             Assert.Equal(40f, manager.PlayerRightController.CurrentPlayer.Health);
             Assert.False(grenade.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void AnItemSpawnedRelativeToTheOpponentAppearsOverTheOpponent()
+        {
+            MatchManager manager = StartMatch(Card(CardID.Punk, 60f, 100f), Card(CardID.Welder, 50f, 100f));
+            manager.PlayerRightController.transform.position = new Vector3(3f, 0f, 0f);
+            var spawner = new GameObject("Spawner").AddComponent<AbilitySpawnItemController>();
+            spawner.itemsToSpawn = new[] { new GameObject("Item") };
+            spawner.CenterSpawnPosition = new AbilityPosition(new Vector3(0f, 5f, 0f), AbilityPositionType.OpponentLocal);
+            spawner.Initialize(new Ability(), manager, manager.PlayerLeftController);
+            spawner.gameObject.SetActive(false);
+
+            spawner.gameObject.SetActive(true);
+
+            Assert.Equal(new Vector3(3f, 5f, 0f), spawner.transform.position);
+        }
     }
 }

@@ -25,7 +25,6 @@ namespace Assets.Scripts.Objects.Ability
         {
             if (AbilitySetup != null && Origin != null)
             {
-                SetupPosition();
                 IgnoreCollision();
                 Origin.PlayHitAnimation();
                 if (StartSound)
@@ -40,6 +39,7 @@ namespace Assets.Scripts.Objects.Ability
                 {
                     _opponent = MatchManager.PlayerLeftController;
                 }
+                SetupPosition();
                 StartCoroutine(SpawnAndDesrtoy());
             }
         }
