@@ -227,6 +227,7 @@ public class MatchPlayerSlotController : MonoBehaviour
 
     public void InitializeFromMatchPlayer(MatchPlayer player)
     {
+        Unsubscribe();
         _associatedPlayer = player;
         if (player == null || player.CardID == CardID.Undefined)
         {
