@@ -184,7 +184,7 @@ namespace Assets.ExternalAssets.DorlaVia.View.Screen
             ScreenName = sceneName;//It can be, if this screen is being preloaded in with the ScreenManager.Preload(). the sceneName was already = ScreenName.
             _isLoading = true;
             _loadOperation = SceneManager.LoadSceneAsync(ScreenName, LoadSceneMode.Additive);
-            while (!_loadOperation.isDone)
+            while (_loadOperation != null && !_loadOperation.isDone)
             {
                 yield return null;
             }
