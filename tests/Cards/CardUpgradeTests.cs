@@ -8,6 +8,7 @@ using Assets.Scripts.Graphic.Hints;
 using Assets.Scripts.Graphic.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Objects.LeveledCards.Presets;
+using Assets.Scripts.Screens.AlbumScreen;
 using Assets.Scripts.Windows;
 using GameTests.View;
 using UnityEngine;
@@ -145,6 +146,24 @@ namespace GameTests.Cards
 
             Assert.Equal(2, CardData.GetCachedCardData(CardID.Welder).Level);
             Assert.False(window.Upgradebutton.GetComponentInChildren<Animator>().GetBool("Created"));
+        }
+
+        [Fact]
+        public void ANewCardSeenLeavesTheOtherNewCardsToScrollTo()
+        {
+            StartOnAlbum();
+            var punkCard = CardScene.BuildCard(_albumCard.transform.parent, "PunkCard");
+            punkCard.LinkCard(CardID.Punk);
+            CardData.GetCachedCardData(CardID.Punk).NewCard = true;
+            CardData.GetCachedCardData(CardID.Welder).NewCard = true;
+            var scrollerObject = new GameObject("NewCardsButton");
+            scrollerObject.AddComponent<Button>();
+            var scroller = scrollerObject.AddComponent<AlbumSelectedCardScroller>();
+            scroller.SetNewCards(new List<CardController> { punkCard, _albumCard });
+
+            CardData.GetCachedCardData(CardID.Welder).NewCard = false;
+
+            Assert.Equal(new[] { punkCard }, scroller.NewCards);
         }
     }
 }

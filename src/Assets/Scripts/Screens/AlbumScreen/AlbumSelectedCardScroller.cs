@@ -85,7 +85,7 @@ namespace Assets.Scripts.Screens.AlbumScreen
         }
         private void OnNewStateCancle(CardData data)
         {
-            NewCards.RemoveAt(0);
+            NewCards.RemoveAll(card => CardData.GetCachedCardData(card.LinkedCardID) == data);
             if (NewCards.Count == 0)
             {
                 gameObject.SetActive(false);
