@@ -230,5 +230,24 @@ namespace GameTests.Cup
             cup.CompleteCurrentMatch(lost);
             Assert.False(display.RewardRootGO.activeSelf);
         }
+
+        [Fact]
+        public void ATeamButtonWithoutItsImageShowsItsGroupsTeam()
+        {
+            var definitions = ScriptableObject.CreateInstance<TeamDefinitions>();
+            definitions.List.Add(new TeamDefinition { TeamID = TeamID.Team01 });
+            Resources.Register("CupTeamDefinitions", definitions);
+            StartOnTournament();
+            var picker = Child<Button>(GameObject.Find("GroupA"), "TextOnlyTeam").gameObject.AddComponent<LeagueTeamPicker>();
+            picker.UpdateTeamImage = false;
+
+            picker.gameObject.SetActive(false);
+            picker.gameObject.SetActive(true);
+            // TeamPresets keeps the definitions it loaded until they are destroyed.
+            Object.DestroyImmediate(definitions);
+
+            Assert.Equal(TeamID.Team01, picker.TeamID);
+            Assert.Empty(Host.Errors);
+        }
     }
 }

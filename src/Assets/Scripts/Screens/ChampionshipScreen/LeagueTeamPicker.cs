@@ -97,7 +97,7 @@ namespace Assets.Scripts.Screens.ChampionshipScreen
 
                 TeamDefinition def2 = TeamPresets.GetTeamDefinition(TeamID);
 
-                if(def2 != null)
+                if(UpdateTeamImage && TeamImage != null && def2 != null)
                 {
                     TeamImage.sprite = def2.TeamSprite;
                 }
