@@ -65,12 +65,15 @@ namespace Assets.Scripts.Mobile
 				MultiReward.ConditionalReward.GenerateRewards(ref currency, ref cards, true);
                 if (currency.Count > 0)
                 {
-                    Currency.Instance.AddCurrency(currency[0]);
+                    foreach (var amount in currency)
+                        Currency.Instance.AddCurrency(amount);
                     Currency.Instance.Save();
 
                     if (CurrencyDisplay != null)
                         CurrencyDisplay.SetCurrency(currency[0]);
 				}
+                if (cards.Count > 0)
+                    CardUtils.UnlockAndAddCards(cards);
 			}
 		}
 	}

@@ -151,12 +151,17 @@ namespace Assets.Scripts.Mobile {
             MultiReward.ConditionalReward.GenerateRewards(ref generatedCurrencies, ref generatedCards, true);
 
             if (generatedCurrencies.Count > 0) {
-                Currency.Instance.AddCurrency(generatedCurrencies[0]);
+                foreach (var amount in generatedCurrencies) {
+                    Currency.Instance.AddCurrency(amount);
+                }
                 Currency.Instance.Save();
 
                 if (CurrencyDisplay != null) {
                     CurrencyDisplay.SetCurrency(generatedCurrencies[0]);
                 }
+            }
+            if (generatedCards.Count > 0) {
+                CardUtils.UnlockAndAddCards(generatedCards);
             }
         }
     }
