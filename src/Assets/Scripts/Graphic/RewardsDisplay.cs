@@ -46,7 +46,7 @@ namespace Assets.Scripts.Graphic
             for (int i = 0; i < rewards.Count; i++)
             {
                 var curAmount = rewards[i];
-                Currency.Instance.AddCurrency(curAmount);
+                Currency.Instance.AddCurrencyLocal(curAmount);
             }
 
             Currency.Instance.Save();

@@ -1,6 +1,4 @@
-using Assets.Scripts.Core.Dough;
 using Assets.Scripts.Objects.Chests;
-using Assets.Scripts.Objects.LeveledCards;
 using Assets.Scripts.Utils.Analytics;
 using UnityEngine;
 
@@ -57,24 +55,7 @@ namespace Assets.Scripts.Mobile
 					throw new System.ArgumentOutOfRangeException();
 			}
 
-			if (MultiReward != null)
-			{
-				var currency = new System.Collections.Generic.List<CurrencyAmount>();
-				var cards = new System.Collections.Generic.List<CardAmount>();
-
-				MultiReward.ConditionalReward.GenerateRewards(ref currency, ref cards, true);
-                if (currency.Count > 0)
-                {
-                    foreach (var amount in currency)
-                        Currency.Instance.AddCurrency(amount);
-                    Currency.Instance.Save();
-
-                    if (CurrencyDisplay != null)
-                        CurrencyDisplay.SetCurrency(currency[0]);
-				}
-                if (cards.Count > 0)
-                    CardUtils.UnlockAndAddCards(cards);
-			}
+			base.OnRewarded();
 		}
 	}
 }

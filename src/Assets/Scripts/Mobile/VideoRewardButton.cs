@@ -152,7 +152,7 @@ namespace Assets.Scripts.Mobile {
 
             if (generatedCurrencies.Count > 0) {
                 foreach (var amount in generatedCurrencies) {
-                    Currency.Instance.AddCurrency(amount);
+                    Currency.Instance.AddCurrencyLocal(amount);
                 }
                 Currency.Instance.Save();
 
